@@ -1,0 +1,9 @@
+namespace sollano
+{
+    /// <summary>
+    /// Empty type with no members.
+    /// </summary>
+    public class Placeholder
+    {
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+
+namespace obratia {
+    /// <summary>
+    /// Row for document lists. It carries raw values and separate preformatted strings (dbr,
+    /// dbizkelt, dteljdat, dfizhat), and nothing here keeps the two in step.
+    /// </summary>
+    public class BizonylatokDisplayLq {
+        public short? ev { get; set; }
+
+        public int? biztipid { get; set; }
+
+        public int? bszam { get; set; }
+
+        public string bszamstr { get; set; }
+
+        public DateTime? bizkelt { get; set; }
+
+        public DateTime? teljdat { get; set; }
+
+        public DateTime? fizhat { get; set; }
+
+        public double? br { get; set; }
+
+        public string devrovnev { get; set; }
+
+        public string nev { get; set; }
+
+        public string fiznev { get; set; }
+
+        public string st { get; set; }
+
+        /// <summary>
+        /// Not nullable, so a row built without a value reads 0 here.
+        /// </summary>
+        public short storno { get; set; }
+
+        public short? nyomtatva { get; set; }
+
+        public string ny { get; set; }
+
+        public string dbr { get; set; }
+
+        public string dbizkelt { get; set; }
+
+        public string dteljdat { get; set; }
+
+        public string dfizhat { get; set; }
+
+        public short? besorolas { get; set; }
+
+        public string bnev { get; set; }
+
+        public int tranid { get; set; }
+
+        public string sid { get; set; }
+
+        public string csomag { get; set; }
+
+        public string hiba { get; set; }
+
+        /// <summary>
+        /// Not nullable, so it defaults to 0 when the source leaves it unset.
+        /// </summary>
+        public short status { get; set; }
+
+        public string ip { get; set; }
+
+        public DateTime? tranzkezdet { get; set; }
+
+        public short? tipus { get; set; }
+
+        public string email { get; set; }
+
+        public int? fizmodid { get; set; }
+
+        public string megjbiz { get; set; }
+    }
+}

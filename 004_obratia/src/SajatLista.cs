@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+
+namespace obratia
+{
+    /// <summary>
+    /// ev, biztipid and bszam come first in each document holder in this file.
+    /// </summary>
+    public class Vevoszallitolistadetail
+    {
+        public short ev { get; set; }
+        public int biztipid { get; set; }
+        public int bszam { get; set; }
+        public string raktid { get; set; }
+        public int termekid { get; set; }
+        public string termekkid { get; set; }
+        public string termeknev { get; set; }
+        public decimal mennyiseg { get; set; }
+        public int kegysegid { get; set; }
+        public string kegysegnev { get; set; }
+        public decimal nettoeladar { get; set; }
+        public decimal engedmeny { get; set; }
+        public decimal nettodevizaeladar { get; set; }
+        public int tetelid { get; set; }
+        public decimal afa { get; set; }
+        public string megjbiz { get; set; }
+    }
+    /// <summary>
+    /// These are public fields, not properties, so Windows Forms property-based data binding does
+    /// not see them.
+    /// </summary>
+    public class KruserLista
+    {
+        public int kruserid;
+        public string krusernev;
+
+        public KruserLista()
+        {
+            kruserid = 0;
+            krusernev = string.Empty;
+        }
+    }
+
+    public class ArtipLista
+    {
+        public int artipid { get; set; }
+        public string artipnev { get; set; }
+    }
+    public class TOsszesen
+    {
+        public string devizanem;
+        public double osszeg;
+
+        /// <summary>
+        /// osszeg is a double, while the other holders use decimal. Moving amounts between them
+        /// needs an explicit conversion and can pick up binary rounding.
+        /// </summary>
+        public TOsszesen()
+        {
+            devizanem = string.Empty;
+            osszeg = 0;
+        }
+    }
+
+    public class Kerekiteslistamaster
+    {
+        public short ev { get; set; }
+        public int biztipid { get; set; }
+        public int bszam { get; set; }
+        public string biztipnev { get; set; }
+        public int fizmodid { get; set; }
+        public string fiznev { get; set; }
+        public string bszamstr { get; set; }
+        /// <summary>
+        /// This date is nullable, so a header without an issue date stays null and is not turned
+        /// into a default date.
+        /// </summary>
+        public DateTime? bizkelt { get; set; }
+        public string nev1 { get; set; }
+        public decimal bruttovegosszeg { get; set; }
+    }
+
+    public class PartnerListaParams
+    {
+        public List<EtikettListaSorrend> EtikettListaSorrend;
+        /// <summary>
+        /// This uses the same element type as EtikettListaSorrend, so partner-list and label
+        /// ordering share one row shape.
+        /// </summary>
+        public List<EtikettListaSorrend> PartnerListaSorrend;
+        public List<EtikettAdat> Etikettek;
+        public string EtikettListaSorrendOszlopok;
+        public string EtikettListaSorrendOszlopokSorrend;
+        public List<EtikettListaAdat> EtikettListaAdat;
+        public string Etikettkivalasztott;
+        public string Etikettsorrend;
+        public string Etikettsorrendfontmeret;
+        /// <summary>
+        /// These three lists share one element type. Partner, site and customer-card rows are told
+        /// apart only by which list holds them.
+        /// </summary>
+        public List<EtikettListaAdat> PartnerListaAdat;
+        public List<EtikettListaAdat> PartnerListaAdattelephely;
+        public List<EtikettListaAdat> PartnerListaAdatvevokartya;
+        public string Listarakerulopartneradat;
+        public string Listarakerulotelephelyadat;
+        public string Listarakerulovevokartyaadat;
+        public string Listarakerulopartneradatsorrend;
+        public string Listarakerulotelephelyadatsorrend;
+        public string Listarakerulovevokartyaadatsorrend;
+        public string PartnerListaSorrendOszlopok;
+        public string PartnerListaSorrendOszlopokSorrend;
+        public int listakod;
+
+        /// <summary>
+        /// Every list and string starts non-null, so callers can add items or append text without
+        /// null checks. listakod starts at 301 unless a caller sets it.
+        /// </summary>
+        public PartnerListaParams()
+        {
+            EtikettListaSorrend = new List<EtikettListaSorrend>();
+            PartnerListaSorrend = new List<EtikettListaSorrend>();
+            Etikettek = new List<EtikettAdat>();
+            EtikettListaSorrendOszlopok = string.Empty;
+            EtikettListaSorrendOszlopokSorrend = string.Empty;
+            EtikettListaAdat = new List<EtikettListaAdat>();
+            Etikettkivalasztott = string.Empty;
+            Etikettsorrend = string.Empty;
+            Etikettsorrendfontmeret = string.Empty;
+            PartnerListaAdat = new List<EtikettListaAdat>();
+            PartnerListaAdattelephely = new List<EtikettListaAdat>();
+            PartnerListaAdatvevokartya = new List<EtikettListaAdat>();
+            Listarakerulopartneradat = string.Empty;
+            Listarakerulotelephelyadat = string.Empty;
+            Listarakerulovevokartyaadat = string.Empty;
+            Listarakerulopartneradatsorrend = string.Empty;
+            Listarakerulotelephelyadatsorrend = string.Empty;
+            Listarakerulovevokartyaadatsorrend = string.Empty;
+            PartnerListaSorrendOszlopok = string.Empty;
+            PartnerListaSorrendOszlopokSorrend = string.Empty;
+            listakod = 301;
+        }
+    }
+
+    public class partnerlistadisplayseged
+    {
+        public List<tcsoptip> tcsoptip;
+        public List<string> telepules;
+        public List<string> ttelepules;
+        public PartnerListaParams ppar;
+
+        /// <summary>
+        /// Only the two settlement lists are created here. tcsoptip and ppar stay null until a
+        /// caller assigns them, so check them before use.
+        /// </summary>
+        public partnerlistadisplayseged()
+        {
+            telepules = new List<string>();
+            ttelepules = new List<string>();
+        }
+    }
+    public class helyesbitetteadat
+    {
+        public short ev { get; set; }
+        public int biztipid { get; set; }
+        public int bszam { get; set; }
+        /// <summary>
+        /// This date is not nullable. An unset value reads as DateTime.MinValue, not null.
+        /// </summary>
+        public DateTime bizkelt { get; set; }
+        public string bszamstr { get; set; }
+        public decimal bruttovegosszeg { get; set; }
+        public decimal devizabruttovegosszeg { get; set; }
+        /// <summary>
+        /// devizae is kept beside both the forint and the foreign-currency totals. The deviza
+        /// amounts are kept separately and are not derived here.
+        /// </summary>
+        public short devizae { get; set; }
+        public decimal nettovegosszeg { get; set; }
+        public decimal devizanettovegosszeg { get; set; }
+    }
+
+}

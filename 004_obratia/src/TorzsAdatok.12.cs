@@ -1,0 +1,294 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Data;
+using System.Data.Entity;
+using System.Data.Entity.Core.Objects;
+using System.Data.SqlClient;
+
+using tk = daldalix.szotar.tartmod;
+using k = daldalix;
+using System.Runtime.CompilerServices;
+
+namespace obratia
+{
+    public partial class torzsadatok
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<tbiztipadat> GetAllBiztip(short fajta, bool junior)
+        {
+            var x = SelectSqlAllit(fajta, junior);
+            List<tbiztipadat> b = new List<tbiztipadat>();
+            foreach (var xx in x)
+            {
+                tbiztipadat t = new tbiztipadat();
+                t.besorolas = xx.besorolas;
+                t.bestip = xx.bestip;
+                t.biztipid = xx.biztipid;
+                t.idegennev = xx.idegennev;
+                t.iranya = xx.iranya;
+                t.mozog = xx.mozog;
+                t.nev = xx.nev;
+                // van comes as a number, and only 1 counts as true.
+                t.van = (xx.van == 1);
+                b.Add(t);
+            }
+            return b;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int BiztipMuv(biztip adat, short newormodi)
+        {
+            var b = new webkalmarEntities(ConnString);
+            System.Data.Entity.DbContextTransaction f = null;
+            System.Nullable<short> fj = 0;
+
+            try
+            {
+                b.Database.Connection.Open();
+                f = b.Database.BeginTransaction();
+                if (newormodi == 0)
+                {
+                    b.biztip.Add(adat);
+                }
+                if (newormodi == 1)
+                {
+                    var fuvarbaj = from cd in b.biztip
+                                   where cd.biztipid == adat.biztipid
+                                   select cd;
+                    foreach (var fuvarb in fuvarbaj)
+                    {
+                        fuvarb.nev = adat.nev;
+                    }
+                }
+                if (newormodi == 2)
+                {
+                    // The procedure writes its result into protatusz; the value is read only after
+                    // the call returns.
+                    var fuval = new ObjectParameter("protatusz", 0);
+                    b.biztip_torol(adat.biztipid, fuval);
+                    fj = Convert.ToInt16(fuval.Value);
+                }
+                b.SaveChanges();
+
+                // The new id is read back only after SaveChanges; a zero id means no key was
+                // produced, and no numbering records are added.
+                if (newormodi == 0 && adat.biztipid != 0)
+                {
+                    var bst = from cd in b.bizsorsz
+                              select new { ev = cd.ev, biztipid = adat.biztipid, bszam = 1, felad = 0, megj = null as string, kozlemeny = null as string, printdll= null as string, peldany = 1, betujel = null as string, prevagypost = null as string, printmetod = null as string  };
+                    // Every column but ev is a constant, so Distinct leaves one row per existing
+                    // year: rows for years 2023, 2023 and 2024 give two new numbering records.
+                    bst=bst.Distinct();
+                    foreach (var bstoo in bst)
+                    {
+                        var bsstt = new bizsorsz()
+                        {
+                            ev=bstoo.ev
+                            ,
+                            biztipid=bstoo.biztipid
+                            ,
+                            bszam=bstoo.bszam
+                            ,
+                            felad=Convert.ToInt16( bstoo.felad)
+                            ,
+                            megj=bstoo.megj
+                            ,
+                            kozlemeny=bstoo.kozlemeny
+                            ,
+                            printdll=bstoo.printdll
+                            ,
+                            peldany=Convert.ToInt16( bstoo.peldany)
+                            ,
+                            betujel=bstoo.betujel
+                            ,
+                            prevagypost=Convert.ToInt16( bstoo.prevagypost)
+                            ,
+                            printmetod=Convert.ToInt16(bstoo.printmetod)
+                        };
+                        b.bizsorsz.Add(bsstt);
+                    }
+                    b.SaveChanges();
+                }
+
+                // The type and its numbering records are committed together, so a failure in
+                // either leaves neither behind.
+                f.Commit();
+            }
+            catch
+            {
+                if (f != null) f.Rollback();
+                // Any failure rolls back the whole operation and reports -1, whatever newormodi
+                // was.
+                return -1;
+            }
+            finally
+            {
+                if (b.Database.Connection.State == ConnectionState.Open) b.Database.Connection.Close();
+            }
+            // On delete the caller gets the procedure's status, not the id.
+            if (newormodi == 2) return Convert.ToInt32(fj);
+            return adat.biztipid;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<bizsorsz> GetAllBizsorsz(int biztipid)
+        {
+            List<bizsorsz> b = new List<bizsorsz>();
+
+
+            var x = from cd in wkdc.bizsorsz
+                    where cd.biztipid == biztipid
+                    select cd;
+            b = (from cd in x
+                 orderby cd.ev descending
+                 select cd).ToList();
+
+            return b;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public short Evnyitas(int ev)
+        {
+            try
+            {
+                List<bizsorsz> bv = new List<bizsorsz>();
+                string per = string.Empty;
+                bv = (from cd in wkdc.bizsorsz
+                      where cd.ev == ev
+                      orderby cd.ev
+                      select cd).Distinct().ToList();
+                if (bv.Count() == 0)
+                {
+                    int legutolso_ev = 0;
+                    var x = from cd in wkdc.bizsorsz
+                            select cd.ev;
+
+                    x = x.Distinct();
+                    foreach (var y in x)
+                    {
+                        if (y > legutolso_ev) legutolso_ev = y;
+                    }
+
+                    if (legutolso_ev != 0)
+                    {
+
+                        // Years can only be opened in order. With 2022 as the newest, opening 2024
+                        // is refused until 2023 exists.
+                        if (legutolso_ev != (ev - 1))
+                        {
+                            return 2;
+                        }
+
+                        // The previous year's settings are copied as they are, but every document
+                        // type starts again from number 1.
+                        var y = from cd in wkdc.bizsorsz
+                                where cd.ev == (ev - 1)
+                                select new
+                                {
+                                    evx = ev,
+                                    biztipid = cd.biztipid,
+                                    bszam = 1,
+                                    felad = cd.felad,
+                                    megj = cd.megj,
+                                    kozlemeny = cd.kozlemeny,
+                                    printdll = cd.printdll,
+                                    peldany = cd.peldany,
+                                    betujel = cd.betujel,
+                                    prevagypost = cd.prevagypost,
+                                    printmetod = cd.printmetod
+                                };
+                        foreach (var yy in y)
+                        {
+                            var bsorsz = new bizsorsz()
+                            {
+                                ev = Convert.ToInt16(yy.evx)
+                                ,
+                                biztipid = yy.biztipid
+                                ,
+                                bszam = yy.bszam
+                                ,
+                                felad = yy.felad
+                                ,
+                                megj = yy.megj
+                                ,
+                                kozlemeny = yy.kozlemeny
+                                ,
+                                printdll = yy.printdll
+                                ,
+                                peldany = yy.peldany
+                                ,
+                                betujel = yy.betujel
+                                ,
+                                prevagypost = yy.prevagypost
+                                ,
+                                printmetod = yy.printmetod
+                            };
+                            wkdc.bizsorsz.Add(bsorsz);
+                        }
+                    }
+                    else
+                    {
+                        // No year exists yet, so one default record is made for each document
+                        // type.
+                        var y = from cd in wkdc.biztip
+                                select new
+                                {
+                                    evx = ev,
+                                    biztipid = cd.biztipid,
+                                    bszam = 1,
+                                    felad = (new[] { 1, 5, 100 }.Contains(cd.besorolas)) ? 1 : 0,
+                                    Column1 = null as string,
+                                    Column2 = null as string,
+                                    Column3 = null as string,
+                                    peldany = (new[] { 1, 5, 100 }.Contains(cd.besorolas)) ? 2 : 1,
+                                    Column4 = null as string,
+                                    Column5 = 0,
+                                    Column6 = 1
+                                };
+                        foreach (var yy in y)
+                        {
+                            var bsorsz = new bizsorsz()
+                            {
+                                ev = Convert.ToInt16(yy.evx)
+                                ,
+                                biztipid = yy.biztipid
+                                ,
+                                bszam = yy.bszam
+                                ,
+                                felad = Convert.ToInt16(yy.felad)
+                                ,
+                                megj = yy.Column1
+                                ,
+                                kozlemeny = yy.Column2
+                                ,
+                                printdll = yy.Column3
+                                ,
+                                peldany = Convert.ToInt16(yy.peldany)
+                                ,
+                                betujel = yy.Column4
+                                ,
+                                prevagypost = Convert.ToInt16(yy.Column5)
+                                ,
+                                printmetod = Convert.ToInt16(yy.Column6)
+                            };
+                            wkdc.bizsorsz.Add(bsorsz);
+                        }
+                    }
+                    // Nothing is written until every record for the year has been added, so a
+                    // failure in the loop leaves the year unopened.
+                    wkdc.SaveChanges();
+                }
+                else { return 1; }
+
+
+                return 0;
+            }
+            catch { return -1; }
+        }
+
+
+
+
+    }
+}

@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Data;
+using System.Runtime.CompilerServices;
+using System.Xml.Serialization;
+
+namespace obratia
+{
+    public partial class torzsadatok
+    {
+
+        #region Torzsadatok keresés
+
+
+        /// <summary>
+        /// Visszaadja a partnerek megjelenítési listáját a CRM-hez, megjelenés, partnercsoport és rendezés szerint
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<PartnerDisplay> GetAllPartnerDisplayCrmhez(short szur, short ord, int pcsid, List<PartnerDisplay> res = null)
+        {
+            webkalmarEntities db = new webkalmarEntities(ConnString);
+            List<PartnerDisplay> partnerek;
+            if (res == null)
+            {
+                partnerek = new List<PartnerDisplay>();
+            }
+            else
+            {
+                partnerek = res;
+            }
+            List<partner> lp;
+            string sort = string.Empty;
+            // A pcsid of 0 means no group filter. A szur of 1 keeps only partners with megjelenik
+            // of at least 1, and any other value keeps all. An ord of 0 sorts by partnerid, and
+            // any other value sorts by nev1, then nev2.
+            if (pcsid == 0)
+            {
+                if (szur == 1)
+                {
+                    if (ord == 0)
+                    {
+                        lp = wkdc.partner.Where(i => i.megjelenik >= 1).OrderBy(i => i.partnerid).ToList();
+                    }
+                    else
+                    {
+                        lp = wkdc.partner.Where(i => i.megjelenik >= 1).OrderBy(i => i.nev1).ThenBy(i => i.nev2).ToList();
+                    }
+
+
+                }
+                else
+                {
+
+                    if (ord == 0)
+                    {
+                        lp = wkdc.partner.OrderBy(i => i.partnerid).ToList();
+                    }
+                    else
+                    {
+
+                        lp = wkdc.partner.OrderBy(i => i.nev1).ThenBy(i => i.nev2).ToList();
+                    }
+                }
+            }
+            else
+            {
+
+                if (szur == 1)
+                {
+                    if (ord == 0)
+                    {
+                        // This joins partner to pcsop on partnerid, restricted to the group type
+                        // pcsid. A partner is listed once for each matching pcsop row.
+                        lp = wkdc.partner.SelectMany(c => wkdc.pcsop, (c, pcsop) => new { c, pcsop }).Where(q => q.c.megjelenik >= 1 && q.c.partnerid == q.pcsop.partnerid && q.pcsop.pcstipid == pcsid).OrderBy(q => q.c.partnerid).Select(q => q.c).ToList();
+                    }
+                    else
+                    {
+
+                        lp = wkdc.partner.SelectMany(c => wkdc.pcsop, (c, pcsop) => new { c, pcsop }).Where(q => q.c.megjelenik >= 1 && q.c.partnerid == q.pcsop.partnerid && q.pcsop.pcstipid == pcsid).OrderBy(q => q.c.nev1).ThenBy(q => q.c.nev2).Select(q => q.c).ToList();
+                    }
+                }
+                else
+                {
+                    if (ord == 0)
+                    {
+                        lp = wkdc.partner.SelectMany(c => wkdc.pcsop, (c, pcsop) => new { c, pcsop }).Where(q => q.c.partnerid == q.pcsop.partnerid && q.pcsop.pcstipid == pcsid).OrderBy(q => q.c.partnerid).Select(q => q.c).ToList();
+                    }
+                    else
+                    {
+
+                        lp = wkdc.partner.SelectMany(c => wkdc.pcsop, (c, pcsop) => new { c, pcsop }).Where(q => q.c.partnerid == q.pcsop.partnerid && q.pcsop.pcstipid == pcsid).OrderBy(q => q.c.nev1).ThenBy(q => q.c.nev2).Select(q => q.c).ToList();
+                    }
+
+                }
+            }
+
+            // A list passed in as res is emptied and refilled in place, so the caller's own list
+            // is the one returned.
+            partnerek.Clear();
+
+
+
+            foreach (partner p in lp)
+            {
+                PartnerDisplay pc = new PartnerDisplay();
+                pc.nev = p.nev1 + " " + p.nev2;
+                // Trim drops the joining space when a name part is missing. For example, "Kovács"
+                // with an empty nev2 gives "Kovács ", which becomes "Kovács".
+                pc.nev = pc.nev.Trim();
+                pc.partnerid = p.partnerid;
+                // Empty address parts are skipped, and the rest are joined with single spaces.
+                // Trim removes the leading space when orszag is empty. For example, "1011" and
+                // "Budapest" give "1011 Budapest".
+                pc.cim = string.IsNullOrEmpty(p.orszag) ? "" : p.orszag;
+                pc.cim += string.IsNullOrEmpty(p.irsz) ? "" : " " + p.irsz;
+                pc.cim += string.IsNullOrEmpty(p.telepules) ? "" : " " + p.telepules;
+                pc.cim += string.IsNullOrEmpty(p.utca) ? "" : " " + p.utca;
+                pc.cim += string.IsNullOrEmpty(p.hazszam) ? "" : " " + p.hazszam;
+                pc.cim += string.IsNullOrEmpty(p.epulet) ? "" : " " + p.epulet;
+                pc.cim += string.IsNullOrEmpty(p.lepcsohaz) ? "" : " " + p.lepcsohaz;
+                pc.cim += string.IsNullOrEmpty(p.emelet) ? "" : " " + p.emelet;
+                pc.cim += string.IsNullOrEmpty(p.ajto) ? "" : " " + p.ajto;
+                pc.cim = pc.cim.Trim();
+
+                pc.egyeb =  string.IsNullOrEmpty(p.adoszam) ? "" : "Adószám:"+ p.adoszam;
+                pc.egyeb += string.IsNullOrEmpty(p.euadoszam) ? "" : " EU adószám:"+ p.euadoszam;
+                pc.egyeb += string.IsNullOrEmpty(p.fax) ? "" : " fax:"+ p.fax;
+                // Trim drops the leading space left when adoszam is empty.
+                pc.egyeb = string.IsNullOrEmpty(pc.egyeb) ? "" : pc.egyeb.Trim();
+
+                pc.hasznalt = Convert.ToInt16(p.hasznalt);
+                partnerek.Add(pc);
+            }
+
+            return partnerek;
+        }
+
+
+
+
+        #endregion
+    }
+}

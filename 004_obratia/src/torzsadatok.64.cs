@@ -1,0 +1,453 @@
+using Kalmar_network;
+using KeyTesterSch;
+using Spire.Xls;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Data.Entity;
+using System.Data.Entity.Core.Objects;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Windows;
+using System.Windows.Controls;
+using obratia.ESL;
+using obratia.ProgressDialog;
+using obratiacommon;
+using obratiacountrycodes;
+using static obratia.prgvar;
+
+namespace obratia
+{
+    public partial class torzsadatok
+    {
+        #region műveletek lista (továbbiak a műveletek listaablakban)
+        #region elábé érték lekérdezés
+
+        private sealed partial class qd
+        {
+            internal void lista_elabeertekcsekkel(BackgroundWorker bw, DoWorkEventArgs we)
+            {
+                #region elábé érték függvény belső fel
+                int ciklus = 0;
+                DateTime t1 = DateTime.Now;
+                DateTime t2 = DateTime.Now;
+                ObservableCollection<elabeseged> listaelabeseged = null;
+                //elábésegedek kérése adatbázisból csak egyszer olyan formátumban, amivel majd a legegyszerűbben lehet feldolgozni
+                listaelabeseged = chj.elabesegedfeltolt(_wkdc, par.datumtol, par.datumig, true);
+                foreach (elabe item in observable)
+                {
+                    keszletertek lista1 = new keszletertek();
+                    lista1.termekid = (int)item.termekid;
+                    lista1.fifo = par.keszletertek;
+                    lista1.datumtol = par.datumtol;
+                    lista1.datumig = par.datumig;
+                    lista1.csekelabe = true;
+                    t1 = DateTime.Now;
+
+                    // lista1 is passed by ref and receives mennyiseg, elabeertek, hiba and hibastr
+                    // from this call. The fields set above are its inputs.
+                    chj.Mennyiakeszletertek(ref lista1, listaelabeseged, _wkdc);
+
+                    t2 = DateTime.Now;
+                    TimeSpan elapsed1 = t2 - t1;
+
+                    // Only the PDF path adds to total and totalduration, and only for rows that
+                    // pass the non-zero filter. An Excel run leaves both unchanged.
+                    if (par.output == 0)//pdf file
+                        if (!par.csaka0tolelteroek || par.csaka0tolelteroek && lista1.elabeertek != 0)
+                        {
+                            // cikkkodtip 0 prints the numeric product id, 1 prints kid1, and any
+                            // other value prints kid2. The Excel path uses the same choice.
+                            PDFReport.r[1].adat[0] = par.cikkkodtip == 0 ? item.termekid.ToString() : par.cikkkodtip == 1 ? item.kid1 : item.kid2;
+                            PDFReport.r[1].adat[1] = item.termeknev;
+                            PDFReport.r[1].adat[2] = string.Format(stringdbformat, lista1.mennyiseg);
+                            PDFReport.r[1].adat[3] = item.knev;
+                            // When the calculation reports an error, the error text replaces the
+                            // value in the same column.
+                            PDFReport.r[1].adat[4] = (lista1.hiba) ? lista1.hibastr : string.Format(numberformat, lista1.elabeertek);
+                            // The time is measured around the valuation call only, so drawing and
+                            // file output are not counted.
+                            totalduration += elapsed1.TotalMilliseconds;
+                            total += lista1.elabeertek;
+                            PDFReport.TablazatSorRajzol(1, b1);
+                            // b1 is true only for the first row drawn, which the caller sets.
+                            // Every later row is drawn with false.
+                            b1 = false;
+                        }
+
+                    if (par.output == 1)//excel file
+                        if (!par.csaka0tolelteroek || par.csaka0tolelteroek && lista1.elabeertek != 0)
+                        {
+                            // Each row fills columns 1 to 5 in the same order as the PDF columns.
+                            // The index restarts at 1 for every product.
+                            short sorindex = 1;
+                            csv.Cellamodi(sorindex++, par.cikkkodtip == 0 ? item.termekid.ToString() : par.cikkkodtip == 1 ? item.kid1 : item.kid2, csvCellState.texString);
+                            csv.Cellamodi(sorindex++, item.termeknev, csvCellState.texString);
+                            csv.Cellamodi(sorindex++, string.Format(stringdbformat, lista1.mennyiseg), csvCellState.texFloat);
+                            csv.Cellamodi(sorindex++, item.knev, csvCellState.texString);
+                            if (lista1.hiba)
+                            {
+                                csv.Cellamodi(sorindex++, lista1.hibastr, csvCellState.texString);
+                            }
+                            else
+                            {
+                                csv.Cellamodi(sorindex++, string.Format(numberformat_excel, lista1.elabeertek), csvCellState.texFloat);
+                            }
+                            // csv.Write is called only for rows that passed the filter, so skipped
+                            // products leave no empty line.
+                            csv.Write(true);
+                        }
+                    ciklus++;
+                    // The percentage uses integer division, so it only reaches 100 when ciklus
+                    // equals jx. A jx of zero throws before any progress is shown, so jx must be
+                    // set to the item count before the worker starts.
+                    if (ProgressDialog.ProgressDialog.ReportWithCancellationCheck(bw, we, Convert.ToInt32(100 * ciklus / jx), "{0} / {1}", ciklus, jx))
+                    {
+                        // Setting bbreak lets the caller tell a cancelled run from a finished one.
+                        // The partial PDF or spreadsheet output and the totals up to this item are
+                        // left as they are.
+                        bbreak = true;
+                        break;
+                    }
+                }
+                #endregion
+            }
+        }
+
+        /// <summary>
+        /// This class holds the state for one background run. The caller sets the fields before
+        /// starting and reads total, totalduration and bbreak afterwards.
+        /// </summary>
+        private sealed class KeszletertekLista
+        {
+            public webkalmarEntities _wkdc;
+            public Listaparams par;
+            public ObservableCollection<elabe> observable;
+            public TPDFReport PDFReport;
+            public string numberformat;
+            public double totalduration;
+            public double total;
+            public bool b1;
+            public csvcreate csv;
+            public string numberformat_excel;
+            public int jx;
+            public bool bbreak;
+            public torzsadatok owner;
+
+            internal void lista_keszletertekcsakmennyiseg(BackgroundWorker bw, DoWorkEventArgs we)
+            {
+                #region elábé érték függvény belső fel
+                int ciklus = 0;
+                DateTime t1 = DateTime.Now;
+                DateTime t2 = DateTime.Now;
+                ObservableCollection<elabeseged> listaelabeseged = null;
+                //elábésegedek kérése adatbázisból csak egyszer olyan formátumban, amivel majd a legegyszerűbben lehet feldolgozni
+                listaelabeseged = owner.elabesegedfeltolt(_wkdc, par.datumtol, par.datumig, false);
+                foreach (elabe item in observable)
+                {
+                    keszletertek lista1 = new keszletertek();
+                    lista1.termekid = (int)item.termekid;
+                    lista1.fifo = par.keszletertek;
+                    lista1.datumtol = par.datumtol;
+                    lista1.datumig = par.datumig;
+                    lista1.csekelabe = false;
+
+                    t1 = DateTime.Now;
+
+                    // listakod is set only in this report, before the valuation call.
+                    lista1.listakod = par.listakod;
+                    owner.Mennyiakeszletertek(ref lista1, listaelabeseged, _wkdc);
+
+                    t2 = DateTime.Now;
+                    TimeSpan elapsed1 = t2 - t1;
+
+                    if (par.output == 0)//pdf file
+                        if (!par.csaka0tolelteroek || par.csaka0tolelteroek && lista1.ertek != 0)
+                        {
+                            PDFReport.r[1].adat[0] = par.cikkkodtip == 0 ? item.termekid.ToString() : par.cikkkodtip == 1 ? item.kid1 : item.kid2;
+                            PDFReport.r[1].adat[1] = item.termeknev;
+                            PDFReport.r[1].adat[2] = string.Format(stringdbformat, lista1.mennyiseg);
+                            PDFReport.r[1].adat[3] = item.knev;
+                            // This report shows and totals ertek, not elabeertek.
+                            PDFReport.r[1].adat[4] = (lista1.hiba) ? lista1.hibastr : string.Format(numberformat, lista1.ertek);
+                            totalduration += elapsed1.TotalMilliseconds;
+                            total += lista1.ertek;
+                            PDFReport.TablazatSorRajzol(1, b1);
+                            b1 = false;
+                        }
+
+                    if (par.output == 1)//excel file
+                        if (!par.csaka0tolelteroek || par.csaka0tolelteroek && lista1.ertek != 0)
+                        {
+                            short sorindex = 1;
+                            csv.Cellamodi(sorindex++, par.cikkkodtip == 0 ? item.termekid.ToString() : par.cikkkodtip == 1 ? item.kid1 : item.kid2, csvCellState.texString);
+                            csv.Cellamodi(sorindex++, item.termeknev, csvCellState.texString);
+                            csv.Cellamodi(sorindex++, string.Format(stringdbformat, lista1.mennyiseg), csvCellState.texFloat);
+                            csv.Cellamodi(sorindex++, item.knev, csvCellState.texString);
+                            if (lista1.hiba)
+                            {
+                                csv.Cellamodi(sorindex++, lista1.hibastr, csvCellState.texString);
+                            }
+                            else
+                            {
+                                csv.Cellamodi(sorindex++, string.Format(numberformat_excel, lista1.ertek), csvCellState.texFloat);
+                            }
+                            csv.Write(true);
+                        }
+                    ciklus++;
+                    if (ProgressDialog.ProgressDialog.ReportWithCancellationCheck(bw, we, Convert.ToInt32(100 * ciklus / jx), "{0} / {1}", ciklus, jx))
+                    {
+                        bbreak = true;
+                        break;
+                    }
+                }
+                #endregion
+            }
+        }
+
+        /// <summary>
+        /// This report writes nothing itself. It fills lista and the totals for the caller to
+        /// render.
+        /// </summary>
+        private sealed class ArresLista
+        {
+            public webkalmarEntities _wkdc;
+            public Listaparams par;
+            public ObservableCollection<elabe> observable;
+            public List<arresseged> lista;
+            public double totala;
+            public double totalb;
+            public double totale;
+            public int jx;
+            public bool bbreak;
+            public torzsadatok owner;
+
+            internal void lista_arresarok(BackgroundWorker bw, DoWorkEventArgs we)
+            {
+                #region elábé érték függvény belső fel
+                int ciklus = 0;
+                ObservableCollection<elabeseged> listaelabeseged = null;
+                //elábésegedek kérése adatbázisból csak egyszer olyan formátumban, amivel majd a legegyszerűbben lehet feldolgozni
+                listaelabeseged = owner.elabesegedfeltolt(_wkdc, par.datumtol, par.datumig, true);
+                foreach (elabe item in observable)
+                {
+                    keszletertek lista1 = new keszletertek();
+                    lista1.termekid = (int)item.termekid;
+                    lista1.fifo = par.keszletertek;
+                    lista1.datumtol = par.datumtol;
+                    lista1.datumig = par.datumig;
+                    lista1.csekelabe = true;
+                    owner.Mennyiakeszletertek(ref lista1, listaelabeseged, _wkdc);
+                    arresseged l = new arresseged();
+                    l.termekid = (int)item.termekid;
+                    l.termeknev = item.termeknev;
+                    l.mennyiseg = lista1.mennyiseg;
+                    l.knev = item.knev;
+                    // Sales is the sales value inside the date range, and purchase is the opening
+                    // stock value of the same call. Their difference is the margin.
+                    l.ertekesites = lista1.eladertekintervallumban;
+                    l.beszerzes = lista1.elabeertek;
+                    l.arres = l.ertekesites - l.beszerzes;
+                    if (par.beszerzeshezviszonyitva)
+                        l.arres_sz = ((l.ertekesites / l.beszerzes) - 1) * 100;
+                    else l.arres_sz = l.ertekesites != 0 ? 100 * l.arres / l.ertekesites : 0;
+                    l.hiba = lista1.hiba;
+                    l.hibastr = lista1.hibastr;
+                    lista.Add(l);
+                    // Rows with an error are still added to lista so they appear in the output,
+                    // but they never contribute to the three totals.
+                    if (!l.hiba)
+                    {
+                        totala += l.arres;
+                        totalb += l.beszerzes;
+                        totale += l.ertekesites;
+                    }
+                    ciklus++;
+                    if (ProgressDialog.ProgressDialog.ReportWithCancellationCheck(bw, we, Convert.ToInt32(100 * ciklus / jx), "{0} / {1}", ciklus, jx))
+                    {
+                        bbreak = true;
+                        break;
+                    }
+                }
+                #endregion
+            }
+        }
+        #endregion
+
+        #region bizonylat elábe segéd
+
+        private sealed class BizonylatElabeSegedLista
+        {
+            public ObservableCollection<bizelszseged> observable;
+            public Listaparams par;
+            public TPDFReport PDFReport;
+            public bool b1;
+            public bool b2;
+            public webkalmarEntities _wkdc;
+            public csvcreate csv;
+            public int jx;
+            public bool bbreak;
+            public torzsadatok owner;
+
+            internal void lista_bizelsegedseg(BackgroundWorker bw, DoWorkEventArgs we)
+            {
+                int ciklus = 0;
+                int c1 = 1;
+                // Groups are keyed by partner id and both names, and each group yields one heading
+                // and one progress step.
+                var bizszegedvinfo = from m in observable
+                                     group m by new { m.partnerid, m.nev1, m.nev2 };
+                foreach (var item in bizszegedvinfo)
+                {
+                    // The rows for a group are selected by partnerid alone and sorted by product
+                    // name.
+                    ObservableCollection<bizelszseged> observablepartner = new ObservableCollection<bizelszseged>(observable.Where(c => c.partnerid == item.Key.partnerid).OrderBy(c => c.termeknev));
+                    if (par.output == 0)//pdf
+                    {
+                        PDFReport.r[2].adat[0] = item.Key.nev1 + (!string.IsNullOrEmpty(item.Key.nev2) ? ", " + item.Key.nev2 : string.Empty) + " (ID:" + item.Key.partnerid + ")";
+                        PDFReport.TablazatSorRajzol(2, false);
+                        PDFReport.Vonalrajzol(0, 100);
+                        // b1 is reset for each partner, so the first product row under every
+                        // partner heading is drawn with true.
+                        b1 = true;
+                        foreach (bizelszseged b in observablepartner)
+                        {
+                            PDFReport.r[1].adat[0] = b.termekid.ToString();
+                            PDFReport.r[1].adat[1] = b.termeknev;
+                            PDFReport.r[1].adat[2] = string.Format(stringdbformat, b.osszmenny);
+                            PDFReport.r[1].adat[3] = string.Format(stringdbformat, b.osszKiegy);
+                            // The remaining quantity is delivered minus invoiced. For example, 10
+                            // delivered and 7 invoiced gives 3.
+                            PDFReport.r[1].adat[4] = string.Format(stringdbformat, b.osszmenny - b.osszKiegy);
+                            PDFReport.r[1].adat[5] = b.knev;
+                            PDFReport.TablazatSorRajzol(1, b1);
+                            b1 = false;
+                            // The detailed mode prints, under each product, its delivery notes,
+                            // the invoice lines of each delivery note, and the corrections of
+                            // those invoice lines.
+                            if (par.reszletes)
+                            {
+                                b2 = true;
+                                var lista1 = owner.reszletes_szallitolevelek(_wkdc, item.Key.partnerid, b.termekid, par);
+                                b2 = false;
+                                foreach (var szalitolevseg in lista1)
+                                {
+                                    owner.bizelszsegedkiir(szalitolevseg, true, PDFReport, b2, true, ref c1, csv);
+                                    var szamlaseg = owner.reszletes_szamlak(_wkdc, szalitolevseg.tetelid);
+                                    foreach (var szamlasor in szamlaseg)
+                                    {
+                                        owner.bizelszsegedkiir(szamlasor, false, PDFReport, b2, true, ref c1, csv);
+                                        // Only base invoices and advance invoices are queried for
+                                        // correcting invoices.
+                                        if (((int)szamlasor.besorolas).Eleme_e(new int[] { (int)beskhely.alapszamla, (int)beskhely.eloadszamla }))
+                                        {//ha áruszámla vagy előleg számla akkor vannak helyesbítések
+                                            var helyesbitesek = owner.reszletes_szamlak_helyesbitoje(_wkdc, szamlasor.tetelid);
+                                            foreach (var szamlasorhelyesb in helyesbitesek)
+                                            {
+                                                owner.bizelszsegedkiir(szamlasorhelyesb, false, PDFReport, b2, true, ref c1, csv);
+                                            }
+                                        }
+
+                                    }
+
+                                }
+                            }
+                        }
+                        // A blank gap, a rule and another gap separate one partner block from the
+                        // next.
+                        PDFReport.Soremeles(2);
+                        PDFReport.Vonalrajzol(0, 100);
+                        PDFReport.Soremeles(2);
+                    }
+                    if (par.output == 1)//excel
+                    {
+                        // The partner heading goes in column 1 of the first row. Product rows
+                        // start at column 2.
+                        c1 = 1;
+                        csv.Cellamodi(c1++, item.Key.nev1 + (!string.IsNullOrEmpty(item.Key.nev2) ? ", " + item.Key.nev2 : string.Empty) + " (ID:" + item.Key.partnerid + ")", csvCellState.texString);
+                        foreach (var b in observablepartner)
+                        {
+                            // kid1 and kid2 are not among the grouped rows, so the product is read
+                            // from the database for each product row.
+                            var termek = _wkdc.termek.FirstOrDefault(x => x.termekid == b.termekid);
+                            // Columns 2 to 9 hold id, kid1, kid2, name, delivered, invoiced,
+                            // remaining and unit. This leaves c1 at 10.
+                            c1 = 2;
+                            csv.Cellamodi(c1++, b.termekid.ToString(), csvCellState.texString);
+                            csv.Cellamodi(c1++, termek.kid1, csvCellState.texString);
+                            csv.Cellamodi(c1++, termek.kid2, csvCellState.texString);
+                            csv.Cellamodi(c1++, b.termeknev, csvCellState.texString);
+                            csv.Cellamodi(c1++, string.Format(stringdbformat, b.osszmenny), csvCellState.texFloat);
+                            csv.Cellamodi(c1++, string.Format(stringdbformat, b.osszKiegy), csvCellState.texFloat);
+                            csv.Cellamodi(c1++, string.Format(stringdbformat, b.osszmenny - b.osszKiegy), csvCellState.texFloat);
+                            csv.Cellamodi(c1++, b.knev, csvCellState.texString);
+                            if (par.reszletes)
+                            {
+                                var lista1 = owner.reszletes_szallitolevelek(_wkdc, item.Key.partnerid, b.termekid, par);
+                                foreach (var szalitolevseg in lista1)
+                                {
+                                    // Detail lines start at column 10, to the right of the product
+                                    // columns. The index is reset before every detail line.
+                                    c1 = 10;
+                                    owner.bizelszsegedkiir(szalitolevseg, true, PDFReport, false, false, ref c1, csv);
+                                    var szamlaseg = owner.reszletes_szamlak(_wkdc, szalitolevseg.tetelid);
+                                    foreach (var szamlasor in szamlaseg)
+                                    {
+                                        c1 = 10;
+                                        owner.bizelszsegedkiir(szamlasor, false, PDFReport, false, false, ref c1, csv);
+                                        if (((int)szamlasor.besorolas).Eleme_e(new int[] { (int)beskhely.alapszamla, (int)beskhely.eloadszamla }))
+                                        {//ha áruszámla vagy előleg számla akkor vannak helyesbítések
+                                            var helyesbitesek = owner.reszletes_szamlak_helyesbitoje(_wkdc, szamlasor.tetelid);
+                                            foreach (var szamlasorhelyesb in helyesbitesek)
+                                            {
+                                                c1 = 10;
+                                                owner.bizelszsegedkiir(szamlasorhelyesb, false, PDFReport, false, false, ref c1, csv);
+                                            }
+                                        }
+                                    }
+                                }
+
+                            }
+                            else
+                            {
+                                // Without detail lines, the product row is written here as a line
+                                // of its own.
+                                csv.Write(false);
+                            }
+                        }
+                    }
+                    // Progress counts partner groups, not products.
+                    ciklus++;
+                    if (ProgressDialog.ProgressDialog.ReportWithCancellationCheck(bw, we, Convert.ToInt32(100 * ciklus / jx), "{0} / {1}", ciklus, jx))
+                    {
+                        bbreak = true;
+                        break;
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region kartonszállító visszaigazolása
+
+        private sealed partial class qn
+        {
+            /// <summary>
+            /// These fields are set by the caller before the background run, in the same pattern as
+            /// the other report classes.
+            /// </summary>
+            public ObservableCollection<kartonseged> observable;
+            public webkalmarEntities _wkdc;
+            public Listaparams par;
+            public TPDFReport PDFReport;
+            public bool b1;
+            public csvcreate csv;
+            public int jx;
+            public bool bbreak;
+            public torzsadatok chs;
+        }
+        #endregion
+        #endregion
+    }
+}

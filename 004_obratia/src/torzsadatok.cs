@@ -1,0 +1,330 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using webkalmarkozos;
+
+namespace obratia
+{
+    public partial class torzsadatok
+    {
+
+        #region Globalis valtozok
+        public static String PRGNEV;
+        public static String PRGVER;
+        public static String pattern = @"^[a-zA-Z0-9][a-zA-Z0-9\._-]{0,}@[a-zA-Z0-9][a-zA-Z0-9\.-]{0,}(\.[a-zA-Z0-9]{2,}){1,}$";
+        public static String irszpattern = @"^\d{4}$";
+        public static String huvatpattern = @"^[A-Za-z]{2}$";
+        public String[] HonapNevek = { "Januar", "Februar", "Március", "Április", "Május", "Június", "Július", "Augusztus", "Szeptember", "Október", "November", "December" };
+        public String ConnString = prgvar.EFConnectionString;
+        protected String SaveConnString = String.Empty;
+        /// <summary>
+        /// A 4x4 matrix whose diagonal is false and every other cell true, so index pairs with i ==
+        /// j are the only disallowed combinations.
+        /// </summary>
+        public bool[,] engitips = new bool[,] { { false, true, true, true }, { true, false, true, true }, { true, true, false, true }, { true, true, true, false } };
+        public Double[] engis = new Double[4];
+        public webkalmarEntities wkdc = null;
+        int erthatar = 1000000;
+        public static DateTime nvelesdatum;
+        #endregion
+        #region Inicializalo mod
+        public torzsadatok()
+        {
+            SaveConnString = ConnString;
+
+            string connectionString = "metadata=res://*/webkalmar.csdl|res://*/webkalmar.ssdl|res://*/webkalmar.msl;provider=System.Data.SqlClient;provider connection string=\"Data Source=192.168.200.240; Initial Catalog=webkalmar; User ID=sa; Password=<password>;multipleactiveresultsets=True;Connect Timeout=120\"";
+            // The argument is the library connection string when one is set, otherwise the
+            // built-in string; an empty or null library value falls back.
+            wkdc = new webkalmarEntities(!String.IsNullOrEmpty(prgvar.ConnectionString) ? prgvar.ConnectionString : connectionString);
+            erthatar = 100000;
+        }
+
+
+
+        #region nextUp
+        public torzsadatok(bool nextUp)
+        {
+            if (nextUp)
+            {
+                SaveConnString = ConnString;
+
+                string connectionString = "metadata=res://*/webkalmar.csdl|res://*/webkalmar.ssdl|res://*/webkalmar.msl;provider=System.Data.SqlClient;provider connection string=\"Data Source=192.168.200.240; Initial Catalog=webkalmar; User ID=sa; Password=<password>;multipleactiveresultsets=True;Connect Timeout=120\"";
+                wkdc = new webkalmarEntities(!String.IsNullOrEmpty(prgvar.ConnectionString) ? prgvar.ConnectionString : connectionString);
+            }
+            // erthatar is set to 100000 in both branches; with nextUp false no context is created
+            // and wkdc stays null until ConnstringBeallit runs.
+            erthatar = 100000;
+        }
+        #endregion
+
+        /// <summary>
+        /// Creates the context only when none exists, so a context made by a constructor keeps its
+        /// connection even though ConnString is changed here.
+        /// </summary>
+        public void ConnstringBeallit()
+        {
+            ConnString = prgvar.ConnectionString;
+            if (wkdc == null)
+                wkdc = new webkalmarEntities(ConnString);
+
+        }
+        #endregion
+
+        #region Null ellenorzo
+        public String IsNull(String s)
+        {
+            // Empty and whitespace-only strings become null, so blank inputs are saved as database
+            // nulls.
+            return String.IsNullOrWhiteSpace(s) ? null : s;
+        }
+
+        public DateTime? IsNull(DateTime? s)
+        {
+            // Maps both null and DateTime.MinValue to null, so an unset date from a form is stored
+            // as null rather than as year 1.
+            return (s != DateTime.MinValue && s != null) ? s : (DateTime?)null;
+        }
+
+        public DateTime IsNull(DateTime s)
+        {
+            // The non-nullable overload cannot return null, so an unset date becomes today's date
+            // instead.
+            return s == DateTime.MinValue ? System.DateTime.Today : s;
+        }
+        #endregion
+
+        #region devizatip tablakezelo
+        public List<devizatip> GetAllDevizatip()
+        {
+            List<devizatip> LD = new List<devizatip>();
+            // Rows with a null devrovnev are left out because it is the key used for updates,
+            // deletes and rate lookups.
+            LD = wkdc.devizatip.Where(p => p.devrovnev != null).OrderBy(p => p.devrovnev).ToList();
+            return LD;
+        }
+
+        public List<devizatipdispl> GetAllDevizatipII()
+        {
+            List<devizatipdispl> res = new List<devizatipdispl>();
+            var querydml =
+                from p in wkdc.devizatip
+                where p.devrovnev != null
+                orderby p.devrovnev
+                select p;
+
+            foreach (var QDV in querydml)
+            {
+                devizatipdispl displ = new devizatipdispl();
+                displ.displ = QDV.devnev + " - " + QDV.devrovnev + " ";
+                displ.dt.devnev = QDV.devnev;
+                displ.dt.devrovnev = QDV.devrovnev;
+                displ.dt.hasznalt = QDV.hasznalt;
+                res.Add(displ);
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// newormodi selects the action: 0 adds, 1 updates devnev and hasznalt on rows matching
+        /// devrovnev, 2 deletes those rows; any other value only saves pending changes. Any
+        /// exception returns false.
+        /// </summary>
+        public bool DevizatipMuv(devizatip adat, short newormodi)
+        {
+            try
+            {
+                if (newormodi == 0)
+                {
+                    wkdc.devizatip.Add(adat);
+                }
+                if (newormodi == 1)
+                {
+                    var querydml =
+                        from p in wkdc.devizatip
+                        where p.devrovnev == adat.devrovnev
+                        select p;
+                    // Every row with the same devrovnev is updated, so duplicates all receive the
+                    // same values; no match means nothing changes but true is still returned.
+                    foreach (var del in querydml)
+                    {
+                        del.devnev = adat.devnev;
+                        del.hasznalt = adat.hasznalt;
+                    }
+                }
+                if (newormodi == 2)
+                {
+                    var querydml =
+                        from p in wkdc.devizatip
+                        where p.devrovnev == adat.devrovnev
+                        select p;
+                    foreach (var del in querydml)
+                    {
+                        wkdc.devizatip.Remove(del);
+                    }
+                }
+                wkdc.SaveChanges();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+
+        }
+
+        bool EgyDevizaadatkiolvas(webkalmarEntities wkdcx, string devrovnev, ref devizatip adat)
+        {
+            try
+            {
+
+                // Cleared first so a caller can tell "not found" from an empty devrovnev
+                // remaining; when several rows match, the last one read wins.
+                adat.devrovnev = "";
+                if (!String.IsNullOrEmpty(devrovnev))
+                {
+                    var querydml =
+                        from p in wkdcx.devizatip
+                        where p.devrovnev == devrovnev
+                        select p;
+                    foreach (var QDV in querydml)
+                    {
+                        adat.devnev = QDV.devnev;
+                        adat.devrovnev = QDV.devrovnev;
+                        adat.hasznalt = QDV.hasznalt;
+                    }
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+        #endregion
+
+        #region Bank tordeleklajebel valt
+        public List<banktipdispl> GetAllBanktip()
+        {
+            List<banktipdispl> res = new List<banktipdispl>();
+            var querydml =
+                from p in wkdc.bank
+                where p.banknev != null
+                orderby p.rnev
+                select p;
+
+            foreach (var QDV in querydml)
+            {
+                banktipdispl displ = new banktipdispl();
+                // Display text joins name, short name and id, e.g. "Bank - BK 7 ", with a trailing
+                // space.
+                displ.displ = QDV.banknev + " - " + QDV.rnev + " " + QDV.bankid.ToString() + " ";
+                displ.dt.bankid = QDV.bankid;
+                displ.dt.rnev = QDV.rnev;
+                displ.dt.banknev = QDV.banknev;
+                displ.dt.hasznalt = QDV.hasznalt;
+                res.Add(displ);
+            }
+            return res;
+        }
+        /// <summary>
+        /// Returns the bank id after add or update, 0 after delete and -1 on any exception. After
+        /// an add, bankid is the value assigned when SaveChanges stores the new row.
+        /// </summary>
+        public int BanktipMuv(bank adat, short newormodi)
+        {
+            try
+            {
+                if (newormodi == 0)
+                {
+                    wkdc.bank.Add(adat);
+                }
+                if (newormodi == 1)
+                {
+                    var querydml =
+                        from p in wkdc.bank
+                        where p.bankid == adat.bankid
+                        select p;
+                    foreach (var del in querydml)
+                    {
+                        del.banknev = adat.banknev;
+                        del.hasznalt = adat.hasznalt;
+                    }
+                }
+                if (newormodi == 2)
+                {
+                    var querydml =
+                        from p in wkdc.bank
+                        where p.bankid == adat.bankid
+                        select p;
+                    foreach (var del in querydml)
+                    {
+                        wkdc.bank.Remove(del);
+                    }
+                }
+                wkdc.SaveChanges();
+                // The deleted entity's id is no longer meaningful, so 0 marks a completed delete.
+                if (newormodi == 2)
+                    return 0;
+                return adat.bankid;
+            }
+            catch
+            {
+                return -1;
+            }
+        }
+
+        bool EgyBankadatkiolvas(webkalmarEntities wkdcx, int bankid, ref bank adat)
+        {
+            try
+            {
+
+                // bankid 0 after the call means no bank with that id was found; other fields keep
+                // whatever the caller passed in.
+                adat.bankid = 0;
+
+                var querydml =
+                    from p in wkdcx.bank
+                    where p.bankid == bankid
+                    select p;
+                foreach (var QDV in querydml)
+                {
+                    adat.bankid = QDV.bankid;
+                    adat.banknev = QDV.banknev;
+                    adat.hasznalt = QDV.hasznalt;
+                    adat.rnev = QDV.rnev;
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        #endregion
+
+        #region Arfolyam
+
+        public List<arfolyam> GetAllArfolyam(devizatip dadat, bank badat)
+        {
+            List<arfolyam> res = new List<arfolyam>();
+
+            var querydml =
+                from p in wkdc.arfolyam
+                where
+                    p.bankid == badat.bankid &&
+                    p.devrovnev == dadat.devrovnev
+
+                select p;
+
+            // Newest rate first by devdat; an empty list is returned when the bank and currency
+            // pair has no rates.
+            res = querydml.OrderByDescending(p => p.devdat).ToList();
+
+            return res;
+
+        }
+
+        #endregion
+    }
+}
