@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
-namespace vsdaldalix
+namespace obratiacommon
 {
     public static class StringExtensions
     {

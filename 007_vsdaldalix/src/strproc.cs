@@ -1,4 +1,4 @@
-namespace vsdaldalix
+namespace obratiacommon
 {
     using System;
     using System.Collections;

@@ -1,0 +1,44 @@
+using obratiacommon;
+using Xunit;
+
+namespace obratia.Tests.obratiacommon
+{
+    public class StrprocTests
+    {
+        [Fact]
+        public void DocumentNumberIncrementKeepsPrefixAndWidth()
+        {
+            Assert.Equal("AB13", strproc.IncrementBizAzon("AB12"));
+            Assert.Equal("SZ0100", strproc.IncrementBizAzon("SZ0099"));
+            Assert.Equal("ABC", strproc.IncrementBizAzon("ABC"));
+        }
+
+        [Fact]
+        public void RoundingAwayFromZeroAndToMultiples()
+        {
+            Assert.Equal(3, strproc.RoundToPrecision(2.5, 0));
+            Assert.Equal(-3, strproc.RoundToPrecision(-2.5, 0));
+            Assert.Equal(15, strproc.RoundToPrecision(12.5, 5));
+            Assert.Equal(1.24, strproc.RoundToPrecision(1.2351, 2), 10);
+        }
+
+        [Fact]
+        public void ProfileParametersRoundTrip()
+        {
+            string profil = "<profil></profil>";
+            strproc.SetIntegerParam(ref profil, "lap", 42);
+            Assert.Equal(42, strproc.FindIntegerParam(profil, "lap", 0));
+            Assert.Equal("x", strproc.FindStringParam(profil, "nincs", "x"));
+            Assert.Equal(7, strproc.FindIntegerParam("not xml", "lap", 7));
+        }
+
+        [Fact]
+        public void StringPadding()
+        {
+            Assert.Equal("007", "7".strzero(3));
+            Assert.Equal(42, "0042".strzeroreverse());
+            Assert.Equal(0, "12a3".strzeroreverse());
+            Assert.Equal("  ab", "ab".jobbra(4));
+        }
+    }
+}
