@@ -8,7 +8,7 @@ namespace mirira
     /// code, and one code can belong to several settlements, so neither the name nor the code is
     /// unique in this list.
     /// </summary>
-    public class PostalCodeDirectory
+    public partial class PostalCodeDirectory
     {
         /// <summary>
         /// Public and mutable: callers can add, remove or reorder entries after construction, and

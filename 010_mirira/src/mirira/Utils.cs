@@ -7,8 +7,6 @@ using System.Xml.XPath;
 using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows;
-using Spire.Xls;
-using pcommon;
 using Microsoft.Win32.SafeHandles;
 using System.Security.Permissions;
 using System.Security.Cryptography;
@@ -38,10 +36,62 @@ namespace mirira
     /// Pairs a BSorszam2 value with a Bszam value for export. Both are plain strings with no
     /// checks, so either may be null or empty.
     /// </summary>
-    public class bszamexport
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class kalmarrootBFejlec
     {
         public string BSorszam2 { get; set; }
         public string Bszam { get; set; }
+    }
+    /// <summary>
+    /// Root of the exported BSorszam2/Bszam list: one BFejlec element per pair.
+    /// </summary>
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "", IsNullable = false)]
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class kalmarroot
+    {
+
+        private kalmarrootBFejlec[] bFejlecField;
+
+        [System.Xml.Serialization.XmlElementAttribute("BFejlec")]
+        public kalmarrootBFejlec[] BFejlec
+        {
+            get
+            {
+                return this.bFejlecField;
+            }
+            set
+            {
+                this.bFejlecField = value;
+            }
+        }
+    }
+    /// <summary>
+    /// Root of the imported order XML: one Tranzakcio element.
+    /// </summary>
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "", IsNullable = false)]
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class root
+    {
+
+        private rootTranzakcio tranzakcioField;
+
+        public rootTranzakcio Tranzakcio
+        {
+            get
+            {
+                return this.tranzakcioField;
+            }
+            set
+            {
+                this.tranzakcioField = value;
+            }
+        }
     }
     /// <summary>
     /// XmlSerializer maps each public read/write property to a child element of the same name, in

@@ -578,6 +578,30 @@ namespace mirira
     }
 
     /// <summary>
+    /// The posting lines of a voucher: a single kontirozas element.
+    /// </summary>
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class konyvelesBizonylatKontirozasok
+    {
+
+        private konyvelesBizonylatKontirozasokKontirozas kontirozasField;
+
+        public konyvelesBizonylatKontirozasokKontirozas kontirozas
+        {
+            get
+            {
+                return this.kontirozasField;
+            }
+            set
+            {
+                this.kontirozasField = value;
+            }
+        }
+    }
+
+    /// <summary>
     /// One posting line inside kontirozasok; element order again follows property declaration
     /// order.
     /// </summary>

@@ -271,4 +271,231 @@ namespace navxml
             }
         }
     }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
+    [System.Xml.Serialization.XmlRootAttribute("szamlak", Namespace="http://schemas.nav.gov.hu/2013/szamla", IsNullable=false)]
+    public class szamlak_tipus {
+        
+        private System.DateTime export_datumaField;
+        
+        private szamla_tipus[] szamlaField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime export_datuma {
+            get {
+                return this.export_datumaField;
+            }
+            set {
+                this.export_datumaField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("szamla")]
+        public szamla_tipus[] szamla {
+            get {
+                return this.szamlaField;
+            }
+            set {
+                this.szamlaField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
+    public class szamla_tipus {
+        
+        private fejlec_tipus fejlecField;
+        
+        private szamlakibocsato_tipus szamlakibocsatoField;
+        
+        private vevo_tipus vevoField;
+        
+        private termek_szolgaltatas_tetelek_tipus[] termek_szolgaltatas_tetelekField;
+        
+        private zaradekok_tipus zaradekokField;
+        
+        private nem_kotelezo_tipus nem_kotelezoField;
+        
+        private osszesites_tipus osszesitesField;
+        
+        /// <remarks/>
+        public fejlec_tipus fejlec {
+            get {
+                return this.fejlecField;
+            }
+            set {
+                this.fejlecField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public szamlakibocsato_tipus szamlakibocsato {
+            get {
+                return this.szamlakibocsatoField;
+            }
+            set {
+                this.szamlakibocsatoField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public vevo_tipus vevo {
+            get {
+                return this.vevoField;
+            }
+            set {
+                this.vevoField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("termek_szolgaltatas_tetelek")]
+        public termek_szolgaltatas_tetelek_tipus[] termek_szolgaltatas_tetelek {
+            get {
+                return this.termek_szolgaltatas_tetelekField;
+            }
+            set {
+                this.termek_szolgaltatas_tetelekField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public zaradekok_tipus zaradekok {
+            get {
+                return this.zaradekokField;
+            }
+            set {
+                this.zaradekokField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public nem_kotelezo_tipus nem_kotelezo {
+            get {
+                return this.nem_kotelezoField;
+            }
+            set {
+                this.nem_kotelezoField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public osszesites_tipus osszesites {
+            get {
+                return this.osszesitesField;
+            }
+            set {
+                this.osszesitesField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
+    public class osszesites_tipus {
+        
+        private afarovat_tipus[] afarovatField;
+        
+        private vegosszeg_tipus vegosszegField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("afarovat")]
+        public afarovat_tipus[] afarovat {
+            get {
+                return this.afarovatField;
+            }
+            set {
+                this.afarovatField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public vegosszeg_tipus vegosszeg {
+            get {
+                return this.vegosszegField;
+            }
+            set {
+                this.vegosszegField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
+    public class fejlec_tipus {
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
+    public class cim_tipus {
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
+    public class zaradekok_tipus {
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
+    public class nem_kotelezo_tipus {
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
+    public class vegosszeg_tipus {
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
+    public class afarovat_tipus {
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
+    public class termek_szolgaltatas_tetelek_tipus {
+    }
 }

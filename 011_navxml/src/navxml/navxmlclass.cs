@@ -15,6 +15,10 @@ namespace navxml
         public List<szamla_tipus> szamlak;
         public string filename;
         public string err;
+        // Schema Validate checks against: the szamla.xsd shipped beside navxml.dll; NAVXSD is the
+        // NAV web address of the original schema.
+        public string xsdfile;
+        public const string NAVXSD = "http://schemas.nav.gov.hu/2013/szamla/1.0/szamla.xsd";
 
         public navxmlclass()
         {
@@ -22,6 +26,7 @@ namespace navxml
             szamlak = new List<szamla_tipus>();
             filename = string.Empty;
             err = string.Empty;
+            xsdfile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "szamla.xsd");
         }
 
         public Boolean Veglegesit()
@@ -112,7 +117,7 @@ namespace navxml
             bool errors = false;
 
             var schemas = new System.Xml.Schema.XmlSchemaSet();
-            schemas.Add("http://schemas.nav.gov.hu/2013/szamla", "http://schemas.nav.gov.hu/2013/szamla/1.0/szamla.xsd");
+            schemas.Add("http://schemas.nav.gov.hu/2013/szamla", xsdfile);
 
             var readerSettings = new System.Xml.XmlReaderSettings();
             readerSettings.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
