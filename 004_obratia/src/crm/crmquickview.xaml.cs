@@ -1,4 +1,3 @@
-using Spire.Pdf.Security;
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;

@@ -2,11 +2,12 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 using System.Globalization;
 
 namespace TextBox
 {
-    public partial class NumericTextBoxKvtd : System.Windows.Controls.UserControl
+    public partial class NumericTextBox : System.Windows.Controls.UserControl
     {
 
         public static readonly DependencyProperty ValueProperty;
@@ -33,27 +34,27 @@ namespace TextBox
             get { return (double)GetValue(ValueProperty); }
             set { SetValue(ValueProperty, value); }
         }
-        static NumericTextBoxKvtd()
+        static NumericTextBox()
         {
             ValueProperty = DependencyProperty.Register("Value",
                                                         typeof(double),
-                                                        typeof(NumericTextBoxKvtd),
+                                                        typeof(NumericTextBox),
                                                         new PropertyMetadata(Convert.ToDouble(0),
                                                                              new PropertyChangedCallback(ValueChanged)));
 
             MaxValueProperty = DependencyProperty.Register(
-                           "MaxValue", typeof(double), typeof(NumericTextBoxKvtd), new PropertyMetadata(double.MaxValue));
+                           "MaxValue", typeof(double), typeof(NumericTextBox), new PropertyMetadata(double.MaxValue));
 
             MinValueProperty = DependencyProperty.Register(
-                           "MinValue", typeof(double), typeof(NumericTextBoxKvtd), new PropertyMetadata(double.MinValue));
+                           "MinValue", typeof(double), typeof(NumericTextBox), new PropertyMetadata(double.MinValue));
 
             MaskProperty = DependencyProperty.Register(
-                           "Mask", typeof(string), typeof(NumericTextBoxKvtd), new PropertyMetadata("0.0"       ,new PropertyChangedCallback(MaskChanged)));
+                           "Mask", typeof(string), typeof(NumericTextBox), new PropertyMetadata("0.0"       ,new PropertyChangedCallback(MaskChanged)));
             ValueChangedEvent = EventManager.RegisterRoutedEvent(
                    "ValueChanged",
                    RoutingStrategy.Bubble,
                    typeof(RoutedEventHandler),
-                   typeof(NumericTextBoxKvtd));
+                   typeof(NumericTextBox));
         }
         /// <summary>
         /// The text is reformatted on every Value change, including changes from bindings. With the
@@ -62,8 +63,8 @@ namespace TextBox
         private static void ValueChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             double Value    = (double)e.NewValue;
-            NumericTextBoxKvtd ntb = sender as NumericTextBoxKvtd;
-            ntb._textbox.Text = String.Format("{0:" + ntb.Mask + "}", Value);
+            NumericTextBox ntb = sender as NumericTextBox;
+            ntb._textbox.Text = ntb.Formatted(Value, ntb.Mask);
         }
 
         public double MaxValue
@@ -91,11 +92,66 @@ namespace TextBox
         private static void MaskChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             string Value                = (string)e.NewValue;
-            NumericTextBoxKvtd ntb      = sender as NumericTextBoxKvtd;
-            ntb._textbox.Text           = String.Format("{0:" + Value + "}", ntb.Value);
+            NumericTextBox ntb      = sender as NumericTextBox;
+            ntb._textbox.Text           = ntb.Formatted(ntb.Value, Value);
         }
 
-        public NumericTextBoxKvtd()
+        /// <summary>
+        /// Whether the text is shaped through Mask; when off the plain number is shown.
+        /// </summary>
+        public bool IsFormattingOn { get; set; } = true;
+
+        private string Formatted(double value, string mask)
+        {
+            return IsFormattingOn ? String.Format("{0:" + mask + "}", value) : value.ToString();
+        }
+
+        private int decPlaces;
+        /// <summary>
+        /// Number of decimals shown: it sets the Mask, e.g. 2 gives "0.00" and 0 gives "0".
+        /// </summary>
+        public int DecPlaces
+        {
+            get { return decPlaces; }
+            set
+            {
+                decPlaces = value;
+                Mask = value > 0 ? "0." + new string('0', value) : "0";
+            }
+        }
+
+        /// <summary>
+        /// Kind and format names the screens set ("Decimal", "DefaultPlus00"); they are kept
+        /// only: Value is a double and the text follows Mask.
+        /// </summary>
+        public string ValueType { get; set; }
+        public string Format { get; set; }
+
+        public TextAlignment TextAlignment
+        {
+            get { return _textbox.TextAlignment; }
+            set { _textbox.TextAlignment = value; }
+        }
+
+        private Brush underlineBrush;
+        /// <summary>
+        /// Brush of a line drawn under the text; null leaves the box's own border.
+        /// </summary>
+        public Brush UnderlineBrush
+        {
+            get { return underlineBrush; }
+            set
+            {
+                underlineBrush = value;
+                if (value != null)
+                {
+                    _textbox.BorderThickness = new Thickness(0, 0, 0, 1);
+                    _textbox.BorderBrush = value;
+                }
+            }
+        }
+
+        public NumericTextBox()
         {
             InitializeComponent();
 
@@ -144,7 +200,7 @@ namespace TextBox
 
             // The text is written before Value is set. When the clamped value equals the current
             // Value, no property change fires, yet the text still ends up normalised.
-            _textbox.Text   = String.Format(      "{0:"+Mask+"}", value);
+            _textbox.Text   = Formatted(value, Mask);
             this.Value      = value;
         }
 
@@ -182,7 +238,7 @@ namespace TextBox
                         isValid &= _textbox.SelectedText == _textbox.Text;
             }
             // Only one sign may appear: a '-' is refused when either sign is already in the text,
-            // and line 169 refuses a '+' after a '-'.
+            // and the third check below refuses a '+' after a '-'.
             if (text == "-")                isValid &= _textbox.Text.IndexOf('-') == -1;
             if (text == "-")                isValid &= _textbox.Text.IndexOf('+') == -1;
             if (text == "+")                isValid &= _textbox.Text.IndexOf('-') == -1;

@@ -1,9 +1,7 @@
-namespace fenrador
+namespace obratia
 {
     using System.Windows;
     using System.Windows.Controls;
-    using daldalix;
-    using daldalix.OTPtools;
 
     /* errorPopup
      * -----------------
