@@ -85,28 +85,6 @@ namespace obratia.e_szamla_AdministrationService {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public interface AdministrationService {
-        
-        [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
-        [System.ServiceModel.XmlSerializerFormatAttribute(Use=System.ServiceModel.OperationFormatUse.Literal, SupportFaults=true)]
-        [System.ServiceModel.FaultContractAttribute(typeof(faultResponse), Action="", Name="faultResponse", Namespace="http://www.e-szamla.hu/e-szamla/1.0")]
-        void changePassword(string sessionid, string username, string oldpassword, string newpassword);
-        
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-        [System.Diagnostics.DebuggerStepThroughAttribute()]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
-        [System.ServiceModel.XmlSerializerFormatAttribute(Use=System.ServiceModel.OperationFormatUse.Literal, SupportFaults=true)]
-        [System.ServiceModel.FaultContractAttribute(typeof(faultResponse), Action="", Name="faultResponse", Namespace="http://www.e-szamla.hu/e-szamla/1.0")]
-        registerCustomerResponse registerCustomer(registerCustomerRequest request);
-        
-        [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
-        [System.ServiceModel.XmlSerializerFormatAttribute(Use=System.ServiceModel.OperationFormatUse.Literal, SupportFaults=true)]
-        [System.ServiceModel.FaultContractAttribute(typeof(faultResponse), Action="", Name="faultResponse", Namespace="http://www.e-szamla.hu/e-szamla/1.0")]
-        void registeriPhone(string sessionid, string token);
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     public class AdministrationServiceClient : System.ServiceModel.ClientBase<AdministrationService>, AdministrationService {
         

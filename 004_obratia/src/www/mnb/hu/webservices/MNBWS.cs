@@ -1,4 +1,4 @@
-namespace www.mnb.hu.webservices {
+namespace obratia.MNBServiceReference {
     
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,0 +1,11 @@
+namespace obratia
+{
+    public static class Localization
+    {
+        public static string _DHively(string s)
+        {
+            // hidden string: not decoded; the key is returned as text.
+            return s;
+        }
+    }
+}
