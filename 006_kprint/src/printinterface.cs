@@ -1,5 +1,3 @@
-using kpozto;
-using kpozto.bstruct;
 using System.Drawing.Printing;
 using System.Reflection.Emit;
 using System.Xml.Serialization;

@@ -977,6 +977,14 @@ namespace kprint
             return buff;
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string unicode2String(string hex)
+        {
+            // hidden string: not decoded. The callers pass hex texts that hide their strings, so
+            // the argument is returned as text.
+            return hex.ToString();
+        }
+
 
     }//class
 }//namespace kprint

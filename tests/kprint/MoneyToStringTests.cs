@@ -1,0 +1,16 @@
+using NTSConverter;
+using Xunit;
+
+namespace obratia.Tests.kprint
+{
+    public class MoneyToStringTests
+    {
+        [Fact]
+        public void AmountInWordsAndOutOfRange()
+        {
+            Assert.Equal("yirmibeş", Converter.MoneyToString(25));
+            Assert.Equal("eksi kırkiki", Converter.MoneyToString(-42));
+            Assert.Equal("Desteklenen Aralık Dışında Değer Girildi.", Converter.MoneyToString(1234567890));
+        }
+    }
+}
