@@ -4,9 +4,8 @@ using System.Linq;
 using System.IO;
 using obratia;
 using dllparams;
+using uszovegek = dllparams.uszovegek;
 using strproc;
-using kalmarcrypt;
-using kalmarpdf;
 using System.Security.Cryptography.X509Certificates;
 
 namespace kprint
