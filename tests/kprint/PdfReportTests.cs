@@ -65,9 +65,10 @@ namespace obratia.Tests.kprint
             TPDFReport s = new TPDFReport(string.Empty, false);
             byte[] stamped = new byte[0];
             Assert.True(s.pdfLoad(ref stamped, fn, "MASOLAT"));
+            using (PdfDocument e = PdfDocument.Open(pdf))
             using (PdfDocument d = PdfDocument.Open(stamped))
             {
-                Assert.Equal(PdfDocument.Open(pdf).NumberOfPages, d.NumberOfPages);
+                Assert.Equal(e.NumberOfPages, d.NumberOfPages);
                 Assert.All(d.GetPages(), p => Assert.Contains("MASOLAT", p.Text));
             }
         }

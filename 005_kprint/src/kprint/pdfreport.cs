@@ -1,4 +1,3 @@
-using com.kalmartechnologies.kalmardotnet;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Runtime.CompilerServices;
