@@ -15,7 +15,7 @@ using System.Windows.Input;
 using alcoholexcise;
 using daldalix;
 using kalmardotnet;
-using renravio.ProgressDialog;
+using obratia.ProgressDialog;
 using obratia;
 using obratiacommon;
 

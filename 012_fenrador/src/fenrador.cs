@@ -1300,7 +1300,7 @@ namespace fenrador
 
         private void TextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            var tb = sender as TextBox;
+            var tb = sender as System.Windows.Controls.TextBox;
             var txtname = tb.Name;
             var txterteke = tb.Text;
 

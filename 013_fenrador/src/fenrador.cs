@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using PluginInterface;
 using obratia;
 using System.Data.Entity;
 using System.Data.SqlClient;
@@ -15,11 +14,12 @@ using System.IO;
 using Microsoft.Win32;
 using System.Data.Entity.Validation;
 using global::vtszto65a;
+using StringWriterUtf8 = navxml.StringWriterUtf8;
 
 
 namespace fenrador
 {
-	public partial class fenrador : UserControl, PluginInterface.PluginInterface
+	public partial class fenrador : UserControl, PluginInterface
 	{
 		public string GUID;
 		public string TitleText;

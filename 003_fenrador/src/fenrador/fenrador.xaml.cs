@@ -692,6 +692,14 @@ namespace fenrador
             dbclient.Mennyiakeszletertek(ref keszsegedadat, keszletsegedlist, ent);
             return keszsegedadat.hiba ? decimal.Zero : Convert.ToDecimal(keszsegedadat.egysar);
         }
+        /// <summary>
+        /// Stock quantity of one product in one warehouse at the given date, as torzsadatok counts
+        /// it (the stock parts switched on in prgvar.milyenkeszlet).
+        /// </summary>
+        private decimal keszletmennyi(webkalmarEntities ent, int termekid, string raktid, DateTime datum)
+        {
+            return Convert.ToDecimal(dbclient.KeszletMennyi(ent, raktid, termekid, datum));
+        }
         private void Arreslista()
         {
             // cm1000 is 1 and c1000 is 100, used as 1 + percent/100 and for the margin percentage.

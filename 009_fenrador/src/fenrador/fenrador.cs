@@ -118,13 +118,13 @@ namespace fenrador
             try
             {
                 string sqlcommand = string.Empty;
-                SqlConnection conn = new SqlConnection(ConnectionString);
+                Microsoft.Data.SqlClient.SqlConnection conn = new Microsoft.Data.SqlClient.SqlConnection(ConnectionString);
                 Server svr = new Server(new ServerConnection(conn));
                 // Runs the numbered resource scripts Connectionextra1..N in order; the upper bound
                 // sets how many scripts exist, so adding a script means raising it.
                 for (int i = 1; i <= 1; i++)
                 {
-                    sqlcommand = Resources.ResourceManager.GetString("Connectionextra" + i.ToString());
+                    sqlcommand = Properties.Resources.ResourceManager.GetString("Connectionextra" + i.ToString());
                     svr.ConnectionContext.ExecuteNonQuery(sqlcommand);
                 }
                 svr.ConnectionContext.Disconnect();
@@ -859,7 +859,7 @@ namespace fenrador
             // The row is taken from the grid's selection, not from the TextBox's own row, so the
             // edit is saved to whichever partner is selected when focus leaves.
             var akt = dgItemsvpid.SelectedItem as PartnerDisplay;
-            string param = (sender as TextBox).Text;
+            string param = (sender as System.Windows.Controls.TextBox).Text;
             if (akt != null)
             {
                 using (webkalmarEntities ent = new webkalmarEntities(ConnectionString))
