@@ -6,8 +6,6 @@ using System.Data.Entity;
 using System.Data.Entity.Core.Objects;
 using System.Data.SqlClient;
 
-using tk = daldalix.szotar.tartmod;
-using k = daldalix;
 using System.Runtime.CompilerServices;
 
 namespace obratia

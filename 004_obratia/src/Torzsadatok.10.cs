@@ -1,5 +1,3 @@
-using Ionic.Zip;
-using navonline.NavOnlineSzamla;
 using System;
 using System.Collections.Generic;
 using System.Linq;

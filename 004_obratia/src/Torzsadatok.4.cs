@@ -9,10 +9,8 @@ using obratiacommon;
 
 namespace obratia
 {
-    public class torzsadatok
+    public partial class torzsadatok
     {
-        public string ConnString;
-        public webkalmarEntities wkdc;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public int UserGroupMuv(krusergroup adat, short newormodi)

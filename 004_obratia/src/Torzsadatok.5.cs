@@ -17,7 +17,7 @@ namespace obratia
         /// Visszaadja a partnerek megjelenítési listáját a CRM-hez, megjelenés, partnercsoport és rendezés szerint
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public List<PartnerDisplay> GetAllPartnerDisplayCrmhez(short szur, short ord, int pcsid, List<PartnerDisplay> res = null)
+        public List<PartnerDisplay> GetAllPartnerDisplayCrmhez(short szur, short ord = 0, int pcsid = 0, List<PartnerDisplay> res = null)
         {
             webkalmarEntities db = new webkalmarEntities(ConnString);
             List<PartnerDisplay> partnerek;

@@ -260,7 +260,7 @@ namespace obratia
             }
             else
             {
-                string keres = (sender as TextBox).Text.ToUpper();
+                string keres = (sender as System.Windows.Controls.TextBox).Text.ToUpper();
                 short rendez = Convert.ToInt16(cb_order.SelectedIndex);
                 CikkKijelolDisplay dsp = null;
                 if (rendez == 0)

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Entity; // A Local adatbázis eléréséhez
 using System.Linq;
-using vqa.tizfullbackup;
-using vqcommon;
-using obratia.Modules.Tpl;
 using obratiacommon;
 
 namespace obratia

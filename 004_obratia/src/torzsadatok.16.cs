@@ -5,8 +5,6 @@ using System.Linq;
 using System.Data.Entity;
 using System.Data.Entity.Validation;
 using System.Data.SqlClient;
-using Microsoft.SqlServer.Management.Smo;
-using Microsoft.SqlServer.Management.Common;
 using obratiacommon;
 using System.Windows.Forms;
 using System.Security.Cryptography;

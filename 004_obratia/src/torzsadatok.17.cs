@@ -1,4 +1,3 @@
-using Kalmar;
 using System;
 using System.Linq;
 

@@ -5,31 +5,11 @@ using System.Data;
 using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using vsar;
-using vsarview;
-using vsbanknak;
-using vsbruttodialog;
-using vsdevizaarfolyam;
-using vsfuvarprop;
-using vsinternetboltprop;
-using vslemailnyomt;
-using vsweb;
-using vsgyont;
-using vsnavXml;
 using System.Windows;
 using System.Windows.Forms;
-using vkontrollBANK;
-using vkontrollSZ;
-using vvtszellenorzo;
-using xadohelp;
 using obratiacommon;
 using Microsoft.Win32;
-using Spire.Pdf;
-using KifejezesKiertekeloLib;
-using Utility = obratiacommon.Utility;
 using StrokeCollection = System.Windows.Ink.StrokeCollection;
-using vsxml;
-using vsfoconyv.dbipservice;
 
 namespace obratia
 {
@@ -624,7 +604,7 @@ namespace obratia
                     bizadat.tartozas = 0;
                     foreach (FelszolitoTetelSeged it in bizadat.tartlist)
                     {
-                        bizadat.tartozas += it.osszeg;
+                        bizadat.tartozas += (double)it.osszeg;
                     }
                 }
                 if (bizadat.fejlec.eutip == 1)

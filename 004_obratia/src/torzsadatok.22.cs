@@ -43,7 +43,7 @@ namespace obratia
                 if (kimorbej)
                 {
                     bool b = Araktualizal_a_tetelben(webkalmarcontext, ref tetelsegedadat.tte, bizadat.fejlec.artipid, bizadat.fejlec.partnerid,
-                        out jo_az_ar, bizadat.fejlec.arfolyam, bizadat.fejlec.devizae, bizadat.fejlec.afateljdat, out arv);
+                        ref jo_az_ar, bizadat.fejlec.arfolyam, bizadat.fejlec.devizae, bizadat.fejlec.afateljdat, ref arv);
                 }
                 else
                 {
@@ -51,7 +51,7 @@ namespace obratia
                     // checks below run only for sales documents.
                     jo_az_ar = false;
                     bool b = Araktualizal_a_tetelben_szallito(webkalmarcontext, ref tetelsegedadat.tte, bizadat.fejlec.arfolyam,
-                        bizadat.fejlec.devizae, bizadat.fejlec.afateljdat, out arv, bizadat.fejlec.devrovnev);
+                        bizadat.fejlec.devizae, bizadat.fejlec.afateljdat, ref arv, bizadat.fejlec.devrovnev);
                 }
                 // Each unit's prices are copied from tte right after the price refresh, because
                 // the next iteration overwrites tte with the next unit's prices.

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using Spire.Xls;
 using obratiacommon;
 using System.ServiceModel;
 
@@ -145,7 +144,7 @@ namespace obratia
 
             // The checks run only if the document was read successfully; a failed read returns
             // false without checking.
-            return Bizonylatkiolvas(ref adatir, fiok, (short)bszam, biztipid, bszam, false, false) && Mindcheck(adatir, ref warning, ref error, sid, kimorbej);
+            return Bizonylatkiolvas(null, ref adatir, fiok, (short)bszam, biztipid, bszam, false, false) && Mindcheck(adatir, ref warning, ref error, sid, kimorbej);
         }
     }
 }

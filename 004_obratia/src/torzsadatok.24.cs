@@ -6,8 +6,6 @@ using System.Data.Entity.Infrastructure;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Kalmar.Prg_Globals;
-using dotnetcommon;
 
 namespace obratia
 {
@@ -113,7 +111,7 @@ namespace obratia
                         // that carry check data.
                         if (tbadat.fejlec.eutip == 1 && obratiacommon.strproc.Eleme_e(tbadat.biztip.bt.besorolas, new int[] { 1, 5, 100 }) && tbadat.vies!=null)
                         {
-                            vtszchecknaplo vtszchecknapl = new Kalmar.Prg_Globals.vtszchecknaplo();
+                            vtszchecknaplo vtszchecknapl = new vtszchecknaplo();
                             vtszchecknapl.ev = tbadat.fejlec.ev;
                             vtszchecknapl.biztipid = tbadat.fejlec.biztipid;
                             vtszchecknapl.bszam = tbadat.fejlec.bszam;

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using obratia.dbmodel;
 using System.Data.Linq.SqlClient;
 using obratiacommon;
 using System.Xml.Serialization;

@@ -7,14 +7,6 @@ using System.ServiceModel;
 using System.Windows;
 using System.Windows.Media.Effects;
 using System.Xml;
-using daldalix;
-using daldalix.Partner;
-using daldalix.Model;
-using daldalix.Model.Serbeallitas;
-using daldalix.Model.Keszlet;
-using daldalix.Model.Eszkoztar;
-using daldalix.Model.Arnyomtatasvezerles;
-using daldalix.Model.Terkep;
 using obratiacommon;
 
 namespace obratia

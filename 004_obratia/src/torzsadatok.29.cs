@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 
 namespace obratia
 {
-    public class torzsadatok
+    public partial class torzsadatok
     {
         public string Etikettsqlosszeallit(Listaparams par, PartnerListaParams ppar)
         {

@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using Xceed.Wpf.Toolkit;
-using KifejezesKiertekeloLib;
-using static KifejezesKiertekeloLib.SzKif;
 using obratiacommon;
-using obratia.vsbiztonsagilib;
 using System.Data.Linq;
-using obratia.vseszkozok;
 using System.Linq;
 using System.Data.Entity;
 

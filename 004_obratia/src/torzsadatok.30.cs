@@ -665,7 +665,7 @@ namespace obratia
 							{
 								if (ea.b && ea.id!=5)
 								{
-									c=m2nev(ea.id,re).Replace("\r\n"," ");
+									c=Mezostrir(ea.id,re).Replace("\r\n"," ");
 									if (ea.id==2) 
 									{
 										c=c.TooCut(20);

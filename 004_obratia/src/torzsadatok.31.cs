@@ -10,15 +10,10 @@ using System.IO;
 using System.Data;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using FormsIntegration;
 using System.IO.Compression;
 using System.Security.Authentication;
-using NavOnlineInvoice.RequestSignatureHelper;
-using NavOnlineInvoice;
 using System.Runtime.CompilerServices;
 using System.Net.Mail;
-using static kalmarwcf.Tools;
-using kalmarwcf;
 
 namespace obratia
 {

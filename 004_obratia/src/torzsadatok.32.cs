@@ -8,18 +8,9 @@ using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using System.IO;
 using System.Xml;
-using KifejezesKiertekeloLib;
-using Microsoft.SqlServer.Management.Smo;
-using Microsoft.SqlServer.Management.Common;
 using obratiacommon;
 using obratia.ProgressDialog;
-using obratia.views.controls;
-using obratia.template.display;
-using obratia.models;
-using obratia.viewmodels.seged;
-using funkcio;
  
-using models;
 namespace obratia
 {
     public partial class torzsadatok

@@ -6,13 +6,7 @@ using obratiacommon;
 using System.Windows;
 using System.Data.SqlClient;
 using obratia.ProgressDialog;
-using vlib;
-using kalmarwinlib;
-using infradat;
-using obratiacommon.kalmarServiceReference;
-using obratia.Models;
 using System.Runtime.CompilerServices;
-using Xceed.Wpf.Toolkit;
 using obratia;
 
 namespace obratia
@@ -20,7 +14,6 @@ namespace obratia
 	public partial class torzsadatok
 	{
 		// TORZSLISTA
-		public string ConnString;
 		/// <summary>
 		/// Writes the top list either as PDF (output 0) or CSV (output 1). For each kept site, it
 		/// can also write the demand rows when reszletes is set.

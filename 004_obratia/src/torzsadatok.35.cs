@@ -3,21 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
-using Microsoft.SqlServer.Management.Smo;
 using System.Security.Cryptography;
 using obratiacommon;
-using IxrazoHtmlHelper;
-using Xceed.Wpf.Toolkit;
 using System.Windows;
 using obratia.ProgressDialog;
-using daldalix.DbManager;
-using daldalix.Messages;
-using daldalix.Windows;
-using kalmardbmodels;
 using System.Collections.ObjectModel;
 using System.Windows.Controls.Primitives;
-using daldalix;
-using peldeRioDll.vsserror;
 
 namespace obratia
 {
@@ -402,7 +393,6 @@ namespace obratia
             TPDFReport PDFReport;
             csvcreate csv;
             String altparxml;
-            make_excel excses;
 
             int fejlineszam = 1;
             try
@@ -739,7 +729,6 @@ namespace obratia
             TPDFReport PDFReport;
             csvcreate csv;
             String altparxml;
-            make_excel excses;
 
             int fejlineszam = 1;
             try

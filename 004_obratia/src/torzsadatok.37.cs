@@ -10,7 +10,6 @@ using System.Collections.ObjectModel;
 using System.CodeDom;
 using System.Windows.Input;
 using System.Data.Entity;
-using Spire.Pdf.Actions;
 using System.Data.Entity.Spatial;
 using System.Runtime.CompilerServices;
 using System.Xml;

@@ -1,8 +1,3 @@
-using AltalanosListaLib;
-using kalmarciklus;
-using daldalix;
-using Microsoft.SqlServer.Management.Smo;
-using Microsoft.SqlServer.Management.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,3 @@
-using Microsoft.SqlServer.Management.Common;
-using Microsoft.SqlServer.Management.Smo;
 using System;
 using System.Data.SqlClient;
 using System.Linq;

@@ -5,8 +5,6 @@ using obratiacommon;
 using System.Globalization;
 using System.IO;
 using System.Xml;
-using SecureBlackbox;
-using xades = SecureBlackbox.XMLSecurity;
 
 
 namespace obratia

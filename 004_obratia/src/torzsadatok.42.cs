@@ -11,9 +11,8 @@ using obratia.tools;
 
 namespace obratia
 {
-    public class torzsadatok
+    public partial class torzsadatok
     {
-        public webkalmarEntities wkdc;
 
         #region Dokumentum Muveletek
         /// <summary>

@@ -3,12 +3,11 @@ using System.Linq;
 
 namespace obratia
 {
-    public class torzsadatok
+    public partial class torzsadatok
     {
         /// <summary>
         /// Must be set before GetAllFelbontas is called.
         /// </summary>
-        public webkalmarEntities wkdc;
         public List<felbontasseged> GetAllFelbontas(short ev, int biztipid, int bszam)
         {
             // The filter and the three name lookups run as one database query. A name with no

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using daldalix;
 using obratiacommon;
-using obratia.companyhierarchyservice;
 using obratia.ProgressDialog;
 
 namespace obratia

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using System.IO;
-using obratia.Modell;
 using System.Runtime.CompilerServices;
 using System.Data.Entity;
 using obratiacommon;
 using System.Data;
-using Ionic.Zip;
 
 namespace obratia
 {

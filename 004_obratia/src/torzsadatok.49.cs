@@ -7,8 +7,6 @@ using System.Data;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using vdadat;
-using vkozos;
 using obratiacommon;
 using System.ServiceModel;
 

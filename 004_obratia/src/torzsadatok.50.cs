@@ -1,7 +1,3 @@
-using daldalix.adatkezeles;
-using daldalix.DataHelper;
-using daldalix.Memory;
-using KifejezesKiertekeloLib;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -53,6 +53,5 @@ namespace obratia
     }
 
 
-    public string ConnString;
   }
 }

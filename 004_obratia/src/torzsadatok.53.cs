@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using navkifejezesclassebak;
 using System.Linq.Expressions;
 using System.Windows.Input;
 using obratiacommon;
@@ -9,10 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows;
 using System.Data;
-using Pdfx;
-using DrawingImageProperties;
 using System.Xml.Linq;
-using obratialayouttipuscommon;
 using System.Security.Cryptography;
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;

@@ -4,16 +4,12 @@ using System.Linq;
 using obratiacommon;
 using System.Data.Entity;
 using obratia.webstore;
-using Spire.Xls;
 using System.Data;
 using System.Windows;
 using System.Data.Common;
 using System.Windows.Input;
 using static obratiacommon.strproc;
 using System.Runtime.CompilerServices;
-using daldalix.Models.Adattar;
-using daldalix.Services;
-using daldalix.DbOprations;
 
 namespace obratia
 {

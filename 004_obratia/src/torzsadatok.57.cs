@@ -1,6 +1,5 @@
 using System;
 using System.Data.Entity;
-using Datamodels;
 using obratiacommon;
 using System.Configuration;
 using System.ServiceModel;
@@ -12,21 +11,14 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Security.Policy;
 using System.Linq;
-using kalmarkeres;
-using KifejezesKiertekeloLib;
 using System.Windows;
 using System.Collections.ObjectModel;
 using System.IO;
 using obratia.ProgressDialog;
-using Spire.Pdf;
-using Spire.Pdf.Graphics;
 using Microsoft.Win32;
-using Ionic.Zip;
 using System.Runtime.CompilerServices;
 using System.Xml.Linq;
-using obratia.ICsoportLeiroReferencia;
 using System.Data.Entity.Infrastructure;
-using daldalix.models;
 
 namespace obratia
 {
@@ -177,7 +169,7 @@ namespace obratia
                     s = writer.ToString();
                 };
                 string kliensurl = ConfigurationManager.AppSettings["webstoretavaddress"].ToString();
-                Tavnyomtatasparameter tparam = this.GetTavnyomtatasparameter(prgvar.Junior);
+                Tavnyomtatasparameter tparam = this.GetTavnyomtatasparameter(null);
                 TavnyomtatasServiceReference.ItavnyomtatasserviceClient c = new TavnyomtatasServiceReference.ItavnyomtatasserviceClient();
                 c.Endpoint.Address = new EndpointAddress(kliensurl);
                 string answerstr = string.Empty;
@@ -287,7 +279,7 @@ namespace obratia
                 ObservableCollection<tteteladat> observable = new ObservableCollection<tteteladat>(bizadat.tetelek);
                 // jx is the divisor for the progress percentage; the loop that divides by it runs
                 // only when there are items.
-                int jx = observable.Count();
+                int jx = observable.Count(), jxx = 0;
                 ProgressDialogResult progressResult = ProgressDialog.ProgressDialog.Execute(Application.Current.MainWindow,
                 "kurzusok betöltése", (bw, e) =>//végrehajtandó függvény kezdete
                 {

@@ -12,7 +12,6 @@ using System.Runtime.InteropServices;
 using System.Linq.Expressions;
 using System.Security.Cryptography.Xml;
 using System.Security.Cryptography.X509Certificates;
-using checkcountrycode;
 using navonline;
 using System.Windows.Markup;
 using System.Runtime.CompilerServices;
@@ -23,8 +22,6 @@ namespace obratia
 {
     public partial class torzsadatok
     {
-        public string ConnString;
-        public webkalmarEntities wkdc;
 
         /// <summary>
         /// NoInlining keeps each of these methods as its own frame in stack traces.

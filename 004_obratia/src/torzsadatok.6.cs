@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using daldalix;
 using obratiacommon;
 using System.Data;
 using System.Data.Entity;
@@ -12,8 +11,6 @@ using System.Windows.Controls;
 using System.Dynamic;
 using System.Data.SqlClient;
 using System.Xml.Linq;
-using SecureBlackbox.XMLSecurity;
-using Ionic.Zip;
 using System.Xml.XPath;
 using System.Runtime.CompilerServices;
 

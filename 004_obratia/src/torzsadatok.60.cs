@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Data;
-using KifejezesKiertekeloLib;
 using System.Xml.XPath;
 
 namespace obratia

@@ -3,16 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 
-using OBRATIA;
 using System.ComponentModel;
 using System.Security.Cryptography;
 using System.Xml.Xsl;
 using obratiacommon;
-using SecureBlackbox.XmlSecurity;
-using SecureBlackbox.Zip;
 using obratia.ProgressDialog;
-using SecureBlackbox.Cadestools;
-using SecureBlackbox;
 using System.IO.Compression;
 using System.Xml.Serialization;
 using static System.Collections.Specialized.BitVector32;

@@ -1,6 +1,3 @@
-using Kalmar_network;
-using KeyTesterSch;
-using Spire.Xls;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -11,10 +8,8 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
-using obratia.ESL;
 using obratia.ProgressDialog;
 using obratiacommon;
-using obratiacountrycodes;
 using static obratia.prgvar;
 
 namespace obratia

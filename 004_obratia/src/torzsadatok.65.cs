@@ -5,7 +5,6 @@ using obratia.ProgressDialog;
 using System.Windows;
 using System.Windows.Controls;
 using System.Data.Entity;
-using vsnavonline;
 using System.IO.Compression;
 using System.IO.Packaging;
 using System.Xml.Serialization;

@@ -1,13 +1,9 @@
-using EgyediParameterezesMetodusok;
-using navonline;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity.Infrastructure;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
-using checkcountrycode;
-using CompanyInformationservices;
 using System.Xml;
 using obratiacommon;
 

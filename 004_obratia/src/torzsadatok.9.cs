@@ -18,30 +18,13 @@ using System.Windows.Markup;
 using System.Xml;
 using System.Xml.Serialization;
 using WordsMatching;
-using CommonTomb;
-using vs_masdi_connect;
-using daldalix;
-using navservice;
-using vsKonyv;
 using navxml;
-using vcfz;
 using System.Security;
 using System.Xml.Schema;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using Xceed.Wpf.Toolkit;
-using vsBELSO;
-using Microsoft.SqlServer.Management.Smo;
-using System.ServiceProcess;
-using kalmarTwinAPI;
-using vs_masdi_sqlite;
-using vsKonyv2017;
-using Spire.Pdf;
-using Spire.Pdf.Graphics;
 using System.Drawing.Imaging;
 using ixsabex;
-using SecureBlackbox.UI;
-using vsbox;
 
 #endregion
 

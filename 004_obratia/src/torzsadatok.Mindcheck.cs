@@ -1,4 +1,3 @@
-using daldalix;
 using navonline;
 using System;
 using System.Collections.Generic;
@@ -6,9 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text.RegularExpressions;
 using vs.Properties;
-using vs.ViewModels;
 using obratiacommon;
-using obratiadotnet;
 
 namespace obratia
 {

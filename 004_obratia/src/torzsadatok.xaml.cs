@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using AlapAdatok;
-using daldalix;
 
 namespace obratia
     {

@@ -39,7 +39,7 @@ namespace obratia
                 Tavnyomtatasparameter _navNyomtatasParam = GetTavnyomtatasparameter(wkdc);
                 // Unless an exception occurs, the method returns this read result, even though the
                 // XML is built either way.
-                ret = Bizonylatkiolvas(ref _bizinvoice, 0, ev, biztipid, bszam, true, false);
+                ret = Bizonylatkiolvas(wkdc, ref _bizinvoice, 0, ev, biztipid, bszam, true, false);
 
                 string altparxml = GetAltparxml();
 

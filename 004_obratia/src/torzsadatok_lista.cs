@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using obratia.ProgressDialog;
 using obratiacommon;
-using SpireHelper;
-using Spire.Pdf.Grid;
 
 // VevoSzallitolistameghivas itt
 namespace obratia
@@ -614,7 +612,7 @@ namespace obratia
                             }
 
 
-                            osszesenadd(master1.devizanem, vevomegj2, ref osszesen);
+                            Osszesenadd(master1.devizanem, Convert.ToDouble(vevomegj2), ref osszesen);
 
                         }
                         #endregion

@@ -1,20 +1,14 @@
 using System;
 using System.Windows;
-using ProductSale;
 using System.Data.Entity;
 using System.Security.Cryptography;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data.Common;
 using System.Windows.Forms;
-using Ionic.Zip;
-using adatert;
 using System.Data.SqlClient;
 using System.ServiceModel;
 using System.Data;
-using scsvc;
-using navService_;
-using scctrl;
 using System.Runtime.CompilerServices;
 using obratiacommon;
 

@@ -252,14 +252,14 @@ namespace obratia
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void tkod_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (!(sender as TextBox).IsReadOnly)
+            if (!(sender as System.Windows.Controls.TextBox).IsReadOnly)
             {
                 short Column = 1;
                 if (sender == this.tnev)
                 {
                     Column = 2;
                 }
-                this.FindStringGrid((sender as TextBox).Text, Column, this.dgCikkItems);
+                this.FindStringGrid((sender as System.Windows.Controls.TextBox).Text, Column, this.dgCikkItems);
                 if (sender == this.tkod)
                 {
                     // Name search is allowed only while the code field is empty, and never while
@@ -280,7 +280,7 @@ namespace obratia
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void tb_name_KeyDown(object sender, KeyEventArgs e)
         {
-            if (!(sender as TextBox).IsReadOnly)
+            if (!(sender as System.Windows.Controls.TextBox).IsReadOnly)
             {
                 int num = 5;
                 // Assumes ItemsSource is a List of CikkDisplayRogziteshez; any other source makes
@@ -348,7 +348,7 @@ namespace obratia
                 }
                 else
                 {
-                    (sender as TextBox).Focus();
+                    (sender as System.Windows.Controls.TextBox).Focus();
                 }
             }
         }
@@ -495,7 +495,7 @@ namespace obratia
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void bszamstrkeres_TextChanged(object sender, TextChangedEventArgs e)
         {
-            this.FindStringGridBetolt((sender as TextBox).Text, 1, this.dgbetoltItems);
+            this.FindStringGridBetolt((sender as System.Windows.Controls.TextBox).Text, 1, this.dgbetoltItems);
         }
 
         /// <summary>
