@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace obratiacommon
 {
-    public static class StringExtensions
+    public static partial class StringExtensions
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static String SafeSubstring(this string text, int start, int length)

@@ -18,7 +18,7 @@ namespace obratiacommon
     using System.Xml.Linq;
     using FontStyle = System.Drawing.FontStyle;
 
-    public static class strproc
+    public static partial class strproc
     {
         // Methods
         [MethodImpl(MethodImplOptions.NoInlining)]
