@@ -109,7 +109,7 @@ namespace obratia
     {
       var tagparser = new NetTemplate.TxtTemplateParser();
 
-      tagparser.AddTag(new NetTemplate.TemplateTag("CEGNEV", daldalix.prgvar.Regisztracio.Reg_ceg));
+      tagparser.AddTag(new NetTemplate.TemplateTag("CEGNEV", prgvar.Regisztracio.Reg_ceg));
       // Missing address parts become a space and only the ends are trimmed, so a gap inside the
       // address leaves several spaces in a row.
       var _cim = ((par.szamlazasiadatok.telepules ?? " ") + " " + (par.szamlazasiadatok.utca ?? " ") + " " + (par.szamlazasiadatok.kozterjell ?? " ") + " " + (par.szamlazasiadatok.hazszam ?? " ") + " " + (par.szamlazasiadatok.epulet ?? " ") + " " + (par.szamlazasiadatok.lepcsohaz ?? " ") + " " + (par.szamlazasiadatok.emelet ?? " ") + " " + (par.szamlazasiadatok.ajto ?? " ")).Trim();
@@ -206,8 +206,8 @@ namespace obratia
         var pdfr = new TPDFReport(obratiacommon.strproc.PdfDllPath(), false);
 
         pdfr.fname = par.pdffilename;
-        pdfr.cegnev = daldalix.prgvar.Cegnyitasbolcegadat.Nev;
-        pdfr.regfelh = daldalix.prgvar.Regisztracio.Reg_ceg;
+        pdfr.cegnev = prgvar.Cegnyitasbolcegadat.Nev;
+        pdfr.regfelh = prgvar.Regisztracio.Reg_ceg;
 
         pdfr.PRGNEV = obratia.torzsadatok.PRGNEV;
         pdfr.PRGVER = obratia.torzsadatok.PRGVER;

@@ -43,7 +43,18 @@ namespace obratia
 		texFloat,
 		texString,
 		texBoolean,
-		texDateTime
+		texDateTime,
+		texDate,
+		numeric,
+		numString,
+		integer,
+		String,
+		Text,
+		tsubmissionformat,
+		// Flags added to a cell state: a row starting a group, bold and centred text.
+		startgroup = 0x100,
+		bold = 0x200,
+		centralt = 0x400
 	}
 	public delegate void TwainEventHandler(WpfTwain sender);
 	public delegate void TwainTransferReadyHandler(WpfTwain sender, List<ImageSource> imageSources);
