@@ -8,8 +8,6 @@ namespace obratia
     using System.Data.SqlClient;
     using System.Data;
     using System.Security.Cryptography.X509Certificates;
-    using Microsoft.SqlServer.Management.Smo;
-    using Microsoft.SqlServer.Management.Common;
     using vcc = obratiacommon;
 
     public partial class torzsadatok

@@ -11,9 +11,6 @@ namespace obratia
     using System.Threading;
     using System.Runtime.CompilerServices;
     using obratiacommon;
-    using sz=daldalix.hujungol;
-    using m = daldalix.hunmlib;
-	using SecureBlackbox;
 
     public partial class torzsadatok
     {
