@@ -11,9 +11,6 @@ namespace obratia
     using System.Threading;
     using System.Runtime.CompilerServices;
     using obratiacommon;
-    using sz=daldalix.hujungol;
-    using m = daldalix.hunmlib;
-	using SecureBlackbox;
 
     public partial class torzsadatok
     {
@@ -665,7 +662,7 @@ namespace obratia
 							{
 								if (ea.b && ea.id!=5)
 								{
-									c=m2nev(ea.id,re).Replace("\r\n"," ");
+									c=Mezostrir(ea.id,re).Replace("\r\n"," ");
 									if (ea.id==2) 
 									{
 										c=c.TooCut(20);
