@@ -17,5 +17,9 @@ namespace obratia
         public string fbontleiras { get; set; }
 
         public System.Nullable<short> felbaktiv { get; set; }
+
+        public int felbtipid { get; set; }
+
+        public int felbiroid { get; set; }
     }
 }

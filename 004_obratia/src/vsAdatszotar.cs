@@ -1,12 +1,6 @@
-using daldalix.DataModell;
 using System;
 using System.Data.SqlClient;
-using daldalix.DB;
 using System.Windows;
-using daldalix.OsszesEvesLezaras;
-using daldalix.ErkeztetoKonyv;
-using daldalix.Penztar;
-using daldalix.TamogatottPTGKod;
 
 namespace obratia
 {

@@ -48,13 +48,12 @@ namespace obratia
         }
 
         /// <summary>
-        /// The context is meant to be built from an existing model and its mapping, not from
-        /// code-first conventions. Reaching this method means the connection string did not supply
-        /// that model metadata, and the exception stops EF from inventing a schema.
+        /// The model is built from the entity classes over the existing database (see
+        /// ModellBeallit); no initializer runs, so EF never creates or changes the schema.
         /// </summary>
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
+            ModellBeallit(modelBuilder);
         }
     
         private DbSet<afabontas> afabontas1;
@@ -195,7 +194,7 @@ namespace obratia
         private DbSet<krusernaplo> krusernaplo1;
         private DbSet<kvtdarctet> kvtdarctet1;
         private DbSet<kvtdcikk> kvtdcikk1;
-        private DbSet<kvtdtorzs> kvtdtorzs1;
+        private DbSet<ProductMaster> kvtdtorzs1;
         private DbSet<leltar> leltar1;
         private DbSet<leltartetel> leltartetel1;
         private DbSet<listaparam> listaparam1;
