@@ -23,6 +23,12 @@ namespace obratia.webstore {
         
         /// <remarks/>
         N,
+        
+        /// <remarks/>
+        szf,
+        
+        /// <remarks/>
+        szj,
     }
     
     /// <remarks/>
@@ -36,6 +42,12 @@ namespace obratia.webstore {
         
         /// <remarks/>
         N,
+        
+        /// <remarks/>
+        igen,
+        
+        /// <remarks/>
+        nem,
     }
     
     /// <remarks/>
@@ -68,6 +80,9 @@ namespace obratia.webstore {
         
         /// <remarks/>
         harmadik,
+        
+        /// <remarks/>
+        nincsen,
     }
     
     /// <remarks/>
