@@ -7,6 +7,13 @@ namespace obratia
 	{
 		public string valt_nev { get; set; }
 		public string valt_label { get; set; }
+
+		// Hidden string: not decoded. The SQL texts stand in a coded table that is not in the
+		// repository; the code is handed back as text.
+		public static string Sqs(int kod)
+		{
+			return kod.ToString();
+		}
 	}
 	public class idoszakwidthparams
 	{
