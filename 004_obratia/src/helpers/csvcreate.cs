@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace obratia
+{
+    /// <summary>
+    /// Builds a list as CSV: cells of the current row are set by column index, Write adds the
+    /// row, Save writes the file (UTF-8 with BOM, ';' separated, as Excel opens it).
+    /// </summary>
+    public class csvcreate : IDisposable
+    {
+        public int Listakod;
+        // The writer always makes CSV.
+        public bool csv = true;
+        public string Elvalaszto = ";";
+        private string fnev;
+        private readonly SortedDictionary<int, string> aktsor = new SortedDictionary<int, string>();
+        private bool csoportkezd;
+        private readonly List<SortedDictionary<int, string>> sorok = new List<SortedDictionary<int, string>>();
+
+        public csvcreate()
+        {
+        }
+
+        public csvcreate(string[] fejlec, string elvalaszto)
+        {
+            Elvalaszto = elvalaszto;
+            for (int i = 0; i < fejlec.Length; i++) Cellamodi(i, fejlec[i], csvCellState.texString);
+            Write(true);
+            clearrow();
+        }
+
+        // The file's name; unless set, a file of the list code in the temp folder.
+        public string filename
+        {
+            get { return fnev ?? (fnev = Path.Combine(Path.GetTempPath(), "lista" + Listakod.ToString() + ".csv")); }
+            set { fnev = value; }
+        }
+
+        public void Cellamodi(int idx, string ertek, csvCellState allapot)
+        {
+            if ((allapot & csvCellState.startgroup) != 0) csoportkezd = true;
+            aktsor[idx] = Cellaszoveg(ertek, (csvCellState)((int)allapot & 0xFF));
+        }
+
+        public void Cella(int idx, string ertek)
+        {
+            Cellamodi(idx, ertek, csvCellState.texString);
+        }
+
+        public void Fcella(int idx, double ertek, string format)
+        {
+            Cellamodi(idx, ertek.ToString(format), csvCellState.texFloat);
+        }
+
+        public void CellAdd(ref int idx, string ertek, csvCellState allapot)
+        {
+            Cellamodi(idx++, ertek, allapot);
+        }
+
+        public void SetValueT(int idx, string ertek)
+        {
+            Cellamodi(idx, ertek, csvCellState.texString);
+        }
+
+        public void SetValue(int idx, object ertek)
+        {
+            if (ertek == null || ertek == DBNull.Value) Cellamodi(idx, "", csvCellState.texNotUsed);
+            else if (ertek is string) Cellamodi(idx, (string)ertek, csvCellState.texString);
+            else if (ertek is DateTime) Cellamodi(idx, ((DateTime)ertek).ToString("yyyy.MM.dd"), csvCellState.texDate);
+            else Cellamodi(idx, Convert.ToString(ertek, CultureInfo.CurrentCulture), csvCellState.texFloat);
+        }
+
+        // A formula cell of an already written row (row and column counted from 1).
+        public void writesumformula(int sor, int oszlop, string formula)
+        {
+            while (sorok.Count < sor) sorok.Add(new SortedDictionary<int, string>());
+            sorok[sor - 1][oszlop] = Cellaszoveg("=" + formula, csvCellState.texFloat);
+        }
+
+        // Adds the current row; the cells stay until clearrow/NewRow. A header row is written
+        // the same way: CSV has no formatting.
+        public void Write(bool fejlec)
+        {
+            if (csoportkezd && sorok.Count > 0) sorok.Add(new SortedDictionary<int, string>());
+            csoportkezd = false;
+            sorok.Add(new SortedDictionary<int, string>(aktsor));
+        }
+
+        public void Write()
+        {
+            Write(false);
+        }
+
+        public void Writeempty()
+        {
+            sorok.Add(new SortedDictionary<int, string>());
+        }
+
+        public void NewRow()
+        {
+            clearrow();
+        }
+
+        public void clearrow()
+        {
+            aktsor.Clear();
+            csoportkezd = false;
+        }
+
+        private string Szoveg()
+        {
+            int min = sorok.Where(s => s.Count > 0).Select(s => s.Keys.First()).DefaultIfEmpty(0).Min();
+            StringBuilder sb = new StringBuilder();
+            foreach (SortedDictionary<int, string> s in sorok)
+            {
+                if (s.Count > 0)
+                {
+                    int max = s.Keys.Last();
+                    string v;
+                    sb.Append(string.Join(Elvalaszto, Enumerable.Range(min, max - min + 1).Select(i => s.TryGetValue(i, out v) ? v : "")));
+                }
+                sb.Append("\r\n");
+            }
+            return sb.ToString();
+        }
+
+        public void Save()
+        {
+            string dir = Path.GetDirectoryName(filename);
+            if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
+            File.WriteAllText(filename, Szoveg(), new UTF8Encoding(true));
+        }
+
+        public void Dispose()
+        {
+            sorok.Clear();
+            aktsor.Clear();
+        }
+
+        private string Cellaszoveg(string ertek, csvCellState allapot)
+        {
+            if (ertek == null || allapot == csvCellState.texNotUsed) return "";
+            if (allapot == csvCellState.numString) return "=\"" + ertek.Replace("\"", "\"\"") + "\"";
+            bool idezni = ertek.IndexOf(Elvalaszto, StringComparison.Ordinal) >= 0 || ertek.IndexOfAny(new[] { '"', '\r', '\n' }) >= 0;
+            return idezni ? "\"" + ertek.Replace("\"", "\"\"") + "\"" : ertek;
+        }
+    }
+}

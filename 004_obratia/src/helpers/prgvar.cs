@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Windows;
+
+namespace obratia
+{
+    /// <summary>
+    /// Program state and settings: the logged-in user, the company opened, connection strings,
+    /// folders and the settings read from the settings XML at login.
+    /// </summary>
+    public static class prgvar
+    {
+        public static string programnev = "obratia";
+        public static string prgver = "1.0";
+        public static DateTime verdate = new DateTime(2021, 5, 20);
+        public static int Regkod;
+        // Registration data; read by the startup from the registration file.
+        public static ixsabex.regread Regisztracio = new ixsabex.regread();
+        // Printed on documents of an unregistered copy instead of the registered company.
+        public static string demonev = "DEMO";
+        public static bool Junior;
+        public static bool Tavszamlalehet;
+
+        public static kruser Aktuseradat = new kruser();
+        public static List<UserJog> Userjogok = new List<UserJog>();
+        public static string Altparam = string.Empty;
+        public static cegadat Cegnyitasbolcegadat = new cegadat();
+        public static string ConnectionString = string.Empty;
+        public static string EFConnectionString = string.Empty;
+        public static int aktev = DateTime.Today.Year;
+
+        public static string PdfDir = AbsPath() + @"pdf\";
+        public static string PdfListDir = AbsPath() + @"pdflista\";
+        public static string ExcelDir = AbsPath() + @"excel\";
+        public static string DokDirCeg = AbsPath() + @"dok\";
+
+        // Settings from the settings XML (torzsadatok.prgvar_altpar_feltolt).
+        public static string dbformat = "N2";
+        public static string stringdbformat = "{0:N2}";
+        public static string numformat = "{0:N2}";
+        public static bool[] milyenkeszlet = new bool[4];
+        public static short felkegysegar_szallito;
+        public static short keszletminuszrafut;
+        public static DateTime utolsozarasdatuma = DateTime.MinValue;
+        public static bool felbontasnetto;
+        public static bool felbontprojekt;
+        public static bool felbontkoltsegnem;
+        public static bool felbontkoltseghely;
+        public static bool kvtdvan;
+        public static string vonalkodfont = "ean13";
+
+        // Data of the software sent to NAV online invoicing.
+        public static string NavsoftwareId = string.Empty;
+        public static string NavsoftwareName = programnev;
+        public static string NavsoftwareOperation = "LOCAL_SOFTWARE";
+        public static string NavsoftwareDevName = string.Empty;
+        public static string NavsoftwareDevContact = string.Empty;
+
+        public static Csoportok csoportok = new Csoportok();
+        public static Osztas Oszt = new Osztas();
+        public static Nyelviforras LangRes = new Nyelviforras();
+
+        public class Csoportok
+        {
+            public string alapertelmezettDevTipNev = "HUF";
+        }
+
+        // Progress of a list run: rows done so far and the divisor.
+        public class Osztas
+        {
+            public int eddigi;
+            public int oszto;
+        }
+
+        // The program's language texts; the resource file is not in the repository, so a key
+        // without a text gives the key itself.
+        public class Nyelviforras
+        {
+            public Dictionary<string, string> Szovegek = new Dictionary<string, string>();
+
+            public string GetString(string name)
+            {
+                string s;
+                return Szovegek.TryGetValue(name, out s) ? s : name;
+            }
+        }
+
+        // The program's folder, with a trailing separator.
+        public static string AbsPath()
+        {
+            return AppDomain.CurrentDomain.BaseDirectory;
+        }
+
+        // Hidden string: not decoded. The program keeps its parameter names in a coded table
+        // that is not in the repository; the code is handed back as text.
+        public static string getparnev(int kod)
+        {
+            return kod.ToString();
+        }
+
+        public static string GetNavonlineurl(bool teszt)
+        {
+            return teszt ? "https://api-test.onlineszamla.nav.gov.hu/invoiceService/v3/" : "https://api.onlineszamla.nav.gov.hu/invoiceService/v3/";
+        }
+
+        public static Visibility BooleanToVisibility(bool b)
+        {
+            return b ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        // The file opens in the program the system has for its type.
+        public static void PdfView(string fname, bool nyomtat, int peldany = 1)
+        {
+            Megnyit(fname);
+        }
+
+        public static void CsvView(string fname)
+        {
+            Megnyit(fname);
+        }
+
+        public static void ImageView(string fname)
+        {
+            Megnyit(fname);
+        }
+
+        private static void Megnyit(string fname)
+        {
+            if (string.IsNullOrEmpty(fname) || !File.Exists(fname)) return;
+            Process.Start(new ProcessStartInfo(fname) { UseShellExecute = true });
+        }
+    }
+}
