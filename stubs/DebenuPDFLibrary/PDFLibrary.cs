@@ -24,7 +24,7 @@ namespace DebenuPDFLibraryDLL1014
         private readonly List<XImage> images = new List<XImage>();
         private int docid, pageno = 1, fontid, imageid, align;
         private double unit = 1, textsize = 12, linewidth = 1;
-        private XColor textcolor = XColors.Black, linecolor = XColors.Black;
+        private XColor textcolor = XColors.Black, linecolor = XColors.Black, fillcolor = XColors.Black;
         private double alpha = 1;
         private XGraphics gfx;
         private XFont font;
@@ -102,6 +102,15 @@ namespace DebenuPDFLibraryDLL1014
             if (!Enum.TryParse(n, true, out ps)) return 0;
             EndGraphics();
             Page.Size = ps;
+            return 1;
+        }
+
+        /// <summary>Width and height of the current page in the measurement units.</summary>
+        public int SetPageDimensions(double width, double height)
+        {
+            EndGraphics();
+            Page.Width = XUnit.FromPoint(width * unit);
+            Page.Height = XUnit.FromPoint(height * unit);
             return 1;
         }
 
@@ -254,6 +263,14 @@ namespace DebenuPDFLibraryDLL1014
             return 1;
         }
 
+        /// <summary>Wrapped text in the box whose top left corner is (left, top); options 1 middle, 2 top, 3 bottom (vertical).</summary>
+        public int DrawTextBox(double left, double top, double width, double height, string s, int options)
+        {
+            double th = GetWrappedTextHeight(width, s);
+            double t = options == 1 ? top - (height - th) / 2 : options == 3 ? top - height + th : top;
+            return DrawWrappedText(left, t, width, s);
+        }
+
         public double GetHTMLTextHeight(double width, string s) { return GetWrappedTextHeight(width, Plain(s)); }
 
         private static string Plain(string s)
@@ -292,6 +309,16 @@ namespace DebenuPDFLibraryDLL1014
 
         public int SetLineColor(double r, double g, double b) { linecolor = XColor.FromArgb((int)(r * 255), (int)(g * 255), (int)(b * 255)); return 1; }
         public int SetLineWidth(double w) { linewidth = w; return 1; }
+        public int SetFillColor(double r, double g, double b) { fillcolor = XColor.FromArgb((int)(r * 255), (int)(g * 255), (int)(b * 255)); return 1; }
+
+        /// <summary>(left, top) is the top left corner; options 0 outline, 1 fill, 2 fill and outline.</summary>
+        public int DrawBox(double left, double top, double width, double height, int options)
+        {
+            XPen pen = options == 1 ? null : new XPen(XColor.FromArgb((int)(alpha * 255), linecolor), linewidth * unit);
+            XBrush brush = options == 0 ? null : new XSolidBrush(XColor.FromArgb((int)(alpha * 255), fillcolor));
+            G.DrawRectangle(pen, brush, left * unit, Y(top), width * unit, height * unit);
+            return 1;
+        }
 
         public int DrawLine(double x1, double y1, double x2, double y2)
         {
