@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Xml;
+using System.Xml.Linq;
+using System.Xml.Serialization;
+using navonline;
+using navonline30;
+using Org.BouncyCastle.Crypto.Digests;
+using Xunit;
+
+namespace obratia.Tests.obratia
+{
+    public class NavOnlineTests
+    {
+        static readonly XNamespace Common = "http://schemas.nav.gov.hu/NTCA/1.0/common";
+        static readonly XNamespace Api = "http://schemas.nav.gov.hu/OSA/3.0/api";
+        static readonly XNamespace Data = "http://schemas.nav.gov.hu/OSA/3.0/data";
+        static readonly XNamespace Base = "http://schemas.nav.gov.hu/OSA/3.0/base";
+
+        static string Sha3(string s)
+        {
+            var d = new Sha3Digest(512);
+            byte[] b = Encoding.UTF8.GetBytes(s);
+            d.BlockUpdate(b, 0, b.Length);
+            byte[] o = new byte[64];
+            d.DoFinal(o, 0);
+            return string.Concat(o.Select(x => x.ToString("X2")));
+        }
+
+        [Fact]
+        public void ManageInvoiceRequestIsSignedPerV30Spec()
+        {
+            // Nothing listens on port 1: the post fails, the signed request is kept.
+            var c = new onlineinvoice { baseurl = "http://127.0.0.1:1/", username = "user", password = "secret", key = "sign-key-0123456", keyexch = "exch-key-0123456", taxnumber = "11111111", token = "tok" };
+            string b64 = onlineinvoice.Base64Encode("<InvoiceData/>");
+            Assert.False(c.PostInvoice(b64, 2));
+            Assert.NotNull(c.LastError);
+
+            XElement r = XDocument.Parse(c.request).Root;
+            Assert.Equal(Api + "ManageInvoiceRequest", r.Name);
+            string requestId = (string)r.Element(Common + "header").Element(Common + "requestId");
+            string ts = new string(((string)r.Element(Common + "header").Element(Common + "timestamp")).Where(char.IsDigit).Take(14).ToArray());
+            XElement user = r.Element(Common + "user");
+            string expected = Sha3(requestId + ts + "sign-key-0123456" + Sha3("STORNO" + b64));
+            Assert.Equal(expected, (string)user.Element(Common + "requestSignature"));
+            string pwd = string.Concat(SHA512.Create().ComputeHash(Encoding.UTF8.GetBytes("secret")).Select(x => x.ToString("X2")));
+            Assert.Equal(pwd, (string)user.Element(Common + "passwordHash"));
+            Assert.Equal("STORNO", (string)r.Descendants(Api + "invoiceOperation").Last());
+        }
+
+        [Fact]
+        public void TaxNumberCheckDigit()
+        {
+            Assert.True(onlineinvoice.TaxNumberCDVCheck("12345676-2-41"));
+            Assert.False(onlineinvoice.TaxNumberCDVCheck("12345678-2-41"));
+            Assert.False(onlineinvoice.TaxNumberCDVCheck(""));
+        }
+
+        [Fact]
+        public void InvoiceDataSerializesInV30Namespaces()
+        {
+            var tax = new CustomerTaxNumberType { taxpayerId = "12345676", groupMemberTaxNumber = new TaxNumberType { taxpayerId = "11111111" } };
+            var head = new InvoiceHeadType
+            {
+                supplierInfo = new SupplierInfoType { supplierTaxNumber = new TaxNumberType { taxpayerId = "11111111" }, supplierAddress = new AddressType { Item = new DetailedAddressType { city = "Budapest" } } },
+                customerInfo = new CustomerInfoType { customerVatData = new CustomerVatDataType { Item = tax, ItemElementName = ItemChoiceType.customerTaxNumber } },
+                invoiceDetail = new InvoiceDetailType(),
+            };
+            var line = new LineType { lineNumber = "1", Item = new LineAmountsNormalType { lineVatRate = new VatRateType() } };
+            new onlineinvoice().Getvatratetype(((LineAmountsNormalType)line.Item).lineVatRate, "", 0, 27, null);
+            var data = new InvoiceData
+            {
+                invoiceNumber = "A1",
+                invoiceIssueDate = new DateTime(2024, 5, 6),
+                invoiceMain = new InvoiceMainType { Items = new[] { new InvoiceType { invoiceHead = head, invoiceLines = new LinesType { line = new[] { line } } } } },
+            };
+            // As CreateNavOnlineXml30 writes it.
+            var ser = new XmlSerializer(typeof(InvoiceData), "http://online-szamla.nav.gov.hu/api/v1/invoice/base");
+            string xml;
+            using (var output = new global::navxml.StringWriterUtf8())
+            using (XmlWriter writer = XmlWriter.Create(output))
+            {
+                ser.Serialize(writer, data);
+                writer.Flush();
+                xml = new onlineinvoice().clearxsi(output.ToString());
+            }
+            Assert.DoesNotContain("XMLSchema-instance", xml);
+            XElement root = XDocument.Parse(xml).Root;
+            Assert.Equal(Data + "InvoiceData", root.Name);
+            Assert.Equal("2024-05-06", (string)root.Element(Data + "invoiceIssueDate"));
+            XElement h = root.Element(Data + "invoiceMain").Element(Data + "invoice").Element(Data + "invoiceHead");
+            XElement supplier = h.Element(Data + "supplierInfo");
+            Assert.Equal("11111111", (string)supplier.Element(Data + "supplierTaxNumber").Element(Base + "taxpayerId"));
+            Assert.Equal("Budapest", (string)supplier.Element(Data + "supplierAddress").Element(Base + "detailedAddress").Element(Base + "city"));
+            XElement ctn = h.Element(Data + "customerInfo").Element(Data + "customerVatData").Element(Data + "customerTaxNumber");
+            Assert.Equal("12345676", (string)ctn.Element(Base + "taxpayerId"));
+            Assert.Equal("11111111", (string)ctn.Element(Data + "groupMemberTaxNumber").Element(Base + "taxpayerId"));
+            Assert.Equal(0.27M, (decimal)root.Descendants(Data + "vatPercentage").Single());
+        }
+    }
+}
