@@ -52,6 +52,39 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void InvoiceSentAndItsStatusReadAgainstStandIn()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/invoiceService/v3/";
+            probe.Stop();
+            var server = new StandIn.NavOnlineServer();
+            server.AddUser("user", "secret", "11111111", "sign-key-0123456", "exch-key-0123456");
+            server.Start(url);
+            try
+            {
+                // As torzsadatok.Navonlinepost sends it and Navonlineszamlastatuszlekerdez reads it.
+                var c = new onlineinvoice { baseurl = url, username = "user", password = "secret", key = "sign-key-0123456", keyexch = "exch-key-0123456", taxnumber = "11111111", softwareId = "HU11111111-0000001", softwareOperation = "LOCAL_SOFTWARE" };
+                Assert.True(c.GetToken(), c.LastError);
+                Assert.False(string.IsNullOrWhiteSpace(c.token));
+                var ser = new XmlSerializer(typeof(InvoiceData));
+                var sw = new StringWriter();
+                ser.Serialize(sw, new InvoiceData { invoiceNumber = "A1", invoiceMain = new InvoiceMainType() });
+                Assert.True(c.PostInvoice(onlineinvoice.Base64Encode(sw.ToString()), 0), c.LastError);
+                Assert.True(c.GetStatus(c.InvResponse.transactionId), c.LastError);
+                Assert.Equal("VALID", c.StatusResponse.processingResults.processingResult.invoiceStatus);
+
+                // The token is used up: a second post is refused with NAV's error result.
+                Assert.False(c.PostInvoice(onlineinvoice.Base64Encode(sw.ToString()), 0));
+                Assert.Equal("INVALID_EXCHANGE_TOKEN", c.ErrorResponse.result.errorCode);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void TaxNumberCheckDigit()
         {
             Assert.True(onlineinvoice.TaxNumberCDVCheck("12345676-2-41"));

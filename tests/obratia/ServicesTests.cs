@@ -17,7 +17,7 @@ using Xunit;
 namespace obratia.Tests.obratia
 {
     // The program's service clients against the local stand-ins of stubs/ on 127.0.0.1. The NAV
-    // Online 3.0 client (navonline.onlineinvoice) is not written yet, so NavOnlineServer has no test.
+    // Online 3.0 client's test against NavOnlineServer is in NavOnlineTests.
     public class ServicesTests
     {
         static string FreePrefix()

@@ -266,7 +266,7 @@ namespace navonline
                 XDocument doc = XDocument.Parse(response);
                 XElement result = doc.Root.Element(Common + "result");
                 if (doc.Root.Name == Api + typeof(T).Name && (string)result?.Element(Common + "funcCode") == "OK")
-                    return (T)new XmlSerializer(typeof(T)).Deserialize(doc.CreateReader());
+                    return (T)new XmlSerializer(typeof(T)).Deserialize(new StringReader(response));
                 if (result != null)
                 {
                     ErrorResponse = new navonline30.GeneralErrorResponse();
