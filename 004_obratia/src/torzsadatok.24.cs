@@ -526,4 +526,22 @@ namespace obratia
             }
         }
     }
+
+    /// <summary>
+    /// Environmental product fee (KVTD) texts.
+    /// </summary>
+    public static class kvtdtools
+    {
+        /// <summary>
+        /// The fee components of a line's product that are valid on the VAT fulfilment date: @p0
+        /// is that date, @p1 the product id. The same components as the line note of
+        /// kvtdtetelstring shows, so what is stored matches what is printed.
+        /// </summary>
+        public static string KvtdTetelcsiraTetelFJM(tbizadat badat, tteteladat adat)
+        {
+            return "select t.tnev, k.kvtdtorzskod, k.kvtdtorzsmegyseg, k.kvtdtorzsegysegar, tk.mennyiseg "
+                + "from termekkvtd tk inner join kvtdtorzs k on k.kvtdtorzsid = tk.kvtdtorzsid inner join termek t on t.termekid = tk.termekid "
+                + "where k.ervkezdet <= @p0 and (k.ervvege is null or k.ervvege >= @p0) and tk.termekid = @p1";
+        }
+    }
 }

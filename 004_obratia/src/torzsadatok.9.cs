@@ -25,6 +25,7 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Drawing.Imaging;
 using ixsabex;
+using obratia.Properties;
 
 #endregion
 

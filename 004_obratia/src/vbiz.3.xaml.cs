@@ -16,8 +16,6 @@ using System.Windows.Media.Animation;
 using System.Runtime.CompilerServices;
 using obratiacommon;
 using checkcountrycode;
-using SecureBlackbox;
-using SecureBlackbox.XMLSecurity;
 using daldalix;
 using WelnotraInit;
 

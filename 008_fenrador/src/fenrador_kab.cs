@@ -13,8 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using alcoholexcise;
-using daldalix;
-using kalmardotnet;
 using obratia.ProgressDialog;
 using obratia;
 using obratiacommon;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using kalmardotnet;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Data.SqlClient;

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using daldalix;
-using daldalix.DbManager;
 using obratia;
 
 namespace stockmargin

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using vsplugin;
 using obratia;
 using fenrador.Properties;
 using obratiacommon;

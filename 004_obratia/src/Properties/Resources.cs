@@ -1,0 +1,21 @@
+namespace obratia.Properties
+{
+    /// <summary>
+    /// The program's string table.
+    /// </summary>
+    internal static class Resources
+    {
+        /// <summary>Default settings document (krparam.param) when no ev = 0 row exists.</summary>
+        internal const string paramxml = "<profil></profil>";
+
+        /// <summary>Default posting settings document (krparam.feladparam).</summary>
+        internal const string feladparam = "<ktaltform><fokonyviszamok></fokonyviszamok></ktaltform>";
+
+        internal const string wbizmailneccesary = "Az e-számlához meg kell adni a vevő e-mail címét.";
+        internal const string wbizmailneccesary2 = "Az e-számlához meg kell adni a vevő e-számla azonosítóját.";
+        internal const string wbizackognav = "A partner NAV szerinti besorolása miatt erre a partnerre EU-s áfa kód nem adható.";
+        internal const string wbiznavrejected = "A partner adószámát a NAV elutasította.";
+        internal const string wbiznogood = "A partner NAV szerinti besorolása nem felel meg a bizonylat EU-s áfa kódjának.";
+        internal const string wafave18 = "0%-os áfa kulcs csak adómentességi áfa típussal adható.";
+    }
+}
