@@ -288,5 +288,104 @@ namespace obratia
 
 
 
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool EgyBiztipkiolvas(webkalmarEntities wkdcx, int biztipid, ref tbiztipadat adat)
+        {
+            try
+            {
+                // biztipid 0 after the call means no document type with that id was found.
+                adat.biztipid = 0;
+                biztip QDV = (from p in wkdcx.biztip where p.biztipid == biztipid select p).FirstOrDefault();
+                if (QDV != null)
+                {
+                    adat.biztipid = QDV.biztipid;
+                    adat.nev = QDV.nev;
+                    adat.besorolas = QDV.besorolas;
+                    adat.iranya = QDV.iranya;
+                    adat.mozog = Convert.ToInt16(QDV.mozog ?? 0);
+                    adat.van = true;
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool EgyBizsorszkiolvas(webkalmarEntities wkdcx, int biztipid, short ev, ref tbizsorszadat adat)
+        {
+            try
+            {
+                // biztipid 0 after the call means the type has no numbering for that year.
+                adat.biztipid = 0;
+                bizsorsz QDV = (from p in wkdcx.bizsorsz where p.biztipid == biztipid && p.ev == ev select p).FirstOrDefault();
+                if (QDV != null)
+                {
+                    adat.ev = QDV.ev;
+                    adat.biztipid = QDV.biztipid;
+                    adat.bszam = QDV.bszam;
+                    adat.felad = QDV.felad;
+                    adat.megj = QDV.megj;
+                    adat.kozlemeny = QDV.kozlemeny;
+                    adat.printdll = QDV.printdll;
+                    adat.peldany = QDV.peldany;
+                    adat.betujel = QDV.betujel;
+                    adat.prevagypost = QDV.prevagypost;
+                    adat.printmetod = QDV.printmetod;
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Every document type with van 1 for those offered for this kind of entry
+        /// (BizRogzBizonylatSelectSqlAllit) and 0 for the rest.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private List<tbiztipadat_regi> SelectSqlAllit(short fajta, bool junior)
+        {
+            List<tbiztipadat> kinalt = BizRogzBizonylatSelectSqlAllit(fajta, junior) ?? new List<tbiztipadat>();
+            List<tbiztipadat_regi> res = new List<tbiztipadat_regi>();
+            foreach (var b in (from p in this.wkdc.biztip orderby p.biztipid select p))
+            {
+                tbiztipadat_regi t = new tbiztipadat_regi();
+                t.biztipid = b.biztipid;
+                t.nev = b.nev;
+                t.besorolas = b.besorolas;
+                t.iranya = b.iranya;
+                t.mozog = Convert.ToInt16(b.mozog ?? 0);
+                t.van = kinalt.Any(k => k.biztipid == b.biztipid) ? 1 : 0;
+                res.Add(t);
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// After a document got number bszam, the numbering of its type and year moves on to the
+        /// next number; a number below the stored one changes nothing.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Bizsorszvisszair(webkalmarEntities wkdcx, short ev, int biztipid, int bszam)
+        {
+            try
+            {
+                bizsorsz b = (from p in wkdcx.bizsorsz where p.biztipid == biztipid && p.ev == ev select p).FirstOrDefault();
+                if (b == null) return false;
+                if (b.bszam <= bszam) b.bszam = bszam + 1;
+                wkdcx.SaveChanges();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
     }
 }

@@ -498,10 +498,7 @@ namespace obratia
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CegadatokXmlbol CegnevRead(int id)
         {
-            CegadatokXmlbol retval = new CegadatokXmlbol();
-
-
-            return retval;
+            return CegnevRead_id(id);
         }
 
 
@@ -510,6 +507,41 @@ namespace obratia
         {
             CegadatokXmlbol retval = new CegadatokXmlbol();
 
+            // The company with this id in App_Data/dbcegek.xml, its connection string split into
+            // parts; an empty record when the file or the company is missing.
+            try
+            {
+                string path = prgvar.AbsPath() + "App_Data/dbcegek.xml";
+                if (!File.Exists(path)) return retval;
+                XmlDocument doc = new XmlDocument();
+                doc.Load(path);
+                foreach (XmlNode node in doc.SelectNodes("/kalmar/cegek/ceg"))
+                {
+                    XmlNode n = node.SelectSingleNode("id");
+                    if (n == null || n.InnerText.Trim() != id.ToString()) continue;
+                    retval.id = id;
+                    n = node.SelectSingleNode("name");
+                    if (n != null) retval.name = n.InnerText;
+                    n = node.SelectSingleNode("CegNev");
+                    if (n != null) retval.Regcegnev = n.InnerText;
+                    n = node.SelectSingleNode("sqlserver");
+                    if (n != null) retval.sqlserver = n.InnerText;
+                    n = node.SelectSingleNode("catalog");
+                    if (n != null) retval.catalog = n.InnerText;
+                    n = node.SelectSingleNode("cegdir");
+                    if (n != null) retval.Cegdir = n.InnerText;
+                    n = node.SelectSingleNode("connectionString");
+                    if (n != null)
+                    {
+                        retval.connectionString = n.InnerText;
+                        ConnectionStringszetszed(ref retval);
+                    }
+                    break;
+                }
+            }
+            catch
+            {
+            }
             return retval;
         }
 

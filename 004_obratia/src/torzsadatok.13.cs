@@ -72,5 +72,183 @@ namespace obratia
 
             return Convert.ToInt32(iresult.Value);
         }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public bool EgyCikkAdatkiolvas(webkalmarEntities wkdcx, int termekid, ref ttermekadat adat)
+        {
+            try
+            {
+                // termekid 0 after the call means no product with that id was found.
+                adat.termekid = 0;
+                termek QDV = (from p in wkdcx.termek where p.termekid == termekid select p).FirstOrDefault();
+                if (QDV != null) TermekAtmasol(QDV, ref adat);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The product as the log (termekn) held it at the given time; termekid stays 0 when the
+        /// log has no row for it, and the caller then reads the master record.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public bool EgyCikkAdatkiolvasNaplobol(webkalmarEntities wkdcx, int termekid, ref ttermekadat adat, DateTime mikor)
+        {
+            adat.termekid = 0;
+            try
+            {
+                termek QDV = wkdcx.Database.SqlQuery<termek>(
+                    "select top 1 * from termekn where termekid = @termekid and modidate <= @mikor order by modidate desc",
+                    new System.Data.SqlClient.SqlParameter("@termekid", termekid), new System.Data.SqlClient.SqlParameter("@mikor", mikor)).FirstOrDefault();
+                if (QDV != null) TermekAtmasol(QDV, ref adat);
+            }
+            catch
+            {
+            }
+            return true;
+        }
+
+        private static void TermekAtmasol(termek QDV, ref ttermekadat adat)
+        {
+            adat.termekid = QDV.termekid;
+            adat.kid1 = QDV.kid1;
+            adat.kid2 = QDV.kid2;
+            adat.nev = QDV.nev;
+            adat.tipus = QDV.tipus;
+            adat.megjelenik = QDV.megjelenik;
+            adat.kifutas = QDV.kifutas;
+            adat.besorolas1 = QDV.besorolas1;
+            adat.besorolas2 = QDV.besorolas2;
+            adat.engpartner = QDV.engpartner;
+            adat.engpartcsoport = QDV.engpartcsoport;
+            adat.engforg = QDV.engforg;
+            adat.megjegyzes = QDV.megjegyzes;
+            adat.leiras = QDV.leiras;
+            adat.afakeybesz = QDV.afakeybesz;
+            adat.afakeyert = QDV.afakeyert;
+            adat.kruserid = QDV.kruserid;
+            adat.param = QDV.param;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public bool EgyKegysegAdatkiolvas(webkalmarEntities wkdcx, int kegysegid, ref tkegysegadat adat)
+        {
+            try
+            {
+                // kegysegid 0 after the call means no unit with that id was found.
+                adat.kegysegid = 0;
+                kegyseg QDV = (from p in wkdcx.kegyseg where p.kegysegid == kegysegid select p).FirstOrDefault();
+                if (QDV != null) KegysegAtmasol(QDV, ref adat);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The unit as the log (kegysegn) held it at the given time; kegysegid stays 0 when the
+        /// log has no row for it.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public bool EgyKegysegAdatkiolvasNaplobol(webkalmarEntities wkdcx, int kegysegid, ref tkegysegadat adat, DateTime mikor)
+        {
+            adat.kegysegid = 0;
+            try
+            {
+                kegyseg QDV = wkdcx.Database.SqlQuery<kegyseg>(
+                    "select top 1 * from kegysegn where kegysegid = @kegysegid and modidate <= @mikor order by modidate desc",
+                    new System.Data.SqlClient.SqlParameter("@kegysegid", kegysegid), new System.Data.SqlClient.SqlParameter("@mikor", mikor)).FirstOrDefault();
+                if (QDV != null) KegysegAtmasol(QDV, ref adat);
+            }
+            catch
+            {
+            }
+            return true;
+        }
+
+        private static void KegysegAtmasol(kegyseg QDV, ref tkegysegadat adat)
+        {
+            adat.termekid = QDV.termekid;
+            adat.kegysegid = QDV.kegysegid;
+            adat.kid1 = QDV.kid1;
+            adat.knev = QDV.knev;
+            adat.alap = QDV.alap;
+            adat.viszony = Convert.ToDouble(QDV.viszony);
+            adat.nettotomeg = Convert.ToDouble(QDV.nettotomeg ?? 0);
+            adat.bruttotomeg = Convert.ToDouble(QDV.bruttotomeg);
+            adat.terfogat = Convert.ToDouble(QDV.terfogat);
+            adat.pack = Convert.ToDouble(QDV.pack);
+            adat.polc = QDV.polc;
+            adat.szortie = QDV.szortie;
+            adat.megjelenik = QDV.megjelenik;
+            adat.szortibiz = QDV.szortibiz;
+            adat.kruserid = QDV.kruserid;
+        }
+
+        /// <summary>
+        /// Net price of the unit in the price type valid on the date, through the store function
+        /// ervenyes_ar; oszlop 0 gives the HUF price, 1 the EUR price. 0 when there is none.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public double ervenyes_ar(webkalmarEntities wkdcx, int kegysegid, int artipid, DateTime datum, int oszlop)
+        {
+            try
+            {
+                decimal? ar = (from p in wkdcx.ervenyes_ar(kegysegid, artipid, datum, (short)oszlop) select p.netto).FirstOrDefault();
+                return Convert.ToDouble(ar ?? 0);
+            }
+            catch
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Saves a changed product price; an unknown row (termekarid 0) is added. With no context
+        /// given a context of its own is used. Returns the termekarid, or -1 on error.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public int TermekarUjModi(termekar adat, webkalmarEntities wkdcx)
+        {
+            webkalmarEntities b = wkdcx ?? new webkalmarEntities(ConnString);
+            try
+            {
+                adat.modidate = DateTime.Now;
+                adat.kruserid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
+                termekar regi = (from p in b.termekar where p.termekarid == adat.termekarid select p).FirstOrDefault();
+                if (regi == null)
+                {
+                    b.termekar.Add(adat);
+                    regi = adat;
+                }
+                else if (!ReferenceEquals(regi, adat))
+                {
+                    // The price form sends only keys and net prices; the validity and warehouse
+                    // of the stored row stay.
+                    regi.artipid = adat.artipid;
+                    regi.kegysegid = adat.kegysegid;
+                    regi.termekid = adat.termekid;
+                    regi.hufarnetto = adat.hufarnetto;
+                    regi.eurarnetto = adat.eurarnetto;
+                    regi.modidate = adat.modidate;
+                    regi.kruserid = adat.kruserid;
+                }
+                b.SaveChanges();
+                return regi.termekarid;
+            }
+            catch
+            {
+                return -1;
+            }
+            finally
+            {
+                if (wkdcx == null) b.Dispose();
+            }
+        }
     }
 }

@@ -333,5 +333,25 @@ namespace obratia
             }
         }
         #endregion Hivarcpenz metodusok
+
+        /// <summary>
+        /// Marks a referenced document as used (valtozas 1) or takes the mark back (-1) by
+        /// changing its felhasznalva counter.
+        /// </summary>
+        private bool Hivarcpenzhasznalttatesz(webkalmarEntities wkdcx, short hivev, int valtozas, int hivbiztipid, int hivbszam)
+        {
+            try
+            {
+                arcpenz a = (from p in wkdcx.arcpenz where p.ev == hivev && p.biztipid == hivbiztipid && p.bszam == hivbszam select p).FirstOrDefault();
+                if (a == null) return false;
+                a.felhasznalva = Convert.ToInt16(Math.Max(0, a.felhasznalva + valtozas));
+                wkdcx.SaveChanges();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
     }
 }

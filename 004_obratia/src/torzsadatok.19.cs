@@ -537,5 +537,62 @@ namespace obratia
         }
         #endregion
                
+
+        // How many documents a year an unregistered copy may save.
+        private const int DemoBizonylatKorlat = 50;
+
+        /// <summary>
+        /// Whether final saving is allowed: a registered copy (registered company name present)
+        /// always may; an unregistered one only while this year's documents are fewer than the
+        /// demo limit.
+        /// </summary>
+        public bool MennyiaBizonylatDemo()
+        {
+            if (!string.IsNullOrWhiteSpace(prgvar.Regisztracio.Reg_ceg)) return true;
+            tbizadat bizadat = new tbizadat();
+            bizadat.fejlec.bizkelt = DateTime.Today;
+            if (!MennyiaBizonylat(wkdc, ref bizadat)) return false;
+            return bizadat.bizonylatsum < DemoBizonylatKorlat;
+        }
+
+        /// <summary>
+        /// Loads the stored VAT breakdown of an archived document into bizadat.afabont.
+        /// </summary>
+        public bool AfabontasKiolvas(webkalmarEntities wkdcx, short ev, int biztipid, int bszam, ref tbizadat bizadat)
+        {
+            try
+            {
+                var querydml = from p in wkdcx.afabontas
+                               where p.ev == ev && p.biztipid == biztipid && p.bszam == bszam
+                               orderby p.afatipid
+                               select p;
+                foreach (var QDV in querydml)
+                {
+                    double devnetto = Convert.ToDouble(QDV.devnetto);
+                    double netto = Convert.ToDouble(QDV.netto);
+                    double arfolyam = devnetto != 0 ? netto / devnetto : 0;
+                    bizadat.afabont.Add(netto, Convert.ToDouble(QDV.afakulcs), devnetto, arfolyam, QDV.afatipid);
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public bool AfabontasInsert(webkalmarEntities wkdcx, afabontas adat)
+        {
+            try
+            {
+                wkdcx.afabontas.Add(adat);
+                wkdcx.SaveChanges();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
     }
 }

@@ -146,5 +146,62 @@ namespace obratia
             // false without checking.
             return Bizonylatkiolvas(null, ref adatir, fiok, (short)bszam, biztipid, bszam, false, false) && Mindcheck(adatir, ref warning, ref error, sid, kimorbej);
         }
+
+        /// <summary>
+        /// Own stock since the last closing: the stock-moving lines of archived documents dated
+        /// from mikortol, incoming ones added and outgoing ones taken off (biztip.iranya).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public double SajatKeszletMennyi(webkalmarEntities _wkdcx, string raktid, int termekid, DateTime mikortol)
+        {
+            webkalmarEntities wkdc = _wkdcx == null ? this.wkdc : _wkdcx;
+            var q = from t in wkdc.arctet
+                    join a in wkdc.arcpenz on new { t.ev, t.biztipid, t.bszam } equals new { a.ev, a.biztipid, a.bszam }
+                    join b in wkdc.biztip on t.biztipid equals b.biztipid
+                    where t.raktid == raktid && t.termekid == termekid && b.mozog == 1 && a.afateljdat >= mikortol
+                    select t.mennyiseg * b.iranya;
+            return Convert.ToDouble(q.Sum(m => (decimal?)m) ?? 0);
+        }
+
+        /// <summary>
+        /// Quantity on outgoing documents still being entered (editing slots), not yet saved.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public double BizaadKeszletMennyi(webkalmarEntities _wkdcx, string raktid, int termekid)
+        {
+            return FiokKeszletMennyi(_wkdcx, raktid, termekid, -1);
+        }
+
+        /// <summary>
+        /// Quantity on incoming documents still being entered (editing slots), not yet saved.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public double BizkapKeszletMennyi(webkalmarEntities _wkdcx, string raktid, int termekid)
+        {
+            return FiokKeszletMennyi(_wkdcx, raktid, termekid, 1);
+        }
+
+        private double FiokKeszletMennyi(webkalmarEntities _wkdcx, string raktid, int termekid, short iranya)
+        {
+            webkalmarEntities wkdc = _wkdcx == null ? this.wkdc : _wkdcx;
+            var q = from t in wkdc.tmp_arctet
+                    join b in wkdc.biztip on t.biztipid equals b.biztipid
+                    where t.raktid == raktid && t.termekid == termekid && b.mozog == 1 && b.iranya == iranya
+                    select t.mennyiseg;
+            return Convert.ToDouble(q.Sum(m => (decimal?)m) ?? 0);
+        }
+
+        /// <summary>
+        /// Quantity reserved on stored lines (lefoglaltmenny).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public double LefoglaltKeszletMennyi(webkalmarEntities _wkdcx, string raktid, int termekid)
+        {
+            webkalmarEntities wkdc = _wkdcx == null ? this.wkdc : _wkdcx;
+            var q = from t in wkdc.arctet
+                    where t.raktid == raktid && t.termekid == termekid
+                    select t.lefoglaltmenny;
+            return Convert.ToDouble(q.Sum(m => (decimal?)m) ?? 0);
+        }
     }
 }

@@ -566,5 +566,44 @@ namespace obratia
             return rpar;
         }
         #endregion "Partnerlista 2013.10.22"
+
+        /// <summary>
+        /// The saved settings of a list for the logged-in user; "&lt;param/&gt;" when none.
+        /// </summary>
+        public string Listaparamload(int listakod)
+        {
+            string s = "<param/>";
+            try
+            {
+                int uid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
+                listaparam lp = (from c in wkdc.listaparam where c.kruserid == uid && c.listakod == listakod select c).FirstOrDefault();
+                if (lp != null && !string.IsNullOrEmpty(lp.param)) s = lp.param;
+            }
+            catch { }
+            return s;
+        }
+
+        /// <summary>
+        /// Stores the settings of a list for the logged-in user, adding the row when missing.
+        /// </summary>
+        public bool Listaparamsave(int listakod, string param)
+        {
+            try
+            {
+                int uid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
+                listaparam lp = (from c in wkdc.listaparam where c.kruserid == uid && c.listakod == listakod select c).FirstOrDefault();
+                if (lp == null)
+                {
+                    lp = new listaparam();
+                    lp.kruserid = uid;
+                    lp.listakod = listakod;
+                    wkdc.listaparam.Add(lp);
+                }
+                lp.param = param;
+                wkdc.SaveChanges();
+                return true;
+            }
+            catch { return false; }
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Data.SqlClient;
 
 namespace obratia
 {
@@ -322,6 +323,203 @@ namespace obratia
 
             return res;
 
+        }
+
+        #endregion
+
+        #region Fizmod, artipus, nyelv, afa
+
+        public List<fizmoddispl> GetAllFizmod()
+        {
+            List<fizmoddispl> res = new List<fizmoddispl>();
+            var querydml =
+                from p in wkdc.fizmod
+                orderby p.fizmodid
+                select p;
+
+            foreach (var QDV in querydml)
+            {
+                fizmoddispl displ = new fizmoddispl();
+                displ.fz = QDV;
+                displ.bnev = QDV.fiznev;
+                // van is set by the callers from their saved settings; a new list offers all.
+                displ.van = 1;
+                res.Add(displ);
+            }
+            return res;
+        }
+
+        public bool EgyFizmodkiolvas(webkalmarEntities wkdcx, int fizmodid, ref tfizmodadat adat)
+        {
+            try
+            {
+                // fizmodid 0 after the call means no payment mode with that id was found.
+                adat.fz = new fizmod();
+                fizmod QDV = (from p in wkdcx.fizmod where p.fizmodid == fizmodid select p).FirstOrDefault();
+                if (QDV != null) adat.fz = QDV;
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public List<artip> GetAllArtipus()
+        {
+            return (from p in wkdc.artip orderby p.artipid select p).ToList();
+        }
+
+        /// <summary>
+        /// Price types a sale may use: price type 4 is the purchase (book) price, so it is left
+        /// out.
+        /// </summary>
+        public List<artip> GetAllArtipusCsakelad()
+        {
+            return (from p in wkdc.artip where p.artipid != 4 orderby p.artipid select p).ToList();
+        }
+
+        /// <summary>
+        /// Price types offered on the entry screen: incoming documents (kimorbej true) may use
+        /// every type, outgoing ones only the sales types.
+        /// </summary>
+        public List<artip> GetAllArtipusSzamlazashoz(bool kimorbej)
+        {
+            return kimorbej ? GetAllArtipus() : GetAllArtipusCsakelad();
+        }
+
+        public bool EgyArtipkiolvas(webkalmarEntities wkdcx, int artipid, ref tartipadat adat)
+        {
+            try
+            {
+                // artipid 0 after the call means no price type with that id was found.
+                adat.artipid = 0;
+                artip QDV = (from p in wkdcx.artip where p.artipid == artipid select p).FirstOrDefault();
+                if (QDV != null)
+                {
+                    adat.artipid = QDV.artipid;
+                    adat.artipnev = QDV.artipnev;
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public List<nyelv> GetAllNyelv()
+        {
+            return (from p in wkdc.nyelv orderby p.nyelvid select p).ToList();
+        }
+
+        /// <summary>
+        /// Foreign text of one item in one language (nyelvszov); mit is the kind of item: 2
+        /// product, 3 unit, 5 document type, 6 payment mode, 7 numbering note, 8 payment note, 9
+        /// VAT line name, 10 VAT type name, 11 price type. Empty when there is none.
+        /// </summary>
+        public string NyelvielemOlvas(webkalmarEntities wkdcx, int nyelvid, int mit, int id)
+        {
+            try
+            {
+                string s = wkdcx.Database.SqlQuery<string>(
+                    "select szoveg from nyelvszov where nyelvid = @nyelvid and tipus = @tipus and azon = @azon",
+                    new SqlParameter("@nyelvid", nyelvid), new SqlParameter("@tipus", mit), new SqlParameter("@azon", id)).FirstOrDefault();
+                return s ?? string.Empty;
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Language code the print DLL uses for the language; empty when none is set.
+        /// </summary>
+        public string GetDllLang(webkalmarEntities wkdcx, int nyelvid)
+        {
+            try
+            {
+                string s = wkdcx.Database.SqlQuery<string>("select dlllang from nyelv where nyelvid = @nyelvid",
+                    new SqlParameter("@nyelvid", nyelvid)).FirstOrDefault();
+                return s ?? string.Empty;
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Print settings of the document type; with an empty printdll the row of the type is
+        /// taken whatever its DLL. param is empty when there is no row.
+        /// </summary>
+        public dllparam GetDllParam(webkalmarEntities wkdcx, string printdll, int biztipid)
+        {
+            dllparam res = new dllparam();
+            res.param = string.Empty;
+            try
+            {
+                string s = wkdcx.Database.SqlQuery<string>(
+                    "select param from dllparam where biztipid = @biztipid and (@printdll = '' or printdll = @printdll)",
+                    new SqlParameter("@biztipid", biztipid), new SqlParameter("@printdll", printdll ?? string.Empty)).FirstOrDefault();
+                if (s != null) res.param = s;
+            }
+            catch
+            {
+            }
+            return res;
+        }
+
+        public List<afatipusok> GetAllAfatipus()
+        {
+            return (from p in wkdc.afatipusok orderby p.afatipusid select p).ToList();
+        }
+
+        public bool EgyAfatipadatkiolvas(webkalmarEntities wkdcx, int afatipid, ref afatip adat)
+        {
+            try
+            {
+                // afatipid 0 after the call means no VAT type with that id was found.
+                adat.afatipid = 0;
+                afatip QDV = (from p in wkdcx.afatip where p.afatipid == afatipid select p).FirstOrDefault();
+                if (QDV != null)
+                {
+                    adat.afatipid = QDV.afatipid;
+                    adat.afa = QDV.afa;
+                    adat.afabiznev = QDV.afabiznev;
+                    adat.afatipusid = QDV.afatipusid;
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public bool EgyTAfatipadatkiolvas(webkalmarEntities wkdcx, int afatipid, ref afatipadat adat)
+        {
+            afatip a = new afatip();
+            bool res = EgyAfatipadatkiolvas(wkdcx, afatipid, ref a);
+            adat.afatipdat = a;
+            return res;
+        }
+
+        /// <summary>
+        /// The VAT type (afatipid) in force on the date for a VAT key (afatipusok), through the
+        /// store function afa_aktualis; 0 when there is none.
+        /// </summary>
+        public int ervenyes_afakulcs_afatipidje(webkalmarEntities wkdcx, int afakey, DateTime datum)
+        {
+            try
+            {
+                return (from p in wkdcx.afa_aktualis(afakey, datum) select p.afatipid).FirstOrDefault() ?? 0;
+            }
+            catch
+            {
+                return 0;
+            }
         }
 
         #endregion

@@ -24,8 +24,12 @@ namespace obratia
     public partial class termekn { }
 
     // Results of the composable functions afa_aktualis, arfolyam_ertek, bszam_read and
-    // termekar_lista; no code calls them, so no column of theirs is known.
-    public partial class afa_aktualis_Result { }
+    // termekar_lista; only afa_aktualis is called (ervenyes_afakulcs_afatipidje), for the VAT
+    // type id it returns.
+    public partial class afa_aktualis_Result
+    {
+        public Nullable<int> afatipid { get; set; }
+    }
     public partial class arfolyam_ertek_Result { }
     public partial class bszam_read_Result { }
     public partial class termekar_lista_Result { }
