@@ -140,5 +140,13 @@ namespace obratia
 
 
         #endregion
+
+        /// <summary>
+        /// The partner list for pickers; the same list as the CRM one.
+        /// </summary>
+        public List<PartnerDisplay> GetAllPartnerDisplay(short szur, short ord, int pcsid)
+        {
+            return GetAllPartnerDisplayCrmhez(szur, ord, pcsid);
+        }
     }
 }
