@@ -51,32 +51,92 @@ namespace obratia.Tests.obratia
             Assert.Equal("STORNO", (string)r.Descendants(Api + "invoiceOperation").Last());
         }
 
-        [Fact]
-        public void InvoiceSentAndItsStatusReadAgainstStandIn()
+        // Starts the stand-in on a free 127.0.0.1 port with one technical user; returns the
+        // program's client set up as torzsadatok sets it.
+        static onlineinvoice StartStandIn(StandIn.NavOnlineServer server)
         {
             var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             probe.Start();
             string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/invoiceService/v3/";
             probe.Stop();
-            var server = new StandIn.NavOnlineServer();
             server.AddUser("user", "secret", "11111111", "sign-key-0123456", "exch-key-0123456");
             server.Start(url);
+            return new onlineinvoice { baseurl = url, username = "user", password = "secret", key = "sign-key-0123456", keyexch = "exch-key-0123456", taxnumber = "11111111", softwareId = "HU11111111-0000001", softwareOperation = "LOCAL_SOFTWARE" };
+        }
+
+        static string InvoiceBase64(string number)
+        {
+            var sw = new StringWriter();
+            new XmlSerializer(typeof(InvoiceData)).Serialize(sw, new InvoiceData { invoiceNumber = number, invoiceMain = new InvoiceMainType() });
+            return onlineinvoice.Base64Encode(sw.ToString());
+        }
+
+        [Fact]
+        public void InvoiceSentAndItsStatusReadAgainstStandIn()
+        {
+            var server = new StandIn.NavOnlineServer();
+            var c = StartStandIn(server);
             try
             {
                 // As torzsadatok.Navonlinepost sends it and Navonlineszamlastatuszlekerdez reads it.
-                var c = new onlineinvoice { baseurl = url, username = "user", password = "secret", key = "sign-key-0123456", keyexch = "exch-key-0123456", taxnumber = "11111111", softwareId = "HU11111111-0000001", softwareOperation = "LOCAL_SOFTWARE" };
                 Assert.True(c.GetToken(), c.LastError);
                 Assert.False(string.IsNullOrWhiteSpace(c.token));
-                var ser = new XmlSerializer(typeof(InvoiceData));
-                var sw = new StringWriter();
-                ser.Serialize(sw, new InvoiceData { invoiceNumber = "A1", invoiceMain = new InvoiceMainType() });
-                Assert.True(c.PostInvoice(onlineinvoice.Base64Encode(sw.ToString()), 0), c.LastError);
+                Assert.True(c.PostInvoice(InvoiceBase64("A1"), 0), c.LastError);
                 Assert.True(c.GetStatus(c.InvResponse.transactionId), c.LastError);
                 Assert.Equal("VALID", c.StatusResponse.processingResults.processingResult.invoiceStatus);
 
                 // The token is used up: a second post is refused with NAV's error result.
-                Assert.False(c.PostInvoice(onlineinvoice.Base64Encode(sw.ToString()), 0));
+                Assert.False(c.PostInvoice(InvoiceBase64("A1"), 0));
                 Assert.Equal("INVALID_EXCHANGE_TOKEN", c.ErrorResponse.result.errorCode);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void PostedInvoiceFoundByNumberAndItsTransactionIdReadBack()
+        {
+            var server = new StandIn.NavOnlineServer();
+            var c = StartStandIn(server);
+            try
+            {
+                // As torzsadatok.Navonlinepost checks before posting and, when NAV holds the
+                // invoice, reads its transaction id back instead.
+                Assert.True(c.CheckInv("A1", "", ""), c.LastError);
+                Assert.False(c.checkdata.invoiceCheckResult);
+                Assert.True(c.GetToken(), c.LastError);
+                Assert.True(c.PostInvoice(InvoiceBase64("A1"), 0), c.LastError);
+                Assert.True(c.CheckInv("A1", "", ""), c.LastError);
+                Assert.True(c.checkdata.invoiceCheckResult);
+                Assert.True(c.GetInvOutbund("A1"), c.LastError);
+                Assert.Equal(c.InvResponse.transactionId, c.invoice.invoiceDataResult.auditData.transactionId);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void TaxpayerOfKnownAndUnknownTaxNumber()
+        {
+            var server = new StandIn.NavOnlineServer();
+            server.AddTaxpayer("12345676", "Minta Kereskedelmi Korlátolt Felelősségű Társaság", "Minta Kft.", "1011", "Budapest", "Fő", "utca", "1");
+            var c = StartStandIn(server);
+            try
+            {
+                // As partnerPopup asks with the first 8 characters and reads the answer.
+                Assert.True(c.GetTaxnumberinfo("12345676-2-41".Substring(0, 8)), c.LastError);
+                Assert.True(c.TaxResponse.taxpayerValidity);
+                Assert.Equal("Minta Kft.", c.TaxResponse.taxpayerData.taxpayerShortName);
+                TaxpayerAddressItemType ad = c.TaxResponse.taxpayerData.taxpayerAddressList.taxpayerAddressItem;
+                Assert.Equal("01", ad.taxpayerAddressType);
+                Assert.Equal(new[] { "1011", "Budapest", "Fő" }, new[] { ad.taxpayerAddress.postalCode, ad.taxpayerAddress.city, ad.taxpayerAddress.streetName });
+
+                Assert.True(c.GetTaxnumberinfo("87654321"), c.LastError);
+                Assert.False(c.TaxResponse.taxpayerValidity);
             }
             finally
             {

@@ -79,6 +79,7 @@ namespace obratia.Tests.obratia
                 // vtszcheck.check reads the date with Convert.ToDateTime.
                 Assert.Equal(DateTime.Today, Convert.ToDateTime(date).Date);
                 Assert.Equal("Muster GmbH", name);
+                Assert.Equal("Hauptstr. 1, 10115 Berlin", address);
                 Assert.Equal(new[] { 1, 3, 2 }, new[] { nameMatch, streetMatch, cityMatch }.Select(m => Convert.ToInt32(m)).ToArray());
 
                 vat = "987654321";

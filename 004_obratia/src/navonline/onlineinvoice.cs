@@ -122,6 +122,10 @@ namespace navonline
         public bool GetTaxnumberinfo(string taxNumber)
         {
             TaxResponse = Post<navonline30.QueryTaxpayerResponse>("queryTaxpayer", new string[0], new XElement(Api + "taxNumber", taxNumber));
+            // partnerPopup shows and copies only an address of type "01", which v3.0 never sends (HQ,
+            // SITE, BRANCH): the seat (HQ) is read as "01".
+            navonline30.TaxpayerAddressItemType ad = TaxResponse?.taxpayerData?.taxpayerAddressList?.taxpayerAddressItem;
+            if (ad != null && ad.taxpayerAddressType == "HQ") ad.taxpayerAddressType = "01";
             return TaxResponse != null;
         }
 
