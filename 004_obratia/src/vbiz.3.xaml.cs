@@ -1,9 +1,8 @@
-using KifejezesKiertekeloLib;
 using navonline;
 using navxml;
 using Spire.Pdf;
-using Spire.Pdf.Annotations;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Description;
@@ -15,9 +14,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Runtime.CompilerServices;
 using obratiacommon;
-using checkcountrycode;
-using daldalix;
-using WelnotraInit;
 
 namespace obratia
 {
@@ -715,5 +711,337 @@ namespace obratia
             }
             Bizonylatkiolvasstart(false);
         }
+           #region Betöltés, tételek
+        /// <summary>
+        /// Puts the helper lists into the header combos, builds the product lookup list and opens
+        /// the first slot; selecting it reads the slot's document (cbfiok_SelectionChanged).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void dbclient_GetbizrogzitsegedCompleted(bizrogzitseged Result)
+        {
+            alapadatok = Result;
+            cbBiztip.ItemsSource = alapadatok.rogzbiztips;
+            cbFizmod.ItemsSource = alapadatok.rogzfizmods;
+            cbartip.ItemsSource = alapadatok.rogzartips;
+            cbnyelv.ItemsSource = alapadatok.rogznyelvs;
+            cbBank.ItemsSource = alapadatok.rogzbanks;
+            cbDeviza.ItemsSource = alapadatok.rogzdevizatips;
+            raktar.ItemsSource = alapadatok.rogzraktars;
+            betoltraktar.ItemsSource = alapadatok.rogzraktars;
+            // Ten slots: cbfiok_SelectionChanged numbers them 1-10 outgoing, 11-20 incoming.
+            for (int i = 1; i <= 10; i++) cbfiok.Items.Add(i.ToString());
+            DisplayCikkRogziteshez();
+            Mouse.OverrideCursor = null;
+            cbfiok.SelectedIndex = 0;
+        }
+
+        /// <summary>
+        /// Reads the document of the current slot; with fejlecis the header controls are filled
+        /// from it too, otherwise (after the header was stored) only the type-dependent settings,
+        /// the items and the totals are refreshed.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Bizonylatkiolvasstart(bool fejlecis)
+        {
+            Mouse.OverrideCursor = Cursors.Wait;
+            bool ok = dbclient.Bizonylatkiolvas(null, ref bizadat, fiok, Convert.ToInt16(kruserid), 0, 0, true);
+            Mouse.OverrideCursor = null;
+            if (!ok)
+            {
+                MessageBox.Show("A bizonylat beolvasása nem sikerült!");
+                return;
+            }
+            if (fejlecis) FejlecControlFrissit(); else tetelgridfrissit();
+            BiztipSzerintFrissit();
+            Vegosszegkiir();
+            cbFiokChanging = false;
+            cbfiok.IsEnabled = true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void tetelgridfrissit()
+        {
+            dgItems.ItemsSource = null;
+            dgItems.ItemsSource = bizadat.tetelek;
+            dgItem_bindingallit();
+        }
+
+        /// <summary>
+        /// The issue point (cbKipont) is used only with kvtd; it can be changed while the document
+        /// has no items.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void kvtdvisibleandenable()
+        {
+            cbKipont.Visibility = prgvar.BooleanToVisibility(prgvar.kvtdvan);
+            cbKipont.IsEnabled = prgvar.kvtdvan && bizadat.tetelek.Count == 0;
+        }
+
+        /// <summary>
+        /// Product list of the lookup grid: the products shown in lists, only stock products (tipus
+        /// 0) when the document type takes products only (csakterm).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void DisplayCikkRogziteshez()
+        {
+            cikkssave = (from t in dbclient.wkdc.termek
+                         where t.megjelenik == 1 && (!csakterm || t.tipus == 0)
+                         orderby t.termekid
+                         select t).ToList().Select(t => new CikkDisplayRogziteshez
+                         {
+                             termekid = t.termekid,
+                             termek = new CikkDisplayRogziteshez.Termekadat { termekkod = t.kid1 ?? string.Empty, nev = t.nev ?? string.Empty, tipus = t.tipus }
+                         }).ToList();
+            dgCikkItems.ItemsSource = cikkssave;
+        }
+
+        /// <summary>
+        /// Takes the product selected in the lookup grid into the line being edited, with the unit,
+        /// VAT, price and discount the program works out for this document, then goes on to the
+        /// quantity.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void TetelKivalasztGridbol(object sender)
+        {
+            CikkDisplayRogziteshez c = dgCikkItems.SelectedItem as CikkDisplayRogziteshez;
+            if (c == null || (tState != tetState.tsInsert && tState != tetState.tsModi)) return;
+            akt = c;
+            ujtetelsegedadat u = dbclient.Getujtetelsegedadat(bizadat, c.termekid, kimorbej);
+            akttetel.termekid = c.termekid;
+            akttetel.termekkid = c.termek.termekkod;
+            akttetel.termek = u.t;
+            akttetel.kegysegid = u.tte.kegysegid;
+            akttetel.nettoeladar = u.tte.nettoeladar;
+            akttetel.nettodevizaeladar = u.tte.nettodevizaeladar;
+            akttetel.nettonyilvar = u.tte.nettonyilvar;
+            akttetel.afatipid = u.afa.afatipid;
+            akttetel.afa = Convert.ToDouble(u.afa.afa);
+            akttetel.engedmeny = u.engi;
+            foreach (kegysegrogziteshez k in u.allkegyseg)
+                if (k.kegysegid == akttetel.kegysegid) akttetel.viszony = k.viszony;
+            tkod.Text = c.termek.termekkod;
+            tnev.Text = c.termek.nev;
+            nar.Value = bizadat.fejlec.devizae == 0 ? akttetel.nettoeladar : akttetel.nettodevizaeladar;
+            engi.Value = akttetel.engedmeny;
+            nar_LostFocus(nar, null);
+            uifocusedt = tnev;
+            menny.Focus();
+        }
+        #endregion
+
+        #region Gombok
+        /// <summary>
+        /// btOk stores the line being edited (or, on the document list page, loads the chosen
+        /// document), btCancel drops the edit, btnFotarol checks and finally stores the document.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void btOk_Click(object sender, RoutedEventArgs e)
+        {
+            string warning = string.Empty;
+            string error = string.Empty;
+            if (sender == btCancel)
+            {
+                tState = tetState.tsNormal;
+                TTeteladat_Alapraallit(akttetel);
+                TetelMezokAllit();
+                Page_valt_tc(tc_tools, 0);
+                return;
+            }
+            if (sender == btOk && tc_tools.SelectedIndex == 3)
+            {
+                BetoltBizAdat b = dgbetoltItems.SelectedItem as BetoltBizAdat;
+                if (b == null) return;
+                if (!dbclient.Bizonylatbetolt(ref bizadat, b.ev, b.biztipid, b.bszam, mittoltokbe, tetbetolttip))
+                    MessageBox.Show("A bizonylat betöltése nem sikerült!");
+                Page_valt_tc(tc_tools, 0);
+                Bizonylatkiolvasstart(false);
+                return;
+            }
+            if (sender == btOk && (tState == tetState.tsInsert || tState == tetState.tsModi))
+            {
+                akttetel.mennyiseg = menny.Value;
+                if (bizadat.fejlec.devizae == 0) akttetel.nettoeladar = nar.Value; else akttetel.nettodevizaeladar = nar.Value;
+                akttetel.engedmeny = engi.Value;
+                akttetel.megjbiz = megj.Text.Trim();
+                akttetel.newgyariszam = gyariszam.Text.Trim();
+                raktar r = this.raktar.SelectedItem as raktar;
+                akttetel.raktid = r == null ? defraktar : r.raktid;
+                akttetel.afateljdat = bizadat.fejlec.afateljdat;
+                if (!dbclient.Egytettelcheck(akttetel, ref warning, ref error))
+                {
+                    MessageBox.Show(error);
+                    return;
+                }
+                if (!dbclient.ArctetTarol(ref akttetel, "Tmp_EArctet", null))
+                {
+                    MessageBox.Show("A tétel tárolása nem sikerült!");
+                    return;
+                }
+                if (!string.IsNullOrEmpty(akttetel.newgyariszam))
+                    dbclient.GyszTarol(akttetel.newgyariszam, string.Empty, "Tmp_EArctet", akttetel.tetelid, null, 0);
+                tState = tetState.tsNormal;
+                TTeteladat_Alapraallit(akttetel);
+                TetelMezokAllit();
+                Page_valt_tc(tc_tools, 0);
+                Bizonylatkiolvasstart(false);
+                return;
+            }
+            if (sender == btnFotarol)
+            {
+                fejlectarol();
+                if (!dbclient.Mindcheck(fiok, bizadat.fejlec.biztipid, fiok, ref warning, ref error, Convert.ToInt16(kruserid), kimorbej))
+                {
+                    MessageBox.Show(error + warning);
+                    return;
+                }
+                List<tbizadat> badats = new List<tbizadat> { bizadat };
+                int h = 0;
+                if (dbclient.Fotarol(ref badats, ref warning, ref error, Convert.ToInt16(kruserid), kimorbej, ref h, fiok))
+                {
+                    if (!string.IsNullOrEmpty(warning)) MessageBox.Show(warning);
+                    bizadat = new tbizadat();
+                    Bizonylatkiolvasstart(true);
+                    tc.SelectedIndex = 0;
+                }
+                else MessageBox.Show(error);
+            }
+        }
+
+        /// <summary>
+        /// Opens the partner form on the document's partner (0 gives a new one) and puts the partner
+        /// saved there on the document of this slot.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void btn_partner_Click(object sender, RoutedEventArgs e)
+        {
+            fejlectarol();
+            partnerPopup dlg = new partnerPopup();
+            dlg.partnerid = bizadat.fejlec.partnerid;
+            dlg.Owner = this;
+            if (dlg.ShowDialog() == true && dlg.partnerid != 0)
+            {
+                if (!dbclient.Partnerkivalaszt(fiok, dlg.partnerid, 0, string.Empty))
+                    MessageBox.Show("A partner kiválasztása nem sikerült!");
+                Bizonylatkiolvasstart(true);
+            }
+        }
+
+        /// <summary>
+        /// New line (pop1x) or the selected line (pop1): the item fields open for editing and
+        /// the product list is shown.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void pop1_Click(object sender, RoutedEventArgs e)
+        {
+            // pop1x opens a new line, pop1 the selected one.
+            tteteladat kiv = dgItems.SelectedItem as tteteladat;
+            if (sender == pop1 && kiv == null) return;
+            TTeteladat_Alapraallit(akttetel);
+            if (sender == pop1)
+            {
+                akttetel = kiv;
+                tState = tetState.tsModi;
+            }
+            else tState = tetState.tsInsert;
+            TetelMezokAllit();
+            Page_valt_tc(tc_tools, 1);
+            tkod.Focus();
+        }
+
+        /// <summary>
+        /// Loading from another document: lists the partner's documents of the kind the button
+        /// stands for (the betolttip BiztipSzerintFrissit compares it with) on the document page of
+        /// the tools; btOk loads the chosen one. Kinds as in Bizonylatokbetolteshez: 1 quote, 2
+        /// delivery note, 3 invoice, 4 order, 5 outlet, 6 from invoice.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void pop2_Click(object sender, RoutedEventArgs e)
+        {
+            short tip = 3;
+            if (sender == pop7) tip = 2;
+            if (sender == pop8) tip = 4;
+            Betoltlista(tip, sender);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void pop9_Click(object sender, RoutedEventArgs e)
+        {
+            short tip = 5;
+            if (sender == pop6) tip = 1;
+            if (sender == pop10) tip = 2;
+            if (sender == pop11) tip = 6;
+            Betoltlista(tip, sender);
+        }
+
+        /// <summary>Deletes the selected line from the document being edited.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void pop3_Click(object sender, RoutedEventArgs e)
+        {
+            tteteladat kiv = dgItems.SelectedItem as tteteladat;
+            if (kiv == null) return;
+            if (MessageBox.Show("Törli a kijelölt tételt?", "Kérdés", MessageBoxButton.YesNo) != MessageBoxResult.Yes) return;
+            arctet a = dbclient.wkdc.arctet.FirstOrDefault(x => x.tetelid == kiv.tetelid);
+            if (a != null)
+            {
+                dbclient.wkdc.arctet.Remove(a);
+                dbclient.wkdc.SaveChanges();
+            }
+            Bizonylatkiolvasstart(false);
+        }
+
+        /// <summary>
+        /// A date change stores the header and sets the derived dates: VAT date from issue or
+        /// fulfilment date, due date from the payment method.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void bizkelt_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (fejlecertekadas) return;
+            bizadat.fejlec.bizkelt = bizkelt.SelectedDate ?? DateTime.Today;
+            if (sender != afateljdat) Afateljdatszamol();
+            if (sender == bizkelt) Fizhatkinal();
+        }
+
+        /// <summary>
+        /// Shared by the document type, payment method, price type, bank and currency combos: the
+        /// header is stored and the document read again, so the type-dependent settings follow.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void cbBiztip_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (fejlecertekadas || alapadatok == null) return;
+            if (sender == cbFizmod) Fizhatkinal();
+            fejlectarol();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Betoltlista(short tip, object sender)
+        {
+            tetbetolttip = tip;
+            mittoltokbe = Convert.ToInt16(pops.IndexOf(sender as Button));
+            dgbetoltItems.ItemsSource = dbclient.Bizonylatokbetolteshez(bizadat.fejlec.partnerid, bizadat.fejlec.devrovnev, tip, bizadat.fejlec.eutip);
+            btOk.IsEnabled = true;
+            btCancel.IsEnabled = true;
+            Page_valt_tc(tc_tools, 3);
+        }
+
+        /// <summary>Item fields follow akttetel; they can be typed into only while a line is edited.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void TetelMezokAllit()
+        {
+            bool szerk = tState == tetState.tsInsert || tState == tetState.tsModi;
+            tkod.IsReadOnly = !szerk || tState == tetState.tsModi;
+            tnev.IsReadOnly = !szerk || tState == tetState.tsModi;
+            tkod.Text = akttetel.termekkid ?? string.Empty;
+            tnev.Text = akttetel.termek == null ? string.Empty : akttetel.termek.nev;
+            menny.Value = akttetel.mennyiseg;
+            nar.Value = bizadat.fejlec.devizae == 0 ? akttetel.nettoeladar : akttetel.nettodevizaeladar;
+            engi.Value = akttetel.engedmeny;
+            megj.Text = akttetel.megjbiz ?? string.Empty;
+            gyariszam.Text = akttetel.newgyariszam ?? string.Empty;
+            menny.IsEnabled = szerk; nar.IsEnabled = szerk; engi.IsEnabled = szerk; megj.IsEnabled = szerk; gyariszam.IsEnabled = szerk;
+            btOk.IsEnabled = szerk; btCancel.IsEnabled = szerk;
+        }
+        #endregion
    }
 }

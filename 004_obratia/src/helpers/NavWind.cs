@@ -1,0 +1,17 @@
+using obratiacommon;
+
+namespace NavWind
+{
+    /// <summary>Search helpers of the lookup grids.</summary>
+    public static class sfc
+    {
+        /// <summary>
+        /// True when the text holds every one of the words (the words come upper-cased, the text is
+        /// compared upper-cased); empty words are skipped.
+        /// </summary>
+        public static bool MindenSzoKell(string szoveg, string[] szavak)
+        {
+            return (szoveg ?? string.Empty).ToUpper().ContainsAnyAnd(szavak);
+        }
+    }
+}
