@@ -929,5 +929,11 @@ namespace obratia
             catch { return false; }
         }
         #endregion Átlagárban nyilvántartott készletérték
+
+        /// <summary>Number format of the lists (thousands grouped, two decimals, zero left empty) and its spreadsheet form.</summary>
+        public const string AngolSzamformatum = "{0:#,##0.00;-#,##0.00;#}";
+        public const string AngolSzamformatum_excel = "0.00";
+        /// <summary>Date-only format used to drop the time part of a date parameter.</summary>
+        public const string FormatDateTime = "yyyy-MM-dd";
     }
 }

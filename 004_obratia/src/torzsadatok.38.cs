@@ -490,5 +490,52 @@ namespace obratia
             return "";
         }
 
+
+        /// <summary>
+        /// Base query of the open invoices (aliases sfej, cp, p); callers append " and ..." conditions.
+        /// </summary>
+        private const string _kiegyenlitesoss =
+            "SELECT sfej.SZAMLAFEJEKID, sfej.TIPUS, sfej.FIZMOD, sfej.SZAMLASZAM, sfej.SZAMLAERTEK, sfej.ALMARADVEVOERTFT,"
+            + " sfej.DEVIZANEMKOD, sfej.TELJESITESIDATUM, sfej.KIBOCSATASIDATUM, sfej.PNEV"
+            + " FROM SZAMLAFEJ AS sfej"
+            + " INNER JOIN CLASSPARTNER AS cp ON cp.CSOPORTFOK=sfej.VEVOID"
+            + " INNER JOIN PARTNER AS p ON cp.FOPARTNERID=p.PARTNERID"
+            + " WHERE sfej.TIPUS>-1";
+
+        /// <summary>
+        /// Amount already settled on one invoice (payments booked against the invoice head).
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] //-Kiegyenlitettertek-//
+        private double Kiegyenlitettertek(short tipus, int szamlafejid, int fizmod, SqlConnection sconn)
+        {
+            SqlCommand scmd = new SqlCommand("SELECT ISNULL(SUM(k.KIEGYOSSZEGFT),0) FROM KIEGYENLITES AS k"
+                + " WHERE k.SZAMLAFEJEKID=@szamlafejid AND k.TIPUS=@tipus AND k.FIZMOD=@fizmod", sconn);
+            scmd.Parameters.Add("@szamlafejid", SqlDbType.Int).Value = szamlafejid;
+            scmd.Parameters.Add("@tipus", SqlDbType.SmallInt).Value = tipus;
+            scmd.Parameters.Add("@fizmod", SqlDbType.Int).Value = fizmod;
+            object o = scmd.ExecuteScalar();
+            return (o == null || o == DBNull.Value) ? 0d : Convert.ToDouble(o);
+        }
+
+        /// <summary>
+        /// Partners having invoices in the period (@datumtol, @datumig), optionally of one group (@csoportid).
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] //-KiegyenlitespartnerListasqlosszeallit-//
+        public string KiegyenlitespartnerListasqlosszeallit(Listaparams par)
+        {
+            string ssql = "SELECT p.PARTNERID, MAX(p.PNEV) AS PNEV";
+            ssql += " FROM PARTNER AS p";
+            ssql += " INNER JOIN CLASSPARTNER AS cp ON cp.FOPARTNERID=p.PARTNERID";
+            ssql += " INNER JOIN SZAMLAFEJ AS sfej ON cp.CSOPORTFOK=sfej.VEVOID";
+            ssql += " WHERE sfej.TIPUS>-1";
+            ssql += (par.vevok) ? " and sfej.partnervevo=1" : " and sfej.partnervevo=0";
+            if (par.pcsopid != 0)
+                ssql += " and p.CSOPORTID=@csoportid";
+            ssql += " and sfej.TELJESITESIDATUM>=@datumtol";
+            ssql += " and sfej.TELJESITESIDATUM<=@datumig";
+            ssql += " GROUP BY p.PARTNERID";
+            ssql += " ORDER BY PNEV";
+            return ssql;
+        }
     }
 }

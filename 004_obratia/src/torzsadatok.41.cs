@@ -424,5 +424,68 @@ namespace obratia
         return -1;
       }
     }
+
+    /// <summary>
+    /// Debts of one partner (@p0) overdue by at least @p1 days and not yet reminded today.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public string Tartozasoklistasql1()
+    {
+      string sqlstr = String.Empty;
+      sqlstr += " SELECT ";
+      sqlstr += " t2.ev as ev, ";
+      sqlstr += " t2.biztipid as biztipid, ";
+      sqlstr += " t2.bszam as bszam, ";
+      sqlstr += " CONVERT (varchar(20), c.biztipazon) + '/' + CONVERT (varchar(20),t2.bszam) + '/' + CONVERT (varchar(20),t2.ev)   as bszamstr, ";
+      sqlstr += " t2.bkelt as bizkelt, ";
+      sqlstr += " t2.edat as fizhat, ";
+      sqlstr += " b.tdnev as devrovnev, ";
+      sqlstr += " (t2.arf) - isnull((SELECT sum(teteletar*telmennyiseg+teafa*telmennyiseg) FROM kasszatetelek t1 WHERE t1.biztipid=t2.biztipid AND t1.bszam=t2.bszam AND ew<>1 and biztipkod='BF'),0) as osszeg ";
+      sqlstr += " FROM biztosok t2 ";
+      sqlstr += " left outer join biztipok c on t2.biztipid=c.biztipid ";
+      sqlstr += " left outer join tdevro b on t2.dev=b.dev ";
+      sqlstr += " WHERE t2.ev>=10 and t2.ew<>1 ";
+      sqlstr += " and t2.tavid=0 ";
+      sqlstr += " and t2.ptrid=@p0 ";
+      sqlstr += " and DATEDIFF(day, t2.edat, getdate()) >= @p1 ";
+      sqlstr += " and (t2.arf) - isnull((SELECT sum(teteletar*telmennyiseg+teafa*telmennyiseg) FROM kasszatetelek t1 WHERE t1.biztipid=t2.biztipid AND t1.bszam=t2.bszam AND ew<>1 and biztipkod='BF'),0)  <> 0 ";
+      sqlstr += " and isnull ((select count(*) from fizfelsz where biztipid=t2.biztipid and fizfelsz.bszam=t2.bszam and fizfelsz_dat= Convert( date,getdate() )),0) = 0 ";
+      sqlstr += " ORDER BY t2.edat ";
+      return sqlstr;
+    }
+
+    /// <summary>
+    /// Inserts (0), modifies (1) or deletes (2) one payment reminder row; returns its id, or 0 on failure.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public int FizfelszMuv(webkalmarEntities _wkdc, fizfelsz adat, short newormodi /* 0 - new, 1 - modi, 2 - törlés */)
+    {
+      try
+      {
+        if (newormodi == 0)
+          _wkdc.fizfelsz.Add(adat);
+
+        if (newormodi != 0)
+        foreach (var item in _wkdc.fizfelsz.Where(i => i.fizfelszid == adat.fizfelszid).ToList())
+        {
+          if (newormodi == 1)
+          {
+            item.ev = adat.ev;
+            item.biztipid = adat.biztipid;
+            item.bszam = adat.bszam;
+            item.fizfelsz_dat = adat.fizfelsz_dat;
+          }
+          else
+            _wkdc.fizfelsz.Remove(item);
+        }
+
+        _wkdc.SaveChanges();
+        return (newormodi == 2) ? 1 : adat.fizfelszid;
+      }
+      catch
+      {
+        return 0;
+      }
+    }
   }
 }

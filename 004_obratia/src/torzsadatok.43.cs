@@ -263,6 +263,116 @@ namespace obratia
 
             return a;
         }
+
+        /// <summary>
+        /// Adds document nodes (tipus 5) under adat, one for each stored document of the query.
+        /// </summary>
+        private void GetTreeAdatDokumentumok(dokTreeAdat adat, IQueryable<dokumentumok> query)
+        {
+            if (adat.Children == null) adat.Children = new List<dokTreeAdat>();
+            foreach (var p in query.OrderBy(x => x.doknev).ToList())
+            {
+                var pt = new dokTreeAdat
+                {
+                    foid = adat.foid,
+                    id = adat.id,
+                    ev = p.ev,
+                    biztipid = p.biztipid,
+                    bszam = p.bszam,
+                    partnerid = p.partnerid,
+                    dokguid = p.dokguid ?? Guid.Empty,
+                    dokid = p.dokid,
+                    Name = p.doknev
+                };
+                string ext = string.Empty;
+                foreach (string s in System.IO.Directory.GetFiles(prgvar.DokDirCeg, pt.dokguid.ToString() + ".*"))
+                    ext = System.IO.Path.GetExtension(s).ToLower();
+                pt.imgsource = GetMainIcon(100, ext);
+                pt.tipus = 5;
+                adat.Children.Add(pt);
+            }
+        }
+
+        /// <summary>
+        /// Documents of category adat.id of year adat.ev, one node (tipus 3) per document they
+        /// belong to; with kell the stored documents are added under each node.
+        /// </summary>
+        public void GetTreeAdatBizonylatokEvalapjan(dokTreeAdat adat, bool kell)
+        {
+            if (adat.Children == null) adat.Children = new List<dokTreeAdat>();
+            var bizonylatok = (from d in wkdc.dokumentumok
+                               join dk in wkdc.dockat on d.dokid equals dk.dokid
+                               where dk.kategoriaid == adat.id && d.ev == adat.ev && d.bszam != 0
+                               join a in wkdc.arcpenz on new { d.ev, d.biztipid, d.bszam } equals new { a.ev, a.biztipid, a.bszam } into aa
+                               from a in aa.DefaultIfEmpty()
+                               select new { d.biztipid, d.bszam, bszamstr = a.bszamstr }).Distinct().OrderBy(x => x.bszamstr).ToList();
+            foreach (var b in bizonylatok)
+            {
+                dokTreeAdat child = new dokTreeAdat();
+                child.foid = adat.foid;
+                child.id = adat.id;
+                child.ev = adat.ev;
+                child.biztipid = b.biztipid;
+                child.bszam = b.bszam;
+                child.partnerid = 0;
+                child.Name = b.bszamstr ?? b.biztipid.ToString() + "/" + b.bszam.ToString();
+                child.imgsource = GetMainIcon(3, "");
+                child.tipus = 3;
+                if (kell) GetTreeAdatDokumentumokEvBiztipidBszam(child);
+                adat.Children.Add(child);
+            }
+        }
+
+        /// <summary>Documents of category adat.id bound to no document (year 0).</summary>
+        public void GetTreeAdatDokumentumokCsakalkategoria(dokTreeAdat adat)
+        {
+            GetTreeAdatDokumentumok(adat, from d in wkdc.dokumentumok
+                                          join dk in wkdc.dockat on d.dokid equals dk.dokid
+                                          where dk.kategoriaid == adat.id && d.ev == 0
+                                          select d);
+        }
+
+        /// <summary>Documents of category adat.id bound neither to a document nor to a partner.</summary>
+        public void GetTreeAdatDokumentumokCsakalkategoriaNoPartner(dokTreeAdat adat)
+        {
+            GetTreeAdatDokumentumok(adat, from d in wkdc.dokumentumok
+                                          join dk in wkdc.dockat on d.dokid equals dk.dokid
+                                          where dk.kategoriaid == adat.id && d.ev == 0 && d.partnerid == 0
+                                          select d);
+        }
+
+        /// <summary>
+        /// Partners having documents in category adat.id, one node (tipus 4) each; with kell the
+        /// partner's documents are added under each node.
+        /// </summary>
+        public void GetTreeAdatPartner(dokTreeAdat adat, bool kell)
+        {
+            if (adat.Children == null) adat.Children = new List<dokTreeAdat>();
+            var partnerek = (from d in wkdc.dokumentumok
+                             join dk in wkdc.dockat on d.dokid equals dk.dokid
+                             join p in wkdc.partner on d.partnerid equals p.partnerid
+                             where dk.kategoriaid == adat.id && d.partnerid != 0
+                             select new { p.partnerid, p.nev1 }).Distinct().OrderBy(x => x.nev1).ToList();
+            foreach (var p in partnerek)
+            {
+                dokTreeAdat child = new dokTreeAdat();
+                child.foid = adat.foid;
+                child.id = adat.id;
+                child.ev = 0;
+                child.biztipid = 0;
+                child.bszam = 0;
+                child.partnerid = p.partnerid;
+                child.Name = p.nev1;
+                child.imgsource = GetMainIcon(4, "");
+                child.tipus = 4;
+                if (kell)
+                    GetTreeAdatDokumentumok(child, from d in wkdc.dokumentumok
+                                                   join dk in wkdc.dockat on d.dokid equals dk.dokid
+                                                   where dk.kategoriaid == adat.id && d.partnerid == p.partnerid
+                                                   select d);
+                adat.Children.Add(child);
+            }
+        }
     }
 }
 #pragma warning restore CS1591

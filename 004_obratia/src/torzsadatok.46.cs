@@ -470,5 +470,79 @@ namespace obratia
                 return false;
             }
         }
+
+        /// <summary>
+        /// Decides the levels of the project list: each of project, cost type and cost centre that is
+        /// broken down goes to the level given by its szint* setting, in that level's column;
+        /// kiv* marks a level filtered by the user's selection (lista_kijeloles).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public projeklistaseged projeklistasegedfeltolt(Listaparams par)
+        {
+            projeklistaseged itemx = new projeklistaseged();
+            var felbontasok = new[] {
+                new { van = par.felbontprojekt, szint = par.szintprojekt, kiv = par.kivprojekt, oszlop = "proj_azon" },
+                new { van = par.felbontkoltsegnem, szint = par.szintkoltsegnem, kiv = par.kivkoltsegnem, oszlop = "koltsegnem_azon" },
+                new { van = par.felbontkoltseghely, szint = par.szintkoltseghely, kiv = par.kivkoltseghely, oszlop = "koltseghely_azon" } };
+            foreach (var f in felbontasok.Where(f => f.van))
+            {
+                switch (f.szint)
+                {
+                    case 1: itemx.oszlop1 = f.oszlop; itemx.elsoszintvan = true; itemx.elsoszintkijelolt = f.kiv; break;
+                    case 2: itemx.oszlop2 = f.oszlop; itemx.masodikszintvan = true; itemx.masodikszintkijelolt = f.kiv; break;
+                    case 3: itemx.oszlop3 = f.oszlop; itemx.harmadikszintvan = true; itemx.harmadikszintkijelolt = f.kiv; break;
+                }
+            }
+            return itemx;
+        }
+
+        /// <summary>
+        /// First-level grouping of the project list (sibling of projektListasqlosszeallit2/3/4):
+        /// income and expense per first-level id and currency, in the period @p0..@p1.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public string projektListasqlosszeallit(Listaparams par, projeklistaseged itemx)
+        {
+            string csqlstr = string.Empty;
+
+            csqlstr = csqlstr + "SELECT p." + itemx.oszlop1 + " AS felbtipid,";
+            csqlstr = csqlstr + " MAX(p.megnev) AS fbontnev,";
+            csqlstr = csqlstr + " d.devrovnev,";
+            csqlstr = csqlstr + " SUM(CASE WHEN me.bevkiad = 1 THEN p.osszeg ELSE 0 END) AS bevetel,";
+            csqlstr = csqlstr + " SUM(CASE WHEN me.bevkiad = 2 THEN p.osszeg ELSE 0 END) AS kiadas";
+            csqlstr = csqlstr + " FROM (vscsoport4.sajat_penzkassza me";
+            csqlstr = csqlstr + " LEFT OUTER JOIN vscsoport4.cegter_kontir p ON (me.szln_azon = p.szln_azon))";
+            csqlstr = csqlstr + " LEFT OUTER JOIN vscsoport4.devrov d";
+            csqlstr = csqlstr + " ON (p.deviza_azon = d.devrov_az)";
+            csqlstr = csqlstr + " LEFT OUTER JOIN vscsoport4.penztar_kassza pk";
+            csqlstr = csqlstr + " ON (p.pok_azon = pk.pok_azon)";
+            if (itemx.elsoszintkijelolt) csqlstr = csqlstr + " CROSS JOIN vscsoport4.lista_kijeloles lk1";
+            csqlstr = csqlstr + " WHERE (p." + itemx.oszlop1 + " IS NOT NULL)";
+            if (itemx.elsoszintkijelolt)
+            {
+                csqlstr = csqlstr + " AND (p." + itemx.oszlop1 + " = lk1.azon AND lk1.szint = 1)";
+                csqlstr = csqlstr + " AND (lk1.listakod = " + par.listakod.ToString() + ")";
+                csqlstr = csqlstr + " AND (lk1.user_id = " + prgvar.Aktuseradat.kruserid.ToString() + ")";
+            }
+            csqlstr = csqlstr + " AND (me.szla_sorsz <> 1)";
+            csqlstr = csqlstr + " AND (p.projektcsop_azon IS NOT NULL)";
+            csqlstr = csqlstr + " AND (p.proj_azon IS NOT NULL)";
+            if (par.datumtip == 0)
+            {//pénzügyi
+                csqlstr = csqlstr + " AND (me.bizkelt >= @p0)";
+                csqlstr = csqlstr + " AND (me.bizkelt <= @p1)";
+            }
+            else
+            {//ügyviteli
+                csqlstr = csqlstr + " AND (p.ut_datum >= @p0)";
+                csqlstr = csqlstr + " AND (p.ut_datum <= @p1)";
+            }
+            csqlstr = csqlstr + " AND (pk.pok_azon IS NOT NULL)";
+            csqlstr = csqlstr + " AND (p.osszeg <> 0)";
+            csqlstr = csqlstr + " GROUP BY p." + itemx.oszlop1 + ", d.devrovnev";
+            csqlstr = csqlstr + " ORDER BY fbontnev";
+
+            return csqlstr;
+        }
     }
 }

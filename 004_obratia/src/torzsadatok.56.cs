@@ -398,5 +398,8 @@ namespace obratia
                 if (webbol.Database.Connection.State == ConnectionState.Open) webbol.Database.Connection.Close();
             }
         }
+
+        /// <summary>Altparam key of the default bank account of imported documents.</summary>
+        private const string _BIZONYLATKEZEL_ALAPFIOK = "BIZONYLATKEZEL_ALAPFIOK";
     }
 }

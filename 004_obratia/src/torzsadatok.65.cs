@@ -176,5 +176,40 @@ namespace obratia
                 csv.clearrow();
             }
         }
+
+        /// <summary>VB-style IIf for strings.</summary>
+        public static string iif(bool feltetel, string igaz, string hamis)
+        {
+            return feltetel ? igaz : hamis;
+        }
+
+        /// <summary>
+        /// Name shown in the partner/currency column of a row: the currency name for document kind 1,
+        /// the partner name otherwise.
+        /// </summary>
+        public string devnev(short bstip, string partnernev, string devizanev)
+        {
+            return iif(bstip == 1, devizanev, partnernev);
+        }
+
+        /// <summary>
+        /// One amount of an advance-payment document as text: mode 1 net, 2 settled, 3 remaining
+        /// (settled minus net). bstip -1 reads vwgazdálkodás01érintett, any other value vwbeszerzéselőleg.
+        /// </summary>
+        public string elolegosszegkereses_str(int bstip, int felbtipid, int bszam, int felbiroid, int mode)
+        {
+            string oszlop = (mode == 1) ? "netto" : (mode == 2) ? "kiegyenlitett" : "kiegyenlitett - netto";
+            string sql = "select isnull(sum(" + oszlop + "),0) from " + iif(bstip == -1, "vwgazdálkodás01érintett", "vwbeszerzéselőleg")
+                + " where bkod = @bkod and bszam = @bszam and devkod = @devkod";
+            using (SqlConnection sconn = new SqlConnection(prgvar.ConnectionString))
+            {
+                sconn.Open();
+                SqlCommand scmd = new SqlCommand(sql, sconn);
+                scmd.Parameters.AddWithValue("@bkod", felbtipid);
+                scmd.Parameters.AddWithValue("@bszam", bszam);
+                scmd.Parameters.AddWithValue("@devkod", felbiroid);
+                return string.Format("{0:### ### ##0.00}", Convert.ToDecimal(scmd.ExecuteScalar()));
+            }
+        }
     }
 }

@@ -508,5 +508,60 @@ namespace obratia
             }
 
         }
+
+        /// <summary>
+        /// Data the NAV online report of a correcting invoice needs: the original invoice's number,
+        /// whether the original was never reported (withoutmaster), the index of this modification,
+        /// the number of lines the original and the earlier corrections already hold, and whether
+        /// the VAT of the document reaches the 100 000 HUF reporting threshold (szazezer).
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public helyesorokosszeszed Kellanavonline20(webkalmarEntities ent, tbizadat badat)
+        {
+            helyesorokosszeszed ret = new helyesorokosszeszed();
+            ret.szazezer = Math.Abs(badat.hb - badat.hn) >= 100000;
+            thivarcpenzadat eredeti = badat.hivbiz.FirstOrDefault();
+            if (badat.biztip.bt.besorolas != bizbesorol.Helyesbito || eredeti == null)
+                return ret;
+
+            var _ent = ent ?? wkdc;
+            short hev = eredeti.hivev, ev = badat.fejlec.ev;
+            int hbiztipid = eredeti.hivbiztipid, hbszam = eredeti.hivbszam, biztipid = badat.fejlec.biztipid, bszam = badat.fejlec.bszam;
+            arcpenz orig = _ent.arcpenz.FirstOrDefault(a => a.ev == hev && a.biztipid == hbiztipid && a.bszam == hbszam);
+            ret.originalInvoiceNumber = (orig != null) ? orig.bszamstr : eredeti.bszamstr;
+            ret.withoutmaster = !_ent.navtranzakcio.Any(n => n.ev == hev && n.biztipid == hbiztipid && n.bszam == hbszam);
+
+            var elozok = _ent.hivarcpenz.Where(h => h.hivev == hev && h.hivbiztipid == hbiztipid && h.hivbszam == hbszam
+                    && !(h.ev == ev && h.biztipid == biztipid && h.bszam == bszam))
+                .Join(_ent.arcpenz, h => new { h.ev, h.biztipid, h.bszam }, a => new { a.ev, a.biztipid, a.bszam }, (h, a) => a)
+                .OrderBy(a => a.bizkelt).ToList();
+            ret.sorszam = elozok.Count + 1;
+            if (elozok.Count > 0)
+                ret.elozomodosito = elozok.Last().bszamstr;
+            ret.sorok = _ent.arctet.Count(t => t.ev == hev && t.biztipid == hbiztipid && t.bszam == hbszam);
+            foreach (var e in elozok)
+                ret.sorok += _ent.arctet.Count(t => t.ev == e.ev && t.biztipid == e.biztipid && t.bszam == e.bszam);
+            return ret;
+        }
+
+        /// <summary>
+        /// EU VAT-number check of the partner through the VIES service (vtszcheck) for EU documents
+        /// of class 1, 5 and 100; the answer is kept in badat.vies for the check log.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public bool Viescheck(tbizadat badat, ref string warning, ref string error)
+        {
+            if (badat.fejlec.eutip != eu_tipus.EUs_adószámos_adóalany || !strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 5, 100))
+                return true;
+
+            vtszcheck vies = new vtszcheck();
+            vies.VatAndNumber(badat.partner.euadoszam, ref vies.countryCode, ref vies.vatNumber);
+            bool ok = vies.check();
+            badat.vies.reqdate = vies.requestDatetime;
+            badat.vies.naplo = vies.VatData2params();
+            if (!ok)
+                error += "A partner közösségi adószáma (" + badat.partner.euadoszam + ") a VIES szerint nem érvényes." + Environment.NewLine;
+            return ok;
+        }
     }
 }

@@ -704,6 +704,57 @@ namespace obratia
 
             return ret;
         }
+
+        /// <summary>fejlec.eutip values (0 domestic, 1 EU taxable person with domestic VAT, 2 intra-community, 3 outside the EU).</summary>
+        public static class eu_tipus
+        {
+            public const short Belföldi = 0;
+            public const short EUs_adószámos_adóalany = 1;
+            public const short Kozossegen_belul = 2;
+            public const short Kozossegen_kivuliAFA_33 = 3;
+        }
+
+        /// <summary>biztip.bt.besorolas values: 5 advance invoice, 100 correcting invoice.</summary>
+        public static class bizbesorol
+        {
+            public const short Eloleg = 5;
+            public const short Helyesbito = 100;
+        }
+
+        /// <summary>Keys of the company parameters (cegadat).</summary>
+        public static class InvoiceAdoszamok
+        {
+            public const string Csoptulajdonosvezetouadoszama = "Csoptulajdonosvezetouadoszama";
+            public const string Csoportosiproaadoszam = "Csoportosiproaadoszam";
+            public const string KisKerJovediSzam = "KisKerJovediSzam";
+        }
+
+        /// <summary>Keys of the VAT-group settings in altpar.</summary>
+        public static class EUTIPCSOP
+        {
+            public const string Alanyiadomentes = "Alanyiadomentes";
+            public const string Kisado = "Kisado";
+            public const string PKmodszerint = "PKmodszerint";
+        }
+
+        public static class PartnerAdofajta
+        {
+            public const string Adoszamfajta = "Adoszamfajta";
+        }
+
+        public static class CompanyAddress
+        {
+            public const string countryCode = "countryCode";
+        }
+
+        public static class DEFhunCiter
+        {
+            public const string HUN = "HU";
+        }
+
+        public enum Altparameterek { Engmnev }
+
+        public const string dateonly = "yyyy-MM-dd";
         #endregion
     }
 }

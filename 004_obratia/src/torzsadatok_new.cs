@@ -376,5 +376,43 @@ namespace obratia
                     wkdc.Database.Connection.Close();
             }
         }
+
+        /// <summary>
+        /// Resets the user's editing slot (fiók) to its base state: the temporary lines, their serial
+        /// numbers and references are removed and the header totals are cleared, so a document can be
+        /// loaded into it. The slot's rows are those with ev = user id and bszam = fiók.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Fiokalapraallit(webkalmarEntities _wkdc, short fiok, int biztipid, tbizadat badat)
+        {
+            try
+            {
+                short uid = Convert.ToInt16(prgvar.Aktuseradat.kruserid);
+                foreach (var tet in _wkdc.tmp_arctet.Where(a => a.ev == uid && a.bszam == fiok).ToList())
+                {
+                    foreach (var gysz in _wkdc.tmp_gyariszam.Where(g => g.tetelid == tet.tetelid).ToList())
+                        _wkdc.tmp_gyariszam.Remove(gysz);
+                    _wkdc.tmp_arctet.Remove(tet);
+                }
+                foreach (var hiv in _wkdc.tmp_hivarcpenz.Where(h => h.ev == uid && h.bszam == fiok).ToList())
+                    _wkdc.tmp_hivarcpenz.Remove(hiv);
+                foreach (var fej in _wkdc.tmp_arcpenz.Where(f => f.ev == uid && f.bszam == fiok).ToList())
+                {
+                    fej.biztipid = biztipid;
+                    fej.nettovegosszeg = 0;
+                    fej.bruttovegosszeg = 0;
+                    fej.devizanettovegosszeg = 0;
+                    fej.devizabruttovegosszeg = 0;
+                }
+                _wkdc.SaveChanges();
+                badat.tetelek.Clear();
+                badat.hivbiz.Clear();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
     }
 }
