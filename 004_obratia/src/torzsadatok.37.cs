@@ -641,5 +641,68 @@ namespace obratia
             return result;
         }
         #endregion Afagyujtoparambol
+
+        /// <summary>Reads the internal note (megjnobiz) of one stored document.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ArcpenzMegjnobizkiolvas(webkalmarEntities _wkdcx, ref string megjnobiz, short ev, int biztipid, int bszam)
+        {
+            try
+            {
+                webkalmarEntities ent = _wkdcx ?? wkdc;
+                arcpenz a = ent.arcpenz.FirstOrDefault(x => x.ev == ev && x.biztipid == biztipid && x.bszam == bszam);
+                if (a == null) return false;
+                megjnobiz = a.megjnobiz;
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Overwrites the internal note (megjnobiz) of one stored document.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ArcpenzMegjnobizUpdate(webkalmarEntities _wkdcx, string megjnobiz, short ev, int biztipid, int bszam)
+        {
+            try
+            {
+                webkalmarEntities ent = _wkdcx ?? wkdc;
+                arcpenz a = ent.arcpenz.FirstOrDefault(x => x.ev == ev && x.biztipid == biztipid && x.bszam == bszam);
+                if (a == null) return false;
+                a.megjnobiz = megjnobiz;
+                ent.SaveChanges();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Parameter string (accounting numbers etc.) of one product.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public string GetCikkParam(int termekid)
+        {
+            termek t = wkdc.termek.FirstOrDefault(x => x.termekid == termekid);
+            return (t == null || t.param == null) ? string.Empty : t.param;
+        }
+
+        /// <summary>Stores the parameter string of one product.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool SetCikkParam(int termekid, string param)
+        {
+            try
+            {
+                termek t = wkdc.termek.FirstOrDefault(x => x.termekid == termekid);
+                if (t == null) return false;
+                t.param = param;
+                wkdc.SaveChanges();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
     }
 }

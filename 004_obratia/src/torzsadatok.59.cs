@@ -371,6 +371,66 @@ namespace obratia
 
 
 
+
+        /// <summary>The distinct unit names (knev) of the stock units, in order.</summary>
+        public List<string> Getallknevdistinct()
+        {
+            return wkdc.kegyseg.Select(k => k.knev).Where(k => k != null).Distinct().OrderBy(k => k).ToList();
+        }
+
+        /// <summary>Sets the NAV unit code of every stock unit of the given name.</summary>
+        public bool Kegysegnavegysegmodiall(string knev, string navkod)
+        {
+            foreach (var k in wkdc.kegyseg.Where(x => x.knev == knev).ToList())
+                k.navkod = navkod;
+            wkdc.SaveChanges();
+            return true;
+        }
+
+        /// <summary>The product group types, by name.</summary>
+        public List<tcsoptip> GetAllCikkcsoport()
+        {
+            return wkdc.tcsoptip.OrderBy(x => x.tcsnev).ToList();
+        }
+
+        /// <summary>Fills the combo box with the years from the first to the last stored document.</summary>
+        public void Minmaxevcomboba(System.Windows.Controls.ComboBox cbev)
+        {
+            cbev.Items.Clear();
+            var evek = wkdc.arcpenz.Select(a => a.ev);
+            if (!evek.Any()) return;
+            for (int ev = evek.Min(); ev <= evek.Max(); ev++)
+                cbev.Items.Add(ev);
+            cbev.SelectedIndex = cbev.Items.Count - 1;
+        }
+
+        /// <summary>
+        /// Adds (termekarid 0) or modifies one product price; returns its termekarid, 0 on failure.
+        /// With a context given, the change is saved in that context.
+        /// </summary>
+        public int TermekarUjModi(termekar adat, webkalmarEntities wkd)
+        {
+            try
+            {
+                webkalmarEntities ent = wkd ?? wkdc;
+                adat.modidate = DateTime.Now;
+                adat.kruserid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
+                if (adat.termekarid == 0)
+                    ent.termekar.Add(adat);
+                else if (ent.Entry(adat).State == EntityState.Detached)
+                {
+                    termekar regi = ent.termekar.FirstOrDefault(x => x.termekarid == adat.termekarid);
+                    if (regi == null) return 0;
+                    ent.Entry(regi).CurrentValues.SetValues(adat);
+                }
+                ent.SaveChanges();
+                return adat.termekarid;
+            }
+            catch
+            {
+                return 0;
+            }
+        }
     }
 
 

@@ -81,6 +81,7 @@ namespace obratia
         public int kegysegid { get; set; }
         public string kid1 { get; set; }
         public string knev { get; set; }
+        public string navkod { get; set; }
         public int kruserid { get; set; }
         public short megjelenik { get; set; }
         public Nullable<decimal> nettotomeg { get; set; }
