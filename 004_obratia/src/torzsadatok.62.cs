@@ -1748,6 +1748,12 @@ namespace obratia
 
             ProgressDialog.ProgressDialog.Start(backgroundWorker1, query, cim);
         }
+
+        /// <summary>True when the list file was written: an existing, non-empty file.</summary>
+        public bool ErvenyesFajl(string fajlnev)
+        {
+            return !string.IsNullOrWhiteSpace(fajlnev) && System.IO.File.Exists(fajlnev) && new System.IO.FileInfo(fajlnev).Length > 0;
+        }
     }
     
 }
