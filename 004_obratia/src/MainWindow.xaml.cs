@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Controls;
 
 namespace obratia
 {
@@ -8,6 +9,14 @@ namespace obratia
         public MainWindow()
         {
             InitializeComponent();
+            MenuItem kiegeszitok = new MenuItem { Header = "Kiegészítők" };
+            foreach (object plugin in PluginHost.Betoltottek)
+            {
+                MenuItem mi = new MenuItem { Header = PluginHost.Hiv(plugin, "GetMenuName"), ToolTip = PluginHost.Hiv(plugin, "GetDescription") };
+                mi.Click += (s, e) => PluginHost.Megnyit(plugin);
+                kiegeszitok.Items.Add(mi);
+            }
+            FoMenu.Items.Add(kiegeszitok);
         }
     }
 }

@@ -461,6 +461,8 @@ namespace obratia
                         ocatran.Commit();
                     else
                         ocatran.Rollback();
+                // After a successful save each loaded plug-in's hook gets the stored documents.
+                if (res) PluginHost.BizonylatTarolasUtan(badats);
 
                 return res;
             }

@@ -104,6 +104,17 @@ namespace obratia
             }
         }
 
+        /// <summary>
+        /// The start's login: reads the opened company's data and logs the user in; false when
+        /// the user name or password is wrong or the user or its group is no longer valid.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public bool Belepes(String unev, String pass)
+        {
+            prgvar.Cegnyitasbolcegadat.Nev = CegnevRead(prgvar.Cegnyitasbolcegadat.Id).Regcegnev;
+            return UserAdatKiolvasUj(unev, pass) && prgvar.Aktuseradat.kruserid != 0;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public UserParams UserAdatKiolvas(String unev, String pass)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
@@ -100,9 +101,10 @@ namespace obratia
             return kod.ToString();
         }
 
+        // The NAV Online Invoice address from the appSettings keys navonlineurl / navonlineteszturl.
         public static string GetNavonlineurl(bool teszt)
         {
-            return teszt ? "https://api-test.onlineszamla.nav.gov.hu/invoiceService/v3/" : "https://api.onlineszamla.nav.gov.hu/invoiceService/v3/";
+            return ConfigurationManager.AppSettings[teszt ? "navonlineteszturl" : "navonlineurl"];
         }
 
         public static Visibility BooleanToVisibility(bool b)
