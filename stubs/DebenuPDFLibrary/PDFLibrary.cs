@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using PdfSharp;
@@ -323,6 +324,46 @@ namespace DebenuPDFLibraryDLL1014
         public int DrawLine(double x1, double y1, double x2, double y2)
         {
             G.DrawLine(new XPen(XColor.FromArgb((int)(alpha * 255), linecolor), linewidth * unit), x1 * unit, Y(y1), x2 * unit, Y(y2));
+            return 1;
+        }
+
+        // EAN-13 module patterns: L (odd) codes of the digits; G is L reversed and inverted,
+        // R is L inverted. The first digit picks the L/G order of the left half.
+        private static readonly string[] EanL = { "0001101", "0011001", "0010011", "0111101", "0100011", "0110001", "0101111", "0111011", "0110111", "0001011" };
+        private static readonly string[] EanParity = { "LLLLLL", "LLGLGG", "LLGGLG", "LLGGGL", "LGLLGG", "LGGLLG", "LGGGLL", "LGLGLG", "LGLGGL", "LGGLGL" };
+
+        /// <summary>The 95 modules (1 = bar) of a 13-digit EAN-13 code.</summary>
+        private static string Ean13Modules(string d)
+        {
+            var m = new StringBuilder("101");
+            for (int i = 1; i <= 12; i++)
+            {
+                string l = EanL[d[i] - '0'];
+                string inv = l.Replace('0', 'x').Replace('1', '0').Replace('x', '1');
+                if (i == 7) m.Append("01010");
+                m.Append(i > 6 ? inv : EanParity[d[0] - '0'][i - 1] == 'L' ? l : new string(inv.Reverse().ToArray()));
+            }
+            return m.Append("101").ToString();
+        }
+
+        /// <summary>
+        /// (left, top) is the top left corner; barcode 2 is EAN-13 (13 digits), drawn as filled
+        /// bars over the width in the line colour. Other barcode types are not drawn (0).
+        /// </summary>
+        public int DrawBarcode(double left, double top, double width, double height, string text, int barcode, int options)
+        {
+            if (barcode != 2 || text == null || text.Length != 13 || !text.All(char.IsDigit)) return 0;
+            string m = Ean13Modules(text);
+            double w = width / m.Length;
+            XBrush brush = new XSolidBrush(XColor.FromArgb((int)(alpha * 255), linecolor));
+            for (int i = 0; i < m.Length; i++)
+            {
+                if (m[i] != '1') continue;
+                int n = 1;
+                while (i + n < m.Length && m[i + n] == '1') n++;
+                G.DrawRectangle(brush, (left + i * w) * unit, Y(top), n * w * unit, height * unit);
+                i += n - 1;
+            }
             return 1;
         }
 
