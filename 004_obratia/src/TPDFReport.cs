@@ -258,7 +258,7 @@ namespace obratia
         {
             Veglegesit();
             kellsave = true;
-            byte[] pdf = null;
+            byte[] pdf = new byte[0];
             pdfSave(ref pdf);
         }
 

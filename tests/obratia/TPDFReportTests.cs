@@ -85,5 +85,35 @@ namespace obratia.Tests.obratia
                 Assert.InRange(kod.BoundingBox.Width / mm, 55, 61);
             }
         }
+            [Fact]
+        public void ListDocumentFormDrawsItsTableAndAnEan13WithThirtyBars()
+        {
+            var r = new global::obratia.TPDFReport();
+            r.filename = Path.Combine(Path.GetTempPath(), "obratia_dok.pdf");
+            r.Papirorientation(true);
+            r.DokBejar(new global::obratia.Listafej("Kft", "Kerekítés"));
+            r.Tablazatdefinicio(new[] { 2 }, new[] { new global::obratia.TextMezok("Számlaszám", 50, global::obratia.ALIGN_TEXT.LEFT),
+                new global::obratia.TextMezok("Kerekítés", 50, global::obratia.ALIGN_TEXT.RIGHT) }, "N0", string.Empty, null);
+            r.alcimsor(" Adatok:");
+            r.r[1].adat[0] = "SZ-1";
+            r.r[1].adat[1] = "-2";
+            r.TablazatSorRajzol(1, true);
+            r.PDF.SetForeground(0);
+            r.PDF.DrawBarcode(20, 100, 38, 12, "599500012345", 2, 2);
+            r.EndDokument();
+            using (PdfDocument d = PdfDocument.Open(File.ReadAllBytes(r.filename)))
+            {
+                var p = d.GetPage(1);
+                Assert.Equal(1, d.NumberOfPages);
+                Assert.True(p.Width > p.Height);
+                string[] w = p.GetWords().Select(x => x.Text).ToArray();
+                Assert.Contains("Számlaszám", w);
+                Assert.Contains("SZ-1", w);
+                Assert.Contains("Adatok:", w);
+                double mm = 72 / 25.4;
+                // 12 digits × 2 bars + 3 guards × 2 bars, each 12 mm high.
+                Assert.Equal(30, p.ExperimentalAccess.Paths.Count(x => x.IsFilled && System.Math.Abs(x.GetBoundingRectangle().Value.Height - 12 * mm) < 0.1));
+            }
+        }
     }
 }
