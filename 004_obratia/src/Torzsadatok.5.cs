@@ -148,5 +148,58 @@ namespace obratia
         {
             return GetAllPartnerDisplayCrmhez(szur, ord, pcsid);
         }
+
+        /// <summary>
+        /// Partners for the partner selector of the lists (partnerkijelolPopup): van is 1 for the
+        /// partners the user has ticked for this list (cs$partner rows of listakod and the user).
+        /// mind 1 lists every partner, 0 only the displayed ones; rendez 0 by name, 1 by id, 2 by
+        /// address.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<PartnerKijelolDisplay> GetAllPartnerKijelolDisplay(short mind, short rendez, int listakod)
+        {
+            int kruserid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
+            List<int> kijelolt = wkdc.Database.SqlQuery<int>("SELECT Id FROM cs$partner WHERE Lista = @p0 AND kruser = @p1", listakod, kruserid).ToList();
+            List<PartnerKijelolDisplay> li = (from p in wkdc.partner
+                                              where mind == 1 || p.megjelenik >= 1
+                                              select p).ToList().Select(p => new PartnerKijelolDisplay
+                                              {
+                                                  partnerid = p.partnerid,
+                                                  nev = string.Format("{0} {1}", p.nev1, p.nev2).Trim(),
+                                                  cim = string.Format("{0} {1} {2} {3}", p.irsz, p.telepules, p.utca, p.hazszam).Trim(),
+                                                  van = kijelolt.Contains(p.partnerid) ? 1 : 0
+                                              }).ToList();
+            switch (rendez)
+            {
+                case 1: return li.OrderBy(x => x.partnerid).ToList();
+                case 2: return li.OrderBy(x => x.cim).ToList();
+                default: return li.OrderBy(x => x.nev).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Stores the ticked partners of the list for the user: the user's earlier cs$partner rows
+        /// of listakod are replaced by the ticked ones of li.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool PartnerKijelolJogokWrite(List<PartnerKijelolDisplay> li, int listakod)
+        {
+            int kruserid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
+            try
+            {
+                using (System.Data.Entity.DbContextTransaction tr = wkdc.Database.BeginTransaction())
+                {
+                    wkdc.Database.ExecuteSqlCommand("DELETE FROM cs$partner WHERE Lista = @p0 AND kruser = @p1", listakod, kruserid);
+                    foreach (PartnerKijelolDisplay p in li.Where(x => x.van == 1))
+                        wkdc.Database.ExecuteSqlCommand("INSERT INTO cs$partner (Id, Lista, kruser) VALUES (@p0, @p1, @p2)", p.partnerid, listakod, kruserid);
+                    tr.Commit();
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
     }
 }

@@ -17,5 +17,14 @@ namespace obratia.Properties
         internal const string wbiznavrejected = "A partner adószámát a NAV elutasította.";
         internal const string wbiznogood = "A partner NAV szerinti besorolása nem felel meg a bizonylat EU-s áfa kódjának.";
         internal const string wafave18 = "0%-os áfa kulcs csak adómentességi áfa típussal adható.";
+
+        // Saved CRM search (crmlista_newormodi): status filter choices, enable box, messages.
+        internal const string MindegyiKkkell = "Mindegyik kell";
+        internal const string Midgegylezrt = "Mindegy, lezárt";
+        internal const string Midgegylezratlan = "Mindegy, lezáratlan";
+        internal const string Kizrolag_lezrt = "Kizárólag lezárt";
+        internal const string Be_ = "Be:";
+        internal const string Nincsmegadvazonostthat = "Nincs megadva azonosító!";
+        internal const string Hibanltazmentsorn = "Hiba történt a mentés során!";
     }
 }

@@ -112,10 +112,28 @@ namespace obratia
             return b ? Visibility.Visible : Visibility.Collapsed;
         }
 
-        // The file opens in the program the system has for its type.
+        // The file opens in the program the system has for its type; to print, the PDF window
+        // prints it in peldany copies.
         public static void PdfView(string fname, bool nyomtat, int peldany = 1)
         {
+            if (nyomtat && File.Exists(fname))
+            {
+                tools.pdfview pv = new tools.pdfview(Path.GetFullPath(fname), true);
+                pv.copy = Convert.ToInt16(peldany);
+                pv.ShowDialog();
+                return;
+            }
             Megnyit(fname);
+        }
+
+        public static void PdfView(string fname, bool nyomtat, PdfReportViewWindow.pdfreportpages oldalak)
+        {
+            if (nyomtat || !File.Exists(fname))
+            {
+                PdfView(fname, nyomtat);
+                return;
+            }
+            new PdfReportViewWindow(fname, oldalak).Show();
         }
 
         public static void CsvView(string fname)
