@@ -72,6 +72,15 @@ namespace obratia
         public decimal? bevetel { get; set; }
         public decimal? kiadas { get; set; }
 
+        public string crmazonosito { get; set; }
+        public string bszamstr { get; set; }
+        public string iktatkonyvnev { get; set; }
+        public string megnevezes { get; set; }
+        public string projeknev { get; set; }
+        public DateTime? fizhat { get; set; }
+        public decimal? ossznetto { get; set; }
+        public decimal? osszels { get; set; }
+
         public int id1;
         public int id2;
         public int id3;
