@@ -368,5 +368,29 @@ namespace obratia
           public string faxszam { get; set; }
           public string megjbiz { get; set; }
           public string megjnobiz { get; set; }
+          /// <summary>
+          /// Columns of the goods-list (szállítólista) rows and their notes.
+          /// </summary>
+          public string vevomegj { get; set; }
+          public string vevotetmegj { get; set; }
+          public string netto { get; set; }
+          public decimal szalllistanyomtatasimennyiseg { get; set; }
+          public string tkcikkszam { get; set; }
+          public string tetelcikkszam { get; set; }
+          public string czikkszam { get; set; }
+          public string catnev { get; set; }
+          public string alcsoportkod { get; set; }
+          public string bizkod3 { get; set; }
+          public DateTime bkelt { get; set; }
+          public decimal mennyi { get; set; }
+          public string partnernev { get; set; }
+          public int biztip2 { get; set; }
+          public int cfelszamlaz { get; set; }
+          public string devizanem { get; set; }
+          public string bizmegj { get; set; }
+          public string bizkodszamla { get; set; }
+          public string szamlalevelnem { get; set; }
+          public bool canemreszcikk { get; set; }
+          public string cikkmegjmegj { get; set; }
      }
 }

@@ -223,6 +223,11 @@ namespace obratia
             }
         }
 
+        /// <summary>
+        /// The day the row belongs to (one NAV daily return per day).
+        /// </summary>
+        public DateTime csoport { get; set; }
+
     }
 
     /// <summary>

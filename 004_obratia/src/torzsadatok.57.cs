@@ -292,7 +292,7 @@ namespace obratia
                                 // Cancelling sets bbreak, so the method returns false even though
                                 // the PDF may still be finalized and saved below.
                                 if (bw.CancellationPending == true) { bbreak = true; return; }
-                                bw.ReportProgress((jxx++ * 100) / jx, t.megnev);
+                                bw.ReportProgress((jxx++ * 100) / jx, t.nev);
                             }
                         }
                     }
