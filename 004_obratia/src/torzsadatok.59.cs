@@ -403,34 +403,6 @@ namespace obratia
                 cbev.Items.Add(ev);
             cbev.SelectedIndex = cbev.Items.Count - 1;
         }
-
-        /// <summary>
-        /// Adds (termekarid 0) or modifies one product price; returns its termekarid, 0 on failure.
-        /// With a context given, the change is saved in that context.
-        /// </summary>
-        public int TermekarUjModi(termekar adat, webkalmarEntities wkd)
-        {
-            try
-            {
-                webkalmarEntities ent = wkd ?? wkdc;
-                adat.modidate = DateTime.Now;
-                adat.kruserid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
-                if (adat.termekarid == 0)
-                    ent.termekar.Add(adat);
-                else if (ent.Entry(adat).State == EntityState.Detached)
-                {
-                    termekar regi = ent.termekar.FirstOrDefault(x => x.termekarid == adat.termekarid);
-                    if (regi == null) return 0;
-                    ent.Entry(regi).CurrentValues.SetValues(adat);
-                }
-                ent.SaveChanges();
-                return adat.termekarid;
-            }
-            catch
-            {
-                return 0;
-            }
-        }
     }
 
 
