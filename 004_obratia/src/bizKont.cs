@@ -3,13 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using obratiacommon;
-using obratiabll;
-using obratiadal;
-using vProadmin;
-using OP;
-using obratia.bevetrendszer;
-using vds;
-using vkrt;
 
 namespace obratia
 {

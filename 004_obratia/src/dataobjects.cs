@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Kalmar_Phoenix.Restapi.Modell;
-using Kalmar_Phoenix.TK_VSZAMLA.Class;
-using Kalmar_Phoenix.VTSZ;
 
 namespace obratia
 {
