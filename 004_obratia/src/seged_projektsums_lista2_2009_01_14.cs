@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using Mapper;
 using System.Windows.Controls;
 using System.Windows;
 
 using System.Data.OleDb;
-using navnet;
 using Xceed.Wpf.Toolkit;
 
 
@@ -71,6 +69,15 @@ namespace obratia
         public string devrovnev { get; set; }
         public decimal? bevetel { get; set; }
         public decimal? kiadas { get; set; }
+
+        public string crmazonosito { get; set; }
+        public string bszamstr { get; set; }
+        public string iktatkonyvnev { get; set; }
+        public string megnevezes { get; set; }
+        public string projeknev { get; set; }
+        public DateTime? fizhat { get; set; }
+        public decimal? ossznetto { get; set; }
+        public decimal? osszels { get; set; }
 
         public int id1;
         public int id2;
