@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using daldalix;
-using eidwebservices;
-using ProxyLibrary;
 
 namespace obratia
 {

@@ -26,5 +26,24 @@ namespace obratia.Properties
         internal const string Be_ = "Be:";
         internal const string Nincsmegadvazonostthat = "Nincs megadva azonosító!";
         internal const string Hibanltazmentsorn = "Hiba történt a mentés során!";
+
+        // CRM meta type form (crmmetatipuspopup): member names the combos show and the names of
+        // the meta kinds.
+        internal const string TROVIDNEV = "nev";
+        internal const string TKEY = "Key";
+        internal const string TVALUE = "Value";
+        internal const string TTYPETXT = "Szöveg";
+        internal const string TTYPENUM = "Szám";
+        internal const string TTYPEDATE = "Dátum";
+        internal const string TTYPELIST = "Lista";
+        internal const string TTYPECHECK = "Jelölőnégyzet";
+        internal const string TTYPELISTMULTI = "Többszörös választás";
+
+        /// <summary>The text of the table under the name; a name not in the table gives itself.</summary>
+        internal static string GetString(string name)
+        {
+            System.Reflection.FieldInfo f = typeof(Resources).GetField(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            return f == null ? name : (string)f.GetValue(null);
+        }
     }
 }

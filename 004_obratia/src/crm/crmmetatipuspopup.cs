@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using obratiacommon;
 using TextBox;
+using CustomResources = obratia.Properties.Resources;
 
 namespace obratia.crm
 {
