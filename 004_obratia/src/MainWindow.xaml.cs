@@ -9,6 +9,7 @@ namespace obratia
         public MainWindow()
         {
             InitializeComponent();
+            KepernyoMenu();
             MenuItem kiegeszitok = new MenuItem { Header = "Kiegészítők" };
             foreach (object plugin in PluginHost.Betoltottek)
             {
@@ -18,5 +19,8 @@ namespace obratia
             }
             FoMenu.Items.Add(kiegeszitok);
         }
+
+        // The screens' menu (MainWindow.kepernyok.cs).
+        partial void KepernyoMenu();
     }
 }
