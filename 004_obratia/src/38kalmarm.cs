@@ -223,6 +223,32 @@ namespace obratia
         public string jovengszam;
         public int tcsoptipid;
         public bool euraris;
+        //Mentett lekérdezéshez és a kerekítési/vevő-szállító listákhoz
+        public int? kerloptid;
+        public int? kerlopttetid;
+        public int kerupdate;
+        public string alap;
+        public int uzlet;
+        public string selkod;
+        public string selnev;
+        public int erfizmod;
+        public string altparam;
+        public int latszs;
+        public int giripar;
+        public int hkim;
+        public bool fekvo;
+        public int seltipus;
+        public int sorokszama;
+        public string numberformat;
+        public string OrderFieldName;
+        public bool passzivis;
+        public int balmargo;
+        public bool bizosszes;
+        public bool cikkmegjmegj;
+        public bool szamlastat;
+        public bool megj_1;
+        public bool vvnev;
+        public string zsebeloutext;
 
 
 
@@ -319,6 +345,13 @@ namespace obratia
             this.jovengszam = string.Empty;
             this.tcsoptipid = 0;
             this.euraris = false;
+            this.alap = string.Empty;
+            this.selkod = string.Empty;
+            this.selnev = string.Empty;
+            this.altparam = string.Empty;
+            this.numberformat = string.Empty;
+            this.OrderFieldName = string.Empty;
+            this.zsebeloutext = string.Empty;
         }
     }
      /// <summary>
@@ -368,5 +401,6 @@ namespace obratia
           public string faxszam { get; set; }
           public string megjbiz { get; set; }
           public string megjnobiz { get; set; }
+          public string czikkszam { get; set; }
      }
 }

@@ -40,5 +40,7 @@ namespace obratia
         public short status { get; set; }
         public string csomag { get; set; }
         public string hiba { get; set; }
+        public int fizmodid { get; set; }
+        public string megjbiz { get; set; }
     }
 }

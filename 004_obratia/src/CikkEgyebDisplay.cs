@@ -20,4 +20,11 @@ namespace obratia
         {
         }
     }
+
+    /// <summary>
+    /// Termékcsoport a cikk egyéb ablakának listájához.
+    /// </summary>
+    public class CikkCsoportDisplay : tcsoptip
+    {
+    }
 }

@@ -78,6 +78,32 @@ namespace obratia
         public DateTime? bizkelt { get; set; }
         public string nev1 { get; set; }
         public decimal bruttovegosszeg { get; set; }
+        public DateTime? teljdat { get; set; }
+        public DateTime? fizhat { get; set; }
+        public int termekid { get; set; }
+        public string termeknev { get; set; }
+        public short devizae { get; set; }
+        public decimal eladar { get; set; }
+        public decimal devizaeladar { get; set; }
+        public decimal nettoeladar { get; set; }
+        public decimal bruttoeladar { get; set; }
+        public decimal nettodevizaeladar { get; set; }
+        public decimal bruttodevizaeladar { get; set; }
+        public decimal bruttototnetto { get; set; }
+        /// <summary>
+        /// A kerekítés tizedesjegyeinek száma; ujeladar, ujertek és ujdevizaertek a kerekített
+        /// ár és érték, arertek és devizaarertek a régi értékek.
+        /// </summary>
+        public int kerekites { get; set; }
+        public decimal ujeladar { get; set; }
+        public decimal ujertek { get; set; }
+        public decimal ujdevizaertek { get; set; }
+        public decimal arertek { get; set; }
+        public decimal devizaarertek { get; set; }
+        public int storno { get; set; }
+        public int kruserid { get; set; }
+        public string megjbiz { get; set; }
+        public string megjnobiz { get; set; }
     }
 
     public class PartnerListaParams
@@ -111,6 +137,10 @@ namespace obratia
         public string PartnerListaSorrendOszlopok;
         public string PartnerListaSorrendOszlopokSorrend;
         public int listakod;
+        /// <summary>
+        /// A lista fajtája (a címhez): 0 partner, 1 megrendelő, 2 vevő, 3 és 4 szállítás, 5 kegyelet.
+        /// </summary>
+        public int PartnerListaTipus;
 
         /// <summary>
         /// Every list and string starts non-null, so callers can add items or append text without

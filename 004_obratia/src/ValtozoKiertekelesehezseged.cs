@@ -505,4 +505,38 @@ namespace obratia
             this.hpparam = this.cegparam;
         }
     }
+
+    /// <summary>
+    /// A kontírozó kifejezések kiértékelője: a változók helyére írt számokkal kapott képletet
+    /// (+ - * / zárójel) számolja ki; hiba esetén KifErr a hiba szövege.
+    /// </summary>
+    public class KontirKiertekelo
+    {
+        public ValtozoKiertekelesehezseged vseged;
+        public double doubleretek;
+        public string KifErr;
+
+        public KontirKiertekelo(ValtozoKiertekelesehezseged _vseged)
+        {
+            this.vseged = _vseged;
+            this.doubleretek = 0;
+            this.KifErr = String.Empty;
+        }
+
+        public bool Kiertekeles(string kif)
+        {
+            doubleretek = 0;
+            KifErr = String.Empty;
+            try
+            {
+                doubleretek = Convert.ToDouble(new System.Data.DataTable().Compute(kif.Replace(',', '.'), String.Empty), System.Globalization.CultureInfo.InvariantCulture);
+                return true;
+            }
+            catch (Exception e)
+            {
+                KifErr = e.Message;
+                return false;
+            }
+        }
+    }
 }

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Kalmar_Phoenix.Restapi.Modell;
-using Kalmar_Phoenix.TK_VSZAMLA.Class;
-using Kalmar_Phoenix.VTSZ;
 
 namespace obratia
 {
@@ -39,6 +36,7 @@ namespace obratia
         public List<string> gysz;
         public string termprofile;
         public afatipadat afatipadat;
+        public topadat opadat;
         public string hivbszamstr { get; set; }
         public DateTime hivbizkelt;
         public string hivbiznev;
@@ -133,6 +131,7 @@ namespace obratia
             gysz = new List<string>();
             termprofile = string.Empty;
             afatipadat = new afatipadat();
+            opadat = new topadat();
             hivbiznev = string.Empty;
             hivbizidegennev = string.Empty;
             helyesor = false;
@@ -141,6 +140,13 @@ namespace obratia
             // fulfilment date can still be saved.
             afateljdat = System.Data.SqlTypes.SqlDateTime.MinValue.Value;
         }
+    }
+    /// <summary>
+    /// A tétel műveleti jelzői: megsemm = 1, ha a tétel megsemmisítésre került.
+    /// </summary>
+    public class topadat
+    {
+        public short megsemm;
     }
 
     /// <summary>

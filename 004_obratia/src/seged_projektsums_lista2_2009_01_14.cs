@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using Mapper;
 using System.Windows.Controls;
 using System.Windows;
 
 using System.Data.OleDb;
-using navnet;
 using Xceed.Wpf.Toolkit;
 
 
