@@ -43,7 +43,7 @@ namespace obratia
 
                 ComboBox seged2 = new ComboBox();
                 seged2.ItemsSource = navidlista;
-                seged2.DisplayMemberPath = nameof(navegysegdispl.teljesnevmennyiseggel);
+                seged2.DisplayMemberPath = nameof(navegysegdispl.displ);
                 seged2.Width = 300;
                 seged2.Height = 22;
                 // First throws InvalidOperationException if no unit has code "NAV268", and Loaded

@@ -70,7 +70,7 @@ namespace obratia
             // selected item's id when saving.
             if (cb_artip.SelectedItem == null) cb_artip.SelectedIndex = 0;
             cb_fizmod.ItemsSource = padat.f;
-            cb_fizmod.DisplayMemberPath = "fizmodnev";
+            cb_fizmod.DisplayMemberPath = "bnev";
             foreach (fizmoddispl fmd in padat.f)
             {
                 if (padat.p.fizmodtip == fmd.fz.fizmodid)
