@@ -560,6 +560,52 @@ namespace obratia
       return true;
     }
 
+    /// <summary>
+    /// Uploads a remote-print job to the remote-print service: the saved PDF of the document
+    /// (BizonylatPdfSave) with its number, type and the partner's name and e-mail. The request is
+    /// signed as XmlsetDownload signs it (credentials hashed with the timestamp sent as Zaro1).
+    /// False when the PDF is missing or the service refuses it.
+    /// </summary>
+    public bool TavPrxmlFeltolt(Tavnyomtatasparameter tparam, short ev, int biztipid, int bszam, string partnernev,
+      string email, string bszamstr, string biznev)
+    {
+      try
+      {
+        string pdfnev = BizonylatPdfNev(ev, biztipid, bszam);
+        if (tparam == null || !System.IO.File.Exists(pdfnev)) return false;
+        string datum = DateTime.Now.ToString(" yyyy-MM-dd HH:mm:ss.fff");
+        string token = strproc.Md5AddSecret(strproc.Md5AddSecret(tparam.tavkod + tparam.tavnev + tparam.tavjelszo) + datum);
+
+        XmlDocument data = new XmlDocument();
+        data.AppendChild(data.CreateXmlDeclaration("1.0", "UTF-8", null));
+        XmlElement action = data.CreateElement("ActionData");
+        action.SetAttribute("Zaro1", datum);
+        data.AppendChild(action);
+
+        XmlDocument prxml = new XmlDocument();
+        prxml.AppendChild(prxml.CreateXmlDeclaration("1.0", "UTF-8", null));
+        XmlElement job = prxml.CreateElement("prxml");
+        prxml.AppendChild(job);
+        job.SetAttribute("ev", ev.ToString());
+        job.SetAttribute("biztipid", biztipid.ToString());
+        job.SetAttribute("bszam", bszam.ToString());
+        job.SetAttribute("bszamstr", bszamstr ?? string.Empty);
+        job.SetAttribute("biznev", biznev ?? string.Empty);
+        job.SetAttribute("partnernev", partnernev ?? string.Empty);
+        job.SetAttribute("email", email ?? string.Empty);
+        job.InnerText = Convert.ToBase64String(System.IO.File.ReadAllBytes(pdfnev));
+
+        TavnyomtatasServiceReference.ItavnyomtatasserviceClient c = new TavnyomtatasServiceReference.ItavnyomtatasserviceClient();
+        c.Endpoint.Address = new System.ServiceModel.EndpointAddress(System.Configuration.ConfigurationManager.AppSettings["xmlserviceurl"].ToString());
+        string respxml;
+        return c.PrxmlPostSevice(out respxml, tparam.tavkod, tparam.tavnev, tparam.tavjelszo, token, data.InnerXml, prxml.InnerXml);
+      }
+      catch
+      {
+        return false;
+      }
+    }
+
   }
 
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Data;
 using System.Runtime.CompilerServices;
+using System.Data.Entity.Core.Objects;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using System.Windows;
@@ -238,6 +239,72 @@ namespace obratia
             }
         }
 
+        /// <summary>
+        /// The document a line refers to (hivtetelid): its number, date and type name into the
+        /// line, the foreign type name too when a language is given. A line without reference
+        /// stays as it is.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Hivatkozottszallitoadatkiolvas(webkalmarEntities wkdcx, ref tteteladat tetel, int nyelvid)
+        {
+            try
+            {
+                if (tetel.hivtetelid == 0) return true;
+                tteteladat hivtetel = new tteteladat();
+                if (!EgykonkretTetelKiolvas(wkdcx, tetel.hivtetelid, ref hivtetel)) return false;
+                if (hivtetel.tetelid == 0) return true;
+                arcpenz a = (from p in wkdcx.arcpenz where p.ev == hivtetel.ev && p.biztipid == hivtetel.biztipid && p.bszam == hivtetel.bszam select p).FirstOrDefault();
+                if (a != null)
+                {
+                    tetel.hivbszamstr = a.bszamstr;
+                    tetel.hivbizkelt = a.bizkelt;
+                }
+                tbiztipadat bt = new tbiztipadat();
+                if (!EgyBiztipkiolvas(wkdcx, hivtetel.biztipid, ref bt)) return false;
+                tetel.hivbiznev = bt.nev ?? string.Empty;
+                if (nyelvid > 0) tetel.hivbizidegennev = NyelvielemOlvas(wkdcx, nyelvid, 5, hivtetel.biztipid);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Writes a stored line's quantity back to the line it refers to (hivtetelid): the settled
+        /// quantity (kiegymennyiseg, procedure arctet_kmupdate) grows by it; a negative quantity
+        /// takes it back. With foglalasis the reservation of the referred line (lefoglaltmenny,
+        /// arctet_lfupdate) is released by as much as is reserved of it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Hivatkozottkeszletvisszair(webkalmarEntities wkdcx, tteteladat tetel, int hivtetelid, bool foglalasis)
+        {
+            try
+            {
+                ObjectParameter _retval = new ObjectParameter("Errid", 0);
+                wkdcx.arctet_kmupdate(hivtetelid, Convert.ToDecimal(tetel.mennyiseg), _retval);
+                bool res = Convert.ToInt32(_retval.Value) != 0;
+                if (foglalasis && tetel.mennyiseg > 0)
+                {
+                    tteteladat hivtetel = new tteteladat();
+                    res &= EgykonkretTetelKiolvas(wkdcx, hivtetelid, ref hivtetel);
+                    double felszabadul = Math.Min(hivtetel.lefoglaltmenny, tetel.mennyiseg);
+                    if (felszabadul > 0)
+                    {
+                        _retval = new ObjectParameter("Errid", 0);
+                        wkdcx.arctet_lfupdate(hivtetelid, Convert.ToDecimal(-felszabadul), _retval);
+                        res &= Convert.ToInt32(_retval.Value) != 0;
+                    }
+                }
+                return res;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
         #endregion Tétel metodusok
 
         #region Hivarcpenz metodusok
@@ -331,6 +398,207 @@ namespace obratia
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Adds to the editing slot (tmp_hivarcpenz: ev = user id, bszam = slot) a link to every
+        /// document that a line of the slot refers to (hivtetelid) and is not linked yet. Links
+        /// without lines (advance invoices, contracts) are kept.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Hivbizepit(webkalmarEntities wkdcx, short fiok, int uid, int biztipid)
+        {
+            try
+            {
+                bool res = true;
+                List<int> hivtetelek = (from t in wkdcx.tmp_arctet
+                                        where t.ev == uid && t.biztipid == biztipid && t.bszam == fiok && t.hivtetelid != 0
+                                        select t.hivtetelid).Distinct().ToList();
+                var hivbizek = (from a in wkdcx.arctet
+                                where hivtetelek.Contains(a.tetelid)
+                                select new { a.ev, a.biztipid, a.bszam }).Distinct().ToList();
+                foreach (var h in hivbizek)
+                {
+                    thivarcpenzadat adat = new thivarcpenzadat();
+                    res &= EgykonkretHivarcpenzKiolvas(wkdcx, uid, biztipid, fiok, h.ev, h.biztipid, h.bszam, ref adat, "ohivarcpenz");
+                    if (adat.ev != 0) continue;
+                    adat.ev = Convert.ToInt16(uid);
+                    adat.biztipid = biztipid;
+                    adat.bszam = fiok;
+                    adat.hivev = h.ev;
+                    adat.hivbiztipid = h.biztipid;
+                    adat.hivbszam = h.bszam;
+                    res &= HivarcpenzInsert(wkdcx, adat, "ohivarcpenz");
+                }
+                return res;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The documents a document refers to, in the order of their numbers. order
+        /// "hivbizsorszam" reads the editing slot (ev = user id, bszam = slot), any other the
+        /// archive.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool HivbizsOlvas(webkalmarEntities wkdcx, int ev, int biztipid, int bszam, ref List<thivarcpenzadat> hivbiz, string order, int nyelvid)
+        {
+            try
+            {
+                hivbiz.Clear();
+                hivbiz.AddRange(HivbizLista(wkdcx, ev, biztipid, bszam, order == "hivbizsorszam", nyelvid));
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Each referenced document with its number, type (name, foreign name in language
+        /// nyelvid), totals and stored VAT breakdown.
+        /// </summary>
+        private List<thivarcpenzadat> HivbizLista(webkalmarEntities wkdcx, int ev, int biztipid, int bszam, bool tmp, int nyelvid)
+        {
+            var kapcsolatok = tmp
+                ? (from p in wkdcx.tmp_hivarcpenz where p.ev == ev && p.biztipid == biztipid && p.bszam == bszam
+                   select new { p.ev, p.biztipid, p.bszam, p.hivev, p.hivbiztipid, p.hivbszam }).ToList()
+                : (from p in wkdcx.hivarcpenz where p.ev == ev && p.biztipid == biztipid && p.bszam == bszam
+                   select new { p.ev, p.biztipid, p.bszam, p.hivev, p.hivbiztipid, p.hivbszam }).ToList();
+            List<thivarcpenzadat> res = new List<thivarcpenzadat>();
+            foreach (var k in kapcsolatok.OrderBy(x => x.hivev).ThenBy(x => x.hivbiztipid).ThenBy(x => x.hivbszam))
+            {
+                thivarcpenzadat adat = new thivarcpenzadat();
+                adat.ev = k.ev;
+                adat.biztipid = k.biztipid;
+                adat.bszam = k.bszam;
+                adat.hivev = k.hivev;
+                adat.hivbiztipid = k.hivbiztipid;
+                adat.hivbszam = k.hivbszam;
+                tbiztipadat bt = new tbiztipadat();
+                EgyBiztipkiolvas(wkdcx, k.hivbiztipid, ref bt);
+                adat.hivbesorolas = bt.besorolas;
+                adat.hivbiznev = bt.nev ?? string.Empty;
+                if (nyelvid > 0) adat.idegenhivbiznev = NyelvielemOlvas(wkdcx, nyelvid, 5, k.hivbiztipid);
+                arcpenz a = (from p in wkdcx.arcpenz where p.ev == k.hivev && p.biztipid == k.hivbiztipid && p.bszam == k.hivbszam select p).FirstOrDefault();
+                if (a != null)
+                {
+                    adat.bszamstr = a.bszamstr;
+                    adat.brutto = Convert.ToDouble(a.bruttovegosszeg ?? 0);
+                    adat.netto = Convert.ToDouble(a.nettovegosszeg ?? 0);
+                    adat.devizabrutto = Convert.ToDouble(a.devizabruttovegosszeg);
+                    adat.devizanetto = Convert.ToDouble(a.devizanettovegosszeg);
+                    adat.afateljdat = a.afateljdat ?? a.teljdat;
+                    adat.arfolyam = Convert.ToDouble(a.arfolyam);
+                }
+                tbizadat seged = new tbizadat();
+                AfabontasKiolvas(wkdcx, k.hivev, k.hivbiztipid, k.hivbszam, ref seged);
+                afatip at = new afatip();
+                for (int i = 0; i < seged.afabont.Count; i++)
+                {
+                    EgyAfatipadatkiolvas(wkdcx, seged.afabont.Afakey(i), ref at);
+                    if (at.afatipid == 0) continue;
+                    seged.afabont.AfanevModi(i, at.afabiznev);
+                    if (nyelvid > 0) seged.afabont.AfaidegennevModi(i, NyelvielemOlvas(wkdcx, nyelvid, 10, at.afatipid));
+                }
+                adat.afafelbont = seged.afabont;
+                res.Add(adat);
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// The advance invoices a final invoice settles into bizadat.eloleg: the referenced
+        /// documents with a stored VAT breakdown that no line of the document refers to (documents
+        /// referred to by lines, such as delivery notes, are invoiced by those lines). order
+        /// "elolegszamlakorder" reads the editing slot, any other the archive.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ElolegSzamlakKiolvas(webkalmarEntities wkdcx, int ev, int biztipid, int bszam, ref tbizadat bizadat, string order)
+        {
+            try
+            {
+                bool tmp = order == "elolegszamlakorder";
+                foreach (thivarcpenzadat h in ElolegLista(wkdcx, ev, biztipid, bszam, tmp, bizadat.fejlec.nyelvid))
+                    ElolegHozzaad(bizadat, h, 1);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// For a document that invalidates others: the advance invoices settled by the documents
+        /// it refers to, with their amounts negated, so that the invalidation gives back what the
+        /// invalidated invoice deducted.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ElolegSzamlakKiolvas_ervenyteleniteshez(webkalmarEntities wkdcx, int ev, int biztipid, int bszam, ref tbizadat bizadat, string order)
+        {
+            try
+            {
+                bool tmp = order == "elolegszamlakorder";
+                foreach (thivarcpenzadat ervtelen in HivbizLista(wkdcx, ev, biztipid, bszam, tmp, 0))
+                    foreach (thivarcpenzadat h in ElolegLista(wkdcx, ervtelen.hivev, ervtelen.hivbiztipid, ervtelen.hivbszam, false, bizadat.fejlec.nyelvid))
+                        ElolegHozzaad(bizadat, h, -1);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        private List<thivarcpenzadat> ElolegLista(webkalmarEntities wkdcx, int ev, int biztipid, int bszam, bool tmp, int nyelvid)
+        {
+            List<int> hivtetelek = tmp
+                ? (from t in wkdcx.tmp_arctet where t.ev == ev && t.biztipid == biztipid && t.bszam == bszam select t.hivtetelid).ToList()
+                : (from t in wkdcx.arctet where t.ev == ev && t.biztipid == biztipid && t.bszam == bszam select t.hivtetelid).ToList();
+            var sorbizek = (from a in wkdcx.arctet where hivtetelek.Contains(a.tetelid) select new { a.ev, a.biztipid, a.bszam }).Distinct().ToList();
+            return (from h in HivbizLista(wkdcx, ev, biztipid, bszam, tmp, nyelvid)
+                    where h.afafelbont.Count > 0 && !sorbizek.Any(s => s.ev == h.hivev && s.biztipid == h.hivbiztipid && s.bszam == h.hivbszam)
+                    select h).ToList();
+        }
+
+        /// <summary>
+        /// Adds one advance invoice to bizadat.eloleg, its amounts and breakdown taken with the
+        /// sign given; the first one after the caller emptied the list starts the totals and the
+        /// breakdown afresh.
+        /// </summary>
+        private static void ElolegHozzaad(tbizadat bizadat, thivarcpenzadat h, int elojel)
+        {
+            if (bizadat.eloleg.szamlak.Count == 0)
+            {
+                bizadat.eloleg.afafelbont.Init();
+                bizadat.eloleg.brutto = 0;
+                bizadat.eloleg.netto = 0;
+                bizadat.eloleg.devizabrutto = 0;
+                bizadat.eloleg.devizanetto = 0;
+            }
+            h.brutto *= elojel;
+            h.netto *= elojel;
+            h.devizabrutto *= elojel;
+            h.devizanetto *= elojel;
+            TAfaFelbont felbont = new TAfaFelbont();
+            for (int i = 0; i < h.afafelbont.Count; i++)
+            {
+                felbont.Add(elojel * h.afafelbont.NettoErtek(i), h.afafelbont.AfaKulcs(i), elojel * h.afafelbont.DevNettoErtek(i), h.arfolyam, h.afafelbont.Afakey(i));
+                felbont.AfanevModi(felbont.Count - 1, h.afafelbont.Afanev(i));
+                felbont.AfaidegennevModi(felbont.Count - 1, h.afafelbont.Afaidegennev(i));
+                bizadat.eloleg.afafelbont.Add(elojel * h.afafelbont.NettoErtek(i), h.afafelbont.AfaKulcs(i), elojel * h.afafelbont.DevNettoErtek(i), h.arfolyam, h.afafelbont.Afakey(i));
+            }
+            h.afafelbont = felbont;
+            bizadat.eloleg.szamlak.Add(h);
+            bizadat.eloleg.brutto += h.brutto;
+            bizadat.eloleg.netto += h.netto;
+            bizadat.eloleg.devizabrutto += h.devizabrutto;
+            bizadat.eloleg.devizanetto += h.devizanetto;
         }
         #endregion Hivarcpenz metodusok
 

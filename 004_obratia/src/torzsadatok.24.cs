@@ -525,6 +525,76 @@ namespace obratia
                 wkdcx.kvtdarctet.Add(uj);
             }
         }
+
+        /// <summary>
+        /// Name of a stored document's PDF in the PDF folder, built the way pdfszamlacreate builds
+        /// it (the e-invoice XML lies beside it under the same name).
+        /// </summary>
+        private static string BizonylatPdfNev(int ev, int biztipid, int bszam)
+        {
+            string azon = biztipid + Localization._DHively(@"E..ZMw13nM") + bszam + Localization._DHively(@"E..ZMw13nM") + ev;
+            return prgvar.PdfDir + azon + Localization._DHively(@"G.FzY");
+        }
+
+        /// <summary>
+        /// Renders the document with the invoice printer plugin (kprint's tbiz2pdf, loaded the way
+        /// pdfszamlacreate loads it) and saves it as filenev; the final save (allapot 5) passes no
+        /// name, and the document is saved under its own name in the PDF folder. An e-invoice
+        /// (tipus 2) also gets the XML beside it that ESzamlaPost uploads. False when the plugin is
+        /// missing or rendering fails.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool BizonylatPdfSave(tbizadat bizadat, int allapot, string filenev)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(filenev)) filenev = BizonylatPdfNev(bizadat.fejlec.ev, bizadat.fejlec.biztipid, bizadat.fejlec.bszam);
+                string pluginPath = prgvar.AbsPath() + Localization._DHively(@"bcb~ddh");
+                if (!System.IO.File.Exists(pluginPath)) return false;
+                System.Reflection.Assembly _Assembly = System.Reflection.Assembly.LoadFrom(pluginPath);
+                object[] _args = { obratiacommon.strproc.PdfDllPath(), bizadat.fejlec.tipus == 2, string.Empty };
+                object plugIn = _Assembly.CreateInstance(Localization._DHively(@"RNbZYO8ymZnQHe"), false, System.Reflection.BindingFlags.CreateInstance, null, _args, null, null);
+                if (plugIn == null) return false;
+                Type t = plugIn.GetType();
+                ((List<tbizadat>)t.GetField("bizonylatok").GetValue(plugIn)).Add(bizadat);
+                t.GetField("kellsave").SetValue(plugIn, true);
+                bool res = (bool)t.GetMethod("allnyomtat").Invoke(plugIn, new object[] { filenev, DateTime.Today });
+                if (res) t.GetMethod("tbiz2pdf_end").Invoke(plugIn, null);
+                return res && System.IO.File.Exists(filenev);
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Sends a stored e-invoice (its PDF and XML saved by BizonylatPdfSave) to the partner's
+        /// e-invoice account through the e-invoice service, logged in with the account of the
+        /// remote-print settings. What went wrong is added to errorwarning.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ESzamlaPost(short ev, int biztipid, int bszam, int partnerid, ref string errorwarning)
+        {
+            try
+            {
+                Tavnyomtatasparameter tparam = GetTavnyomtatasparameter(null);
+                partner p = new partner();
+                string pid = EgyPartnerESzamlaidkiolvas(partnerid, ref p);
+                e_szamla esz = new e_szamla();
+                esz.username = tparam.e_usernev;
+                esz.password = tparam.e_jelszo;
+                bool res = esz.SessionStart() && esz.EgySzamlaPost(BizonylatPdfNev(ev, biztipid, bszam), pid, p.email);
+                if (!res) errorwarning += esz.LastErrorMessage + Environment.NewLine;
+                esz.EndSession();
+                return res;
+            }
+            catch (Exception ex)
+            {
+                errorwarning += ex.Message + Environment.NewLine;
+                return false;
+            }
+        }
     }
 
     /// <summary>
