@@ -1,8 +1,9 @@
 // Local stand-in for the remote-printing / web store SOAP service (Itavnyomtatasservice,
 // namespace http://tempuri.org/) on 127.0.0.1. It keeps accounts and the print packages (xmlset)
 // queued for each company; InvoicesGetSevice hands out a company's packages, InvoicesDeleteSevice
-// removes the ones whose ids the request lists, DocPostSevice stores the posted document. Get and
-// delete check the request hash: MD5(MD5(cd + un + up) + the timestamp in the request's data).
+// removes the ones whose ids the request lists, DocPostSevice stores the posted document,
+// PrxmlPostSevice a remote-print job. Get, delete and print jobs check the request hash:
+// MD5(MD5(cd + un + up) + the timestamp in the request's data).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,6 +60,12 @@ namespace StandIn
                 string stamp = (string)data.Attribute("Zaro1") ?? (string)data.Attribute("timestamp");
                 if (!known || arg("mid") != Md5(Md5(arg("cd") + arg("un") + arg("up")) + stamp))
                     throw new SoapFault("Authentication failed");
+                if (op == "PrxmlPostSevice")
+                {
+                    // A remote-print job: kept beside the posted documents under the company.
+                    docs[arg("cd") + "/prxml/" + docs.Count] = arg("prxml");
+                    return new XElement(Tns + "PrxmlPostSeviceResponse", new XElement(Tns + "PrxmlPostSeviceResult", true), new XElement(Tns + "respxml", "OK"));
+                }
                 var own = xmlsets.Where(x => (string)x.Attribute("cd") == arg("cd")).ToList();
                 if (op == "InvoicesGetSevice")
                     return new XElement(Tns + "InvoicesGetSeviceResponse", new XElement(Tns + "InvoicesGetSeviceResult",
