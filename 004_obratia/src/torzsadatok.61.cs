@@ -17,7 +17,7 @@ namespace obratia
         /// </summary>
         public csvcreate VevoSzallitoListaCSV(ref BackgroundWorker bw, DoWorkEventArgs we, Listaparams par)
         {
-            csvcreate rcsv = new csvcreate(scrBizonylatFej, GeneralFunctions.gettexts(scrBizonylatFej), txtListaNev.Text);
+            csvcreate rcsv = new csvcreate(scrBizonylatFej, GeneralFunctions.gettexts(scrBizonylatFej), txtListaNev);
             bool bbreak = true;
             using (var wkdc = new webkalmarEntities())
             {
@@ -931,7 +931,7 @@ namespace obratia
         /// <returns></returns>
         public csvcreate KerekitesCSV(ref BackgroundWorker bw, DoWorkEventArgs we, Listaparams par)
         {
-            csvcreate rcsv = new csvcreate(scrBizonylatFej, GeneralFunctions.gettexts(scrBizonylatFej), txtListaNev.Text);
+            csvcreate rcsv = new csvcreate(scrBizonylatFej, GeneralFunctions.gettexts(scrBizonylatFej), txtListaNev);
             bool bbreak = true;
             using (var wkdc = new webkalmarEntities())
             {
@@ -1663,6 +1663,205 @@ namespace obratia
 
             }
             return PDFReport;
+        }
+    
+
+        // A lista ablakától átvett adatok (a listák egy ablak kódjából kerültek ide): a listát kérő
+        // felhasználó, az ablak szövegeinek kulcsa és a lista neve.
+        public UserParams _user = new UserParams();
+        public string scrBizonylatFej = "scrBizonylatFej";
+        public string txtListaNev = string.Empty;
+
+        // Mentett lekérdezések listakódjai (Listaparams.kerloptid): kerekítési eltérés lista (a
+        // vevoszallreport is 300-as kóddal kéri) és a lefelé, alapárra kerekítés.
+        public const int KEREKITESIELTERES = 300;
+        public const int LEALAPARKEREKITES = 302;
+
+        /// <summary>
+        /// A bizonylatlisták közös szűrőfeltételei az arcpenz (a) / partner (p) táblákra. A
+        /// paraméterek sorrendje: @p0 datumtol, @p1 datumig, @p2 listakod, @p3 kruserid,
+        /// @p4 pcsopid, @p5 vevokartya, @p6 eutip, @p7 gyariszam, @p8 raktar, @p9 cikkcsopid,
+        /// @p10 devizatip.
+        /// </summary>
+        private string listaszurofeltetelek(Listaparams par)
+        {
+            string sql = " WHERE 1=1";
+            if (par.datumtip == 1) sql += " AND a.bizkelt >= @p0 AND a.bizkelt <= @p1";
+            else sql += " AND a.teljdat >= @p0 AND a.teljdat <= @p1";
+            if (!string.IsNullOrEmpty(par.biztips)) sql += " AND a.biztipid IN (" + sqlinlista(par.biztips) + ")";
+            if (!string.IsNullOrEmpty(par.fizmods)) sql += " AND a.fizmodid IN (" + sqlinlista(par.fizmods) + ")";
+            if (!par.sztorno) sql += " AND a.storno = 0";
+            if (par.kivpartner) sql += " AND EXISTS (SELECT 1 FROM kivpartner k WHERE k.partnerid = a.partnerid AND k.listakod = @p2 AND k.kruserid = @p3)";
+            if (par.pcsopid != 0) sql += " AND EXISTS (SELECT 1 FROM pcsop pc WHERE pc.partnerid = a.partnerid AND pc.pcstipid = @p4)";
+            if (par.eutip != -1) sql += " AND a.eutip = @p6";
+            if (par.kivcikk) sql += " AND EXISTS (SELECT 1 FROM arctet t1 INNER JOIN kivcikk kc ON kc.termekid = t1.termekid WHERE t1.ev = a.ev AND t1.biztipid = a.biztipid AND t1.bszam = a.bszam AND kc.listakod = @p2 AND kc.kruserid = @p3)";
+            if (!string.IsNullOrEmpty(par.gyariszam)) sql += " AND EXISTS (SELECT 1 FROM arctet t2 INNER JOIN gyariszam g ON g.tetelid = t2.tetelid WHERE t2.ev = a.ev AND t2.biztipid = a.biztipid AND t2.bszam = a.bszam AND g.gyariszam LIKE @p7 + '%')";
+            if (!string.IsNullOrEmpty(par.raktar)) sql += " AND EXISTS (SELECT 1 FROM arctet t3 WHERE t3.ev = a.ev AND t3.biztipid = a.biztipid AND t3.bszam = a.bszam AND t3.raktid = @p8)";
+            if (par.cikkcsopid != 0) sql += " AND EXISTS (SELECT 1 FROM arctet t4 INNER JOIN tcsop tc ON tc.termekid = t4.termekid WHERE t4.ev = a.ev AND t4.biztipid = a.biztipid AND t4.bszam = a.bszam AND tc.tcstipid = @p9)";
+            // "összes" a "minden deviza" választás: csak forintos bizonylatok.
+            if (par.devizatip == "összes") sql += " AND a.devizae = 0";
+            else if (!string.IsNullOrEmpty(par.devizatip)) sql += " AND a.devrovnev = @p10";
+            return sql;
+        }
+
+        /// <summary>
+        /// A bizonylatlista (Vevoszallitolistamaster sorok) lekérdezése a felhasználó szűrőivel,
+        /// rendezve esetén bizonylattípus, év és sorszám szerint rendezve.
+        /// </summary>
+        public string listaosszbizszurofeltet(bool rendezve, webkalmarEntities wkdc, Listaparams par, UserParams up)
+        {
+            string sql = "SELECT a.ev, a.biztipid, a.bszam, b.besorolas, b.nev AS biztipnev, a.fizmodid, f.fiznev, a.bszamstr,"
+                + " a.bizkelt, a.teljdat, a.fizhat, a.partnerid, p.nev1, a.artipid, CAST(a.storno AS int) AS storno, a.devrovnev, a.devizae,"
+                + " ISNULL(a.nettovegosszeg,0) AS nettovegosszeg, ISNULL(a.bruttovegosszeg,0) AS bruttovegosszeg,"
+                + " a.devizanettovegosszeg, a.devizabruttovegosszeg, a.kruserid, p.kulsoid, p.ugyintezo AS szemely, p.email,"
+                + " p.telefon AS telfonszam, p.fax AS faxszam, a.megjbiz, a.megjnobiz"
+                + " FROM arcpenz a INNER JOIN biztip b ON b.biztipid = a.biztipid"
+                + " INNER JOIN partner p ON p.partnerid = a.partnerid"
+                + " LEFT JOIN fizmod f ON f.fizmodid = a.fizmodid";
+            sql += listaszurofeltetelek(par);
+            if (rendezve) sql += " ORDER BY a.biztipid, a.ev, a.bszam";
+            return sql;
+        }
+
+        /// <summary>
+        /// A kerekítési lista (Kerekiteslistamaster sorok): a bizonylatok tételei a bizonylat
+        /// kerekítése (arcpenz.kerekit tizedes) szerint kerekített új eladási árral és értékkel;
+        /// a kerekítési eltérés listában csak az eltérő árú tételek.
+        /// </summary>
+        public string kerekitesistablaosszeallit(Listaparams par, UserParams up)
+        {
+            string ar = "CASE WHEN a.devizae > 0 THEN t.nettodevizaeladar ELSE t.nettoeladar END";
+            string sql = "SELECT a.ev, a.biztipid, a.bszam, b.nev AS biztipnev, a.fizmodid, f.fiznev, a.bszamstr,"
+                + " a.bizkelt, a.teljdat, a.fizhat, p.nev1, ISNULL(a.bruttovegosszeg,0) AS bruttovegosszeg, a.devizae, a.kruserid,"
+                + " CAST(a.storno AS int) AS storno, a.megjbiz, a.megjnobiz, t.termekid, tm.nev AS termeknev,"
+                + " " + ar + " AS eladar, t.nettoeladar, t.nettoeladar * (1 + t.afa / 100) AS bruttoeladar,"
+                + " t.nettodevizaeladar, t.nettodevizaeladar * (1 + t.afa / 100) AS bruttodevizaeladar,"
+                + " CAST(a.kerekit AS int) AS kerekites, ROUND(" + ar + ", a.kerekit) AS ujeladar,"
+                + " ROUND(t.nettoeladar, a.kerekit) * t.mennyiseg AS ujertek, ROUND(t.nettodevizaeladar, a.kerekit) * t.mennyiseg AS ujdevizaertek,"
+                + " " + ar + " * t.mennyiseg AS arertek"
+                + " FROM arcpenz a INNER JOIN arctet t ON t.ev = a.ev AND t.biztipid = a.biztipid AND t.bszam = a.bszam"
+                + " INNER JOIN biztip b ON b.biztipid = a.biztipid"
+                + " INNER JOIN partner p ON p.partnerid = a.partnerid"
+                + " INNER JOIN termek tm ON tm.termekid = t.termekid"
+                + " LEFT JOIN fizmod f ON f.fizmodid = a.fizmodid";
+            sql += listaszurofeltetelek(par);
+            if (par.kerloptid == KEREKITESIELTERES) sql += " AND " + ar + " <> ROUND(" + ar + ", a.kerekit)";
+            sql += " ORDER BY a.biztipid, a.ev, a.bszam, t.tetelid";
+            return sql;
+        }
+
+        /// <summary>
+        /// Egy tétel árrése a nyilvántartási árhoz képest: [0] egységnyi a kerekítés előtti,
+        /// [1] a kerekített eladási árral, [2] a tétel mennyisége.
+        /// </summary>
+        private decimal[] kerekitesmarzs(int tetelid)
+        {
+            using (var wkdc = new webkalmarEntities())
+            {
+                var t = (from tt in wkdc.arctet
+                         join a in wkdc.arcpenz on new { tt.ev, tt.biztipid, tt.bszam } equals new { a.ev, a.biztipid, a.bszam }
+                         where tt.tetelid == tetelid
+                         select new { tt.nettoeladar, tt.nettonyilvar, tt.mennyiseg, a.kerekit }).FirstOrDefault();
+                if (t == null) return new decimal[] { 0, 0, 0 };
+                return new decimal[] { t.nettoeladar - t.nettonyilvar, Math.Round(t.nettoeladar, t.kerekit) - t.nettonyilvar, t.mennyiseg };
+            }
+        }
+
+        public decimal kerekitesmarzsfeszerhat(int tetelid)
+        {
+            return kerekitesmarzs(tetelid)[0];
+        }
+
+        public decimal kerekitesmarzsatlehul(int tetelid)
+        {
+            return kerekitesmarzs(tetelid)[1];
+        }
+
+        public decimal kerekitesfeszerhatosszesen(int tetelid)
+        {
+            decimal[] m = kerekitesmarzs(tetelid);
+            return m[0] * m[2];
+        }
+
+        public decimal kerekiteslehulosszesen(int tetelid)
+        {
+            decimal[] m = kerekitesmarzs(tetelid);
+            return m[1] * m[2];
+        }
+
+        /// <summary>
+        /// A kerekítési lista nettó / ÁFA / bruttó fejléccellájának (i = 2, 1, 0) oszlopa: a
+        /// megjegyzés oszlopa (9) előtti három oszlop.
+        /// </summary>
+        public int kerekbalresz(Listaparams par, int i)
+        {
+            return 8 - i;
+        }
+
+        /// <summary>
+        /// A termék utolsó beszerzési ára (33, 34, 37 típusú bizonylatok) egészre kerekítve, a
+        /// megadott bizonylat kelte előttről.
+        /// </summary>
+        public string kerekitesbeszerzesSql(int termekid, short ev, int biztipid, int bszam)
+        {
+            string sql = "SELECT TOP(1) CAST(ROUND(t.nettoeladar, 0) AS int) FROM arctet t";
+            sql += " INNER JOIN arcpenz a ON a.ev = t.ev AND a.biztipid = t.biztipid AND a.bszam = t.bszam";
+            sql += " WHERE a.biztipid IN (33, 34, 37) AND a.storno = 0 AND t.termekid = " + termekid.ToString();
+            sql += " AND a.bizkelt <= (SELECT h.bizkelt FROM arcpenz h WHERE h.ev = " + ev.ToString() + " AND h.biztipid = " + biztipid.ToString() + " AND h.bszam = " + bszam.ToString() + ")";
+            sql += " ORDER BY a.bizkelt DESC, t.tetelid DESC";
+            return sql;
+        }
+
+        /// <summary>
+        /// A kerekített eladási ár visszaírása a termék ma érvényes forintos áraiba.
+        /// </summary>
+        public string kerekitesupdatesql(decimal ujeladar, int termekid)
+        {
+            return "UPDATE termekar SET hufarnetto = " + ujeladar.ToString(System.Globalization.CultureInfo.InvariantCulture)
+                + " WHERE termekid = " + termekid.ToString() + " AND ervkezd <= GETDATE()";
+        }
+
+        /// <summary>
+        /// Egy bizonylat adott termékű tételeinek gyári számai.
+        /// </summary>
+        public string Gyariszamarccsoportqlosszeallit(int termekid, short ev, int biztipid, int bszam)
+        {
+            string result = "select gyariszam.gyariszam from gyariszam";
+            result = result + " join arctet on arctet.tetelid = gyariszam.tetelid";
+            result = result + " where arctet.ev=" + ev.ToString();
+            result = result + " and arctet.biztipid=" + biztipid.ToString();
+            result = result + " and arctet.bszam=" + bszam.ToString();
+            result = result + " and arctet.termekid=" + termekid.ToString();
+            return result;
+        }
+
+        /// <summary>
+        /// Devizanemenkénti összesen sorok a lista végére (érték a 10., devizanem a 11. cellában).
+        /// </summary>
+        public void osszesenkiir(List<TOsszesen> osszesen, ref TPDFReport PDFReport)
+        {
+            bool kellfolso = true;
+            PDFReport.Soremeles(1);
+            foreach (TOsszesen o in osszesen)
+            {
+                for (int i = 0; i < 10; i++) PDFReport.r[1].adat[i] = string.Empty;
+                PDFReport.r[1].adat[10] = String.Format("{0:N2}", o.osszeg);
+                PDFReport.r[1].adat[11] = o.devizanem;
+                PDFReport.r[1].adat[12] = string.Empty;
+                PDFReport.TablazatSorRajzol(1, kellfolso);
+                PDFReport.Soremeles(0);
+                kellfolso = false;
+            }
+        }
+
+        /// <summary>
+        /// A táblázat lezáró vonala a lista végén.
+        /// </summary>
+        public void TablazatLablecKiiratas(TPDFReport PDFReport)
+        {
+            PDFReport.Soremeles(0);
+            PDFReport.AlapSorRajzol(false);
+            PDFReport.Soremeles(0);
         }
     }
 }
