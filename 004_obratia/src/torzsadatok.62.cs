@@ -423,7 +423,7 @@ namespace obratia
             }
             else
             {
-                query = Etikett_proc(par);
+                query = Etikettsqlosszeallit(par, ppar);
             }
 
             bbreak = false;
@@ -650,7 +650,7 @@ namespace obratia
             }
             else
             {
-                query = Partner_proc(par);
+                query = Partnerlistasqlosszeallit(par, ppar);
             }
 
             bbreak = false;
@@ -1121,7 +1121,7 @@ namespace obratia
             }
             else
             {
-                query = Cikk_proc(par);
+                query = Cikklistasqlosszeallit(par, ppar);
             }
 
             bbreak = false;
@@ -1445,7 +1445,7 @@ namespace obratia
             }
             else
             {
-                query = Cikk_proc(par);
+                query = Cikklistasqlosszeallit(par, ppar);
             }
 
             bbreak = false;
@@ -1747,6 +1747,119 @@ namespace obratia
             };
 
             ProgressDialog.ProgressDialog.Start(backgroundWorker1, query, cim);
+        }
+
+        /// <summary>A címkék szövegének vízszintes igazítása.</summary>
+        public enum ALIGN_TEXT { LEFT, CENTER, RIGHT }
+
+        /// <summary>A címkék szövegének függőleges igazítása.</summary>
+        public enum ALIGN_VERTICAL { TOP, MIDDLE, BOTTOM }
+
+        /// <summary>A listák közös ellenőrzése: a dátumtartomány kezdete nem lehet a vége után.</summary>
+        private bool AlapEllenorzesek(Listaparams par)
+        {
+            if (par.datumtol > par.datumig)
+            {
+                MessageBox.Show("A kezdő dátum nem lehet későbbi a záró dátumnál!");
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Kerekítési lista: dátumtartomány és legalább egy bizonylattípus.</summary>
+        public bool AlapEllenorzesekKerekites(Listaparams par)
+        {
+            if (!AlapEllenorzesek(par)) return false;
+            if (string.IsNullOrEmpty(par.biztips))
+            {
+                MessageBox.Show("Nincs kiválasztott bizonylattípus!");
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Etikett lista: kell egy kiválasztott etikett.</summary>
+        public bool AlapEllenorzesekKereset(Listaparams par)
+        {
+            if (par.etikettid == 0)
+            {
+                MessageBox.Show("Nincs kiválasztott etikett!");
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Partner-, cikk- és csomagolóanyag lista: a dátumtartomány ellenőrzése.</summary>
+        public bool AlapEllenorzesekPartner(Listaparams par)
+        {
+            return AlapEllenorzesek(par);
+        }
+
+        /// <summary>
+        /// Kegyeleti számlák kerekítési ellenőrzése: a kiválasztott típusú, nem sztornózott
+        /// bizonylatok bruttó végösszege a dátumtartományban (Kerekiteslistamaster sorok).
+        /// </summary>
+        public string Kerekites_proc(Listaparams par)
+        {
+            string sql = "SELECT a.ev, a.biztipid, a.bszam, b.nev AS biztipnev, a.fizmodid, f.fiznev, a.bszamstr, a.bizkelt, p.nev1,"
+                + " ISNULL(a.bruttovegosszeg,0) AS bruttovegosszeg"
+                + " FROM arcpenz a INNER JOIN biztip b ON b.biztipid = a.biztipid"
+                + " INNER JOIN partner p ON p.partnerid = a.partnerid"
+                + " LEFT JOIN fizmod f ON f.fizmodid = a.fizmodid"
+                + " WHERE a.storno = 0"
+                + " AND a.bizkelt >= '" + par.datumtol.ToString("yyyyMMdd") + "' AND a.bizkelt < '" + par.datumig.AddDays(1).ToString("yyyyMMdd") + "'"
+                + " AND a.biztipid IN (" + sqlinlista(par.biztips) + ")";
+            if (!string.IsNullOrEmpty(par.fizmods)) sql += " AND a.fizmodid IN (" + sqlinlista(par.fizmods) + ")";
+            // euraris: az euróban kiállított számlák is.
+            if (!par.euraris) sql += " AND a.devizae = 0";
+            sql += " ORDER BY a.bizkelt, a.biztipid, a.bszam";
+            return sql;
+        }
+
+        /// <summary>
+        /// Egy cikk mennyiségi egységei a ma érvényes legutóbbi árral (forint és euró). A cikk
+        /// azonosítója a hívó által hozzáadott paraméter (annak neve rejtett szöveg, ezért itt is
+        /// azon a néven hivatkozunk rá).
+        /// </summary>
+        public string CikkTelephely_proc(Listaparams par)
+        {
+            return "SELECT k.kegysegid, k.kid1, k.knev, k.viszony, k.navkod, k.polc, k.nettotomeg, k.bruttotomeg,"
+                + " ar.hufarnetto, ar.eurarnetto, ar.ervkezd"
+                + " FROM kegyseg k OUTER APPLY (SELECT TOP(1) t.hufarnetto, t.eurarnetto, t.ervkezd FROM termekar t"
+                + " WHERE t.kegysegid = k.kegysegid AND t.ervkezd <= GETDATE() ORDER BY t.ervkezd DESC, t.artipid) ar"
+                + " WHERE k.termekid = " + Szovegtar.Szoveg(149374)
+                + " ORDER BY k.alap DESC, k.kegysegid";
+        }
+
+        /// <summary>
+        /// A cikk egy mennyiségi egységének mezője szövegként (CikkTelephely_proc sora). Az 5-ös és
+        /// 6-os mező az ár (nettó, illetve az afa kulccsal bruttó), euro esetén az euróár;
+        /// részletes listán az ár érvényességének kezdetével.
+        /// </summary>
+        public string CikkMezostrir_kegyseg(int id, SqlDataReader re, double afa, bool reszletes, bool euro)
+        {
+            string adat = String.Empty;
+            switch (id)
+            {
+                case 0: adat = re.IsDBNull(re.GetOrdinal("kid1")) ? "" : re["kid1"].ToString(); break;
+                case 1: adat = re.IsDBNull(re.GetOrdinal("knev")) ? "" : re["knev"].ToString(); break;
+                case 2: adat = re.IsDBNull(re.GetOrdinal("viszony")) ? "" : string.Format("{0:N2}", Convert.ToDouble(re["viszony"])); break;
+                case 3: adat = re.IsDBNull(re.GetOrdinal("navkod")) ? "" : re["navkod"].ToString(); break;
+                case 4: adat = re.IsDBNull(re.GetOrdinal("polc")) ? "" : re["polc"].ToString(); break;
+                case 5:
+                case 6:
+                    string mezo = euro ? "eurarnetto" : "hufarnetto";
+                    if (re.IsDBNull(re.GetOrdinal(mezo))) break;
+                    double ar = Convert.ToDouble(re[mezo]);
+                    if (id == 6) ar = ar * (1 + afa / 100);
+                    adat = string.Format("{0:N2}", ar);
+                    if (reszletes && !re.IsDBNull(re.GetOrdinal("ervkezd")))
+                        adat = adat + " (" + Convert.ToDateTime(re["ervkezd"]).ToString("yyyy.MM.dd") + ")";
+                    break;
+                case 7: adat = re.IsDBNull(re.GetOrdinal("nettotomeg")) ? "" : string.Format("{0:N3}", Convert.ToDouble(re["nettotomeg"])); break;
+                case 8: adat = re.IsDBNull(re.GetOrdinal("bruttotomeg")) ? "" : string.Format("{0:N3}", Convert.ToDouble(re["bruttotomeg"])); break;
+            }
+            return adat;
         }
 
         /// <summary>True when the list file was written: an existing, non-empty file.</summary>
