@@ -31,6 +31,11 @@ namespace obratia
 				webkalmarEntities db = new webkalmarEntities(ConnString);
 				int kruserid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
 				bool eredmeny = true;
+				SqlDataReader rt = null;
+				int hibanr = 0;
+				string allapot = string.Empty;
+				double ert21 = 0;
+				bool ertekkapott = false;
 
 				string altparxml = GetAltparxml(db);
                 TPDFReport PDFReport = new TPDFReport(strproc.PdfDllPath(), false);

@@ -177,6 +177,35 @@ namespace obratia
             }
         }
 
+        /// <summary>
+        /// Egyértékes lekérdezések a program adatbázisán (prgvar.ConnectionString), az eredmény
+        /// szövegként; üres szöveg, ha nincs sor vagy az érték NULL.
+        /// </summary>
+        public static class vsadatbazis
+        {
+            /// <summary>A nézet (tábla) egy oszlopának első értéke a feltétel szerint.</summary>
+            public static string vsadatbazis_string_az(string nezet, string oszlop, string feltetel)
+            {
+                return dataBase_scalarstring("select top (1) [" + oszlop + "] from [" + nezet + "] where " + feltetel);
+            }
+
+            /// <summary>Mint a dataBase_scalarstring, a szöveg két végéről a szóközöket levágva.</summary>
+            public static string dataBase_scalarstringST(string sql)
+            {
+                return dataBase_scalarstring(sql).Trim();
+            }
+
+            public static string dataBase_scalarstring(string sql)
+            {
+                using (SqlConnection sconn = new SqlConnection(prgvar.ConnectionString))
+                {
+                    sconn.Open();
+                    object o = new SqlCommand(sql, sconn).ExecuteScalar();
+                    return (o == null || o == DBNull.Value) ? string.Empty : o.ToString();
+                }
+            }
+        }
+
         /// <summary>VB-style IIf for strings.</summary>
         public static string iif(bool feltetel, string igaz, string hamis)
         {

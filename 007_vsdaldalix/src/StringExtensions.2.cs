@@ -26,6 +26,13 @@ namespace obratiacommon
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string El(this string s)
+        {
+            // The text as a parameter default: never null, without surrounding blanks.
+            return s == null ? string.Empty : s.Trim();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string IsNull(this string s)
         {
             // Blank text is stored as a database null.
