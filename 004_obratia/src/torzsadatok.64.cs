@@ -444,5 +444,120 @@ namespace obratia
         }
         #endregion
         #endregion
+    
+
+        /// <summary>biztip.bt.besorolas értékei: áruszámla és előlegszámla.</summary>
+        public static class beskhely
+        {
+            public const short alapszamla = 1;
+            public const short eloadszamla = 5;
+        }
+
+        /// <summary>
+        /// A készletmozgások (nem sztornózott bizonylatok raktári tételei) a záró dátumig, egyszer
+        /// beolvasva: termék, teljesítés, előjeles mennyiség (biztip.iranya), nyilvántartási és
+        /// eladási érték. csakidoszak esetén csak a datumtol–datumig időszak mozgásai.
+        /// </summary>
+        public ObservableCollection<elabeseged> elabesegedfeltolt(webkalmarEntities wkdc, DateTime datumtol, DateTime datumig, bool csakidoszak)
+        {
+            DateTime tol = csakidoszak ? datumtol.Date : DateTime.MinValue;
+            DateTime ig = datumig.Date.AddDays(1);
+            var sorok = from t in wkdc.arctet
+                        join a in wkdc.arcpenz on new { t.ev, t.biztipid, t.bszam } equals new { a.ev, a.biztipid, a.bszam }
+                        join b in wkdc.biztip on a.biztipid equals b.biztipid
+                        where a.storno == 0 && b.mozog != 0 && t.afateljdat >= tol && t.afateljdat < ig
+                        orderby t.termekid, t.afateljdat, t.tetelid
+                        select new elabeseged
+                        {
+                            termekid = t.termekid,
+                            datum = t.afateljdat,
+                            mennyiseg = t.mennyiseg * b.iranya,
+                            nyilvertek = t.mennyiseg * t.nettonyilvar,
+                            eladertek = t.mennyiseg * t.nettoeladar
+                        };
+            return new ObservableCollection<elabeseged>(sorok.ToList());
+        }
+
+        /// <summary>
+        /// Egy termék készlete és készletértéke a záró napon a mozgásokból (elabesegedfeltolt):
+        /// átlagáron, vagy fifo (1) esetén a legutóbbi beérkezések árán; az időszakban eladott
+        /// mennyiség beszerzési (elábé) és eladási értéke. Negatív készlet hiba.
+        /// </summary>
+        public void Mennyiakeszletertek(ref keszletertek adat, ObservableCollection<elabeseged> mozgasok, webkalmarEntities wkdc)
+        {
+            int termekid = adat.termekid;
+            DateTime ig = adat.datumig.Date.AddDays(1);
+            List<elabeseged> sajat = mozgasok.Where(m => m.termekid == termekid && m.datum < ig).ToList();
+            List<elabeseged> be = sajat.Where(m => m.mennyiseg > 0).ToList();
+            decimal bemenny = be.Sum(m => m.mennyiseg);
+            decimal atlagar = bemenny == 0 ? 0 : be.Sum(m => m.nyilvertek) / bemenny;
+            decimal menny = sajat.Sum(m => m.mennyiseg);
+            decimal ertek = menny * atlagar;
+            if (adat.fifo == 1 && menny > 0)
+            {
+                // fifo: a készleten a legutóbb beérkezett mennyiségek maradnak
+                decimal marad = menny;
+                ertek = 0;
+                foreach (elabeseged m in be.OrderByDescending(m => m.datum))
+                {
+                    decimal resz = Math.Min(marad, m.mennyiseg);
+                    ertek += resz * (m.nyilvertek / m.mennyiseg);
+                    marad -= resz;
+                    if (marad <= 0) break;
+                }
+            }
+            DateTime tol = adat.datumtol.Date;
+            List<elabeseged> eladas = sajat.Where(m => m.mennyiseg < 0 && m.datum >= tol).ToList();
+            adat.mennyiseg = (double)menny;
+            adat.ertek = (double)ertek;
+            adat.egysar = menny == 0 ? 0 : (double)(ertek / menny);
+            adat.elabeertek = (double)(-eladas.Sum(m => m.mennyiseg) * atlagar);
+            adat.eladertekintervallumban = (double)eladas.Sum(m => m.eladertek);
+            adat.hiba = menny < 0;
+            adat.hibastr = adat.hiba ? "Negatív készlet a záró napon!" : string.Empty;
+        }
+
+        // A bizományi részletezés tételsorai, bizonylat kelte szerint.
+        private List<bizelszseged_reszletes> reszletes_tetelek(webkalmarEntities wkdc, Expression<Func<arctet, bool>> tetelfeltetel, Expression<Func<biztip, bool>> tipusfeltetel)
+        {
+            return (from t in wkdc.arctet.Where(tetelfeltetel)
+                    join a in wkdc.arcpenz on new { t.ev, t.biztipid, t.bszam } equals new { a.ev, a.biztipid, a.bszam }
+                    join b in wkdc.biztip.Where(tipusfeltetel) on a.biztipid equals b.biztipid
+                    where a.storno == 0
+                    orderby a.bizkelt, a.bszam
+                    select new bizelszseged_reszletes
+                    {
+                        tetelid = t.tetelid,
+                        besorolas = b.besorolas,
+                        bizkelt = a.bizkelt,
+                        nev = b.nev,
+                        bszamstr = a.bszamstr,
+                        novekedes = t.mennyiseg
+                    }).ToList();
+        }
+
+        /// <summary>A partnernek az időszakban kiadott szállítólevelek tételei a termékből.</summary>
+        public List<bizelszseged_reszletes> reszletes_szallitolevelek(webkalmarEntities wkdc, int partnerid, int termekid, Listaparams par)
+        {
+            DateTime tol = par.datumtol.Date, ig = par.datumig.Date.AddDays(1);
+            List<int> tetelek = (from t in wkdc.arctet
+                                 join a in wkdc.arcpenz on new { t.ev, t.biztipid, t.bszam } equals new { a.ev, a.biztipid, a.bszam }
+                                 where a.partnerid == partnerid && t.termekid == termekid && a.bizkelt >= tol && a.bizkelt < ig
+                                 select t.tetelid).ToList();
+            return reszletes_tetelek(wkdc, t => tetelek.Contains(t.tetelid),
+                b => b.iranya == -1 && b.besorolas != beskhely.alapszamla && b.besorolas != beskhely.eloadszamla && b.besorolas != 100);
+        }
+
+        /// <summary>A szállítólevél tételére hivatkozó számlatételek.</summary>
+        public List<bizelszseged_reszletes> reszletes_szamlak(webkalmarEntities wkdc, int tetelid)
+        {
+            return reszletes_tetelek(wkdc, t => t.hivtetelid == tetelid, b => b.besorolas != 100);
+        }
+
+        /// <summary>A számlatételre hivatkozó helyesbítő számlák tételei.</summary>
+        public List<bizelszseged_reszletes> reszletes_szamlak_helyesbitoje(webkalmarEntities wkdc, int tetelid)
+        {
+            return reszletes_tetelek(wkdc, t => t.hivtetelid == tetelid, b => b.besorolas == 100);
+        }
     }
 }
