@@ -36,6 +36,12 @@ namespace obratia
     /// </summary>
     public class elabeseged
     {
+        public int termekid { get; set; }
+        public DateTime datum { get; set; }
+        // Signed by the document type's direction: incoming positive, outgoing negative.
+        public decimal mennyiseg { get; set; }
+        public decimal nyilvertek { get; set; }
+        public decimal eladertek { get; set; }
     }
 
     /// <summary>
