@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using PdfSharp;
@@ -24,7 +25,7 @@ namespace DebenuPDFLibraryDLL1014
         private readonly List<XImage> images = new List<XImage>();
         private int docid, pageno = 1, fontid, imageid, align;
         private double unit = 1, textsize = 12, linewidth = 1;
-        private XColor textcolor = XColors.Black, linecolor = XColors.Black;
+        private XColor textcolor = XColors.Black, linecolor = XColors.Black, fillcolor = XColors.Black;
         private double alpha = 1;
         private XGraphics gfx;
         private XFont font;
@@ -102,6 +103,15 @@ namespace DebenuPDFLibraryDLL1014
             if (!Enum.TryParse(n, true, out ps)) return 0;
             EndGraphics();
             Page.Size = ps;
+            return 1;
+        }
+
+        /// <summary>Width and height of the current page in the measurement units.</summary>
+        public int SetPageDimensions(double width, double height)
+        {
+            EndGraphics();
+            Page.Width = XUnit.FromPoint(width * unit);
+            Page.Height = XUnit.FromPoint(height * unit);
             return 1;
         }
 
@@ -254,6 +264,14 @@ namespace DebenuPDFLibraryDLL1014
             return 1;
         }
 
+        /// <summary>Wrapped text in the box whose top left corner is (left, top); options 1 middle, 2 top, 3 bottom (vertical).</summary>
+        public int DrawTextBox(double left, double top, double width, double height, string s, int options)
+        {
+            double th = GetWrappedTextHeight(width, s);
+            double t = options == 1 ? top - (height - th) / 2 : options == 3 ? top - height + th : top;
+            return DrawWrappedText(left, t, width, s);
+        }
+
         public double GetHTMLTextHeight(double width, string s) { return GetWrappedTextHeight(width, Plain(s)); }
 
         private static string Plain(string s)
@@ -292,10 +310,60 @@ namespace DebenuPDFLibraryDLL1014
 
         public int SetLineColor(double r, double g, double b) { linecolor = XColor.FromArgb((int)(r * 255), (int)(g * 255), (int)(b * 255)); return 1; }
         public int SetLineWidth(double w) { linewidth = w; return 1; }
+        public int SetFillColor(double r, double g, double b) { fillcolor = XColor.FromArgb((int)(r * 255), (int)(g * 255), (int)(b * 255)); return 1; }
+
+        /// <summary>(left, top) is the top left corner; options 0 outline, 1 fill, 2 fill and outline.</summary>
+        public int DrawBox(double left, double top, double width, double height, int options)
+        {
+            XPen pen = options == 1 ? null : new XPen(XColor.FromArgb((int)(alpha * 255), linecolor), linewidth * unit);
+            XBrush brush = options == 0 ? null : new XSolidBrush(XColor.FromArgb((int)(alpha * 255), fillcolor));
+            G.DrawRectangle(pen, brush, left * unit, Y(top), width * unit, height * unit);
+            return 1;
+        }
 
         public int DrawLine(double x1, double y1, double x2, double y2)
         {
             G.DrawLine(new XPen(XColor.FromArgb((int)(alpha * 255), linecolor), linewidth * unit), x1 * unit, Y(y1), x2 * unit, Y(y2));
+            return 1;
+        }
+
+        // EAN-13 module patterns: L (odd) codes of the digits; G is L reversed and inverted,
+        // R is L inverted. The first digit picks the L/G order of the left half.
+        private static readonly string[] EanL = { "0001101", "0011001", "0010011", "0111101", "0100011", "0110001", "0101111", "0111011", "0110111", "0001011" };
+        private static readonly string[] EanParity = { "LLLLLL", "LLGLGG", "LLGGLG", "LLGGGL", "LGLLGG", "LGGLLG", "LGGGLL", "LGLGLG", "LGLGGL", "LGGLGL" };
+
+        /// <summary>The 95 modules (1 = bar) of a 13-digit EAN-13 code.</summary>
+        private static string Ean13Modules(string d)
+        {
+            var m = new StringBuilder("101");
+            for (int i = 1; i <= 12; i++)
+            {
+                string l = EanL[d[i] - '0'];
+                string inv = l.Replace('0', 'x').Replace('1', '0').Replace('x', '1');
+                if (i == 7) m.Append("01010");
+                m.Append(i > 6 ? inv : EanParity[d[0] - '0'][i - 1] == 'L' ? l : new string(inv.Reverse().ToArray()));
+            }
+            return m.Append("101").ToString();
+        }
+
+        /// <summary>
+        /// (left, top) is the top left corner; barcode 2 is EAN-13 (13 digits), drawn as filled
+        /// bars over the width in the line colour. Other barcode types are not drawn (0).
+        /// </summary>
+        public int DrawBarcode(double left, double top, double width, double height, string text, int barcode, int options)
+        {
+            if (barcode != 2 || text == null || text.Length != 13 || !text.All(char.IsDigit)) return 0;
+            string m = Ean13Modules(text);
+            double w = width / m.Length;
+            XBrush brush = new XSolidBrush(XColor.FromArgb((int)(alpha * 255), linecolor));
+            for (int i = 0; i < m.Length; i++)
+            {
+                if (m[i] != '1') continue;
+                int n = 1;
+                while (i + n < m.Length && m[i + n] == '1') n++;
+                G.DrawRectangle(brush, (left + i * w) * unit, Y(top), n * w * unit, height * unit);
+                i += n - 1;
+            }
             return 1;
         }
 
