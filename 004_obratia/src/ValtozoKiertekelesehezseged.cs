@@ -228,6 +228,16 @@ namespace obratia
         /// </summary>
         public DateTime csoport { get; set; }
 
+        /// <summary>
+        /// A megnevezett mező értéke szövegként (a kis- és nagybetű nem számít); ismeretlen
+        /// mezőre üres szöveg.
+        /// </summary>
+        public string GetProperty(string nev)
+        {
+            System.Reflection.PropertyInfo p = GetType().GetProperty(nev, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
+            return p == null ? String.Empty : Convert.ToString(p.GetValue(this, null));
+        }
+
     }
 
     /// <summary>
