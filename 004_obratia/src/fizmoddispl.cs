@@ -1,15 +1,15 @@
 namespace obratia
 {
     /// <summary>
-    /// Fizetési mód a választólistákhoz: bnev a megjelenő név, cbnev és kkod a jelölőlista felirata
-    /// és kódja, van = 1 ha kiválasztott. fz-t a kitöltő adja meg.
+    /// Fizetési mód a választólistákhoz: bnev a megjelenő név, van = 1 ha kiválasztott. A
+    /// jelölőlista kódja (kkod) és felirata (cbnev) a fizetési módból és a névből adódik.
     /// </summary>
     public class fizmoddispl
     {
         public fizmod fz { get; set; }
         public string bnev { get; set; }
-        public string cbnev { get; set; }
-        public int kkod { get; set; }
+        public string cbnev { get { return bnev; } }
+        public int kkod { get { return fz.fizmodid; } }
         public int van { get; set; }
     }
 
