@@ -14,6 +14,27 @@ namespace obratia.Tests.navxml
             sz.szamlakibocsato.adoszam = "12345678-2-41";
             sz.szamlakibocsato.nev = "Elado Kft.";
             sz.vevo.nev = vevonev;
+            sz.fejlec.szlasorszam = "SZ-2014/0001";
+            sz.fejlec.szladatum = new DateTime(2014, 3, 5);
+            sz.fejlec.teljdatum = new DateTime(2014, 3, 4);
+            sz.szamlakibocsato.cim.iranyitoszam = "1011";
+            sz.szamlakibocsato.cim.telepules = "Budapest";
+            sz.vevo.cim.iranyitoszam = "6720";
+            sz.vevo.cim.telepules = "Szeged";
+            sz.vevo.cim.kozterulet_neve = "Kárász";
+            foreach (termek_szolgaltatas_tetelek_tipus t in sz.termek_szolgaltatas_tetelek)
+            {
+                t.termeknev = "Csavar";
+                t.menny = 2m;
+                t.mertekegys = "db";
+                t.nettoegysar = 100m;
+                t.nettoar = 200m;
+                t.adokulcs = 27m;
+                t.adoertek = 54m;
+                t.bruttoar = 254m;
+            }
+            sz.osszesites.afarovat[0].nettoar = 200m * tetelcount;
+            sz.osszesites.vegosszeg.bruttoarossz = 254m * tetelcount;
             return sz;
         }
 
@@ -40,7 +61,10 @@ namespace obratia.Tests.navxml
             var back = new navxmlclass();
             back.filename = work + "ki/szamlak.xml";
             Assert.False(back.Validate(), back.err);
-            Assert.Contains("Másik Vevő", File.ReadAllText(back.filename));
+            string xml = File.ReadAllText(back.filename);
+            Assert.Contains("Másik Vevő", xml);
+            Assert.Contains("<szladatum>2014-03-05</szladatum>", xml);
+            Assert.Contains("<bruttoarossz>508</bruttoarossz>", xml);
             Assert.Equal(2, System.Xml.Linq.XDocument.Load(back.filename).Root.Elements().Count(e => e.Name.LocalName == "szamla"));
             Directory.Delete(work, true);
         }

@@ -443,6 +443,56 @@ namespace navxml
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
     public class fejlec_tipus {
+        
+        private string szlasorszamField;
+        
+        private szlatipus_tipus szlatipusField;
+        
+        private System.DateTime szladatumField;
+        
+        private System.DateTime teljdatumField;
+        
+        /// <remarks/>
+        public string szlasorszam {
+            get {
+                return this.szlasorszamField;
+            }
+            set {
+                this.szlasorszamField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public szlatipus_tipus szlatipus {
+            get {
+                return this.szlatipusField;
+            }
+            set {
+                this.szlatipusField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime szladatum {
+            get {
+                return this.szladatumField;
+            }
+            set {
+                this.szladatumField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime teljdatum {
+            get {
+                return this.teljdatumField;
+            }
+            set {
+                this.teljdatumField = value;
+            }
+        }
     }
     
     /// <remarks/>
@@ -452,6 +502,114 @@ namespace navxml
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
     public class cim_tipus {
+        
+        private string iranyitoszamField;
+        
+        private string telepulesField;
+        
+        private string kozterulet_neveField;
+        
+        private string kozterulet_jellegeField;
+        
+        private string hazszamField;
+        
+        private string epuletField;
+        
+        private string lepcsohazField;
+        
+        private string szintField;
+        
+        private string ajtoField;
+        
+        /// <remarks/>
+        public string iranyitoszam {
+            get {
+                return this.iranyitoszamField;
+            }
+            set {
+                this.iranyitoszamField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string telepules {
+            get {
+                return this.telepulesField;
+            }
+            set {
+                this.telepulesField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string kozterulet_neve {
+            get {
+                return this.kozterulet_neveField;
+            }
+            set {
+                this.kozterulet_neveField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string kozterulet_jellege {
+            get {
+                return this.kozterulet_jellegeField;
+            }
+            set {
+                this.kozterulet_jellegeField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string hazszam {
+            get {
+                return this.hazszamField;
+            }
+            set {
+                this.hazszamField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string epulet {
+            get {
+                return this.epuletField;
+            }
+            set {
+                this.epuletField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string lepcsohaz {
+            get {
+                return this.lepcsohazField;
+            }
+            set {
+                this.lepcsohazField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string szint {
+            get {
+                return this.szintField;
+            }
+            set {
+                this.szintField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string ajto {
+            get {
+                return this.ajtoField;
+            }
+            set {
+                this.ajtoField = value;
+            }
+        }
     }
     
     /// <remarks/>
@@ -479,6 +637,42 @@ namespace navxml
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
     public class vegosszeg_tipus {
+        
+        private decimal nettoarosszField;
+        
+        private decimal afaertekosszField;
+        
+        private decimal bruttoarosszField;
+        
+        /// <remarks/>
+        public decimal nettoarossz {
+            get {
+                return this.nettoarosszField;
+            }
+            set {
+                this.nettoarosszField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal afaertekossz {
+            get {
+                return this.afaertekosszField;
+            }
+            set {
+                this.afaertekosszField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal bruttoarossz {
+            get {
+                return this.bruttoarosszField;
+            }
+            set {
+                this.bruttoarosszField = value;
+            }
+        }
     }
     
     /// <remarks/>
@@ -488,6 +682,54 @@ namespace navxml
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
     public class afarovat_tipus {
+        
+        private decimal nettoarField;
+        
+        private decimal adokulcsField;
+        
+        private decimal adoertekField;
+        
+        private decimal bruttoarField;
+        
+        /// <remarks/>
+        public decimal nettoar {
+            get {
+                return this.nettoarField;
+            }
+            set {
+                this.nettoarField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal adokulcs {
+            get {
+                return this.adokulcsField;
+            }
+            set {
+                this.adokulcsField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal adoertek {
+            get {
+                return this.adoertekField;
+            }
+            set {
+                this.adoertekField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal bruttoar {
+            get {
+                return this.bruttoarField;
+            }
+            set {
+                this.bruttoarField = value;
+            }
+        }
     }
     
     /// <remarks/>
@@ -497,5 +739,113 @@ namespace navxml
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.nav.gov.hu/2013/szamla")]
     public class termek_szolgaltatas_tetelek_tipus {
+        
+        private string termeknevField;
+        
+        private string besorszamField;
+        
+        private decimal mennyField;
+        
+        private string mertekegysField;
+        
+        private decimal nettoarField;
+        
+        private decimal nettoegysarField;
+        
+        private decimal adokulcsField;
+        
+        private decimal adoertekField;
+        
+        private decimal bruttoarField;
+        
+        /// <remarks/>
+        public string termeknev {
+            get {
+                return this.termeknevField;
+            }
+            set {
+                this.termeknevField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string besorszam {
+            get {
+                return this.besorszamField;
+            }
+            set {
+                this.besorszamField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal menny {
+            get {
+                return this.mennyField;
+            }
+            set {
+                this.mennyField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string mertekegys {
+            get {
+                return this.mertekegysField;
+            }
+            set {
+                this.mertekegysField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal nettoar {
+            get {
+                return this.nettoarField;
+            }
+            set {
+                this.nettoarField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal nettoegysar {
+            get {
+                return this.nettoegysarField;
+            }
+            set {
+                this.nettoegysarField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal adokulcs {
+            get {
+                return this.adokulcsField;
+            }
+            set {
+                this.adokulcsField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal adoertek {
+            get {
+                return this.adoertekField;
+            }
+            set {
+                this.adoertekField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal bruttoar {
+            get {
+                return this.bruttoarField;
+            }
+            set {
+                this.bruttoarField = value;
+            }
+        }
     }
 }
