@@ -5,6 +5,8 @@ using obratiacommon;
 using System.Globalization;
 using System.IO;
 using System.Xml;
+using System.Collections.Generic;
+using navxml;
 
 
 namespace obratia
@@ -757,6 +759,153 @@ namespace obratia
             if (!File.Exists(xmlfile)) xadesdoc.Save(xmlfile);
             return Result;
         }//W470
+
+        /// <summary>
+        /// NAV 2013-as számla export (szamlak xml, http://schemas.nav.gov.hu/2013/szamla): the
+        /// invoices (besorolas 1, 5, 100) of the period - par.datumtip 0: issue date between
+        /// par.datumtol and par.datumig; 1: year par.ev, numbers par.sorszamtol..par.sorszamig -
+        /// are written to par.pdffilename, checked against the schema and zipped beside it (same
+        /// name, .zip). A document that can't be read or that has no line of the product group
+        /// par.tcsoptipid is left out and named in par.err; the result is then false.
+        /// </summary>
+        public bool NavXmlCreate(ref Listaparams par)
+        {
+            bool Result = true;
+            par.err = string.Empty;
+            int datumtip = par.datumtip;
+            DateTime tol = par.datumtol.Date;
+            DateTime ig = par.datumig.Date.AddDays(1);
+            short ev = (short)par.ev;
+            int sorszamtol = par.sorszamtol;
+            int sorszamig = par.sorszamig;
+            int tcsoptipid = par.tcsoptipid;
+
+            navxmlclass nx = new navxmlclass();
+            Tavnyomtatasparameter ceg = GetTavnyomtatasparameter(wkdc);
+            // With no product group every line goes out (null list).
+            List<int> csoptermekek = null;
+            if (tcsoptipid > 0)
+                csoptermekek = wkdc.tcsop.Where(c => c.tcstipid == tcsoptipid).Select(c => c.termekid).ToList();
+
+            var query = from a in wkdc.arcpenz
+                        join b in wkdc.biztip on a.biztipid equals b.biztipid
+                        where b.besorolas == 1 || b.besorolas == 5 || b.besorolas == 100
+                        select a;
+            if (datumtip == 0)
+                query = query.Where(a => a.bizkelt >= tol && a.bizkelt < ig);
+            else
+                query = query.Where(a => a.ev == ev && a.bszam >= sorszamtol && a.bszam <= sorszamig);
+            var bizonylatok = query.OrderBy(a => a.bizkelt).ThenBy(a => a.bszam)
+                                   .Select(a => new { a.ev, a.biztipid, a.bszam, a.bszamstr }).ToList();
+
+            foreach (var biz in bizonylatok)
+            {
+                tbizadat badat = new tbizadat();
+                szamla_tipus sz = null;
+                if (Bizonylatkiolvas(wkdc, ref badat, 0, biz.ev, biz.biztipid, biz.bszam, true, false))
+                    sz = NavXmlSzamla(nx, badat, ceg, csoptermekek);
+                if (sz == null)
+                {
+                    par.err = par.err + biz.bszamstr + Environment.NewLine;
+                    Result = false;
+                    continue;
+                }
+                nx.szamlaaddd(sz);
+            }
+
+            nx.filename = par.pdffilename;
+            if (!nx.Veglegesit() || !string.IsNullOrEmpty(nx.err) || nx.Validate())
+            {
+                par.err = par.err + nx.err;
+                return false;
+            }
+
+            string tmppath = navxmlclass.GetTmpPath();
+            File.Copy(nx.filename, tmppath + Path.GetFileName(nx.filename));
+            string zerr;
+            if (!navxmlclass.SetZip(tmppath, Path.ChangeExtension(nx.filename, ".zip"), out zerr))
+            {
+                par.err = par.err + zerr;
+                Result = false;
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// One invoice of the NAV 2013 export from a read document; amounts are in HUF (the
+        /// document's HUF values). Only lines whose product is in csoptermekek are written when
+        /// the list is given; null when no line is left. The VAT rows and totals are the whole
+        /// document's.
+        /// </summary>
+        public szamla_tipus NavXmlSzamla(navxmlclass nx, tbizadat badat, Tavnyomtatasparameter ceg, List<int> csoptermekek)
+        {
+            List<tteteladat> tetelek = badat.tetelek.Where(t => csoptermekek == null || csoptermekek.Contains(t.termekid)).ToList();
+            if (tetelek.Count == 0) return null;
+
+            szamla_tipus sz = nx.NewSzamla_tipus(badat.afabont.Count, tetelek.Count);
+
+            sz.fejlec.szlasorszam = badat.fejlec.bszamstr.Trim();
+            sz.fejlec.szlatipus = szlatipus_tipus.Item1;
+            sz.fejlec.szladatum = badat.fejlec.bizkelt;
+            sz.fejlec.teljdatum = badat.fejlec.teljdat;
+
+            sz.szamlakibocsato.adoszam = strproc.FindStringParam(badat.cegadat, "adoszam", "");
+            sz.szamlakibocsato.nev = badat.regcegnev;
+            NavXmlCim(sz.szamlakibocsato.cim, ceg.irsz, ceg.telepules, ceg.utca, ceg.kozterjell, ceg.hazszam, ceg.epulet, ceg.lepcsohaz, ceg.emelet, ceg.ajto);
+
+            // As in Szamla2xml: eutip 1 gives the community VAT number, any other the domestic one.
+            if (badat.fejlec.eutip == 1)
+                sz.vevo.kozadoszam = String.IsNullOrEmpty(badat.partner.euadoszam) ? null : badat.partner.euadoszam;
+            else
+                sz.vevo.adoszam = String.IsNullOrEmpty(badat.partner.adoszam) ? null : badat.partner.adoszam;
+            sz.vevo.nev = (badat.partner.nev1 + " " + badat.partner.nev2).Trim();
+            NavXmlCim(sz.vevo.cim, badat.partner.irsz, badat.partner.telepules, badat.partner.utca, badat.partner.kozterjell, badat.partner.hazszam, badat.partner.epulet, badat.partner.lepcsohaz, badat.partner.emelet, badat.partner.ajto);
+
+            for (int i = 0; i < tetelek.Count; i++)
+            {
+                tteteladat tetel = tetelek[i];
+                termek_szolgaltatas_tetelek_tipus sor = sz.termek_szolgaltatas_tetelek[i];
+                // Net line value as in Szamla2xml: quantity * unit price * (1 + engedmeny / 100).
+                double netto = strproc.mker(tetel.mennyiseg * tetel.nettoeladar * (1 + tetel.engedmeny / 100), 2);
+                double afa = strproc.mker(netto * tetel.afa / 100, 2);
+                sor.termeknev = tetel.termek.nev;
+                sor.besorszam = String.IsNullOrEmpty(tetel.termek.besorolas1) ? null : tetel.termek.besorolas1;
+                sor.menny = Convert.ToDecimal(tetel.mennyiseg);
+                sor.mertekegys = tetel.kegysegadat.knev;
+                sor.nettoar = Convert.ToDecimal(netto);
+                sor.nettoegysar = Convert.ToDecimal(tetel.nettoeladar);
+                sor.adokulcs = Convert.ToDecimal(tetel.afa);
+                sor.adoertek = Convert.ToDecimal(afa);
+                sor.bruttoar = Convert.ToDecimal(netto + afa);
+            }
+
+            for (int i = 0; i < badat.afabont.Count; i++)
+            {
+                sz.osszesites.afarovat[i].nettoar = Convert.ToDecimal(badat.afabont.NettoErtek(i));
+                sz.osszesites.afarovat[i].adokulcs = Convert.ToDecimal(badat.afabont.AfaKulcs(i));
+                sz.osszesites.afarovat[i].adoertek = Convert.ToDecimal(badat.afabont.AfaErtek(i));
+                sz.osszesites.afarovat[i].bruttoar = Convert.ToDecimal(badat.afabont.BruttoErtek(i));
+            }
+
+            sz.osszesites.vegosszeg.nettoarossz = Convert.ToDecimal(badat.fejlec.nettovegosszeg);
+            sz.osszesites.vegosszeg.afaertekossz = Convert.ToDecimal(badat.fejlec.bruttovegosszeg - badat.fejlec.nettovegosszeg);
+            sz.osszesites.vegosszeg.bruttoarossz = Convert.ToDecimal(badat.fejlec.bruttovegosszeg);
+            return sz;
+        }
+
+        // Empty address parts are left out (null); postal code and town are always written.
+        private void NavXmlCim(cim_tipus cim, string irsz, string telepules, string utca, string kozterjell, string hazszam, string epulet, string lepcsohaz, string emelet, string ajto)
+        {
+            cim.iranyitoszam = irsz;
+            cim.telepules = telepules;
+            cim.kozterulet_neve = String.IsNullOrEmpty(utca) ? null : utca;
+            cim.kozterulet_jellege = String.IsNullOrEmpty(kozterjell) ? null : kozterjell;
+            cim.hazszam = String.IsNullOrEmpty(hazszam) ? null : hazszam;
+            cim.epulet = String.IsNullOrEmpty(epulet) ? null : epulet;
+            cim.lepcsohaz = String.IsNullOrEmpty(lepcsohaz) ? null : lepcsohaz;
+            cim.szint = String.IsNullOrEmpty(emelet) ? null : emelet;
+            cim.ajto = String.IsNullOrEmpty(ajto) ? null : ajto;
+        }
         
     }//end torzsadatok
 }
