@@ -228,6 +228,16 @@ namespace obratia
         /// </summary>
         public DateTime csoport { get; set; }
 
+        /// <summary>
+        /// A megnevezett mező értéke szövegként (a kis- és nagybetű nem számít); ismeretlen
+        /// mezőre üres szöveg.
+        /// </summary>
+        public string GetProperty(string nev)
+        {
+            System.Reflection.PropertyInfo p = GetType().GetProperty(nev, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
+            return p == null ? String.Empty : Convert.ToString(p.GetValue(this, null));
+        }
+
     }
 
     /// <summary>
@@ -508,6 +518,40 @@ namespace obratia
             // hpparam starts as the same string as cegparam. Assigning either property later does
             // not change the other.
             this.hpparam = this.cegparam;
+        }
+    }
+
+    /// <summary>
+    /// A kontírozó kifejezések kiértékelője: a változók helyére írt számokkal kapott képletet
+    /// (+ - * / zárójel) számolja ki; hiba esetén KifErr a hiba szövege.
+    /// </summary>
+    public class KontirKiertekelo
+    {
+        public ValtozoKiertekelesehezseged vseged;
+        public double doubleretek;
+        public string KifErr;
+
+        public KontirKiertekelo(ValtozoKiertekelesehezseged _vseged)
+        {
+            this.vseged = _vseged;
+            this.doubleretek = 0;
+            this.KifErr = String.Empty;
+        }
+
+        public bool Kiertekeles(string kif)
+        {
+            doubleretek = 0;
+            KifErr = String.Empty;
+            try
+            {
+                doubleretek = Convert.ToDouble(new System.Data.DataTable().Compute(kif.Replace(',', '.'), String.Empty), System.Globalization.CultureInfo.InvariantCulture);
+                return true;
+            }
+            catch (Exception e)
+            {
+                KifErr = e.Message;
+                return false;
+            }
         }
     }
 }
