@@ -7,7 +7,6 @@ using System.Windows.Markup;
 using System.Windows.Input;
 using obratiacommon;
 using System.Data;
-using vszlista;
 
 namespace obratia
 {

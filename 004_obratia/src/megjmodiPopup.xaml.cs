@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using obratiacommon.torzsadatok_mancspages;
 
 using obratiacommon;
 

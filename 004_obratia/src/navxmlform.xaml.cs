@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using obratia.obratiaWebReference;
 using System.Windows.Input;
 using navonline;
 using navxml;

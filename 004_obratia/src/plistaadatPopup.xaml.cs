@@ -7,7 +7,6 @@ using System.Data;
 using System.Data.Sql;
 using System.Data.SqlClient;
 using System.Windows.Resources;
-using nav;
 using System.Windows.Markup;
 using System.Windows.Controls.Primitives;
 

@@ -124,6 +124,7 @@ namespace obratia
         public string kulsoid { get; set; }
         public string lepcsohaz { get; set; }
         public string megjegyzes { get; set; }
+        public System.DateTime modidate { get; set; }
         public Nullable<short> megjelenik { get; set; }
         public string mukengszam { get; set; }
         public string nev1 { get; set; }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using vpdotnetcore;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using Xceed.Wpf.Toolkit;
 using obratiacommon;
-using obratiacommon.teszt;
 using MessageBox = System.Windows.MessageBox;
 
 namespace obratia.crm
