@@ -47,7 +47,7 @@ namespace obratia
                                 // drawn as text.
                                 if (!obratiacommon.strproc.Eleme_e(adat.id, new int[] { 3, 5 }))
                                 {
-                                    cgp.cgo.ss = cgp.cgo.cgn.CikkEtikettMezostrir(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, cgp.cgo.par.orszag);
+                                    cgp.cgo.ss = cgp.cgo.cgn.CikkMezostrir_kegyseg(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, false);
                                     // An fsize of 0 means the field has no size of its own, so the
                                     // shared fontmeret is used.
                                     if (adat.fsize == 0)
@@ -66,7 +66,7 @@ namespace obratia
                                 }
                                 else
                                 {
-                                    cgp.cgo.ss = cgp.cgo.cgn.CikkEtikettMezostrir(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, cgp.cgo.par.orszag);
+                                    cgp.cgo.ss = cgp.cgo.cgn.CikkMezostrir_kegyseg(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, false);
                                     // A barcode needs vmagas + 8 of room below pos, but pos moves
                                     // down by only vmagas + 3. An empty value draws nothing and
                                     // leaves pos unchanged.
@@ -109,6 +109,59 @@ namespace obratia
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Shared state for one article label run: the list parameters, the label grid and font
+        /// taken from the first label parameter set, the running grid position (sori, oszlopi,
+        /// pos) and cgn, the owning torzsadatok that formats the fields.
+        /// </summary>
+        private sealed class CikkEtikettAdatok
+        {
+            public double afa;
+            public Listaparams par;
+            public PartnerListaParams ppar;
+            public TPDFReport PDFReport;
+            public torzsadatok cgn;
+            public string ss;
+            public double lapwidth;
+            public double lapheight;
+            public double lapbalmargo;
+            public double lapfelsomargo;
+            public double etikettwidth;
+            public double etikettheight;
+            public double etikettbalmargo;
+            public double ebalm;
+            public double efelso;
+            public int etikettoszlop;
+            public int etikettsor;
+            public int fontmeret;
+            public string fontnev;
+            public int fontstilus;
+            public double vmagas;
+            public double vszeles;
+            public int oszlopi;
+            public int sori;
+            public double pos;
+            public double EtikettbalsarokX;
+            public double EtikettbalsarokY;
+            public bool bbreak;
+        }
+
+        /// <summary>
+        /// Holds the command and its open reader together with the state the labels are drawn from.
+        /// </summary>
+        private sealed class CikkEtikettLekerdezes
+        {
+            public SqlDataReader re;
+            public SqlCommand sqlcomm;
+            public CikkEtikettAdatok cgo;
+        }
+
+        private sealed partial class CikkEtikettFeldolgozo
+        {
+            public int jx;
+            public CikkEtikettLekerdezes cgp;
         }
 
         /// <summary>

@@ -21,6 +21,24 @@ namespace obratia
 
         private sealed partial class qd
         {
+            /// <summary>
+            /// Set by the caller before the background run, as in KeszletertekLista; chj is the
+            /// owning torzsadatok.
+            /// </summary>
+            public webkalmarEntities _wkdc;
+            public Listaparams par;
+            public ObservableCollection<elabe> observable;
+            public TPDFReport PDFReport;
+            public string numberformat;
+            public double totalduration;
+            public double total;
+            public bool b1;
+            public csvcreate csv;
+            public string numberformat_excel;
+            public int jx;
+            public bool bbreak;
+            public torzsadatok chj;
+
             internal void lista_elabeertekcsekkel(BackgroundWorker bw, DoWorkEventArgs we)
             {
                 #region elábé érték függvény belső fel
