@@ -31,6 +31,16 @@ namespace obratia
     /// </summary>
     public class reszletesmaster
     {
+        public string bizkod3 { get; set; }
+        public string vevotetmegj { get; set; }
+        public string tkcikkszam { get; set; }
+        public string tetelcikkszam { get; set; }
+        public string tetelcikkmegj { get; set; }
+        public decimal tetelmennyi { get; set; }
+        public string tetelcikkkod { get; set; }
+        public string bszintartip { get; set; }
+        public string tetelgyariszam { get; set; }
+        public string catMegj { get; set; }
     }
 
     /// <summary>

@@ -8,11 +8,17 @@ using System.Data.SqlClient;
 using obratia.ProgressDialog;
 using System.Runtime.CompilerServices;
 using obratia;
+using kif = obratia.kifejezesek;
 
 namespace obratia
 {
 	public partial class torzsadatok
 	{
+		// A Ctoplista ablakából átvett értékek: a karbantartási listában tartott telephelykódok és
+		// a naptárban kiválasztott nap (a napi oszlop neve ebből készül).
+		public List<string> listatarolbajoxi = new List<string>();
+		public DateTime dateEdit2 = DateTime.Today;
+
 		// TORZSLISTA
 		/// <summary>
 		/// Writes the top list either as PDF (output 0) or CSV (output 1). For each kept site, it
@@ -202,7 +208,7 @@ namespace obratia
 									toa.Cg2 = EncodedStrings.Get(155622);
 									// The day name comes from the dialog's date field, not from
 									// the report period.
-									toa.Cg3 = kif.NaptarbolNapNeve(dateEdit2.DateTime.Date);
+									toa.Cg3 = kif.NaptarbolNapNeve(dateEdit2.Date);
 									toa.Cg4 = EncodedStrings.Get(155644);
 									toa.kor7 = toa.kor7 + toa.kor;
 									toa.kor8 = re[EncodedStrings.Get(155476)].ToString();

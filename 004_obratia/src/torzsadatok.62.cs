@@ -1749,12 +1749,6 @@ namespace obratia
             ProgressDialog.ProgressDialog.Start(backgroundWorker1, query, cim);
         }
 
-        /// <summary>A címkék szövegének vízszintes igazítása.</summary>
-        public enum ALIGN_TEXT { LEFT, CENTER, RIGHT }
-
-        /// <summary>A címkék szövegének függőleges igazítása.</summary>
-        public enum ALIGN_VERTICAL { TOP, MIDDLE, BOTTOM }
-
         /// <summary>A listák közös ellenőrzése: a dátumtartomány kezdete nem lehet a vége után.</summary>
         private bool AlapEllenorzesek(Listaparams par)
         {
@@ -1868,5 +1862,113 @@ namespace obratia
             return !string.IsNullOrWhiteSpace(fajlnev) && System.IO.File.Exists(fajlnev) && new System.IO.FileInfo(fajlnev).Length > 0;
         }
     }
-    
+
+    /// <summary>
+    /// A listák táblázatai a Tablazatdefinicio-hoz: sorok = soronként az oszlopok száma, mezok = az
+    /// oszlopok sorban (felirat, szélesség %, igazítás). A mezők a lekérdezések oszlopai, abban a
+    /// sorrendben, ahogy a listák az r[n].adat-ba írják őket.
+    /// </summary>
+    public static class TablazatLista
+    {
+        // kerekitesi_lista (Kerekites_proc): kelte, típus, fizetési mód, szám, kiállító, bruttó, kerekítés.
+        public static int[] sorok_1 = { 7 };
+        public static TextMezok[] mezok_1 =
+        {
+            new TextMezok("Kelte", 10, ALIGN_TEXT.LEFT),
+            new TextMezok("Bizonylattípus", 16, ALIGN_TEXT.LEFT),
+            new TextMezok("Fiz. mód", 12, ALIGN_TEXT.LEFT),
+            new TextMezok("Számlaszám", 14, ALIGN_TEXT.LEFT),
+            new TextMezok("Kiállító", 28, ALIGN_TEXT.LEFT),
+            new TextMezok("Bruttó", 12, ALIGN_TEXT.RIGHT),
+            new TextMezok("Kerekítés", 8, ALIGN_TEXT.RIGHT)
+        };
+
+        // partner_lista 1. sor (Partnerlistasqlosszeallit, Mezostrir 0-4, 6-13; az 5-ös a megjegyzés sora).
+        public static int[] sorok_wn = { 13 };
+        public static TextMezok[] mezok_wn =
+        {
+            new TextMezok("Kód", 6, ALIGN_TEXT.LEFT),
+            new TextMezok("Név", 14, ALIGN_TEXT.LEFT),
+            new TextMezok("Adószám", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Cím", 10, ALIGN_TEXT.LEFT),
+            new TextMezok("Teljes cím", 12, ALIGN_TEXT.LEFT),
+            new TextMezok("Lekérés", 6, ALIGN_TEXT.LEFT),
+            new TextMezok("Utca", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Irsz.", 4, ALIGN_TEXT.LEFT),
+            new TextMezok("Város", 7, ALIGN_TEXT.LEFT),
+            new TextMezok("Adatok", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Ország", 5, ALIGN_TEXT.LEFT),
+            new TextMezok("Ország, rendelet", 6, ALIGN_TEXT.LEFT),
+            new TextMezok("Egyéb", 6, ALIGN_TEXT.LEFT)
+        };
+
+        // partner_lista megjegyzés sora: üres, felirat, szöveg.
+        public static int[] sorok_szcikk = { 3 };
+        public static TextMezok[] mezok_szcikk =
+        {
+            new TextMezok("", 6, ALIGN_TEXT.LEFT),
+            new TextMezok("", 14, ALIGN_TEXT.LEFT),
+            new TextMezok("Megjegyzés", 80, ALIGN_TEXT.LEFT)
+        };
+
+        // partner_lista telephelyei (Mezostrir_telephely 0-2).
+        public static int[] sorok_telephelyek = { 3 };
+        public static TextMezok[] mezok_telephelyek =
+        {
+            new TextMezok("Irsz.", 10, ALIGN_TEXT.LEFT),
+            new TextMezok("Irsz., város", 30, ALIGN_TEXT.LEFT),
+            new TextMezok("Telephely címe", 60, ALIGN_TEXT.LEFT)
+        };
+
+        // partner_lista vevőkártyái (Mezostrir_vevokartya 0-1).
+        public static int[] sorok_vevokartya = { 2 };
+        public static TextMezok[] mezok_vevokartya =
+        {
+            new TextMezok("Bankszámla 1", 50, ALIGN_TEXT.LEFT),
+            new TextMezok("Bankszámla 2", 50, ALIGN_TEXT.LEFT)
+        };
+
+        // cikk_lista: 1. sor a cikk (Cikklistasqlosszeallit, CikkMezostrir 0-6, 8), 2. sor a
+        // megjegyzés/leírás, 3. sor a mennyiségi egységek (CikkTelephely_proc, CikkMezostrir_kegyseg 0-8).
+        public static int[] sor_szcikk = { 8, 3, 9 };
+        public static TextMezok[] mezo_szcikk =
+        {
+            new TextMezok("Azonosító", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Törzsszám", 12, ALIGN_TEXT.LEFT),
+            new TextMezok("Megnevezés", 30, ALIGN_TEXT.LEFT),
+            new TextMezok("Gyártói szám", 12, ALIGN_TEXT.LEFT),
+            new TextMezok("ÁFA", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Me.", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Cikkcsoport", 14, ALIGN_TEXT.LEFT),
+            new TextMezok("Elavulás", 8, ALIGN_TEXT.RIGHT),
+            new TextMezok("", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("", 12, ALIGN_TEXT.LEFT),
+            new TextMezok("Szöveg", 80, ALIGN_TEXT.LEFT),
+            new TextMezok("Kód", 10, ALIGN_TEXT.LEFT),
+            new TextMezok("Egység", 16, ALIGN_TEXT.LEFT),
+            new TextMezok("Váltószám", 10, ALIGN_TEXT.RIGHT),
+            new TextMezok("NAV kód", 10, ALIGN_TEXT.LEFT),
+            new TextMezok("Polc", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Nettó ár", 13, ALIGN_TEXT.RIGHT),
+            new TextMezok("Bruttó ár", 13, ALIGN_TEXT.RIGHT),
+            new TextMezok("Nettó tömeg", 10, ALIGN_TEXT.RIGHT),
+            new TextMezok("Bruttó tömeg", 10, ALIGN_TEXT.RIGHT)
+        };
+
+        // csomagolo_lista dobozai: csomag (CikkMezostrir 9) és a doboz neve (CikkMezostrir 7).
+        public static int[] sor_sdoboz = { 2 };
+        public static TextMezok[] mezo_sdoboz =
+        {
+            new TextMezok("Csomag", 30, ALIGN_TEXT.LEFT),
+            new TextMezok("Megnevezés", 70, ALIGN_TEXT.LEFT)
+        };
+    }
+
+    /// <summary>A csomagolólista egy doboza: a cikk kódja, neve és a névben álló első szám.</summary>
+    public class Tszekrenyek
+    {
+        public int kod;
+        public string nev;
+        public int ft;
+    }
 }

@@ -380,6 +380,129 @@ namespace obratia
                 osszesen.Add(o2);
             }
         }
+        /// <summary>
+        /// A bizonylat tételsorai (Reszletessqlosszeallit) a bizonylat sora alatt: PDF-ben az r[5]
+        /// sorban (Helye, Chipsorszám, Cikkszám, Méret, Megnevezés, EA., Nettó ár), tetelmegj esetén a
+        /// tétel technikai megjegyzése, szamlastat esetén a bizonylat, gyári szám szűrésnél a gyári
+        /// szám az r[6] sorban; CSV-ben (output 1) egy sor tételenként a részletes oszlopokkal.
+        /// szams a kiírt tételek száma.
+        /// </summary>
+        public static void reszletessorek(ref TPDFReport PDFReport, List<reszletesmaster> master2, short output, ref csvcreate csv, bool tetelmegj, bool szamlastat, string vevokartya, string gyariszam, ref int szams)
+        {
+            bool b1 = true;
+            foreach (reszletesmaster sor in master2)
+            {
+                string megj = tetelmegj ? sor.vevotetmegj : string.Empty;
+                string meret = string.IsNullOrEmpty(vevokartya) ? string.Empty : sor.tetelcikkkod;
+                string gysz = string.IsNullOrEmpty(gyariszam) ? string.Empty : sor.tetelgyariszam;
+                string[] cellak = { sor.catMegj, sor.tkcikkszam, sor.tetelcikkszam, meret, sor.tetelcikkmegj, sor.tetelmennyi.ToString(), sor.bszintartip };
+                if (output == 0)
+                {
+                    for (int i = 0; i < cellak.Length; i++)
+                        PDFReport.r[5].adat[i] = cellak[i];
+                    PDFReport.TablazatSorRajzol(5, b1);
+                    PDFReport.Soremeles(0);
+                    if (!string.IsNullOrEmpty(megj))
+                    {
+                        PDFReport.r[6].adat[0] = " " + megj;
+                        PDFReport.TablazatSorRajzol(6, false);
+                        PDFReport.Soremeles(0);
+                    }
+                    if (szamlastat && !string.IsNullOrEmpty(sor.bizkod3))
+                    {
+                        PDFReport.r[6].adat[0] = " Bizonylat: " + sor.bizkod3;
+                        PDFReport.TablazatSorRajzol(6, false);
+                        PDFReport.Soremeles(0);
+                    }
+                    if (!string.IsNullOrEmpty(gysz))
+                    {
+                        PDFReport.r[6].adat[0] = " Gyári szám: " + gysz;
+                        PDFReport.TablazatSorRajzol(6, false);
+                        PDFReport.Soremeles(0);
+                    }
+                }
+                if (output == 1)
+                {
+                    // Helye … EA., a bejárat/foghíj oszlop üres, majd az ár, a megjegyzés és a gyári szám.
+                    csv.clearrow();
+                    for (int i = 0; i < 6; i++)
+                        csv.Cellamodi(i + 1, cellak[i], csvCellState.texString);
+                    csv.Cellamodi(9, cellak[6], csvCellState.texString);
+                    int j = 9;
+                    if (tetelmegj) csv.Cellamodi(++j, megj, csvCellState.texString);
+                    if (!string.IsNullOrEmpty(gyariszam)) csv.Cellamodi(++j, gysz, csvCellState.texString);
+                    csv.Write(false);
+                }
+                b1 = false;
+                szams++;
+            }
+        }
+
+        /// <summary>
+        /// A kerekítési lista egy sorának tételei: a biztipid típusú, nem sztornózott bizonylatok
+        /// tételei a termékkódra a dátumtartományban (cikkcsopid nem 0 esetén csak a termékcsoport
+        /// termékei), cellánként: termékkód, pénznem, egység, mennyiség.
+        /// </summary>
+        private static List<string[]> reszletessorek_kerekites_sorok(webkalmarEntities wkdc, DateTime datumtol, DateTime datumig, int biztipid, int cikkcsopid, string tetelcikkszam)
+        {
+            DateTime tol = datumtol.Date, ig = datumig.Date.AddDays(1);
+            var sorok = (from t in wkdc.arctet
+                         join a in wkdc.arcpenz on new { t.ev, t.biztipid, t.bszam } equals new { a.ev, a.biztipid, a.bszam }
+                         join k in wkdc.kegyseg on t.kegysegid equals k.kegysegid
+                         where a.storno == 0 && a.biztipid == biztipid && a.bizkelt >= tol && a.bizkelt < ig && t.termekkid == tetelcikkszam
+                               && (cikkcsopid == 0 || wkdc.tcsop.Any(c => c.termekid == t.termekid && c.tcstipid == cikkcsopid))
+                         orderby a.bizkelt, a.bszam, t.tetelid
+                         select new { t.termekkid, a.devrovnev, k.knev, t.mennyiseg }).ToList();
+            return sorok.Select(x => new string[] { x.termekkid, x.devrovnev, x.knev, x.mennyiseg.ToString() }).ToList();
+        }
+
+        /// <summary>A kerekítési lista sora alatt a tételek (Gumikód, Pnem, Méret, FOK) az r[2] sorban.</summary>
+        public static void reszletessorek_kerekites(ref TPDFReport PDFReport, webkalmarEntities wkdc, DateTime datumtol, DateTime datumig, int biztipid, int cikkcsopid, string tetelcikkszam)
+        {
+            PDFReport.r[2].fontsize = PDFReport.r[1].fontsize;
+            PDFReport.r[2].fontstyle = 0;
+            PDFReport.r[2].oszlopokszama = 4;
+            PDFReport.r[2].tablaszelesseg = 60;
+            PDFReport.r[2].balmargo = 8;
+            PDFReport.r[2].fejlecadat[0] = "Gumikód";
+            PDFReport.r[2].szelesseg[0] = 40;
+            PDFReport.r[2].fejlecadat[1] = "Pnem";
+            PDFReport.r[2].szelesseg[1] = 15;
+            PDFReport.r[2].fejlecadat[2] = "Méret";
+            PDFReport.r[2].szelesseg[2] = 25;
+            PDFReport.r[2].fejlecadat[3] = "FOK";
+            PDFReport.r[2].szelesseg[3] = 20;
+            PDFReport.r[2].igazitas[3] = 2;
+            bool b1 = true;
+            foreach (string[] cellak in reszletessorek_kerekites_sorok(wkdc, datumtol, datumig, biztipid, cikkcsopid, tetelcikkszam))
+            {
+                for (int i = 0; i < cellak.Length; i++)
+                    PDFReport.r[2].adat[i] = cellak[i];
+                PDFReport.TablazatSorRajzol(2, b1);
+                PDFReport.Soremeles(0);
+                b1 = false;
+            }
+        }
+
+        /// <summary>
+        /// A kerekítési lista CSV-jében a sor tételei a 2-5. oszlopban (a fejlécet a hívó írja);
+        /// utána a cellák üresek, így a hívó következő Write-ja üres elválasztó sor. A tételek száma.
+        /// </summary>
+        public static int reszletessorek_kerekites_csv(csvcreate csv, webkalmarEntities wkdc, DateTime datumtol, DateTime datumig, int biztipid, int cikkcsopid, string tetelcikkszam)
+        {
+            int db = 0;
+            foreach (string[] cellak in reszletessorek_kerekites_sorok(wkdc, datumtol, datumig, biztipid, cikkcsopid, tetelcikkszam))
+            {
+                csv.clearrow();
+                for (int i = 0; i < cellak.Length; i++)
+                    csv.Cellamodi(i + 2, cellak[i], csvCellState.texString);
+                csv.Write(true);
+                db++;
+            }
+            csv.clearrow();
+            return db;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Vevoszalllista(ref Listaparams parx)
         {

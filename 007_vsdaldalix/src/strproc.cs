@@ -412,7 +412,7 @@ namespace obratiacommon
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetProperty(object nyt, string f)
+        public static string GetProperty(this object nyt, string f)
         {
             if (nyt == null)
             {

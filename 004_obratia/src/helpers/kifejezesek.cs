@@ -44,5 +44,14 @@ namespace obratia
         public const string fakt = "#FAKT#";
         public const string Euro = "EUR";
         public const string nevkozi = " ";
+
+        // A hét napjainak neve (DayOfWeek sorrendben, vasárnappal kezdve).
+        private static readonly string[] NapNevek = { "Vasárnap", "Hétfő", "Kedd", "Szerda", "Csütörtök", "Péntek", "Szombat" };
+
+        /// <summary>A naptárban kiválasztott nap neve (Ctoplista napi oszlopa).</summary>
+        public static string NaptarbolNapNeve(System.DateTime datum)
+        {
+            return NapNevek[(int)datum.DayOfWeek];
+        }
     }
 }
