@@ -18,4 +18,16 @@ namespace obratia
             return n.ToString();
         }
     }
+
+    /// <summary>
+    /// The lists' string table: the same numbered hidden strings as EncodedStrings.
+    /// </summary>
+    public static class Szovegtar
+    {
+        // hidden string: not decoded
+        public static string Szoveg(int n)
+        {
+            return EncodedStrings.Get(n);
+        }
+    }
 }

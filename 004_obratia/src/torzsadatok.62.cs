@@ -73,7 +73,7 @@ namespace obratia
                 BackgroundWorker bw = senderT as BackgroundWorker;
                 // Returns null on failure, and it can flag cancellation through eT; both cases end
                 // the worker with no output.
-                master = Adatlekero.Lekerdez<Kerekiteslistamaster>(query, (SqlConnection)fButterflyMain.Conn, SqlConn.fGetDBconnection(), null, null, bw, eT);
+                master = Adatlekero.Lekerdez<Kerekiteslistamaster>(query, (SqlConnection)prgvar.Conn, SqlConn.fGetDBconnection(), null, null, bw, eT);
                 if (eT.Cancel) { return; }
 
                 if (master == null)
@@ -90,7 +90,7 @@ namespace obratia
                     ss = PDFReport.Cegadatok.CegNev + " " + PDFReport.Cegadatok.CegVaros + " " +
                          PDFReport.Cegadatok.CegUtca + " " + PDFReport.Cegadatok.CegHazSzam;
 
-                    Listafej PDFFej = new Listafej(ss, fButterflyMain.Kszerv + " - " + appname);
+                    Listafej PDFFej = new Listafej(ss, prgvar.Cegnyitasbolcegadat.Nev + " - " + appname);
                     PDFReport.Papirorientation(par.fekvo);
                     PDFReport.newpage = false;
                     PDFReport.DokBejar(PDFFej);
@@ -354,6 +354,7 @@ namespace obratia
 
                 if (par.output == 1)
                 {
+                    csv.Save();
                     //fájl létrejöttének ellenörzése
                     if (ErvenyesFajl(csv.filename))
                     {
@@ -499,8 +500,8 @@ namespace obratia
                     return;
                 }
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)fButterflyMain.Conn);
-                sqlcomm.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
                 re = sqlcomm.ExecuteReader();
 
@@ -692,7 +693,7 @@ namespace obratia
                     ss = PDFReport.Cegadatok.CegNev + " " + PDFReport.Cegadatok.CegVaros + " " +
                          PDFReport.Cegadatok.CegUtca + " " + PDFReport.Cegadatok.CegHazSzam;
 
-                    Listafej PDFFej = new Listafej(ss, fButterflyMain.Kszerv + " - " + cim);
+                    Listafej PDFFej = new Listafej(ss, prgvar.Cegnyitasbolcegadat.Nev + " - " + cim);
                     PDFReport.Papirorientation(par.fekvo);
                     PDFReport.newpage = false;
                     PDFReport.DokBejar(PDFFej);
@@ -710,7 +711,7 @@ namespace obratia
                         {
                             // Field 5 (note) never becomes a regular column. Instead it is added
                             // as an extra column after all the others.
-                            if (element.id != 5) { csv.Cellamodi(element.id, ppar.PartnerListaListaAdat[element.id].oszlop, csvCellState.startgroup); }
+                            if (element.id != 5) { csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup); }
                             else { vanmegjegyzes = true; }
                         }
                     }
@@ -723,7 +724,7 @@ namespace obratia
                         {
                             if (element.b)
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdattelephely[element.id].oszlop, csvCellState.startgroup);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdattelephely[element.id].nev, csvCellState.startgroup);
                             }
                         }
                         vantelephely = true;
@@ -736,7 +737,7 @@ namespace obratia
                         {
                             if (element.b)
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdatvevokartya[element.id].oszlop, csvCellState.startgroup);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdatvevokartya[element.id].nev, csvCellState.startgroup);
                             }
                         }
                     }
@@ -745,7 +746,7 @@ namespace obratia
                     {
                         if (element.b)
                         {
-                            if (element.id != 5) { csv.Cellamodi(element.id, ppar.PartnerListaListaAdat[element.id].oszlop, csvCellState.startgroup); }
+                            if (element.id != 5) { csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup); }
                             else { vanmegjegyzes = true; }
                         }
                     }
@@ -760,7 +761,7 @@ namespace obratia
                         {
                             if (element.b)
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdattelephely[element.id].oszlop, csvCellState.texString);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdattelephely[element.id].nev, csvCellState.texString);
                             }
                         }
                         csv.Write(false);
@@ -772,7 +773,7 @@ namespace obratia
                         {
                             if (element.b)
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdatvevokartya[element.id].oszlop, csvCellState.texString);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdatvevokartya[element.id].nev, csvCellState.texString);
                             }
                         }
                         csv.Write(false);
@@ -835,18 +836,18 @@ namespace obratia
                 SqlCommand sqlcommv;
                 SqlDataReader re_v;
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)fButterflyMain.Conn);
-                sqlcomm.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
                 // The child commands use the same connection while the main reader is still open.
                 // This works only if the connection allows multiple active result sets; otherwise
                 // ExecuteReader throws.
-                sqlcommt = new SqlCommand(Szovegtar.Szoveg(76939), (SqlConnection)fButterflyMain.Conn);
-                sqlcommt.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcommt = new SqlCommand(Szovegtar.Szoveg(76939), (SqlConnection)prgvar.Conn);
+                sqlcommt.CommandTimeout = prgvar.Commandtimeout;
                 sqlcommt.Parameters.Add(Szovegtar.Szoveg(147752), System.Data.SqlDbType.Int);
 
-                sqlcommv = new SqlCommand(Szovegtar.Szoveg(77062), (SqlConnection)fButterflyMain.Conn);
-                sqlcommv.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcommv = new SqlCommand(Szovegtar.Szoveg(77062), (SqlConnection)prgvar.Conn);
+                sqlcommv.CommandTimeout = prgvar.Commandtimeout;
                 sqlcommv.Parameters.Add(Szovegtar.Szoveg(147752), System.Data.SqlDbType.Int);
 
 
@@ -1070,6 +1071,7 @@ namespace obratia
                 }
                 if (par.output == 1)
                 {
+                    csv.Save();
                     //fájl létrejöttének ellenörzése
                     if (ErvenyesFajl(csv.filename))
                     {
@@ -1162,7 +1164,7 @@ namespace obratia
                     ss = PDFReport.Cegadatok.CegNev + " " + PDFReport.Cegadatok.CegVaros + " " +
                          PDFReport.Cegadatok.CegUtca + " " + PDFReport.Cegadatok.CegHazSzam;
 
-                    Listafej PDFFej = new Listafej(ss, fButterflyMain.Kszerv + " - " + cim);
+                    Listafej PDFFej = new Listafej(ss, prgvar.Cegnyitasbolcegadat.Nev + " - " + cim);
                     PDFReport.Papirorientation(par.fekvo);
                     PDFReport.newpage = false;
                     PDFReport.DokBejar(PDFFej);
@@ -1181,7 +1183,7 @@ namespace obratia
                         {
                             if (!obratiacommon.strproc.Eleme_e(element.id, new int[] { 7, 9 }))
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdat[element.id].oszlop, csvCellState.startgroup);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
                             }
                         }
                     }
@@ -1192,7 +1194,7 @@ namespace obratia
                         {
                             if (!obratiacommon.strproc.Eleme_e(element.id, new int[] { 7, 9 }))
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdat[element.id].oszlop, csvCellState.startgroup);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
                             }
                             else { vanmegjegyzes = true; }
                         }
@@ -1223,11 +1225,11 @@ namespace obratia
                 SqlCommand sqlcommt;
                 SqlDataReader re_t;
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)fButterflyMain.Conn);
-                sqlcomm.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
-                sqlcommt = new SqlCommand(CikkTelephely_proc(par), (SqlConnection)fButterflyMain.Conn);
-                sqlcommt.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcommt = new SqlCommand(CikkTelephely_proc(par), (SqlConnection)prgvar.Conn);
+                sqlcommt.CommandTimeout = prgvar.Commandtimeout;
                 sqlcommt.Parameters.Add(Szovegtar.Szoveg(149374), System.Data.SqlDbType.Int);
 
                 re = sqlcomm.ExecuteReader();
@@ -1396,6 +1398,7 @@ namespace obratia
                 }
                 if (par.output == 1)
                 {
+                    csv.Save();
                     //fájl létrejöttének ellenörzése
                     if (ErvenyesFajl(csv.filename))
                     {
@@ -1465,7 +1468,7 @@ namespace obratia
                     ss = PDFReport.Cegadatok.CegNev + " " + PDFReport.Cegadatok.CegVaros + " " +
                          PDFReport.Cegadatok.CegUtca + " " + PDFReport.Cegadatok.CegHazSzam;
 
-                    Listafej PDFFej = new Listafej(ss, fButterflyMain.Kszerv + " - " + cim);
+                    Listafej PDFFej = new Listafej(ss, prgvar.Cegnyitasbolcegadat.Nev + " - " + cim);
                     PDFReport.Papirorientation(par.fekvo);
                     PDFReport.newpage = false;
                     PDFReport.DokBejar(PDFFej);
@@ -1477,8 +1480,8 @@ namespace obratia
                     csv = new csvcreate(cim);
                     csv.Fejlec(cim);
 
-                    csv.Cellamodi(1, ppar.PartnerListaListaAdat[9].oszlop, csvCellState.startgroup);
-                    csv.Cellamodi(2, ppar.PartnerListaListaAdat[7].oszlop, csvCellState.startgroup);
+                    csv.Cellamodi(1, ppar.PartnerListaAdat[9].nev, csvCellState.startgroup);
+                    csv.Cellamodi(2, ppar.PartnerListaAdat[7].nev, csvCellState.startgroup);
 
                     csv.Write(false);
 
@@ -1499,8 +1502,8 @@ namespace obratia
                 SqlCommand sqlcomm;
                 SqlDataReader re;
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)fButterflyMain.Conn);
-                sqlcomm.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
                 re = sqlcomm.ExecuteReader();
 
@@ -1735,6 +1738,7 @@ namespace obratia
                 }
                 if (par.output == 1)
                 {
+                    csv.Save();
                     //fájl létrejöttének ellenörzése
                     if (ErvenyesFajl(csv.filename))
                     {

@@ -34,6 +34,13 @@ namespace obratia
             clearrow();
         }
 
+        // A list under its title: the file takes the title's name (an empty title keeps the
+        // default name).
+        public csvcreate(string cim)
+        {
+            if (!string.IsNullOrEmpty(cim)) fnev = Path.Combine(Path.GetTempPath(), cim + ".csv");
+        }
+
         // The file's name; unless set, a file of the list code in the temp folder.
         public string filename
         {
@@ -45,6 +52,12 @@ namespace obratia
         {
             if ((allapot & csvCellState.startgroup) != 0) csoportkezd = true;
             aktsor[idx] = Cellaszoveg(ertek, (csvCellState)((int)allapot & 0xFF));
+        }
+
+        // CSV has no formatting: a formatted cell is written as any other.
+        public void Cellamodi(int idx, string ertek, csvCellState allapot, bool formazott)
+        {
+            Cellamodi(idx, ertek, allapot);
         }
 
         public void Cella(int idx, string ertek)
@@ -89,6 +102,15 @@ namespace obratia
             if (csoportkezd && sorok.Count > 0) sorok.Add(new SortedDictionary<int, string>());
             csoportkezd = false;
             sorok.Add(new SortedDictionary<int, string>(aktsor));
+        }
+
+        // The list's title as a row of its own.
+        public void Fejlec(string cim)
+        {
+            clearrow();
+            Cellamodi(1, cim, csvCellState.texString);
+            Write(true);
+            clearrow();
         }
 
         public void Write()

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Data;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
@@ -31,6 +33,20 @@ namespace obratia
         public static string ConnectionString = string.Empty;
         public static string EFConnectionString = string.Empty;
         public static int aktev = DateTime.Today.Year;
+
+        // The program's open connection to the company database (opened on first use), and the
+        // command timeout of the queries run on it, in seconds (the SqlCommand default).
+        private static SqlConnection conn;
+        public static SqlConnection Conn
+        {
+            get
+            {
+                if (conn == null) conn = new SqlConnection(ConnectionString);
+                if (conn.State == ConnectionState.Closed) conn.Open();
+                return conn;
+            }
+        }
+        public static int Commandtimeout = 30;
 
         public static string PdfDir = AbsPath() + @"pdf\";
         public static string PdfListDir = AbsPath() + @"pdflista\";
