@@ -10,6 +10,10 @@ namespace obratia
     /// </summary>
     public partial class App : Application
     {
+        // The customer's serial number (appSettings ugyfelgyariszam); some lists format a column
+        // per customer by it.
+        public static int ugyfelgyariszam;
+
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
@@ -34,6 +38,7 @@ namespace obratia
             prgvar.EFConnectionString = prgvar.ConnectionString;
             prgvar.Cegnyitasbolcegadat.Id = Convert.ToInt32(ConfigurationManager.AppSettings["cegid"]);
             prgvar.Cegnyitasbolcegadat.Reg = ConfigurationManager.AppSettings["regkod"] ?? string.Empty;
+            ugyfelgyariszam = Convert.ToInt32(ConfigurationManager.AppSettings["ugyfelgyariszam"]);
             // The registration is in force only when the code reads; otherwise the copy runs as a
             // demo (no registered company name).
             ixsabex.regread reg = new ixsabex.regread();

@@ -50,6 +50,15 @@ namespace obratia
     {
         public string devizanem;
         public double osszeg;
+        // Per-VAT-rate buckets of the item lists (torzsadatok.35): nev names the bucket, q counts
+        // its rows, the others sum the row values.
+        public int q;
+        public string nev;
+        public double afa;
+        public double nyiker;
+        public double verzio;
+        public double polc;
+        public double ossz;
 
         /// <summary>
         /// osszeg is a double, while the other holders use decimal. Moving amounts between them

@@ -11,6 +11,7 @@ using System.Windows.Controls;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using static obratia.Properties.Resources;
 
 
 namespace obratia

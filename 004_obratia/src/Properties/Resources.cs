@@ -17,5 +17,23 @@ namespace obratia.Properties
         internal const string wbiznavrejected = "A partner adószámát a NAV elutasította.";
         internal const string wbiznogood = "A partner NAV szerinti besorolása nem felel meg a bizonylat EU-s áfa kódjának.";
         internal const string wafave18 = "0%-os áfa kulcs csak adómentességi áfa típussal adható.";
+
+        // Column captions of the stock-card list (torzsadatok.36).
+        internal const string msgrs_rsKalmar00055 = "Raktár";
+        internal const string msgrs_rsKalmar00067 = "Kód";
+        internal const string msgrs_rsKalmar00068 = "Megnevezés";
+        internal const string msgrs_rsKalmar00069 = "Komment";
+        internal const string msgrs_rsKalmar00076 = "Készlet";
+        internal const string msgrs_rsKalmar00082 = "Cikkszám";
+        internal const string msgrs_rsKalmar00084 = "Mennyiség";
+        internal const string msgrs_rsKalmarrs00058 = "Beszerzési nettó egységár";
+        internal const string msgrs_rsKalmarrs00059 = "Beszerzési nettó érték";
+        internal const string msgrs_rsKalmarrs00060 = "Eladási érték (nettó)";
+
+        internal static class trstrings
+        {
+            // Total line of the stock-card list: the summed purchase value.
+            internal const string pdfKimutKarton13 = "Összesen: {0:N2}";
+        }
     }
 }
