@@ -73,7 +73,7 @@ namespace obratia
                 BackgroundWorker bw = senderT as BackgroundWorker;
                 // Returns null on failure, and it can flag cancellation through eT; both cases end
                 // the worker with no output.
-                master = Adatlekero.Lekerdez<Kerekiteslistamaster>(query, (SqlConnection)fButterflyMain.Conn, SqlConn.fGetDBconnection(), null, null, bw, eT);
+                master = Adatlekero.Lekerdez<Kerekiteslistamaster>(query, (SqlConnection)prgvar.Conn, SqlConn.fGetDBconnection(), null, null, bw, eT);
                 if (eT.Cancel) { return; }
 
                 if (master == null)
@@ -90,7 +90,7 @@ namespace obratia
                     ss = PDFReport.Cegadatok.CegNev + " " + PDFReport.Cegadatok.CegVaros + " " +
                          PDFReport.Cegadatok.CegUtca + " " + PDFReport.Cegadatok.CegHazSzam;
 
-                    Listafej PDFFej = new Listafej(ss, fButterflyMain.Kszerv + " - " + appname);
+                    Listafej PDFFej = new Listafej(ss, prgvar.Cegnyitasbolcegadat.Nev + " - " + appname);
                     PDFReport.Papirorientation(par.fekvo);
                     PDFReport.newpage = false;
                     PDFReport.DokBejar(PDFFej);
@@ -354,6 +354,7 @@ namespace obratia
 
                 if (par.output == 1)
                 {
+                    csv.Save();
                     //fájl létrejöttének ellenörzése
                     if (ErvenyesFajl(csv.filename))
                     {
@@ -499,8 +500,8 @@ namespace obratia
                     return;
                 }
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)fButterflyMain.Conn);
-                sqlcomm.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
                 re = sqlcomm.ExecuteReader();
 
@@ -692,7 +693,7 @@ namespace obratia
                     ss = PDFReport.Cegadatok.CegNev + " " + PDFReport.Cegadatok.CegVaros + " " +
                          PDFReport.Cegadatok.CegUtca + " " + PDFReport.Cegadatok.CegHazSzam;
 
-                    Listafej PDFFej = new Listafej(ss, fButterflyMain.Kszerv + " - " + cim);
+                    Listafej PDFFej = new Listafej(ss, prgvar.Cegnyitasbolcegadat.Nev + " - " + cim);
                     PDFReport.Papirorientation(par.fekvo);
                     PDFReport.newpage = false;
                     PDFReport.DokBejar(PDFFej);
@@ -710,7 +711,7 @@ namespace obratia
                         {
                             // Field 5 (note) never becomes a regular column. Instead it is added
                             // as an extra column after all the others.
-                            if (element.id != 5) { csv.Cellamodi(element.id, ppar.PartnerListaListaAdat[element.id].oszlop, csvCellState.startgroup); }
+                            if (element.id != 5) { csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup); }
                             else { vanmegjegyzes = true; }
                         }
                     }
@@ -723,7 +724,7 @@ namespace obratia
                         {
                             if (element.b)
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdattelephely[element.id].oszlop, csvCellState.startgroup);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdattelephely[element.id].nev, csvCellState.startgroup);
                             }
                         }
                         vantelephely = true;
@@ -736,7 +737,7 @@ namespace obratia
                         {
                             if (element.b)
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdatvevokartya[element.id].oszlop, csvCellState.startgroup);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdatvevokartya[element.id].nev, csvCellState.startgroup);
                             }
                         }
                     }
@@ -745,7 +746,7 @@ namespace obratia
                     {
                         if (element.b)
                         {
-                            if (element.id != 5) { csv.Cellamodi(element.id, ppar.PartnerListaListaAdat[element.id].oszlop, csvCellState.startgroup); }
+                            if (element.id != 5) { csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup); }
                             else { vanmegjegyzes = true; }
                         }
                     }
@@ -760,7 +761,7 @@ namespace obratia
                         {
                             if (element.b)
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdattelephely[element.id].oszlop, csvCellState.texString);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdattelephely[element.id].nev, csvCellState.texString);
                             }
                         }
                         csv.Write(false);
@@ -772,7 +773,7 @@ namespace obratia
                         {
                             if (element.b)
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdatvevokartya[element.id].oszlop, csvCellState.texString);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdatvevokartya[element.id].nev, csvCellState.texString);
                             }
                         }
                         csv.Write(false);
@@ -835,18 +836,18 @@ namespace obratia
                 SqlCommand sqlcommv;
                 SqlDataReader re_v;
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)fButterflyMain.Conn);
-                sqlcomm.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
                 // The child commands use the same connection while the main reader is still open.
                 // This works only if the connection allows multiple active result sets; otherwise
                 // ExecuteReader throws.
-                sqlcommt = new SqlCommand(Szovegtar.Szoveg(76939), (SqlConnection)fButterflyMain.Conn);
-                sqlcommt.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcommt = new SqlCommand(Szovegtar.Szoveg(76939), (SqlConnection)prgvar.Conn);
+                sqlcommt.CommandTimeout = prgvar.Commandtimeout;
                 sqlcommt.Parameters.Add(Szovegtar.Szoveg(147752), System.Data.SqlDbType.Int);
 
-                sqlcommv = new SqlCommand(Szovegtar.Szoveg(77062), (SqlConnection)fButterflyMain.Conn);
-                sqlcommv.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcommv = new SqlCommand(Szovegtar.Szoveg(77062), (SqlConnection)prgvar.Conn);
+                sqlcommv.CommandTimeout = prgvar.Commandtimeout;
                 sqlcommv.Parameters.Add(Szovegtar.Szoveg(147752), System.Data.SqlDbType.Int);
 
 
@@ -1070,6 +1071,7 @@ namespace obratia
                 }
                 if (par.output == 1)
                 {
+                    csv.Save();
                     //fájl létrejöttének ellenörzése
                     if (ErvenyesFajl(csv.filename))
                     {
@@ -1162,7 +1164,7 @@ namespace obratia
                     ss = PDFReport.Cegadatok.CegNev + " " + PDFReport.Cegadatok.CegVaros + " " +
                          PDFReport.Cegadatok.CegUtca + " " + PDFReport.Cegadatok.CegHazSzam;
 
-                    Listafej PDFFej = new Listafej(ss, fButterflyMain.Kszerv + " - " + cim);
+                    Listafej PDFFej = new Listafej(ss, prgvar.Cegnyitasbolcegadat.Nev + " - " + cim);
                     PDFReport.Papirorientation(par.fekvo);
                     PDFReport.newpage = false;
                     PDFReport.DokBejar(PDFFej);
@@ -1181,7 +1183,7 @@ namespace obratia
                         {
                             if (!obratiacommon.strproc.Eleme_e(element.id, new int[] { 7, 9 }))
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdat[element.id].oszlop, csvCellState.startgroup);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
                             }
                         }
                     }
@@ -1192,7 +1194,7 @@ namespace obratia
                         {
                             if (!obratiacommon.strproc.Eleme_e(element.id, new int[] { 7, 9 }))
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaListaAdat[element.id].oszlop, csvCellState.startgroup);
+                                csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
                             }
                             else { vanmegjegyzes = true; }
                         }
@@ -1223,11 +1225,11 @@ namespace obratia
                 SqlCommand sqlcommt;
                 SqlDataReader re_t;
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)fButterflyMain.Conn);
-                sqlcomm.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
-                sqlcommt = new SqlCommand(CikkTelephely_proc(par), (SqlConnection)fButterflyMain.Conn);
-                sqlcommt.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcommt = new SqlCommand(CikkTelephely_proc(par), (SqlConnection)prgvar.Conn);
+                sqlcommt.CommandTimeout = prgvar.Commandtimeout;
                 sqlcommt.Parameters.Add(Szovegtar.Szoveg(149374), System.Data.SqlDbType.Int);
 
                 re = sqlcomm.ExecuteReader();
@@ -1396,6 +1398,7 @@ namespace obratia
                 }
                 if (par.output == 1)
                 {
+                    csv.Save();
                     //fájl létrejöttének ellenörzése
                     if (ErvenyesFajl(csv.filename))
                     {
@@ -1465,7 +1468,7 @@ namespace obratia
                     ss = PDFReport.Cegadatok.CegNev + " " + PDFReport.Cegadatok.CegVaros + " " +
                          PDFReport.Cegadatok.CegUtca + " " + PDFReport.Cegadatok.CegHazSzam;
 
-                    Listafej PDFFej = new Listafej(ss, fButterflyMain.Kszerv + " - " + cim);
+                    Listafej PDFFej = new Listafej(ss, prgvar.Cegnyitasbolcegadat.Nev + " - " + cim);
                     PDFReport.Papirorientation(par.fekvo);
                     PDFReport.newpage = false;
                     PDFReport.DokBejar(PDFFej);
@@ -1477,8 +1480,8 @@ namespace obratia
                     csv = new csvcreate(cim);
                     csv.Fejlec(cim);
 
-                    csv.Cellamodi(1, ppar.PartnerListaListaAdat[9].oszlop, csvCellState.startgroup);
-                    csv.Cellamodi(2, ppar.PartnerListaListaAdat[7].oszlop, csvCellState.startgroup);
+                    csv.Cellamodi(1, ppar.PartnerListaAdat[9].nev, csvCellState.startgroup);
+                    csv.Cellamodi(2, ppar.PartnerListaAdat[7].nev, csvCellState.startgroup);
 
                     csv.Write(false);
 
@@ -1499,8 +1502,8 @@ namespace obratia
                 SqlCommand sqlcomm;
                 SqlDataReader re;
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)fButterflyMain.Conn);
-                sqlcomm.CommandTimeout = fButterflyMain.Commandtimeout;
+                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
                 re = sqlcomm.ExecuteReader();
 
@@ -1735,6 +1738,7 @@ namespace obratia
                 }
                 if (par.output == 1)
                 {
+                    csv.Save();
                     //fájl létrejöttének ellenörzése
                     if (ErvenyesFajl(csv.filename))
                     {
@@ -1748,12 +1752,6 @@ namespace obratia
 
             ProgressDialog.ProgressDialog.Start(backgroundWorker1, query, cim);
         }
-
-        /// <summary>A címkék szövegének vízszintes igazítása.</summary>
-        public enum ALIGN_TEXT { LEFT, CENTER, RIGHT }
-
-        /// <summary>A címkék szövegének függőleges igazítása.</summary>
-        public enum ALIGN_VERTICAL { TOP, MIDDLE, BOTTOM }
 
         /// <summary>A listák közös ellenőrzése: a dátumtartomány kezdete nem lehet a vége után.</summary>
         private bool AlapEllenorzesek(Listaparams par)
@@ -1868,5 +1866,113 @@ namespace obratia
             return !string.IsNullOrWhiteSpace(fajlnev) && System.IO.File.Exists(fajlnev) && new System.IO.FileInfo(fajlnev).Length > 0;
         }
     }
-    
+
+    /// <summary>
+    /// A listák táblázatai a Tablazatdefinicio-hoz: sorok = soronként az oszlopok száma, mezok = az
+    /// oszlopok sorban (felirat, szélesség %, igazítás). A mezők a lekérdezések oszlopai, abban a
+    /// sorrendben, ahogy a listák az r[n].adat-ba írják őket.
+    /// </summary>
+    public static class TablazatLista
+    {
+        // kerekitesi_lista (Kerekites_proc): kelte, típus, fizetési mód, szám, kiállító, bruttó, kerekítés.
+        public static int[] sorok_1 = { 7 };
+        public static TextMezok[] mezok_1 =
+        {
+            new TextMezok("Kelte", 10, ALIGN_TEXT.LEFT),
+            new TextMezok("Bizonylattípus", 16, ALIGN_TEXT.LEFT),
+            new TextMezok("Fiz. mód", 12, ALIGN_TEXT.LEFT),
+            new TextMezok("Számlaszám", 14, ALIGN_TEXT.LEFT),
+            new TextMezok("Kiállító", 28, ALIGN_TEXT.LEFT),
+            new TextMezok("Bruttó", 12, ALIGN_TEXT.RIGHT),
+            new TextMezok("Kerekítés", 8, ALIGN_TEXT.RIGHT)
+        };
+
+        // partner_lista 1. sor (Partnerlistasqlosszeallit, Mezostrir 0-4, 6-13; az 5-ös a megjegyzés sora).
+        public static int[] sorok_wn = { 13 };
+        public static TextMezok[] mezok_wn =
+        {
+            new TextMezok("Kód", 6, ALIGN_TEXT.LEFT),
+            new TextMezok("Név", 14, ALIGN_TEXT.LEFT),
+            new TextMezok("Adószám", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Cím", 10, ALIGN_TEXT.LEFT),
+            new TextMezok("Teljes cím", 12, ALIGN_TEXT.LEFT),
+            new TextMezok("Lekérés", 6, ALIGN_TEXT.LEFT),
+            new TextMezok("Utca", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Irsz.", 4, ALIGN_TEXT.LEFT),
+            new TextMezok("Város", 7, ALIGN_TEXT.LEFT),
+            new TextMezok("Adatok", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Ország", 5, ALIGN_TEXT.LEFT),
+            new TextMezok("Ország, rendelet", 6, ALIGN_TEXT.LEFT),
+            new TextMezok("Egyéb", 6, ALIGN_TEXT.LEFT)
+        };
+
+        // partner_lista megjegyzés sora: üres, felirat, szöveg.
+        public static int[] sorok_szcikk = { 3 };
+        public static TextMezok[] mezok_szcikk =
+        {
+            new TextMezok("", 6, ALIGN_TEXT.LEFT),
+            new TextMezok("", 14, ALIGN_TEXT.LEFT),
+            new TextMezok("Megjegyzés", 80, ALIGN_TEXT.LEFT)
+        };
+
+        // partner_lista telephelyei (Mezostrir_telephely 0-2).
+        public static int[] sorok_telephelyek = { 3 };
+        public static TextMezok[] mezok_telephelyek =
+        {
+            new TextMezok("Irsz.", 10, ALIGN_TEXT.LEFT),
+            new TextMezok("Irsz., város", 30, ALIGN_TEXT.LEFT),
+            new TextMezok("Telephely címe", 60, ALIGN_TEXT.LEFT)
+        };
+
+        // partner_lista vevőkártyái (Mezostrir_vevokartya 0-1).
+        public static int[] sorok_vevokartya = { 2 };
+        public static TextMezok[] mezok_vevokartya =
+        {
+            new TextMezok("Bankszámla 1", 50, ALIGN_TEXT.LEFT),
+            new TextMezok("Bankszámla 2", 50, ALIGN_TEXT.LEFT)
+        };
+
+        // cikk_lista: 1. sor a cikk (Cikklistasqlosszeallit, CikkMezostrir 0-6, 8), 2. sor a
+        // megjegyzés/leírás, 3. sor a mennyiségi egységek (CikkTelephely_proc, CikkMezostrir_kegyseg 0-8).
+        public static int[] sor_szcikk = { 8, 3, 9 };
+        public static TextMezok[] mezo_szcikk =
+        {
+            new TextMezok("Azonosító", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Törzsszám", 12, ALIGN_TEXT.LEFT),
+            new TextMezok("Megnevezés", 30, ALIGN_TEXT.LEFT),
+            new TextMezok("Gyártói szám", 12, ALIGN_TEXT.LEFT),
+            new TextMezok("ÁFA", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Me.", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Cikkcsoport", 14, ALIGN_TEXT.LEFT),
+            new TextMezok("Elavulás", 8, ALIGN_TEXT.RIGHT),
+            new TextMezok("", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("", 12, ALIGN_TEXT.LEFT),
+            new TextMezok("Szöveg", 80, ALIGN_TEXT.LEFT),
+            new TextMezok("Kód", 10, ALIGN_TEXT.LEFT),
+            new TextMezok("Egység", 16, ALIGN_TEXT.LEFT),
+            new TextMezok("Váltószám", 10, ALIGN_TEXT.RIGHT),
+            new TextMezok("NAV kód", 10, ALIGN_TEXT.LEFT),
+            new TextMezok("Polc", 8, ALIGN_TEXT.LEFT),
+            new TextMezok("Nettó ár", 13, ALIGN_TEXT.RIGHT),
+            new TextMezok("Bruttó ár", 13, ALIGN_TEXT.RIGHT),
+            new TextMezok("Nettó tömeg", 10, ALIGN_TEXT.RIGHT),
+            new TextMezok("Bruttó tömeg", 10, ALIGN_TEXT.RIGHT)
+        };
+
+        // csomagolo_lista dobozai: csomag (CikkMezostrir 9) és a doboz neve (CikkMezostrir 7).
+        public static int[] sor_sdoboz = { 2 };
+        public static TextMezok[] mezo_sdoboz =
+        {
+            new TextMezok("Csomag", 30, ALIGN_TEXT.LEFT),
+            new TextMezok("Megnevezés", 70, ALIGN_TEXT.LEFT)
+        };
+    }
+
+    /// <summary>A csomagolólista egy doboza: a cikk kódja, neve és a névben álló első szám.</summary>
+    public class Tszekrenyek
+    {
+        public int kod;
+        public string nev;
+        public int ft;
+    }
 }

@@ -77,7 +77,7 @@ namespace obratiacommon
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool Eleme_e(int mi, params int[] minek)
+        public static bool Eleme_e(this int mi, params int[] minek)
         {
             foreach (int num in minek)
             {
@@ -412,7 +412,7 @@ namespace obratiacommon
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetProperty(object nyt, string f)
+        public static string GetProperty(this object nyt, string f)
         {
             if (nyt == null)
             {
