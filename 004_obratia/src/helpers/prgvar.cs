@@ -149,6 +149,14 @@ namespace obratia
             Megnyit(fname);
         }
 
+        // Company information by tax number is an outside paid service that is not reached from
+        // here: the partner form is told so and keeps what was typed.
+        public static void Getceginfo(string adoszam, bool uzenet, Window ablak)
+        {
+            if (uzenet)
+                MessageBox.Show(ablak, "A céginformációs szolgáltatás nem érhető el (" + adoszam + ").");
+        }
+
         private static void Megnyit(string fname)
         {
             if (string.IsNullOrEmpty(fname) || !File.Exists(fname)) return;
