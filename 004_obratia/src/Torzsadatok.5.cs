@@ -148,5 +148,62 @@ namespace obratia
         {
             return GetAllPartnerDisplayCrmhez(szur, ord, pcsid);
         }
+
+        // A listához kijelölt cikkek (kivcikk: listakod, kruserid, termekid) a bejelentkezett felhasználónak.
+        private const string KIVCIKKSQL = "SELECT termekid FROM kivcikk WHERE listakod = @p0 AND kruserid = @p1";
+
+        /// <summary>
+        /// A cikkek a lista kijelöléséhez: van = 1, ha a cikk a felhasználó listájára ki van jelölve.
+        /// mind 0 esetén csak a megjelenő cikkek; rendez: 0 név, 1 termékkód, 2 kód 1, 3 kód 2.
+        /// </summary>
+        public List<CikkKijelolDisplay> GetAllCikkKijelolDisplay(short mind, short rendez, int listakod)
+        {
+            int kruserid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
+            HashSet<int> kijelolt = new HashSet<int>(wkdc.Database.SqlQuery<int>(KIVCIKKSQL, listakod, kruserid));
+            IQueryable<termek> q = wkdc.termek;
+            if (mind == 0) q = q.Where(t => t.megjelenik >= 1);
+            switch (rendez)
+            {
+                case 1: q = q.OrderBy(t => t.termekid); break;
+                case 2: q = q.OrderBy(t => t.kid1); break;
+                case 3: q = q.OrderBy(t => t.kid2); break;
+                default: q = q.OrderBy(t => t.nev); break;
+            }
+            return q.ToList().Select(t => new CikkKijelolDisplay
+            {
+                termekid = t.termekid,
+                nev = t.nev,
+                kid1 = t.kid1,
+                kid2 = t.kid2,
+                van = kijelolt.Contains(t.termekid) ? 1 : 0
+            }).ToList();
+        }
+
+        /// <summary>
+        /// A kijelölés mentése: a li cikkeinek kijelölése a felhasználó listáján egy tranzakcióban
+        /// (a li-ben nem szereplő cikkeké marad).
+        /// </summary>
+        public bool CikkKijelolJogokWrite(List<CikkKijelolDisplay> li, int listakod)
+        {
+            int kruserid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
+            try
+            {
+                using (var tr = wkdc.Database.BeginTransaction())
+                {
+                    foreach (CikkKijelolDisplay c in li)
+                    {
+                        wkdc.Database.ExecuteSqlCommand("DELETE FROM kivcikk WHERE listakod = @p0 AND kruserid = @p1 AND termekid = @p2", listakod, kruserid, c.termekid);
+                        if (c.van == 1)
+                            wkdc.Database.ExecuteSqlCommand("INSERT INTO kivcikk (listakod, kruserid, termekid) VALUES (@p0, @p1, @p2)", listakod, kruserid, c.termekid);
+                    }
+                    tr.Commit();
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
     }
 }

@@ -517,6 +517,103 @@ namespace obratia
             adat.hibastr = adat.hiba ? "Negatív készlet a záró napon!" : string.Empty;
         }
 
+        /// <summary>
+        /// Forgási lista: a termék (par.termekid) mozgásai a par.ev évben teljesítés szerint, nem
+        /// sztornózott raktári bizonylatokról, bevét, kiadás és a göngyölt mennyiség, PDF-ben
+        /// (output 0) vagy CSV-ben (output 1); a fájl neve a par.pdffilename-be kerül.
+        /// </summary>
+        public bool Forgaslista(ref Listaparams par)
+        {
+            try
+            {
+                int ev = par.ev, termekid = par.termekid;
+                webkalmarEntities _wkdc = new webkalmarEntities(ConnString);
+                var sorok = (from t in _wkdc.arctet
+                             join a in _wkdc.arcpenz on new { t.ev, t.biztipid, t.bszam } equals new { a.ev, a.biztipid, a.bszam }
+                             join b in _wkdc.biztip on a.biztipid equals b.biztipid
+                             where t.termekid == termekid && a.ev == ev && a.storno == 0 && b.mozog != 0
+                             orderby t.afateljdat, t.tetelid
+                             select new
+                             {
+                                 t.afateljdat,
+                                 b.nev,
+                                 a.bszamstr,
+                                 partnernev = _wkdc.partner.Where(p => p.partnerid == a.partnerid).Select(p => p.nev1).FirstOrDefault(),
+                                 mennyiseg = t.mennyiseg * b.iranya,
+                                 t.nettonyilvar
+                             }).ToList();
+                string[] fejlec = { "Dátum", "Bizonylat", "Bizonylatszám", "Partner", "Be", "Ki", "Készlet", "Nyilv. ár" };
+                TPDFReport PDFReport = new TPDFReport(obratiacommon.strproc.PdfDllPath(), false);
+                csvcreate csv = new csvcreate();
+                csv.Listakod = par.listakod;
+                if (par.output == 0)
+                {
+                    pdflistafejlecekkitolt(_wkdc, ref PDFReport, par, GetAltparxml(_wkdc));
+                    PDFReport.FoFejlec.listanev = "Forgási lista";
+                    PDFReport.FoFejlec.SzuroAdd("Termék: " + par.termeknev + ", év: " + ev);
+                    int[] szelesseg = { 10, 14, 14, 26, 9, 9, 9, 9 };
+                    PDFReport.r[1].fontsize = par.pdfoldaltip == 0 ? 8 : 9;
+                    PDFReport.r[1].fontstyle = 0;
+                    PDFReport.r[1].oszlopokszama = fejlec.Length;
+                    PDFReport.r[1].balmargo = 0;
+                    PDFReport.r[1].tablaszelesseg = 100;
+                    for (int i = 0; i < fejlec.Length; i++)
+                    {
+                        PDFReport.r[1].fejlecadat[i] = fejlec[i];
+                        PDFReport.r[1].szelesseg[i] = szelesseg[i];
+                        PDFReport.r[1].igazitas[i] = i >= 4 ? 2 : 0;
+                    }
+                    par.pdffilename = PDFReport.fname;
+                }
+                if (par.output == 1)
+                {
+                    for (int i = 0; i < fejlec.Length; i++)
+                        csv.Cellamodi(i + 1, fejlec[i], csvCellState.texString);
+                    csv.Write(true);
+                    par.pdffilename = csv.filename;
+                }
+                decimal keszlet = 0;
+                bool b1 = true;
+                foreach (var sor in sorok)
+                {
+                    keszlet += sor.mennyiseg;
+                    string[] cellak = { sor.afateljdat.ToString("yyyy.MM.dd"), sor.nev, sor.bszamstr, sor.partnernev,
+                        sor.mennyiseg > 0 ? sor.mennyiseg.ToString("N2") : "", sor.mennyiseg < 0 ? (-sor.mennyiseg).ToString("N2") : "",
+                        keszlet.ToString("N2"), sor.nettonyilvar.ToString("N2") };
+                    if (par.output == 0)
+                    {
+                        for (int i = 0; i < cellak.Length; i++)
+                            PDFReport.r[1].adat[i] = cellak[i];
+                        PDFReport.TablazatSorRajzol(1, b1);
+                        PDFReport.Soremeles(0);
+                        b1 = false;
+                    }
+                    if (par.output == 1)
+                    {
+                        for (int i = 0; i < cellak.Length; i++)
+                            csv.Cellamodi(i + 1, cellak[i], i >= 4 ? csvCellState.texFloat : csvCellState.texString);
+                        csv.Write(false);
+                    }
+                }
+                if (par.output == 0)
+                {
+                    PDFReport.Veglegesit();
+                    PDFReport.kellsave = true;
+                    byte[] xx = new byte[1];
+                    PDFReport.pdfSave(ref xx);
+                }
+                if (par.output == 1)
+                {
+                    csv.Save();
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
         // A bizományi részletezés tételsorai, bizonylat kelte szerint.
         private List<bizelszseged_reszletes> reszletes_tetelek(webkalmarEntities wkdc, Expression<Func<arctet, bool>> tetelfeltetel, Expression<Func<biztip, bool>> tipusfeltetel)
         {

@@ -356,6 +356,54 @@ namespace obratia
             return result;
         }
 
+        /// <summary>
+        /// Az e-számla rendszer munkamenete a távnyomtatás paramétereiben tárolt felhasználóval.
+        /// </summary>
+        private bool E_szamlaSession(e_szamla esz, ref string error)
+        {
+            Tavnyomtatasparameter tnyparam = GetTavnyomtatasparameter(null);
+            esz.username = tnyparam.e_usernev;
+            esz.password = tnyparam.e_jelszo;
+            if (esz.SessionStart()) return true;
+            error = esz.LastErrorMessage;
+            return false;
+        }
+
+        /// <summary>
+        /// A partner e-számla azonosítóinak keresése a partner e-mail címe, neve és adószáma szerint;
+        /// a talált cégek a partners listába kerülnek, hibánál a hibaszöveg az error-ba.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public bool E_partnerek_keres(int partnerid, ref List<TCompanyData> partners, out string error)
+        {
+            error = string.Empty;
+            partner padat = new partner();
+            if (!Egypartnerkiolvas(wkdc, partnerid, ref padat)) return false;
+            e_szamla esz = new e_szamla();
+            if (!E_szamlaSession(esz, ref error)) return false;
+            bool result = esz.EszamlaPartnerKeres(padat.email, (padat.nev1 + " " + padat.nev2).Trim(), padat.adoszam, ref partners);
+            if (!result) error = esz.LastErrorMessage;
+            esz.EndSession();
+            return result;
+        }
+
+        /// <summary>
+        /// A partner regisztrálása az e-számla rendszerben (név, e-mail, adószám); pid a kapott
+        /// azonosító, hibánál a hibaszöveg az error-ba.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public bool E_partner_regisztral(int partnerid, ref string pid, ref string error)
+        {
+            partner padat = new partner();
+            if (!Egypartnerkiolvas(wkdc, partnerid, ref padat)) return false;
+            e_szamla esz = new e_szamla();
+            if (!E_szamlaSession(esz, ref error)) return false;
+            bool result = esz.EgyPartnerRegisztral((padat.nev1 + " " + padat.nev2).Trim(), padat.email, padat.adoszam, ref pid);
+            if (!result) error = esz.LastErrorMessage;
+            esz.EndSession();
+            return result;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<PartnerDisplay> PartnerPopupAdatok(string pnevlike, int take)
         {
