@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Data;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
@@ -32,6 +34,20 @@ namespace obratia
         public static string EFConnectionString = string.Empty;
         public static int aktev = DateTime.Today.Year;
 
+        // The program's open connection to the company database (opened on first use), and the
+        // command timeout of the queries run on it, in seconds (the SqlCommand default).
+        private static SqlConnection conn;
+        public static SqlConnection Conn
+        {
+            get
+            {
+                if (conn == null) conn = new SqlConnection(ConnectionString);
+                if (conn.State == ConnectionState.Closed) conn.Open();
+                return conn;
+            }
+        }
+        public static int Commandtimeout = 30;
+
         public static string PdfDir = AbsPath() + @"pdf\";
         public static string PdfListDir = AbsPath() + @"pdflista\";
         public static string ExcelDir = AbsPath() + @"excel\";
@@ -44,6 +60,11 @@ namespace obratia
         public static bool[] milyenkeszlet = new bool[4];
         public static short felkegysegar_szallito;
         public static short keszletminuszrafut;
+        // Besorolások (tnyilvant) counted in the stock-value and sellable-item lists
+        // (torzsadatok.35); the settings name no set of their own, so both start with the
+        // stock-moving document kinds of the stock check (torzsadatok.23).
+        public static int[] keszletertekbizonylatokbesorolasa = { 1, 6, 7, 9, 10, 11, 12, 18, 30, 31 };
+        public static int[] keszletertekbizonylatokbesorolasa_elabe = { 1, 6, 7, 9, 10, 11, 12, 18, 30, 31 };
         public static DateTime utolsozarasdatuma = DateTime.MinValue;
         public static bool felbontasnetto;
         public static bool felbontprojekt;
