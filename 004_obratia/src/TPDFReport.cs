@@ -49,7 +49,8 @@ namespace obratia
         }
 
         // A sor rajzolásakor a sor felső széle aktualpagey1-be kerül (Kitoltott ehhez igazodik), és megjegyzi, ha a fejléce kiíródott.
-        public new void TablazatSorRajzol(int ts, bool f)
+        // false, ha a PDF nem készülhet (a könyvtár hibája): a listák ekkor abbahagyják a sorokat.
+        public new bool TablazatSorRajzol(int ts, bool f)
         {
             if (ts > 0 && r[ts].automatikus)
                 r[ts].Oszlopok(f);
@@ -59,6 +60,7 @@ namespace obratia
                 r[ts].fejleckiirva |= f;
             }
             base.TablazatSorRajzol(ts, f);
+            return !error;
         }
 
         /// <summary>Szöveg a PDF.SetXY-nal megadott pontra, a megadott igazítással.</summary>

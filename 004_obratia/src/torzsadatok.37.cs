@@ -273,6 +273,24 @@ namespace obratia
                 return false;
             }
         }
+
+        /// <summary>
+        /// Name of the product with the code (kid1) for the inventory list: with vvnev the name the
+        /// product log (termekn) held at the end of year ev, else (or with no log row) the current
+        /// name; empty when there is no such product.
+        /// </summary>
+        private string Gettermeknev(string termekkod, bool vvnev, short ev, webkalmarEntities wkdcx)
+        {
+            termek t = wkdcx.termek.FirstOrDefault(x => x.kid1 == termekkod);
+            if (t == null) return string.Empty;
+            if (vvnev)
+            {
+                ttermekadat adat = new ttermekadat();
+                EgyCikkAdatkiolvasNaplobol(wkdcx, t.termekid, ref adat, new DateTime(ev, 12, 31, 23, 59, 59));
+                if (adat.termekid != 0) return adat.nev;
+            }
+            return t.nev;
+        }
         #endregion Leltarlista [Hu]
 
         #region Feladparams [Hu]

@@ -283,7 +283,7 @@ namespace obratia
             if (!String.IsNullOrEmpty(ertek))
             {
                 string ret = ertek;
-                if (adat.adattip == 0)
+                if (adat.adattip == "0")
                 {
                     double ervertek = 0;
                     double.TryParse(ertek, out ervertek);
@@ -294,7 +294,7 @@ namespace obratia
                 }
                 // For a numeric field with max_hossz 0, no cut is made. For a non-numeric field
                 // with max_hossz 0, the result is an empty string.
-                if (adat.adattip != 0 || adat.max_hossz != 0) 
+                if (adat.adattip != "0" || adat.max_hossz != 0) 
                     ret = ertek.Substring(0, Math.Min(Convert.ToInt32(adat.max_hossz), ret.Length));
                 return ret.Trim();
             }

@@ -353,7 +353,7 @@ namespace obratia
                     else
                     {
                         na.nettodevizaeladar = Convert.ToDecimal(cjd.item.nettoar);
-                        na.nettoeladar = (decimal)mker((double)(na.nettodevizaeladar.GetValueOrDefault() * Convert.ToDecimal(badat.fejlec.arfolyam)), 2);
+                        na.nettoeladar = (decimal)strproc.mker((double)(na.nettodevizaeladar.GetValueOrDefault() * Convert.ToDecimal(badat.fejlec.arfolyam)), 2);
                     }
                     na.nettonyilvar = 0;
                     if (z != null)

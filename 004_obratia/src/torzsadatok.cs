@@ -522,6 +522,16 @@ namespace obratia
             }
         }
 
+        /// <summary>
+        /// The VAT rate (afa) of the VAT type in force on the date for a VAT key; 0 when there is none.
+        /// </summary>
+        public double ervenyes_afakulcs(webkalmarEntities wkdcx, int afakey, DateTime datum)
+        {
+            afatip a = new afatip();
+            EgyAfatipadatkiolvas(wkdcx, ervenyes_afakulcs_afatipidje(wkdcx, afakey, datum), ref a);
+            return (double)a.afa;
+        }
+
         #endregion
     }
 }

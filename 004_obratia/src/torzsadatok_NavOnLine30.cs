@@ -338,7 +338,7 @@ namespace obratia
                     // Parameter 176 chooses which product classification field supplies the
                     // product code: 1 uses besorolas1, 2 uses besorolas2, and any other value
                     // sends no product code.
-                    if (_bizinvoice.dllparam.param.FindIntegerParam(176, 0) == 1)
+                    if (_bizinvoice.dllparam.param.FindIntegerParam(prgvar.getparnev(176), 0) == 1)
                     {
                         if (!string.IsNullOrWhiteSpace(_item.termek.besorolas1))
                         {
@@ -346,7 +346,7 @@ namespace obratia
 
                         }
                     }
-                    else if (_bizinvoice.dllparam.param.FindIntegerParam(176, 0) == 2)
+                    else if (_bizinvoice.dllparam.param.FindIntegerParam(prgvar.getparnev(176), 0) == 2)
                     {
                         if (!string.IsNullOrWhiteSpace(_item.termek.besorolas2))
                         {

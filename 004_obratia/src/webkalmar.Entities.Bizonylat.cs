@@ -83,7 +83,7 @@ namespace obratia
         public decimal lefoglaltmenny { get; set; }
         public string megjbiz { get; set; }
         public decimal mennyiseg { get; set; }
-        public decimal nettodevizaeladar { get; set; }
+        public Nullable<decimal> nettodevizaeladar { get; set; }
         public decimal nettoeladar { get; set; }
         public decimal nettonyilvar { get; set; }
         public string raktid { get; set; }
@@ -261,7 +261,7 @@ namespace obratia
         public int navid { get; set; }
         public System.DateTime navkeresido { get; set; }
         public short navstatusz { get; set; }
-        public int navtranid { get; set; }
+        public string navtranid { get; set; }
         public string navxml { get; set; }
     }
 

@@ -6,8 +6,9 @@ namespace obratia
     {
         public decimal afa { get; set; }
         public string afabiznev { get; set; }
+        public string afatetnev { get; set; }
         public int afatipid { get; set; }
-        public Nullable<int> afatipusid { get; set; }
+        public int afatipusid { get; set; }
     }
 
     public partial class afatipusok

@@ -77,7 +77,7 @@ namespace obratiacommon
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool Eleme_e(int mi, params int[] minek)
+        public static bool Eleme_e(this int mi, params int[] minek)
         {
             foreach (int num in minek)
             {

@@ -34,6 +34,13 @@ namespace obratia
             clearrow();
         }
 
+        // A list with the header texts of the screen scr (already read into fejlec), saved
+        // under the list's name when it has one.
+        public csvcreate(string scr, string[] fejlec, string listanev) : this(fejlec, ";")
+        {
+            if (!string.IsNullOrEmpty(listanev)) filename = Path.Combine(Path.GetTempPath(), listanev + ".csv");
+        }
+
         // The file's name; unless set, a file of the list code in the temp folder.
         public string filename
         {
