@@ -49,7 +49,7 @@ namespace obratia
         }
 
         // A sor rajzolásakor a sor felső széle aktualpagey1-be kerül (Kitoltott ehhez igazodik), és megjegyzi, ha a fejléce kiíródott.
-        // false, ha a PDF nem készülhet (a könyvtár hibája): a listák ekkor abbahagyják a sorokat.
+        // Hamisat ad, ha a PDF nem készülhet (a könyvtár hibája): a listák ekkor abbahagyják a sorokat.
         public new bool TablazatSorRajzol(int ts, bool f)
         {
             if (ts > 0 && r[ts].automatikus)

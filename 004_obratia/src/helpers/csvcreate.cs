@@ -34,11 +34,18 @@ namespace obratia
             clearrow();
         }
 
+        // A list under its title: the file takes the title's name (an empty title keeps the
+        // default name).
+        public csvcreate(string cim)
+        {
+            if (!string.IsNullOrEmpty(cim)) fnev = Path.Combine(Path.GetTempPath(), cim + ".csv");
+        }
+
         // A list with the header texts of the screen scr (already read into fejlec), saved
         // under the list's name when it has one.
         public csvcreate(string scr, string[] fejlec, string listanev) : this(fejlec, ";")
         {
-            if (!string.IsNullOrEmpty(listanev)) filename = Path.Combine(Path.GetTempPath(), listanev + ".csv");
+            if (!string.IsNullOrEmpty(listanev)) fnev = Path.Combine(Path.GetTempPath(), listanev + ".csv");
         }
 
         // The file's name; unless set, a file of the list code in the temp folder.
@@ -52,6 +59,12 @@ namespace obratia
         {
             if ((allapot & csvCellState.startgroup) != 0) csoportkezd = true;
             aktsor[idx] = Cellaszoveg(ertek, (csvCellState)((int)allapot & 0xFF));
+        }
+
+        // CSV has no formatting: a formatted cell is written as any other.
+        public void Cellamodi(int idx, string ertek, csvCellState allapot, bool formazott)
+        {
+            Cellamodi(idx, ertek, allapot);
         }
 
         public void Cella(int idx, string ertek)
@@ -96,6 +109,15 @@ namespace obratia
             if (csoportkezd && sorok.Count > 0) sorok.Add(new SortedDictionary<int, string>());
             csoportkezd = false;
             sorok.Add(new SortedDictionary<int, string>(aktsor));
+        }
+
+        // The list's title as a row of its own.
+        public void Fejlec(string cim)
+        {
+            clearrow();
+            Cellamodi(1, cim, csvCellState.texString);
+            Write(true);
+            clearrow();
         }
 
         public void Write()
