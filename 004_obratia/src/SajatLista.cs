@@ -59,6 +59,17 @@ namespace obratia
         public double verzio;
         public double polc;
         public double ossz;
+        // A row of the top list (torzsadatok.34): kor* and Cg1..Cg4 are its printed texts, kr2 and
+        // SzurtMezo the site id, OrderFieldValue the value of the chosen order field.
+        public int rid;
+        public string kor, kor2, kor2l, kor4, kor4l, kor7, kor8, val;
+        public string Cg1, Cg2, Cg3, Cg4;
+        public int kr1, kr2;
+        public double Mennyiseg;
+        public double Osszertek;
+        public DateTime Frissit;
+        public string SzurtMezo;
+        public string OrderFieldValue;
 
         /// <summary>
         /// osszeg is a double, while the other holders use decimal. Moving amounts between them
@@ -68,6 +79,19 @@ namespace obratia
         {
             devizanem = string.Empty;
             osszeg = 0;
+        }
+
+        public TOsszesen(int id) : this()
+        {
+            kr2 = id;
+        }
+
+        /// <summary>
+        /// The value the row gives over the days from tol to ig: Osszertek is its value per day.
+        /// </summary>
+        public double naperteke(DateTime tol, DateTime ig)
+        {
+            return Osszertek * (ig.Date - tol.Date).Days;
         }
     }
 
@@ -113,6 +137,15 @@ namespace obratia
         public int kruserid { get; set; }
         public string megjbiz { get; set; }
         public string megjnobiz { get; set; }
+        // The rounding list's row (torzsadatok_lista): biztip2 and tetelcikkszam select its items.
+        public string alcsoportkod { get; set; }
+        public string vevomegj { get; set; }
+        public string devizanem { get; set; }
+        public string caneminnernev { get; set; }
+        public decimal m { get; set; }
+        public decimal tulmennyi { get; set; }
+        public int biztip2 { get; set; }
+        public string tetelcikkszam { get; set; }
     }
 
     public class PartnerListaParams
