@@ -51,9 +51,7 @@ namespace obratia
         /// </summary>
         private static bool Belepes(string unev, string jelszo)
         {
-            // torzsadatok does not compile yet; until its call joins here
-            // (return new torzsadatok().Belepes(unev, jelszo);) no user is let in.
-            return false;
+            return new torzsadatok().Belepes(unev, jelszo);
         }
     }
 }
