@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using navxml;
+using Xunit;
+
+namespace obratia.Tests.obratia
+{
+    // torzsadatok as the program creates it; the connection string points at this machine, and
+    // none of these jobs opens it.
+    public class TorzsadatokTests
+    {
+        public TorzsadatokTests()
+        {
+            prgvar.ConnectionString = "Data Source=127.0.0.1;Initial Catalog=webkalmar;Integrated Security=True";
+        }
+
+        [Fact]
+        public void SettingsXmlIsMergedNewValuesWin()
+        {
+            string r = new torzsadatok(false).XmlCompare("<kalmar><a>1</a></kalmar>", "<kalmar><a>2</a><b>3</b></kalmar>");
+            Assert.Contains("<a>2</a>", r);
+            Assert.Contains("<b>3</b>", r);
+        }
+
+        [Fact]
+        public void CompanyConnectionStringIsSplit()
+        {
+            var c = new CegadatokXmlbol { connectionString = "Data Source=s;Initial Catalog=c;User ID=u;Password=p;Integrated Security=True" };
+            new torzsadatok(false).ConnectionStringszetszed(ref c);
+            Assert.Equal("u", c.userid);
+            Assert.Equal("p", c.paswword);
+            Assert.True(c.IntegratedSecurity);
+        }
+
+        [Fact]
+        public void ListSqlBuildersBindTheirParameters()
+        {
+            var t = new torzsadatok(false);
+            string s = t.Tartozasoklistasql1();
+            Assert.Contains("@p0", s);
+            Assert.Contains("@p1", s);
+            var p = new Listaparams { vevok = true };
+            Assert.DoesNotContain("@csoportid", t.KiegyenlitespartnerListasqlosszeallit(p));
+            p.pcsopid = 3;
+            Assert.Contains("@csoportid", t.KiegyenlitespartnerListasqlosszeallit(p));
+        }
+
+        [Fact]
+        public void ProjectListLevelsFollowTheChosenOrder()
+        {
+            var t = new torzsadatok(false);
+            var p = new Listaparams { felbontprojekt = true, szintprojekt = 2, felbontkoltsegnem = true, szintkoltsegnem = 1, kivkoltsegnem = true };
+            var x = t.projeklistasegedfeltolt(p);
+            Assert.Equal("koltsegnem_azon", x.oszlop1);
+            Assert.Equal("proj_azon", x.oszlop2);
+            Assert.False(x.harmadikszintvan);
+            Assert.Contains("GROUP BY p.koltsegnem_azon", t.projektListasqlosszeallit(p, x));
+        }
+
+        [Fact]
+        public void Nav2013ExportOfOneInvoiceValidates()
+        {
+            var b = new tbizadat();
+            b.fejlec.bszamstr = " SZ-2014/0007 "; b.fejlec.bizkelt = new DateTime(2014, 3, 5); b.fejlec.teljdat = new DateTime(2014, 3, 4);
+            b.fejlec.nettovegosszeg = 1000; b.fejlec.bruttovegosszeg = 1270;
+            b.cegadat = "<profil><adoszam>12345678-2-41</adoszam></profil>"; b.regcegnev = "Elado Kft.";
+            b.partner = new partner { nev1 = "Vevo", nev2 = "Bt.", adoszam = "87654321-1-06", irsz = "6720", telepules = "Szeged", utca = "" };
+            b.afabont.Add(1000, 27, 0, 1, 1);
+            b.tetelek.Add(new tteteladat { termekid = 1, mennyiseg = 2, nettoeladar = 500, afa = 27, termek = new ttermekadat { nev = "Csavar" }, kegysegadat = new tkegysegadat { knev = "db" } });
+            b.tetelek.Add(new tteteladat { termekid = 2, mennyiseg = 1, nettoeladar = 10, afa = 27, termek = new ttermekadat { nev = "Anya" }, kegysegadat = new tkegysegadat { knev = "db" } });
+            var ceg = new Tavnyomtatasparameter { irsz = "1011", telepules = "Budapest" };
+            var nx = new navxmlclass();
+            var td = new torzsadatok(false);
+            Assert.Null(td.NavXmlSzamla(nx, b, ceg, new List<int> { 3 }));
+            nx.szamlaaddd(td.NavXmlSzamla(nx, b, ceg, new List<int> { 1 }));
+            nx.filename = Path.GetTempFileName();
+            Assert.True(nx.Veglegesit());
+            Assert.False(nx.Validate(), nx.err);
+            string xml = File.ReadAllText(nx.filename);
+            Assert.Contains("<szlasorszam>SZ-2014/0007</szlasorszam>", xml);
+            Assert.Contains("<bruttoar>1270</bruttoar>", xml);
+            Assert.DoesNotContain("Anya", xml);
+            File.Delete(nx.filename);
+        }
+    }
+}
