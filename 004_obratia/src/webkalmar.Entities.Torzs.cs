@@ -284,7 +284,7 @@ namespace obratia
     {
         public int kegysegid { get; set; }
         public string kvtdtorzskod { get; set; }
-        public decimal mennyiseg { get; set; }
+        public decimal? mennyiseg { get; set; }
         public int termekid { get; set; }
     }
 
