@@ -13,6 +13,7 @@ using System.Xml.Serialization;
 using mirira;
 using Microsoft.Win32;
 using Spire.Xls;
+using StringWriterUtf8 = navxml.StringWriterUtf8;
 
 
 namespace fenrador
