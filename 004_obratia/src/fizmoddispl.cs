@@ -8,8 +8,13 @@ namespace obratia
     {
         public fizmod fz { get; set; }
         public string bnev { get; set; }
-        public string cbnev { get { return bnev; } }
-        public int kkod { get { return fz.fizmodid; } }
+        public string nev { get; set; }
+        public string tipnev { get; set; }
+        // Ha a kitöltő nem ad meg mást, a felirat a névből, a kód a fizetési módból adódik.
+        private string _cbnev;
+        private int? _kkod;
+        public string cbnev { get { return _cbnev ?? bnev; } set { _cbnev = value; } }
+        public int kkod { get { return _kkod ?? fz.fizmodid; } set { _kkod = value; } }
         public int van { get; set; }
     }
 

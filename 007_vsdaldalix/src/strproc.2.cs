@@ -11,6 +11,10 @@ namespace obratiacommon
         // Folder of the free (barcode) fonts, beside the library.
         public static string FreePath = AbsPath() + @"fonts\";
 
+        // Settings a plug-in adds to the connection string of its own data context. The program's
+        // connection string already carries all it needs, so nothing is added unless set.
+        public static string wkdcparam = string.Empty;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double mker(this double szam, int k)
         {

@@ -67,6 +67,12 @@ namespace obratia
             Cellamodi(idx, ertek, allapot);
         }
 
+        // A number cell; an empty value leaves the cell empty.
+        public void Cellamodi(int idx, decimal? ertek)
+        {
+            SetValue(idx, ertek);
+        }
+
         public void Cella(int idx, string ertek)
         {
             Cellamodi(idx, ertek, csvCellState.texString);

@@ -1,0 +1,30 @@
+using obratia;
+using stockmargin;
+using Xunit;
+
+namespace obratia.Tests.plugins
+{
+    public class StockMarginTests
+    {
+        [Fact]
+        public void MarginListSqlFiltersByTheCheckedDocumentTypesAndPaymentModes()
+        {
+            Sqls sqls = new Sqls(new Listaparams { biztips = "1,3", fizmods = "2,4", orszag = " " });
+
+            Assert.Contains("btdarabjegyzek.partnerid = 1,3", sqls.arresmaster);
+            Assert.Contains("btdarabjegyzek.egyostipus = 2,4)", sqls.arresmaster);
+            // A blank country adds no filter line.
+            Assert.DoesNotContain("orszag like", sqls.arresmaster);
+            Assert.EndsWith("order by kid1" + System.Environment.NewLine, sqls.arresmaster);
+        }
+
+        [Fact]
+        public void StockListSqlIsOrderedAsChosen()
+        {
+            string sql = new Sqls(new Listaparams { sorrend = 1, orszag = "A100" }).keszletmaster;
+
+            Assert.Contains("and orszag like ''", sql);
+            Assert.EndsWith("order by knev" + System.Environment.NewLine, sql);
+        }
+    }
+}
