@@ -417,7 +417,6 @@ namespace obratia
                       // The breakdown is recalculated after the advance rows are added, so the
                       // totals summed below include the deductions.
                       bizadat.afabont.Atszamol(bizadat.fejlec.devizae);
-                  }
 
                   // Totals are zeroed and summed again from the final breakdown. This replaces any
                   // rounding applied above, so the rounded gross only lasts when there are no
@@ -433,7 +432,7 @@ namespace obratia
                     bizadat.fejlec.devizanettovegosszeg += bizadat.afabont.DevNettoErtek(i);
                     bizadat.fejlec.devizabruttovegosszeg += bizadat.afabont.DevBruttoErtek(i);
                 }
-                
+                  }
                 
                 var ret = true;
                 // A fiok of 0 skips writing the header, and the totals stay only in bizadat. The

@@ -160,9 +160,9 @@ namespace obratia
             }
 
             var xprop = XElement.Parse(xm);
-            // Looks for a child element named "a" followed by the key, e.g. key "12" finds <a12>;
+            // Looks for a child element named "meta" followed by the key, e.g. key "12" finds <meta12>;
             // malformed XML makes Parse throw.
-            var mostBooooks = xprop.Elements("a" + Key).FirstOrDefault();
+            var mostBooooks = xprop.Elements("meta" + Key).FirstOrDefault();
             if (mostBooooks != null)
             {
                 return mostBooooks.Value;
@@ -180,9 +180,9 @@ namespace obratia
             }
 
             var xprop = XElement.Parse(xm);
-            // Matches <a k="Key"> children; an "a" element missing the k attribute, or a match
+            // Matches <m metaid="Key"> children; an "m" element missing metaid, or a match
             // missing attr, throws a NullReferenceException.
-            string mostBooooks = xprop.Elements("a").Where(a => a.Attribute("k").Value == Key).Select(i => i.Attribute(attr).Value).FirstOrDefault();
+            string mostBooooks = xprop.Elements("m").Where(a => a.Attribute("metaid").Value == Key).Select(i => i.Attribute(attr).Value).FirstOrDefault();
             return mostBooooks;
 
         }
@@ -194,7 +194,7 @@ namespace obratia
             if (!string.IsNullOrWhiteSpace(xm))
             {
                 var xprop = XElement.Parse(xm);
-                var mostBooooks = xprop.Elements("a").Where(a => a.Attribute("k").Value == Key).FirstOrDefault();
+                var mostBooooks = xprop.Elements("m").Where(a => a.Attribute("metaid").Value == Key).FirstOrDefault();
                 return mostBooooks != null;
             }
             else
