@@ -12,6 +12,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using alcoholexcise;
 using obratiacommon;
+using obratia;
 
 namespace fenrador
 {
@@ -1270,7 +1271,7 @@ namespace fenrador
                             char[] chars = new char[myenc.GetCharCount(convertedbytes, 0, convertedbytes.Length)];
                             myenc.GetChars(convertedbytes, 0, convertedbytes.Length, chars, 0);
                             var result = new string(chars);
-                            swr.Write(result, Encoding.ASCII);
+                            swr.Write(result);
                         }
 
                         swr.Close();

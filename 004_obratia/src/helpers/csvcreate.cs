@@ -21,6 +21,8 @@ namespace obratia
         private readonly SortedDictionary<int, string> aktsor = new SortedDictionary<int, string>();
         private bool csoportkezd;
         private readonly List<SortedDictionary<int, string>> sorok = new List<SortedDictionary<int, string>>();
+        // Rows added by Write; sorok runs further when a formula was set in a row not yet written.
+        private int irtsorok;
 
         public csvcreate()
         {
@@ -73,6 +75,11 @@ namespace obratia
             SetValue(idx, ertek);
         }
 
+        public void Cellamodi(int idx, DateTime ertek)
+        {
+            SetValue(idx, ertek);
+        }
+
         public void Cella(int idx, string ertek)
         {
             Cellamodi(idx, ertek, csvCellState.texString);
@@ -101,7 +108,7 @@ namespace obratia
             else Cellamodi(idx, Convert.ToString(ertek, CultureInfo.CurrentCulture), csvCellState.texFloat);
         }
 
-        // A formula cell of an already written row (row and column counted from 1).
+        // A formula cell (row and column counted from 1); a row not yet written gets it when it is.
         public void writesumformula(int sor, int oszlop, string formula)
         {
             while (sorok.Count < sor) sorok.Add(new SortedDictionary<int, string>());
@@ -112,9 +119,20 @@ namespace obratia
         // the same way: CSV has no formatting.
         public void Write(bool fejlec)
         {
-            if (csoportkezd && sorok.Count > 0) sorok.Add(new SortedDictionary<int, string>());
+            if (csoportkezd && irtsorok > 0) Sorir(new SortedDictionary<int, string>());
             csoportkezd = false;
-            sorok.Add(new SortedDictionary<int, string>(aktsor));
+            Sorir(new SortedDictionary<int, string>(aktsor));
+        }
+
+        private void Sorir(SortedDictionary<int, string> sor)
+        {
+            if (irtsorok < sorok.Count)
+            {
+                foreach (KeyValuePair<int, string> keplet in sorok[irtsorok]) sor[keplet.Key] = keplet.Value;
+                sorok[irtsorok] = sor;
+            }
+            else sorok.Add(sor);
+            irtsorok++;
         }
 
         // The list's title as a row of its own.
@@ -133,7 +151,7 @@ namespace obratia
 
         public void Writeempty()
         {
-            sorok.Add(new SortedDictionary<int, string>());
+            Sorir(new SortedDictionary<int, string>());
         }
 
         public void NewRow()
@@ -174,6 +192,7 @@ namespace obratia
         public void Dispose()
         {
             sorok.Clear();
+            irtsorok = 0;
             aktsor.Clear();
         }
 
