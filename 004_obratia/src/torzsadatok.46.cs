@@ -405,7 +405,7 @@ namespace obratia
 
                     IEnumerable<projektseged> js2 =
                             _wkdc.Database.SqlQuery<projektseged>(csqlstr22,
-                            new object[] { par.datumtol, par.datumig }
+                            new object[] { par.datumtol, par.datumig, par.listakod, prgvar.Aktuseradat.kruserid }
                             );
 
                     // The results are loaded into memory once, so the count and the loop in the
@@ -498,7 +498,8 @@ namespace obratia
 
         /// <summary>
         /// First-level grouping of the project list (sibling of projektListasqlosszeallit2/3/4):
-        /// income and expense per first-level id and currency, in the period @p0..@p1.
+        /// income and expense per first-level id and currency, in the period @p0..@p1; a selected
+        /// level takes the user's marks of list @p2 and user @p3.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string projektListasqlosszeallit(Listaparams par, projeklistaseged itemx)
@@ -521,8 +522,8 @@ namespace obratia
             if (itemx.elsoszintkijelolt)
             {
                 csqlstr = csqlstr + " AND (p." + itemx.oszlop1 + " = lk1.azon AND lk1.szint = 1)";
-                csqlstr = csqlstr + " AND (lk1.listakod = " + par.listakod.ToString() + ")";
-                csqlstr = csqlstr + " AND (lk1.user_id = " + prgvar.Aktuseradat.kruserid.ToString() + ")";
+                csqlstr = csqlstr + " AND (lk1.listakod = @p2)";
+                csqlstr = csqlstr + " AND (lk1.user_id = @p3)";
             }
             csqlstr = csqlstr + " AND (me.szla_sorsz <> 1)";
             csqlstr = csqlstr + " AND (p.projektcsop_azon IS NOT NULL)";

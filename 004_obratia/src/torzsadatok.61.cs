@@ -51,7 +51,7 @@ namespace obratia
                 // The eleven positional parameters must match, in order, the placeholders that
                 // listaosszbizszurofeltet puts into the SQL text. Reordering either side silently
                 // binds filters to the wrong columns.
-                List<Vevoszallitolistamaster> master = wkdc.Database.SqlQuery<Vevoszallitolistamaster>(sql, new object[] { par.datumtol, par.datumig, par.listakod, ip.User.kruserid, par.pcsopid, par.vevokartya, par.eutip, par.gyariszam, par.raktar, par.cikkcsopid, par.devizatip }).ToList();
+                List<Vevoszallitolistamaster> master = wkdc.Database.SqlQuery<Vevoszallitolistamaster>(sql, new object[] { par.datumtol, par.datumig, par.listakod, ip.User.kruserid, par.pcsopid, par.vevokartya, par.eutip, par.gyariszam, par.raktar, par.cikkcsopid, par.devizatip }.Concat(listaszuroertekek(par)).ToArray()).ToList();
                 // The list is materialised first, so count is stable and the progress percentage
                 // below can be computed against it.
                 int count = master.Count();
@@ -345,7 +345,7 @@ namespace obratia
                     par.erfizmod = ip.KerParams.Erfizmod;
                 }
                 string sql = listaosszbizszurofeltet(true, wkdc, par, ip);
-                List<Vevoszallitolistamaster> izgeti = wkdc.Database.SqlQuery<Vevoszallitolistamaster>(sql, new object[] { par.datumtol, par.datumig, par.listakod, ip.User.kruserid, par.pcsopid, par.vevokartya, par.eutip, par.gyariszam, par.raktar, par.cikkcsopid, par.devizatip }).ToList();
+                List<Vevoszallitolistamaster> izgeti = wkdc.Database.SqlQuery<Vevoszallitolistamaster>(sql, new object[] { par.datumtol, par.datumig, par.listakod, ip.User.kruserid, par.pcsopid, par.vevokartya, par.eutip, par.gyariszam, par.raktar, par.cikkcsopid, par.devizatip }.Concat(listaszuroertekek(par)).ToArray()).ToList();
 
                 foreach (Vevoszallitolistamaster master1 in izgeti)
                 {
@@ -630,7 +630,7 @@ namespace obratia
                 string sql = listaosszbizszurofeltet(true, wkdc, par, ip);
                 // The query is deferred here. Any() and Count() each run it again, and ToList()
                 // below runs it a third time.
-                IEnumerable<Vevoszallitolistamaster> master = wkdc.Database.SqlQuery<Vevoszallitolistamaster>(sql, new object[] { par.datumtol, par.datumig, par.listakod, ip.User.kruserid, par.pcsopid, par.vevokartya, par.eutip, par.gyariszam, par.raktar, par.cikkcsopid, par.devizatip });
+                IEnumerable<Vevoszallitolistamaster> master = wkdc.Database.SqlQuery<Vevoszallitolistamaster>(sql, new object[] { par.datumtol, par.datumig, par.listakod, ip.User.kruserid, par.pcsopid, par.vevokartya, par.eutip, par.gyariszam, par.raktar, par.cikkcsopid, par.devizatip }.Concat(listaszuroertekek(par)).ToArray());
 
                 PDFReport.keszit(bw, we, Translationwithparam.GetWord("24"));
 
@@ -960,7 +960,7 @@ namespace obratia
                 // The rounding list uses its own SQL and row type but the same eleven positional
                 // parameters.
                 string sql = kerekitesistablaosszeallit(par, ip);
-                List<Kerekiteslistamaster> master = wkdc.Database.SqlQuery<Kerekiteslistamaster>(sql, new object[] { par.datumtol, par.datumig, par.listakod, ip.User.kruserid, par.pcsopid, par.vevokartya, par.eutip, par.gyariszam, par.raktar, par.cikkcsopid, par.devizatip }).ToList();
+                List<Kerekiteslistamaster> master = wkdc.Database.SqlQuery<Kerekiteslistamaster>(sql, new object[] { par.datumtol, par.datumig, par.listakod, ip.User.kruserid, par.pcsopid, par.vevokartya, par.eutip, par.gyariszam, par.raktar, par.cikkcsopid, par.devizatip }.Concat(listaszuroertekek(par)).ToArray()).ToList();
 
                 int count = master.Count();
                 int darabszam = 0;
@@ -1313,7 +1313,7 @@ namespace obratia
 
                 string sql = kerekitesistablaosszeallit(par, ip);
 
-                IEnumerable<Kerekiteslistamaster> master = wkdc.Database.SqlQuery<Kerekiteslistamaster>(sql, new object[] { par.datumtol, par.datumig, par.listakod, ip.User.kruserid, par.pcsopid, par.vevokartya, par.eutip, par.gyariszam, par.raktar, par.cikkcsopid, par.devizatip });
+                IEnumerable<Kerekiteslistamaster> master = wkdc.Database.SqlQuery<Kerekiteslistamaster>(sql, new object[] { par.datumtol, par.datumig, par.listakod, ip.User.kruserid, par.pcsopid, par.vevokartya, par.eutip, par.gyariszam, par.raktar, par.cikkcsopid, par.devizatip }.Concat(listaszuroertekek(par)).ToArray());
 
                 PDFReport.keszit(bw, we, Translationwithparam.GetWord("24"));
 
@@ -1436,7 +1436,7 @@ namespace obratia
                         PDFReport.r[1].adat[6] = master1.termeknev;
                         sql = kerekitesbeszerzesSql(master1.termekid, master1.ev, master1.biztipid, master1.bszam);
                         // FirstOrDefault gives 0 when there is no purchase row.
-                        int uj = wkdc.Database.SqlQuery<int>(sql).FirstOrDefault();
+                        int uj = wkdc.Database.SqlQuery<int>(sql, master1.termekid, master1.ev, master1.biztipid, master1.bszam).FirstOrDefault();
                         PDFReport.r[1].adat[7] = uj.ToString();
                         PDFReport.TablazatSorRajzol(1, b1);
                         b1 = false;
@@ -1459,10 +1459,8 @@ namespace obratia
                             {
                                 if (par.kerupdate == 1)
                                 {
-                                    // The new price and product id are put into the SQL text by
-                                    // kerekitesupdatesql, not passed as parameters.
                                     sql = kerekitesupdatesql(master1.ujeladar, master1.termekid);
-                                    wkdc.Database.ExecuteSqlCommand(sql);
+                                    wkdc.Database.ExecuteSqlCommand(sql, master1.ujeladar, master1.termekid);
                                     PDFReport.r[1].adat[8 + ik + 1] = "OK";
                                 }
                             }
@@ -1492,7 +1490,7 @@ namespace obratia
                         if (par.gyariszamis)
                         {
                             sql = Gyariszamarccsoportqlosszeallit(master1.termekid, master1.ev, master1.biztipid, master1.bszam);
-                            List<string> gybiz = wkdc.Database.SqlQuery<string>(sql).ToList();
+                            List<string> gybiz = wkdc.Database.SqlQuery<string>(sql, master1.ev, master1.biztipid, master1.bszam, master1.termekid).ToList();
                             string aux = String.Empty;
                             foreach (string bt in gybiz)
                             {
@@ -1681,15 +1679,15 @@ namespace obratia
         /// A bizonylatlisták közös szűrőfeltételei az arcpenz (a) / partner (p) táblákra. A
         /// paraméterek sorrendje: @p0 datumtol, @p1 datumig, @p2 listakod, @p3 kruserid,
         /// @p4 pcsopid, @p5 vevokartya, @p6 eutip, @p7 gyariszam, @p8 raktar, @p9 cikkcsopid,
-        /// @p10 devizatip.
+        /// @p10 devizatip, @p11-től a típusok és fizetési módok (listaszuroertekek).
         /// </summary>
         private string listaszurofeltetelek(Listaparams par)
         {
             string sql = " WHERE 1=1";
             if (par.datumtip == 1) sql += " AND a.bizkelt >= @p0 AND a.bizkelt <= @p1";
             else sql += " AND a.teljdat >= @p0 AND a.teljdat <= @p1";
-            if (!string.IsNullOrEmpty(par.biztips)) sql += " AND a.biztipid IN (" + sqlinlista(par.biztips) + ")";
-            if (!string.IsNullOrEmpty(par.fizmods)) sql += " AND a.fizmodid IN (" + sqlinlista(par.fizmods) + ")";
+            if (!string.IsNullOrEmpty(par.biztips)) sql += " AND a.biztipid IN (" + sqlinhelyek(par.biztips, 11) + ")";
+            if (!string.IsNullOrEmpty(par.fizmods)) sql += " AND a.fizmodid IN (" + sqlinhelyek(par.fizmods, 11 + sqlinelemek(par.biztips).Count) + ")";
             if (!par.sztorno) sql += " AND a.storno = 0";
             if (par.kivpartner) sql += " AND EXISTS (SELECT 1 FROM kivpartner k WHERE k.partnerid = a.partnerid AND k.listakod = @p2 AND k.kruserid = @p3)";
             if (par.pcsopid != 0) sql += " AND EXISTS (SELECT 1 FROM pcsop pc WHERE pc.partnerid = a.partnerid AND pc.pcstipid = @p4)";
@@ -1702,6 +1700,40 @@ namespace obratia
             if (par.devizatip == "összes") sql += " AND a.devizae = 0";
             else if (!string.IsNullOrEmpty(par.devizatip)) sql += " AND a.devrovnev = @p10";
             return sql;
+        }
+
+        /// <summary>
+        /// A listaszurofeltetelek IN listáinak értékei (@p11-től a biztips, utánuk a fizmods
+        /// elemei); a hívók a tizenegy szűrőérték után adják át őket.
+        /// </summary>
+        public object[] listaszuroertekek(Listaparams par)
+        {
+            return sqlinelemek(par.biztips).Concat(sqlinelemek(par.fizmods)).ToArray();
+        }
+
+        /// <summary>
+        /// Egy vesszővel elválasztott lista elemei paraméterértékként: a szám számként, más elem
+        /// (egy pár határoló aposztróf nélkül) szövegként, mint az sqlinlista literáljai.
+        /// </summary>
+        private static List<object> sqlinelemek(string lista)
+        {
+            List<object> elemek = new List<object>();
+            if (string.IsNullOrEmpty(lista)) return elemek;
+            foreach (string resz in lista.Split(','))
+            {
+                string elem = resz.Trim();
+                long szam;
+                if (long.TryParse(elem, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out szam)) elemek.Add(szam);
+                else if (elem.Length >= 2 && elem.StartsWith("'") && elem.EndsWith("'")) elemek.Add(elem.Substring(1, elem.Length - 2));
+                else elemek.Add(elem);
+            }
+            return elemek;
+        }
+
+        /// <summary>A lista elemeinek helyei az IN listában: @p{elso},@p{elso+1},...</summary>
+        private static string sqlinhelyek(string lista, int elso)
+        {
+            return string.Join(",", sqlinelemek(lista).Select((e, i) => "@p" + (elso + i)));
         }
 
         /// <summary>
@@ -1800,38 +1832,40 @@ namespace obratia
 
         /// <summary>
         /// A termék utolsó beszerzési ára (33, 34, 37 típusú bizonylatok) egészre kerekítve, a
-        /// megadott bizonylat kelte előttről.
+        /// megadott bizonylat kelte előttről. Paraméterek: @p0 termekid, @p1 ev, @p2 biztipid, @p3 bszam.
         /// </summary>
         public string kerekitesbeszerzesSql(int termekid, short ev, int biztipid, int bszam)
         {
             string sql = "SELECT TOP(1) CAST(ROUND(t.nettoeladar, 0) AS int) FROM arctet t";
             sql += " INNER JOIN arcpenz a ON a.ev = t.ev AND a.biztipid = t.biztipid AND a.bszam = t.bszam";
-            sql += " WHERE a.biztipid IN (33, 34, 37) AND a.storno = 0 AND t.termekid = " + termekid.ToString();
-            sql += " AND a.bizkelt <= (SELECT h.bizkelt FROM arcpenz h WHERE h.ev = " + ev.ToString() + " AND h.biztipid = " + biztipid.ToString() + " AND h.bszam = " + bszam.ToString() + ")";
+            sql += " WHERE a.biztipid IN (33, 34, 37) AND a.storno = 0 AND t.termekid = @p0";
+            sql += " AND a.bizkelt <= (SELECT h.bizkelt FROM arcpenz h WHERE h.ev = @p1 AND h.biztipid = @p2 AND h.bszam = @p3)";
             sql += " ORDER BY a.bizkelt DESC, t.tetelid DESC";
             return sql;
         }
 
         /// <summary>
-        /// A kerekített eladási ár visszaírása a termék ma érvényes forintos áraiba.
+        /// A kerekített eladási ár visszaírása a termék ma érvényes forintos áraiba. Paraméterek:
+        /// @p0 ujeladar, @p1 termekid.
         /// </summary>
         public string kerekitesupdatesql(decimal ujeladar, int termekid)
         {
-            return "UPDATE termekar SET hufarnetto = " + ujeladar.ToString(System.Globalization.CultureInfo.InvariantCulture)
-                + " WHERE termekid = " + termekid.ToString() + " AND ervkezd <= GETDATE()";
+            return "UPDATE termekar SET hufarnetto = @p0"
+                + " WHERE termekid = @p1 AND ervkezd <= GETDATE()";
         }
 
         /// <summary>
-        /// Egy bizonylat adott termékű tételeinek gyári számai.
+        /// Egy bizonylat adott termékű tételeinek gyári számai. Paraméterek: @p0 ev, @p1 biztipid,
+        /// @p2 bszam, @p3 termekid.
         /// </summary>
         public string Gyariszamarccsoportqlosszeallit(int termekid, short ev, int biztipid, int bszam)
         {
             string result = "select gyariszam.gyariszam from gyariszam";
             result = result + " join arctet on arctet.tetelid = gyariszam.tetelid";
-            result = result + " where arctet.ev=" + ev.ToString();
-            result = result + " and arctet.biztipid=" + biztipid.ToString();
-            result = result + " and arctet.bszam=" + bszam.ToString();
-            result = result + " and arctet.termekid=" + termekid.ToString();
+            result = result + " where arctet.ev=@p0";
+            result = result + " and arctet.biztipid=@p1";
+            result = result + " and arctet.bszam=@p2";
+            result = result + " and arctet.termekid=@p3";
             return result;
         }
 

@@ -73,7 +73,7 @@ namespace obratia
                 BackgroundWorker bw = senderT as BackgroundWorker;
                 // Returns null on failure, and it can flag cancellation through eT; both cases end
                 // the worker with no output.
-                master = Adatlekero.Lekerdez<Kerekiteslistamaster>(query, (SqlConnection)prgvar.Conn, SqlConn.fGetDBconnection(), null, null, bw, eT);
+                master = Adatlekero.Lekerdez<Kerekiteslistamaster>(query, (SqlConnection)prgvar.Conn, SqlConn.fGetDBconnection(), Kerekites_parameterek(par), null, bw, eT);
                 if (eT.Cancel) { return; }
 
                 if (master == null)
@@ -1795,7 +1795,8 @@ namespace obratia
 
         /// <summary>
         /// Kegyeleti számlák kerekítési ellenőrzése: a kiválasztott típusú, nem sztornózott
-        /// bizonylatok bruttó végösszege a dátumtartományban (Kerekiteslistamaster sorok).
+        /// bizonylatok bruttó végösszege a dátumtartományban (Kerekiteslistamaster sorok); a
+        /// paraméterek a Kerekites_parameterek-ből.
         /// </summary>
         public string Kerekites_proc(Listaparams par)
         {
@@ -1805,13 +1806,23 @@ namespace obratia
                 + " INNER JOIN partner p ON p.partnerid = a.partnerid"
                 + " LEFT JOIN fizmod f ON f.fizmodid = a.fizmodid"
                 + " WHERE a.storno = 0"
-                + " AND a.bizkelt >= '" + par.datumtol.ToString("yyyyMMdd") + "' AND a.bizkelt < '" + par.datumig.AddDays(1).ToString("yyyyMMdd") + "'"
-                + " AND a.biztipid IN (" + sqlinlista(par.biztips) + ")";
-            if (!string.IsNullOrEmpty(par.fizmods)) sql += " AND a.fizmodid IN (" + sqlinlista(par.fizmods) + ")";
+                + " AND a.bizkelt >= @p0 AND a.bizkelt < @p1"
+                + " AND a.biztipid IN (" + sqlinhelyek(par.biztips, 2) + ")";
+            if (!string.IsNullOrEmpty(par.fizmods)) sql += " AND a.fizmodid IN (" + sqlinhelyek(par.fizmods, 2 + sqlinelemek(par.biztips).Count) + ")";
             // euraris: az euróban kiállított számlák is.
             if (!par.euraris) sql += " AND a.devizae = 0";
             sql += " ORDER BY a.bizkelt, a.biztipid, a.bszam";
             return sql;
+        }
+
+        /// <summary>
+        /// A Kerekites_proc paraméterei: @p0 a kezdő nap, @p1 az utolsó utáni nap, @p2-től a
+        /// típusok és fizetési módok (listaszuroertekek).
+        /// </summary>
+        public SqlParameter[] Kerekites_parameterek(Listaparams par)
+        {
+            return new object[] { par.datumtol.Date, par.datumig.AddDays(1).Date }.Concat(listaszuroertekek(par))
+                .Select((v, i) => new SqlParameter("@p" + i, v)).ToArray();
         }
 
         /// <summary>

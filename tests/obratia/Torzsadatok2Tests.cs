@@ -111,7 +111,8 @@ namespace obratia.Tests.obratia
             var t = new torzsadatok(false);
             var p = new Listaparams { biztips = "1, 2" };
             string sql = t.kerekitesistablaosszeallit(p, new UserParams());
-            Assert.Contains("a.biztipid IN (1,2)", sql);
+            Assert.Contains("a.biztipid IN (@p11,@p12)", sql);
+            Assert.Equal(new object[] { 1L, 2L }, t.listaszuroertekek(p));
             Assert.DoesNotContain("<> ROUND(", sql);
             p.kerloptid = torzsadatok.KEREKITESIELTERES;
             Assert.Contains("<> ROUND(", t.kerekitesistablaosszeallit(p, new UserParams()));
