@@ -35,6 +35,8 @@ namespace obratia
             // This is hooked up after the form is filled. On leaving the postal code box,
             // Irszamexit gets the settlement box and the entered code.
             tb_irsz.LostFocus += tb_irsz_LostFocus;
+            // The e-invoice id and the customer cards belong to a stored partner.
+            btEid.IsEnabled = btVevokartya.IsEnabled = partnerid != 0;
         }
 
         private void tb_irsz_LostFocus(object sender, RoutedEventArgs e)
@@ -336,6 +338,31 @@ namespace obratia
             }
         }
         #endregion Events
+
+        /// <summary>
+        /// The partner's e-invoice id: eidPopup reads, searches and stores it itself.
+        /// </summary>
+        private void btEid_Click(object sender, RoutedEventArgs e)
+        {
+            eidPopup dlg = new eidPopup();
+            dlg.partnerid = partnerid;
+            dlg.Owner = this;
+            dlg.ShowDialog();
+        }
+
+        /// <summary>
+        /// A new customer card of the partner, stored with VevokartyaMuv when the card dialog
+        /// closes with OK; an empty answer means a card with that id exists or the save failed.
+        /// </summary>
+        private void btVevokartya_Click(object sender, RoutedEventArgs e)
+        {
+            vevokartyaPopup dlg = new vevokartyaPopup();
+            dlg.partnerid = partnerid;
+            dlg.p = new partnerkulsoid();
+            dlg.Owner = this;
+            if (dlg.ShowDialog() == true && dbclient.VevokartyaMuv(dlg.p, 0) == string.Empty)
+                MessageBox.Show("A vevőkártya rögzítése nem sikerült (ilyen azonosító már van)!");
+        }
 
         private void btGetCeginfo_Click(object sender, RoutedEventArgs e)
         {

@@ -365,6 +365,23 @@ namespace obratia
             }
         }
 
+        /// <summary>
+        /// Stores a new payment mode (FizmodPopup in new-record mode); returns its id, -1 on failure.
+        /// </summary>
+        public int FizmodUj(fizmod adat)
+        {
+            try
+            {
+                wkdc.fizmod.Add(adat);
+                wkdc.SaveChanges();
+                return adat.fizmodid;
+            }
+            catch
+            {
+                return -1;
+            }
+        }
+
         public List<artip> GetAllArtipus()
         {
             return (from p in wkdc.artip orderby p.artipid select p).ToList();
