@@ -2,7 +2,6 @@ namespace obratiacommon
 {
     using System;
     using System.Collections.Generic;
-    using System.Linq;
     using System.Runtime.CompilerServices;
 
     // Members of strproc the program calls that the library did not hold yet.
@@ -50,7 +49,7 @@ namespace obratiacommon
         public static string Ean13M(string s)
         {
             // The digits of s, cut or zero-padded on the left to 12, and the EAN-13 check digit.
-            string d = new string((s ?? "").Where(char.IsDigit).ToArray());
+            string d = KeepDigits(s ?? "");
             d = d.Length > 12 ? d.Substring(0, 12) : d.PadLeft(12, '0');
             int sum = 0;
             for (int i = 0; i < 12; i++)

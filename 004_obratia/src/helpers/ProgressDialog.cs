@@ -19,19 +19,9 @@ namespace obratia.ProgressDialog
         }
     }
 
+    // What Execute gives back; the callers keep it without reading it.
     public class ProgressDialogResult
     {
-        public object Result { get; private set; }
-        public bool Cancelled { get; private set; }
-        public Exception Error { get; private set; }
-        public bool OperationFailed { get { return Error != null; } }
-
-        public ProgressDialogResult(RunWorkerCompletedEventArgs e)
-        {
-            Cancelled = e.Cancelled;
-            Error = e.Error;
-            if (!e.Cancelled && e.Error == null) Result = e.Result;
-        }
     }
 
     /// <summary>
@@ -73,7 +63,6 @@ namespace obratia.ProgressDialog
         private BackgroundWorker worker;
         private DateTime kezdet;
         private ProgressDialogSettings settings;
-        private RunWorkerCompletedEventArgs eredmeny;
 
         public ProgressDialog(ProgressDialogSettings settings)
         {
@@ -112,7 +101,7 @@ namespace obratia.ProgressDialog
             };
             ProgressDialog dlg = new ProgressDialog(settings);
             dlg.Futtat(owner, label, label, bw);
-            return new ProgressDialogResult(dlg.eredmeny);
+            return new ProgressDialogResult();
         }
 
         // Shows the dialog while the caller's own worker runs.
@@ -141,7 +130,7 @@ namespace obratia.ProgressDialog
                     hatra.Text = "Hátralévő idő: " + marad.ToString(@"hh\:mm\:ss");
                 }
             };
-            bw.RunWorkerCompleted += (s, e) => { eredmeny = e; Close(); };
+            bw.RunWorkerCompleted += (s, e) => Close();
             bw.RunWorkerAsync();
             ShowDialog();
         }

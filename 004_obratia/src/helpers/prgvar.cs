@@ -96,16 +96,13 @@ namespace obratia
             public int oszto;
         }
 
-        // The program's language texts; the resource file is not in the repository, so a key
+        // The program's language texts, read from its string table (Properties.Resources); a key
         // without a text gives the key itself.
         public class Nyelviforras
         {
-            public Dictionary<string, string> Szovegek = new Dictionary<string, string>();
-
             public string GetString(string name)
             {
-                string s;
-                return Szovegek.TryGetValue(name, out s) ? s : name;
+                return Properties.Resources.GetString(name);
             }
         }
 
