@@ -580,13 +580,11 @@ namespace obratia
         {
             try
             {
-                Tavnyomtatasparameter tparam = GetTavnyomtatasparameter(null);
                 partner p = new partner();
                 string pid = EgyPartnerESzamlaidkiolvas(partnerid, ref p);
                 e_szamla esz = new e_szamla();
-                esz.username = tparam.e_usernev;
-                esz.password = tparam.e_jelszo;
-                bool res = esz.SessionStart() && esz.EgySzamlaPost(BizonylatPdfNev(ev, biztipid, bszam), pid, p.email);
+                string error = string.Empty;
+                bool res = E_szamlaSession(esz, ref error) && esz.EgySzamlaPost(BizonylatPdfNev(ev, biztipid, bszam), pid, p.email);
                 if (!res) errorwarning += esz.LastErrorMessage + Environment.NewLine;
                 esz.EndSession();
                 return res;
