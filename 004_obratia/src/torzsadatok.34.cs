@@ -14,8 +14,8 @@ namespace obratia
 {
 	public partial class torzsadatok
 	{
-		// A Ctoplista ablakából átvett értékek: a karbantartási listában tartott telephelykódok és
-		// a naptárban kiválasztott nap (a napi oszlop neve ebből készül).
+		// A toplista beállításai: a karbantartási listában tartott telephelykódok és a naptárban
+		// kiválasztott nap (a napi oszlop neve ebből készül).
 		public List<string> listatarolbajoxi = new List<string>();
 		public DateTime dateEdit2 = DateTime.Today;
 

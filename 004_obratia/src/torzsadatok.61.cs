@@ -1664,8 +1664,7 @@ namespace obratia
         }
     
 
-        // A lista ablakától átvett adatok (a listák egy ablak kódjából kerültek ide): a listát kérő
-        // felhasználó, az ablak szövegeinek kulcsa és a lista neve.
+        // A listát kérő felhasználó, a lista szövegeinek kulcsa és a lista neve.
         public UserParams _user = new UserParams();
         public string scrBizonylatFej = "scrBizonylatFej";
         public string txtListaNev = string.Empty;
@@ -1686,8 +1685,7 @@ namespace obratia
             string sql = " WHERE 1=1";
             if (par.datumtip == 1) sql += " AND a.bizkelt >= @p0 AND a.bizkelt <= @p1";
             else sql += " AND a.teljdat >= @p0 AND a.teljdat <= @p1";
-            if (!string.IsNullOrEmpty(par.biztips)) sql += " AND a.biztipid IN (" + sqlinhelyek(par.biztips, 11) + ")";
-            if (!string.IsNullOrEmpty(par.fizmods)) sql += " AND a.fizmodid IN (" + sqlinhelyek(par.fizmods, 11 + sqlinelemek(par.biztips).Count) + ")";
+            sql += listaszuroinlistak(par, 11);
             if (!par.sztorno) sql += " AND a.storno = 0";
             if (par.kivpartner) sql += " AND EXISTS (SELECT 1 FROM kivpartner k WHERE k.partnerid = a.partnerid AND k.listakod = @p2 AND k.kruserid = @p3)";
             if (par.pcsopid != 0) sql += " AND EXISTS (SELECT 1 FROM pcsop pc WHERE pc.partnerid = a.partnerid AND pc.pcstipid = @p4)";
@@ -1699,6 +1697,17 @@ namespace obratia
             // "összes" a "minden deviza" választás: csak forintos bizonylatok.
             if (par.devizatip == "összes") sql += " AND a.devizae = 0";
             else if (!string.IsNullOrEmpty(par.devizatip)) sql += " AND a.devrovnev = @p10";
+            return sql;
+        }
+
+        /// <summary>
+        /// A típusok és fizetési módok IN listái, a helyek @p{elso}-től; értékeik a listaszuroertekek.
+        /// </summary>
+        private static string listaszuroinlistak(Listaparams par, int elso)
+        {
+            string sql = string.Empty;
+            if (!string.IsNullOrEmpty(par.biztips)) sql += " AND a.biztipid IN (" + sqlinhelyek(par.biztips, elso) + ")";
+            if (!string.IsNullOrEmpty(par.fizmods)) sql += " AND a.fizmodid IN (" + sqlinhelyek(par.fizmods, elso + sqlinelemek(par.biztips).Count) + ")";
             return sql;
         }
 

@@ -1807,8 +1807,7 @@ namespace obratia
                 + " LEFT JOIN fizmod f ON f.fizmodid = a.fizmodid"
                 + " WHERE a.storno = 0"
                 + " AND a.bizkelt >= @p0 AND a.bizkelt < @p1"
-                + " AND a.biztipid IN (" + sqlinhelyek(par.biztips, 2) + ")";
-            if (!string.IsNullOrEmpty(par.fizmods)) sql += " AND a.fizmodid IN (" + sqlinhelyek(par.fizmods, 2 + sqlinelemek(par.biztips).Count) + ")";
+                + listaszuroinlistak(par, 2);
             // euraris: az euróban kiállított számlák is.
             if (!par.euraris) sql += " AND a.devizae = 0";
             sql += " ORDER BY a.bizkelt, a.biztipid, a.bszam";

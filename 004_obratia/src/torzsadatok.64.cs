@@ -660,19 +660,19 @@ namespace obratia
                                  where a.partnerid == partnerid && t.termekid == termekid && a.bizkelt >= tol && a.bizkelt < ig
                                  select t.tetelid).ToList();
             return reszletes_tetelek(wkdc, t => tetelek.Contains(t.tetelid),
-                b => b.iranya == -1 && b.besorolas != beskhely.alapszamla && b.besorolas != beskhely.eloadszamla && b.besorolas != 100);
+                b => b.iranya == -1 && b.besorolas != beskhely.alapszamla && b.besorolas != beskhely.eloadszamla && b.besorolas != bizbesorol.Helyesbito);
         }
 
         /// <summary>A szállítólevél tételére hivatkozó számlatételek.</summary>
         public List<bizelszseged_reszletes> reszletes_szamlak(webkalmarEntities wkdc, int tetelid)
         {
-            return reszletes_tetelek(wkdc, t => t.hivtetelid == tetelid, b => b.besorolas != 100);
+            return reszletes_tetelek(wkdc, t => t.hivtetelid == tetelid, b => b.besorolas != bizbesorol.Helyesbito);
         }
 
         /// <summary>A számlatételre hivatkozó helyesbítő számlák tételei.</summary>
         public List<bizelszseged_reszletes> reszletes_szamlak_helyesbitoje(webkalmarEntities wkdc, int tetelid)
         {
-            return reszletes_tetelek(wkdc, t => t.hivtetelid == tetelid, b => b.besorolas == 100);
+            return reszletes_tetelek(wkdc, t => t.hivtetelid == tetelid, b => b.besorolas == bizbesorol.Helyesbito);
         }
     }
 }
