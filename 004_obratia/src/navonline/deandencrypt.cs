@@ -1,6 +1,5 @@
-// The program's own protection of the four stored NAV credentials (krparam.eparam). Its
-// algorithm and key are not in the checkout, so this is a new pair: DPAPI for the local machine
-// (ProtectedData, LocalMachine scope), text as base64. Values stored by the old algorithm, or on
+// Protection of the four stored NAV credentials (krparam.eparam): DPAPI for the local machine
+// (ProtectedData, LocalMachine scope), text as base64. Values protected in another way, or on
 // another machine, cannot be read: Decrypt gives "" for them, and the credentials are to be
 // entered again.
 namespace navonline

@@ -1,9 +1,9 @@
-// The program's own NAV Online Invoice v3.0 client (its library is not in the checkout), written
-// anew with the members the program uses: it posts NAV's public v3.0 requests as XML to
-// baseurl + operation (tokenExchange, manageInvoice, queryInvoiceCheck, queryInvoiceData,
-// queryTransactionStatus, queryTaxpayer), signed as the v3.0 interface requires, and reads the
-// answers into navonline30 classes. A method returns true when NAV answered funcCode OK; else
-// ErrorResponse holds NAV's result (when it sent one) and LastError the reason.
+// NAV Online Invoice v3.0 client with the members the program uses: it posts NAV's public v3.0
+// requests as XML to baseurl + operation (tokenExchange, manageInvoice, queryInvoiceCheck,
+// queryInvoiceData, queryTransactionStatus, queryTaxpayer), signed as the v3.0 interface
+// requires, and reads the answers into navonline30 classes. A method returns true when NAV
+// answered funcCode OK; else ErrorResponse holds NAV's result (when it sent one) and LastError
+// the reason.
 namespace navonline
 {
     using System;
@@ -132,8 +132,7 @@ namespace navonline
         /// <summary>
         /// Fills a VAT rate: a non-zero rate as vatPercentage (27 → 0.27), a zero rate as
         /// vatExemption: intra-EU supply (eutip 1) KBAET, third country (eutip 3) EAM, else TAM.
-        /// The program's own rule per VAT type (afatipusid against the altpar settings) is not in
-        /// the checkout, so altparxml and afatipusid are not read.
+        /// altparxml and afatipusid are not read.
         /// </summary>
         public void Getvatratetype(navonline30.VatRateType vatrate, string altparxml, short eutip, double afa, int? afatipusid)
         {
