@@ -55,10 +55,7 @@ namespace obratia.Tests.obratia
         // program's client set up as torzsadatok sets it.
         static onlineinvoice StartStandIn(StandIn.NavOnlineServer server)
         {
-            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/invoiceService/v3/";
-            probe.Stop();
+            string url = ServicesTests.FreePrefix() + "invoiceService/v3/";
             server.AddUser("user", "secret", "11111111", "sign-key-0123456", "exch-key-0123456");
             server.Start(url);
             return new onlineinvoice { baseurl = url, username = "user", password = "secret", key = "sign-key-0123456", keyexch = "exch-key-0123456", taxnumber = "11111111", softwareId = "HU11111111-0000001", softwareOperation = "LOCAL_SOFTWARE" };
