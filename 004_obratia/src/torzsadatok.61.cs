@@ -1687,7 +1687,7 @@ namespace obratia
             else sql += " AND a.teljdat >= @p0 AND a.teljdat <= @p1";
             sql += listaszuroinlistak(par, 11);
             if (!par.sztorno) sql += " AND a.storno = 0";
-            if (par.kivpartner) sql += " AND EXISTS (SELECT 1 FROM kivpartner k WHERE k.partnerid = a.partnerid AND k.listakod = @p2 AND k.kruserid = @p3)";
+            if (par.kivpartner) sql += " AND EXISTS (SELECT 1 FROM cs$partner k WHERE k.Id = a.partnerid AND k.Lista = @p2 AND k.kruser = @p3)";
             if (par.pcsopid != 0) sql += " AND EXISTS (SELECT 1 FROM pcsop pc WHERE pc.partnerid = a.partnerid AND pc.pcstipid = @p4)";
             if (par.eutip != -1) sql += " AND a.eutip = @p6";
             if (par.kivcikk) sql += " AND EXISTS (SELECT 1 FROM arctet t1 INNER JOIN kivcikk kc ON kc.termekid = t1.termekid WHERE t1.ev = a.ev AND t1.biztipid = a.biztipid AND t1.bszam = a.bszam AND kc.listakod = @p2 AND kc.kruserid = @p3)";

@@ -35,8 +35,14 @@ namespace StandIn
                 HttpListenerContext ctx;
                 try { ctx = listener.GetContext(); }
                 catch (Exception) { return; }
+                // A reply that fails too (the client or the listener is gone) must not end the
+                // process from this background thread.
                 try { Handle(ctx); }
-                catch (Exception ex) { Reply(ctx, 500, "text/plain", ex.Message); }
+                catch (Exception ex)
+                {
+                    try { Reply(ctx, 500, "text/plain", ex.Message); }
+                    catch (Exception) { }
+                }
             }
         }
 
