@@ -28,8 +28,9 @@ namespace obratia
     /// </summary>
     public class EtikettListaAdat
     {
-        public bool b;
-        public int id;
+        // Properties, so that plistaadatPopup's tick boxes can bind to them.
+        public bool b { get; set; }
+        public int id { get; set; }
         public string nev = string.Empty;
         public string attnev = string.Empty;
         public string tnev = string.Empty;

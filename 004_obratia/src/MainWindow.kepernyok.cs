@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -19,6 +20,8 @@ namespace obratia
             Menumuvelet(torzs, "Új fizetési mód", UjFizmod);
             Menumuvelet(torzs, "Új felhasználó", UjFelhasznalo);
             Menumuvelet(torzs, "Év nyitása", EvNyitas);
+            Menumuvelet(torzs, "Termék könyvelési beállításai", TermekKonyveles);
+            Menumuvelet(torzs, "Termékek feltöltése a webáruházba", () => { if (!new torzsadatok().CikkExportWeb()) MessageBox.Show("A termékek feltöltése nem sikerült!"); });
             MenuItem listak = new MenuItem { Header = "Listák" };
             Menupont(listak, "Vevői összesített forgalmi lista", () => new vevoszallreport(true));
             Menupont(listak, "Szállítói összesített forgalmi lista", () => new vevoszallreport(false));
@@ -26,6 +29,10 @@ namespace obratia
             Menupont(listak, "Kértéklista", () => new kertekreport());
             Menupont(listak, "Leltár lista", () => new leltarreport());
             Menupont(listak, "Számlák XML exportja", () => new navxmlform());
+            Listapont(listak, "Partner lista", k => PartnerListak(k, false));
+            Menumuvelet(listak, "Etikett lista", () => PartnerListak(0, true));
+            Listapont(listak, "Cikk lista", k => CikkListak(k, false));
+            Listapont(listak, "Csomagolóanyag lista", k => CikkListak(k, true));
             MenuItem crm = new MenuItem { Header = "CRM" };
             crm.Click += (s, e) => Megnyit(() => new crm.crmtree());
             FoMenu.Items.Insert(0, crm);
@@ -44,6 +51,83 @@ namespace obratia
             MenuItem mi = new MenuItem { Header = felirat };
             mi.Click += (s, e) => muvelet();
             szulo.Items.Add(mi);
+        }
+
+        // A list entry with its output as the other list windows offer it: 0 PDF, 1 CSV.
+        void Listapont(MenuItem szulo, string felirat, Action<short> lista)
+        {
+            MenuItem mi = new MenuItem { Header = felirat };
+            Menumuvelet(mi, "PDF", () => lista(0));
+            Menumuvelet(mi, "CSV", () => lista(1));
+            szulo.Items.Add(mi);
+        }
+
+        /// <summary>
+        /// partner_lista or etikett_lista (torzsadatok.62.cs) on the settings of list 301. The
+        /// partner list's columns are chosen in plistaadatPopup and stored; the label list takes the
+        /// first stored label format. The list shows its file.
+        /// </summary>
+        void PartnerListak(short output, bool etikett)
+        {
+            torzsadatok t = new torzsadatok();
+            PartnerListaParams ppar = t.PartnerListaParamsKiolvas(301);
+            if (!etikett)
+            {
+                plistaadatPopup dlg = new plistaadatPopup { ListaSorrend = ppar.PartnerListaAdat, ListaSorrendt = ppar.PartnerListaAdattelephely, ListaSorrendv = ppar.PartnerListaAdatvevokartya, Owner = this };
+                if (dlg.ShowDialog() != true) return;
+                ppar.Listarakerulopartneradat = dlg.oszlopok;
+                ppar.Listarakerulopartneradatsorrend = dlg.sorrend;
+                ppar.Listarakerulotelephelyadat = dlg.oszlopokt;
+                ppar.Listarakerulotelephelyadatsorrend = dlg.sorrendt;
+                ppar.Listarakerulovevokartyaadat = dlg.oszlopokv;
+                ppar.Listarakerulovevokartyaadatsorrend = dlg.sorrendv;
+                ppar = t.PartnerListaParamsSaveAndKiolvas(ppar);
+                // The partner query needs at least one column (Partnerlistasqlosszeallit).
+                if (!ppar.PartnerListaAdat.Exists(x => x.b)) { MessageBox.Show("Nincs kiválasztott oszlop!"); return; }
+            }
+            Listaparams par = new Listaparams { listakod = 301, output = output, sorokszama = t.wkdc.partner.Count() };
+            par.etikettid = ppar.Etikettek.Select(x => x.id).FirstOrDefault(x => x != 0);
+            MessageBoxResult kiv = MessageBox.Show("Csak a kijelölt partnerek kerüljenek a listára?", "Lista", MessageBoxButton.YesNoCancel);
+            if (kiv == MessageBoxResult.Cancel) return;
+            if (kiv == MessageBoxResult.Yes)
+            {
+                partnerkijelolPopup p = new partnerkijelolPopup { listakod = 301, Owner = this };
+                p.SetTitle("Partnerek kiválasztása");
+                if (p.ShowDialog() != true) return;
+                par.kivpartner = true;
+            }
+            if (etikett) t.etikett_lista(par, ppar); else t.partner_lista(par, ppar);
+        }
+
+        /// <summary>
+        /// cikk_lista or csomagolo_lista (torzsadatok.62.cs) on the settings of list 302; the
+        /// products ticked in cikkkijelolPopup when asked. The list shows its file.
+        /// </summary>
+        void CikkListak(short output, bool csomagolo)
+        {
+            torzsadatok t = new torzsadatok();
+            PartnerListaParams ppar = t.CikkListaParamsKiolvas(302, DateTime.Today);
+            Listaparams par = new Listaparams { listakod = 302, output = output, sorokszama = t.wkdc.termek.Count() };
+            MessageBoxResult kiv = MessageBox.Show("Csak a kijelölt cikkek kerüljenek a listára?", "Lista", MessageBoxButton.YesNoCancel);
+            if (kiv == MessageBoxResult.Cancel) return;
+            if (kiv == MessageBoxResult.Yes)
+            {
+                cikkkijelolPopup p = new cikkkijelolPopup { listakod = 302, Owner = this };
+                p.SetTitle("Cikkek kiválasztása");
+                p.ShowDialog();
+                par.kivcikk = true;
+            }
+            if (csomagolo) t.csomagolo_lista(par, ppar); else t.cikk_lista(par, ppar);
+        }
+
+        /// <summary>cikkonyvelPopup for the product selected in cikkkijelolPopup; it loads and saves itself.</summary>
+        void TermekKonyveles()
+        {
+            cikkkijelolPopup p = new cikkkijelolPopup { Owner = this };
+            p.SetTitle("Termék kiválasztása");
+            p.ShowDialog();
+            CikkKijelolDisplay c = p.dgItems.SelectedItem as CikkKijelolDisplay;
+            if (c != null) Megnyit(() => new cikkonyvelPopup { termekid = c.termekid });
         }
 
         /// <summary>FizmodPopup with fizmodid 0: the payment mode typed in is stored as a new one.</summary>

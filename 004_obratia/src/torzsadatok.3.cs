@@ -27,6 +27,9 @@ namespace obratia
             prgvar.felbontprojekt = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87350), 1) == 1;
             prgvar.felbontkoltsegnem = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87382), 1) == 1;
             prgvar.felbontkoltseghely = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87420),1)==1;
+            // Remote printing and the web store go through the remote-printing account.
+            Tavnyomtatasparameter tp = GetTavnyomtatasparameter(wkdc);
+            prgvar.Tavszamlalehet = tp != null && !string.IsNullOrEmpty(tp.tavkod) && !string.IsNullOrEmpty(tp.tavnev) && !string.IsNullOrEmpty(tp.tavjelszo);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool UserAdatKiolvasUj(String unev, String pass)

@@ -506,7 +506,7 @@ namespace obratia
         private void bszamstrkeres_KeyDown(object sender, KeyEventArgs e)
         {
             int num = 5;
-            int count = (this.dgbetoltItems.ItemsSource as List<BetoltBizAdat>).Count;
+            int count = this.dgbetoltItems.Items.Count;
             if (count > 0)
             {
                 int selectedIndex = this.dgbetoltItems.SelectedIndex;
@@ -545,7 +545,7 @@ namespace obratia
                 if (selectedIndex != -1)
                 {
                     this.dgbetoltItems.SelectedIndex = selectedIndex;
-                    this.dgbetoltItems.SelectedItem = (this.dgbetoltItems.ItemsSource as List<BetoltBizAdat>)[selectedIndex];
+                    this.dgbetoltItems.SelectedItem = this.dgbetoltItems.Items[selectedIndex];
                     this.dgbetoltItems.UpdateLayout();
                     this.dgbetoltItems.ScrollIntoView(this.dgbetoltItems.SelectedItem, this.dgbetoltItems.Columns[0]);
                 }

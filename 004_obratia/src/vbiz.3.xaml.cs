@@ -849,6 +849,15 @@ namespace obratia
             }
             if (sender == btOk && tc_tools.SelectedIndex == 3)
             {
+                // A web store package (btn_webstore_Click): loaded, then removed from the store.
+                if (dgbetoltItems.SelectedItem is webxmlimportdisplay w)
+                {
+                    if (dbclient.BizonylatbetoltWeb(ref bizadat, w)) dbclient.XmlsetsDelete(dbclient.GetTavnyomtatasparameter(null), new List<webxmlimportdisplay> { w });
+                    else MessageBox.Show("A webes bizonylat betöltése nem sikerült!");
+                    Page_valt_tc(tc_tools, 0);
+                    Bizonylatkiolvasstart(false);
+                    return;
+                }
                 BetoltBizAdat b = dgbetoltItems.SelectedItem as BetoltBizAdat;
                 if (b == null) return;
                 if (!dbclient.Bizonylatbetolt(ref bizadat, b.ev, b.biztipid, b.bszam, mittoltokbe, tetbetolttip))
@@ -1020,6 +1029,20 @@ namespace obratia
             tetbetolttip = tip;
             mittoltokbe = Convert.ToInt16(pops.IndexOf(sender as Button));
             dgbetoltItems.ItemsSource = dbclient.Bizonylatokbetolteshez(bizadat.fejlec.partnerid, bizadat.fejlec.devrovnev, tip, bizadat.fejlec.eutip);
+            btOk.IsEnabled = true;
+            btCancel.IsEnabled = true;
+            Page_valt_tc(tc_tools, 3);
+        }
+
+        /// <summary>
+        /// Web store: the waiting packages are downloaded into xmlsetlocal and the stored ones
+        /// listed on the document page of the tools, as Betoltlista does; btOk loads the chosen one.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void btn_webstore_Click(object sender, RoutedEventArgs e)
+        {
+            if (!dbclient.XmlsetDownload(dbclient.GetTavnyomtatasparameter(null))) MessageBox.Show("A webáruház csomagjainak letöltése nem sikerült!");
+            dgbetoltItems.ItemsSource = dbclient.GetAllwebxmlimportdisplay();
             btOk.IsEnabled = true;
             btCancel.IsEnabled = true;
             Page_valt_tc(tc_tools, 3);

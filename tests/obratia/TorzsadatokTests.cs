@@ -83,5 +83,20 @@ namespace obratia.Tests.obratia
             Assert.DoesNotContain("Anya", xml);
             File.Delete(nx.filename);
         }
+
+        [Fact]
+        public void PartnerAndLabelListsTakeTheirColumnsFromTheCatalogue()
+        {
+            // No database: the saved settings read as empty, so the catalogue's own choices stand.
+            var t = new torzsadatok(false);
+            PartnerListaParams pp = t.PartnerListaParamsKiolvas(301);
+            pp.PartnerListaAdat[2].b = true;
+            string s = t.Partnerlistasqlosszeallit(new Listaparams(), pp);
+            Assert.Contains("pt.adoszam from partner pt", s);
+            Assert.EndsWith("ORDER BY 3", s);
+            s = t.Etikettsqlosszeallit(new Listaparams(), pp);
+            Assert.Contains("az.nev as anev,geo.cim,geo.irsz,geo.ort from partner pt", s);
+            Assert.Contains("join azonosito as az", s);
+        }
     }
 }

@@ -656,6 +656,12 @@ namespace obratia.crm
             }
         }
 
+        /// <summary>The stored note of the chosen document: megjmodiPopup loads and saves it.</summary>
+        void btbizmegj_Click(object sender, RoutedEventArgs e)
+        {
+            if (ev != 0) new megjmodiPopup { ev = ev, biztipid = biztipid, bszam = bszam, Owner = this }.ShowDialog();
+        }
+
         #endregion
 
         void btdocdel_Click(object sender, RoutedEventArgs e)
