@@ -204,6 +204,8 @@ namespace obratia
             }
             catch
             {
+                // ervenyes_ar is called by a hidden name (EncodedStrings), so here it fails and
+                // the answer is 0.
                 return 0;
             }
         }

@@ -535,6 +535,8 @@ namespace obratia
             }
             catch
             {
+                // afa_aktualis is called by a hidden name (EncodedStrings), so here it fails and
+                // the answer is 0.
                 return 0;
             }
         }

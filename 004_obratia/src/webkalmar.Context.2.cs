@@ -8,8 +8,8 @@ namespace obratia
     public partial class webkalmarEntities : DbContext
     {
         /// <summary>
-        /// Calls the termek_update stored procedure with one parameter per argument, in the order
-        /// the procedure mapping declares them. The procedure reports its outcome through the
+        /// Calls the termek_update stored procedure with one parameter per argument, by the names
+        /// the procedure declares. The procedure reports its outcome through the
         /// sikeres output parameter, so read sikeres.Value after the call rather than relying on
         /// the return value.
         /// </summary>
@@ -88,9 +88,9 @@ namespace obratia
                 new ObjectParameter("leiras", leiras) :
                 new ObjectParameter("leiras", typeof(string));
     
-            // The parameter names must match the function import exactly. If a parameter is
-            // renamed or dropped here, the call fails at run time rather than at compile time.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("termek_update", termekidParameter, kid1Parameter, kid2Parameter, nevParameter, tipusParameter, megjelenikParameter, kifutasParameter, besorolas1Parameter, besorolas2Parameter, engpartnerParameter, engpartcsoportParameter, engforgParameter, megjegyzesParameter, afakeybeszParameter, afakeyertParameter, kruseridParameter, leirasParameter, sikeres);
+            // The parameter names must match the procedure's exactly. If a parameter is renamed
+            // or dropped here, the call fails at run time rather than at compile time.
+            return this.ExecuteFunction("termek_update", termekidParameter, kid1Parameter, kid2Parameter, nevParameter, tipusParameter, megjelenikParameter, kifutasParameter, besorolas1Parameter, besorolas2Parameter, engpartnerParameter, engpartcsoportParameter, engforgParameter, megjegyzesParameter, afakeybeszParameter, afakeyertParameter, kruseridParameter, leirasParameter, sikeres);
         }
     
         /// <summary>
@@ -107,7 +107,7 @@ namespace obratia
                 new ObjectParameter("param", param) :
                 new ObjectParameter("param", typeof(string));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("termek_updateparam", termekidParameter, paramParameter, sikeres);
+            return this.ExecuteFunction("termek_updateparam", termekidParameter, paramParameter, sikeres);
         }
     
         /// <summary>
@@ -151,7 +151,7 @@ namespace obratia
                 new ObjectParameter("kruserid", kruserid) :
                 new ObjectParameter("kruserid", typeof(int));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("termekar_insertupdate", termekidParameter, kegysegidParameter, artipidParameter, ervkezdParameter, raktidParameter, hufarnettoParameter, eurarnettoParameter, kruseridParameter, sikeres);
+            return this.ExecuteFunction("termekar_insertupdate", termekidParameter, kegysegidParameter, artipidParameter, ervkezdParameter, raktidParameter, hufarnettoParameter, eurarnettoParameter, kruseridParameter, sikeres);
         }
     
         /// <summary>
@@ -164,7 +164,7 @@ namespace obratia
                 new ObjectParameter("termekarazonosito", termekarazonosito) :
                 new ObjectParameter("termekarazonosito", typeof(int));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("termekar_torol", termekarazonositoParameter, sikeres);
+            return this.ExecuteFunction("termekar_torol", termekarazonositoParameter, sikeres);
         }
     
         /// <summary>
@@ -189,7 +189,7 @@ namespace obratia
                 new ObjectParameter("kruserid", kruserid) :
                 new ObjectParameter("kruserid", typeof(int));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("termekar_update", termekarazonositoParameter, hufarnettoParameter, eurarnettoParameter, kruseridParameter, sikeres);
+            return this.ExecuteFunction("termekar_update", termekarazonositoParameter, hufarnettoParameter, eurarnettoParameter, kruseridParameter, sikeres);
         }
     
         /// <summary>
@@ -228,7 +228,7 @@ namespace obratia
     
             // sikeres must be an ObjectParameter created by the caller. After the call, its Value
             // holds whatever the procedure wrote to it.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("tranzakcio_insert", sidParameter, statusParameter, ipcimParameter, csomagParameter, hibaParameter, backurlParameter, emailParameter, sikeres);
+            return this.ExecuteFunction("tranzakcio_insert", sidParameter, statusParameter, ipcimParameter, csomagParameter, hibaParameter, backurlParameter, emailParameter, sikeres);
         }
     
         /// <summary>
@@ -240,7 +240,7 @@ namespace obratia
                 new ObjectParameter("userazon", userazon) :
                 new ObjectParameter("userazon", typeof(int));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("user_torol", userazonParameter, sikeres);
+            return this.ExecuteFunction("user_torol", userazonParameter, sikeres);
         }
     
         /// <summary>
@@ -253,7 +253,7 @@ namespace obratia
                 new ObjectParameter("csoport", csoport) :
                 new ObjectParameter("csoport", typeof(int));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("usergroup_torol", csoportParameter, sikeres);
+            return this.ExecuteFunction("usergroup_torol", csoportParameter, sikeres);
         }
     }
 }

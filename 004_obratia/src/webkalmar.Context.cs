@@ -9,7 +9,7 @@ namespace obratia
     {
         /// <summary>
         /// Each nullable argument becomes one named parameter of the stored procedure. The names
-        /// must match the function import in the model, or EF cannot bind the call. Any argument
+        /// must match the procedure's parameters, or ExecuteFunction cannot bind them. Any argument
         /// may be null, and the procedure then receives a database NULL for it.
         /// </summary>
         public virtual int arctet_insertupdate(Nullable<short> melyiktabla, Nullable<int> tetelid, Nullable<int> hivtetelid, string raktid, Nullable<int> termekid, string termekkid, Nullable<int> kegysegid, Nullable<short> ev, Nullable<int> biztipid, Nullable<int> bszam, Nullable<int> afatipid, Nullable<decimal> afa, Nullable<decimal> nettoeladar, Nullable<decimal> nettodevizaeladar, Nullable<decimal> nettonyilvar, Nullable<decimal> mennyiseg, Nullable<decimal> kiegymennyiseg, Nullable<decimal> engedmeny, string megjbiz, Nullable<decimal> lefoglaltmenny, Nullable<decimal> viszony, Nullable<int> gyartasfejid, Nullable<short> garanciajegy, Nullable<short> vmegrstatus, Nullable<System.DateTime> afateljdat, ObjectParameter sikeres)
@@ -118,10 +118,10 @@ namespace obratia
             var afateljdatParameter = afateljdat.HasValue ?
                 new ObjectParameter("afateljdat", afateljdat) :
                 new ObjectParameter("afateljdat", typeof(System.DateTime));
-            // The result is the count of rows affected as reported by EF, not a success flag. The
-            // outcome comes back in sikeres. The caller creates that ObjectParameter with the name
-            // the procedure expects and reads its Value only after this call returns.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("arctet_insertupdate", melyiktablaParameter, tetelidParameter, hivtetelidParameter, raktidParameter, termekidParameter, termekkidParameter, kegysegidParameter, evParameter, biztipidParameter, bszamParameter, afatipidParameter, afaParameter, nettoeladarParameter, nettodevizaeladarParameter, nettonyilvarParameter, mennyisegParameter, kiegymennyisegParameter, engedmenyParameter, megjbizParameter, lefoglaltmennyParameter, viszonyParameter, gyartasfejidParameter, garanciajegyParameter, vmegrstatusParameter, afateljdatParameter, sikeres);
+            // The result is the count of rows affected as the command reports it, not a success
+            // flag. The outcome comes back in sikeres. The caller creates that ObjectParameter and
+            // reads its Value only after this call returns.
+            return this.ExecuteFunction("arctet_insertupdate", melyiktablaParameter, tetelidParameter, hivtetelidParameter, raktidParameter, termekidParameter, termekkidParameter, kegysegidParameter, evParameter, biztipidParameter, bszamParameter, afatipidParameter, afaParameter, nettoeladarParameter, nettodevizaeladarParameter, nettonyilvarParameter, mennyisegParameter, kiegymennyisegParameter, engedmenyParameter, megjbizParameter, lefoglaltmennyParameter, viszonyParameter, gyartasfejidParameter, garanciajegyParameter, vmegrstatusParameter, afateljdatParameter, sikeres);
         }
     
         /// <summary>
@@ -140,7 +140,7 @@ namespace obratia
                 new ObjectParameter("mennymod", mennymod) :
                 new ObjectParameter("mennymod", typeof(decimal));
 
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("arctet_kmupdate", tetelidParameter, mennymodParameter, sikeres);
+            return this.ExecuteFunction("arctet_kmupdate", tetelidParameter, mennymodParameter, sikeres);
         }
     
         /// <summary>
@@ -156,7 +156,7 @@ namespace obratia
                 new ObjectParameter("mennymod", mennymod) :
                 new ObjectParameter("mennymod", typeof(decimal));
 
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("arctet_lfupdate", tetelidParameter, mennymodParameter, sikeres);
+            return this.ExecuteFunction("arctet_lfupdate", tetelidParameter, mennymodParameter, sikeres);
         }
     
         /// <summary>
@@ -169,7 +169,7 @@ namespace obratia
                 new ObjectParameter("artipusid", artipusid) :
                 new ObjectParameter("artipusid", typeof(int));
 
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("artip_torol", artipusidParameter, sikeres);
+            return this.ExecuteFunction("artip_torol", artipusidParameter, sikeres);
         }
     
         /// <summary>
@@ -181,7 +181,7 @@ namespace obratia
                 new ObjectParameter("biztipid", biztipid) :
                 new ObjectParameter("biztipid", typeof(int));
 
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("biztip_torol", biztipidParameter, sikeres);
+            return this.ExecuteFunction("biztip_torol", biztipidParameter, sikeres);
         }
     
         public virtual int fizmod_torol(Nullable<int> fizmodid, ObjectParameter sikeres)
@@ -190,7 +190,7 @@ namespace obratia
                 new ObjectParameter("fizmodid", fizmodid) :
                 new ObjectParameter("fizmodid", typeof(int));
 
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("fizmod_torol", fizmodidParameter, sikeres);
+            return this.ExecuteFunction("fizmod_torol", fizmodidParameter, sikeres);
         }
     
         /// <summary>
@@ -219,7 +219,7 @@ namespace obratia
                 new ObjectParameter("ujgyariszam", ujgyariszam) :
                 new ObjectParameter("ujgyariszam", typeof(string));
 
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("gyariszam_insertupdate", muveletParameter, melyiktablaParameter, tetelidParameter, gyariszamParameter, ujgyariszamParameter, sikeres);
+            return this.ExecuteFunction("gyariszam_insertupdate", muveletParameter, melyiktablaParameter, tetelidParameter, gyariszamParameter, ujgyariszamParameter, sikeres);
         }
     
         /// <summary>
@@ -237,7 +237,7 @@ namespace obratia
                 new ObjectParameter("feltetel", feltetel) :
                 new ObjectParameter("feltetel", typeof(string));
 
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("hasznalta_tesz", tablenevParameter, feltetelParameter);
+            return this.ExecuteFunction("hasznalta_tesz", tablenevParameter, feltetelParameter);
         }
     
         /// <summary>
@@ -274,7 +274,7 @@ namespace obratia
                 new ObjectParameter("hivbszam", hivbszam) :
                 new ObjectParameter("hivbszam", typeof(int));
 
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("hivarcpenz_insertupdate", melyiktablaParameter, evParameter, biztipidParameter, bszamParameter, hivevParameter, hivbiztipidParameter, hivbszamParameter, sikeres);
+            return this.ExecuteFunction("hivarcpenz_insertupdate", melyiktablaParameter, evParameter, biztipidParameter, bszamParameter, hivevParameter, hivbiztipidParameter, hivbszamParameter, sikeres);
         }
     
         /// <summary>
@@ -287,7 +287,7 @@ namespace obratia
                 new ObjectParameter("kegysegkod", kegysegkod) :
                 new ObjectParameter("kegysegkod", typeof(int));
 
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("kegyseg_torol", kegysegkodParameter, sikeres);
+            return this.ExecuteFunction("kegyseg_torol", kegysegkodParameter, sikeres);
         }
     }
 }

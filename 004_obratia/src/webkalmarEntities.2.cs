@@ -223,11 +223,11 @@ namespace obratia {
     
             // The int returned here is the row count the provider reports for the procedure, not a
             // success flag. Success comes back through sikeres, whose Value can be read once this
-            // call returns. The caller creates sikeres, and its name and type must match the
-            // output parameter of the "arcpenz_insertupdate" function import. This method passes
-            // it through untouched. Every other parameter name built above must also match the
-            // function import exactly, or the call fails when it runs.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("arcpenz_insertupdate", melyiktablaParameter, evParameter, biztipidParameter, bszamParameter, fizmodidParameter, partneridParameter, partnerkidParameter, telephelyidParameter, bizkeltParameter, teljdatParameter, fizhatParameter, afateljdatParameter, megjbizParameter, megjnobizParameter, bszamstrParameter, stornoParameter, kerekitParameter, arfolyamParameter, mnbarfolyamParameter, feladvaParameter, szerzszamParameter, nyomtatvaParameter, devizaeParameter, arftipParameter, eutipParameter, iktatoszamParameter, artipidParameter, printdllParameter, osszevonParameter, modidateParameter, kruseridParameter, nettovegosszegParameter, bruttovegosszegParameter, devizanettovegosszegParameter, devizabruttovegosszegParameter, felelosidParameter, devrovnevParameter, bankidParameter, nyelvidParameter, kipontParameter, felhasznalvaParameter, kapcsolatParameter, belsokodParameter, rkod_scrParameter, rkod_destParameter, tranidParameter, tipusParameter, ipcimParameter, sikeres);
+            // call returns. The caller creates sikeres under a name of its own (Errid, resid);
+            // ExecuteFunction gives it the procedure parameter that no other name matches, the
+            // output. Every other parameter name built above must match the procedure's exactly,
+            // or the call fails when it runs.
+            return this.ExecuteFunction("arcpenz_insertupdate", melyiktablaParameter, evParameter, biztipidParameter, bszamParameter, fizmodidParameter, partneridParameter, partnerkidParameter, telephelyidParameter, bizkeltParameter, teljdatParameter, fizhatParameter, afateljdatParameter, megjbizParameter, megjnobizParameter, bszamstrParameter, stornoParameter, kerekitParameter, arfolyamParameter, mnbarfolyamParameter, feladvaParameter, szerzszamParameter, nyomtatvaParameter, devizaeParameter, arftipParameter, eutipParameter, iktatoszamParameter, artipidParameter, printdllParameter, osszevonParameter, modidateParameter, kruseridParameter, nettovegosszegParameter, bruttovegosszegParameter, devizanettovegosszegParameter, devizabruttovegosszegParameter, felelosidParameter, devrovnevParameter, bankidParameter, nyelvidParameter, kipontParameter, felhasznalvaParameter, kapcsolatParameter, belsokodParameter, rkod_scrParameter, rkod_destParameter, tranidParameter, tipusParameter, ipcimParameter, sikeres);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace obratia
     public partial class webkalmarEntities : DbContext
     {
         /// <summary>
-        /// Wraps the kegyseg_update function import. Every input is optional on the C# side, but
+        /// Wraps the kegyseg_update stored procedure. Every input is optional on the C# side, but
         /// each one is still sent: a missing value goes out as a typed database null. The procedure
         /// therefore always receives all fifteen inputs plus sikeres.
         /// </summary>
@@ -82,11 +82,11 @@ namespace obratia
                 new ObjectParameter("kruserid", kruserid) :
                 new ObjectParameter("kruserid", typeof(int));
     
-            // The first argument is the function import name in the model and must match it
-            // exactly. The int returned is the affected-row count reported by the provider, not
+            // The first argument is the stored procedure's name and must match it exactly. The
+            // int returned is the affected-row count reported by the provider, not
             // the outcome. The caller reads sikeres.Value after this call, because output values
             // are copied back into the ObjectParameter once execution completes.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("kegyseg_update", kegysegidParameter, termekidParameter, kid1Parameter, knevParameter, alapParameter, viszonyParameter, nettotomegParameter, bruttotomegParameter, terfogatParameter, packParameter, polcParameter, szortieParameter, megjelenikParameter, szortibizParameter, kruseridParameter, sikeres);
+            return this.ExecuteFunction("kegyseg_update", kegysegidParameter, termekidParameter, kid1Parameter, knevParameter, alapParameter, viszonyParameter, nettotomegParameter, bruttotomegParameter, terfogatParameter, packParameter, polcParameter, szortieParameter, megjelenikParameter, szortibizParameter, kruseridParameter, sikeres);
         }
         /// <summary>
         /// NoInlining keeps this wrapper as its own JIT call frame. It has no effect on what is
@@ -102,8 +102,8 @@ namespace obratia
                 new ObjectParameter("nyelviid", typeof(int));
     
             // sikeres is passed through unchanged and is not null-checked. The caller must create
-            // it with the name and type the function import expects.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("nyelv_torol", nyelviidParameter, sikeres);
+            // it; the procedure's output comes back converted to its type.
+            return this.ExecuteFunction("nyelv_torol", nyelviidParameter, sikeres);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual int partner_torol(Nullable<int> pid, ObjectParameter sikeres)
@@ -116,7 +116,7 @@ namespace obratia
     
             // The outcome of the delete comes back through sikeres. The return value is only the
             // row count.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("partner_torol", pidParameter, sikeres);
+            return this.ExecuteFunction("partner_torol", pidParameter, sikeres);
         }
         /// <summary>
         /// Takes forty inputs plus sikeres, passed to ExecuteFunction in declaration order. Many
@@ -290,11 +290,11 @@ namespace obratia
                 new ObjectParameter("p_idegenid", p_idegenid) :
                 new ObjectParameter("p_idegenid", typeof(string));
     
-            // Each quoted ObjectParameter name must match the function import's parameter name.
+            // Each quoted ObjectParameter name must match the procedure's parameter name.
             // Renaming a C# argument is harmless, but changing a quoted name breaks the binding.
             // When adding an input, create its parameter and also add it to this list, or it is
             // never sent.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction("partner_update", p_partneridParameter, p_pidregiParameter, p_nev1Parameter, p_nev2Parameter, p_orszagParameter, p_irszParameter, p_telepulesParameter, p_utcaParameter, p_megjegyzesParameter, p_vevofszamParameter, p_szallitofszamParameter, p_engtermekParameter, p_engforgParameter, p_engpartcsoportParameter, p_megjelenikParameter, p_fizmodtipParameter, p_csodjelzoParameter, p_csjelzoindokParameter, p_ugyintezoParameter, p_telefonParameter, p_faxParameter, p_emailParameter, p_adoszamParameter, p_euadoszamParameter, p_bankszamParameter, p_artipidParameter, p_atutalasnapParameter, p_kruseridParameter, p_hasznaltParameter, p_kulsoidParameter, p_kozterjellParameter, p_hazszamParameter, p_epuletParameter, p_lepcsohazParameter, p_emeletParameter, p_ajtoParameter, p_engiParameter, p_jovengszamParameter, p_mukengszamParameter, p_idegenidParameter, sikeres);
+            return this.ExecuteFunction("partner_update", p_partneridParameter, p_pidregiParameter, p_nev1Parameter, p_nev2Parameter, p_orszagParameter, p_irszParameter, p_telepulesParameter, p_utcaParameter, p_megjegyzesParameter, p_vevofszamParameter, p_szallitofszamParameter, p_engtermekParameter, p_engforgParameter, p_engpartcsoportParameter, p_megjelenikParameter, p_fizmodtipParameter, p_csodjelzoParameter, p_csjelzoindokParameter, p_ugyintezoParameter, p_telefonParameter, p_faxParameter, p_emailParameter, p_adoszamParameter, p_euadoszamParameter, p_bankszamParameter, p_artipidParameter, p_atutalasnapParameter, p_kruseridParameter, p_hasznaltParameter, p_kulsoidParameter, p_kozterjellParameter, p_hazszamParameter, p_epuletParameter, p_lepcsohazParameter, p_emeletParameter, p_ajtoParameter, p_engiParameter, p_jovengszamParameter, p_mukengszamParameter, p_idegenidParameter, sikeres);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace obratia
     public partial class webkalmarEntities : DbContext
     {
         /// <summary>
-        /// Calls the mapped partner_updateparam function. The caller creates sikeres as an
+        /// Calls the partner_updateparam stored procedure. The caller creates sikeres as an
         /// ObjectParameter and reads its Value after this returns. The int result is what
         /// ExecuteFunction reports, not the success flag.
         /// </summary>
@@ -27,9 +27,10 @@ namespace obratia
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75700), p_param) :
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75700), typeof(string));
     
-            // The name passed to ExecuteFunction and each parameter name must match the function
-            // import in the model, or the call throws at run time.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75718), p_partneridParameter, p_paramParameter, sikeres);
+            // The name passed to ExecuteFunction and each parameter name must match the stored
+            // procedure's, or the call throws at run time. They are hidden strings, so here it
+            // throws.
+            return this.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75718), p_partneridParameter, p_paramParameter, sikeres);
         }
 
         /// <summary>
@@ -56,7 +57,7 @@ namespace obratia
             // The parameters are passed in the same order as the method signature. sikeres goes
             // last as the output slot and is not wrapped here, so the caller decides its name and
             // type.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75824), userazonParameter, passw_oldParameter, passw_newParameter, sikeres);
+            return this.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75824), userazonParameter, passw_oldParameter, passw_newParameter, sikeres);
         }
 
         /// <summary>
@@ -86,7 +87,7 @@ namespace obratia
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75936), add) :
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75936), typeof(short));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75946), partnerazonositoParameter, csoportazonositoParameter, primParameter, addParameter, sikeres);
+            return this.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75946), partnerazonositoParameter, csoportazonositoParameter, primParameter, addParameter, sikeres);
         }
 
         /// <summary>
@@ -99,13 +100,13 @@ namespace obratia
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75970), pcsoptipid) :
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75970), typeof(int));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75994), pcsoptipidParameter, sikeres);
+            return this.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75994), pcsoptipidParameter, sikeres);
         }
 
         /// <summary>
         /// Nineteen parameters are forwarded in signature order. The address parameter names are
         /// shared with telephely_update through the same keys, from 76054 to 76276, so both stay
-        /// aligned with the model.
+        /// aligned with the procedures.
         /// </summary>
         public virtual int pkontakt_update(Nullable<int> partnerid, Nullable<short> tipus, string param, Nullable<short> aktiv, string orszag, string telepules, string irsz, string utca, string ugyintezo, string telefon, string fax, string email, string kozterjell, string hazszam, string epulet, string lepcsohaz, string emelet, string ajto, ObjectParameter sikeres)
         {
@@ -189,7 +190,7 @@ namespace obratia
     
             // Every parameter object is created fresh on each call. Only sikeres belongs to the
             // caller, so reusing it across calls overwrites the earlier result.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76288), partneridParameter, tipusParameter, paramParameter, aktivParameter, orszagParameter, telepulesParameter, irszParameter, utcaParameter, ugyintezoParameter, telefonParameter, faxParameter, emailParameter, kozterjellParameter, hazszamParameter, epuletParameter, lepcsohazParameter, emeletParameter, ajtoParameter, sikeres);
+            return this.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76288), partneridParameter, tipusParameter, paramParameter, aktivParameter, orszagParameter, telepulesParameter, irszParameter, utcaParameter, ugyintezoParameter, telefonParameter, faxParameter, emailParameter, kozterjellParameter, hazszamParameter, epuletParameter, lepcsohazParameter, emeletParameter, ajtoParameter, sikeres);
         }
 
         /// <summary>
@@ -214,7 +215,7 @@ namespace obratia
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75936), add) :
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(75936), typeof(short));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76356), termekazonositoParameter, csoportazonositoParameter, primParameter, addParameter, sikeres);
+            return this.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76356), termekazonositoParameter, csoportazonositoParameter, primParameter, addParameter, sikeres);
         }
 
         /// <summary>
@@ -227,7 +228,7 @@ namespace obratia
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76380), tcsoptipid) :
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76380), typeof(int));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76404), tcsoptipidParameter, sikeres);
+            return this.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76404), tcsoptipidParameter, sikeres);
         }
 
         /// <summary>
@@ -240,7 +241,7 @@ namespace obratia
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(72492), telephelyid) :
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(72492), typeof(int));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76436), telephelyidParameter, sikeres);
+            return this.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76436), telephelyidParameter, sikeres);
         }
 
         /// <summary>
@@ -314,7 +315,7 @@ namespace obratia
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76276), typeof(string));
     
             // The argument order matches the signature, and sikeres is the last argument.
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76470), telephelyidParameter, partneridParameter, orszagParameter, telepulesParameter, irszParameter, utcaParameter, ugyintezoParameter, telefonParameter, faxParameter, emailParameter, kozterjellParameter, hazszamParameter, epuletParameter, lepcsohazParameter, emeletParameter, ajtoParameter, sikeres);
+            return this.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76470), telephelyidParameter, partneridParameter, orszagParameter, telepulesParameter, irszParameter, utcaParameter, ugyintezoParameter, telefonParameter, faxParameter, emailParameter, kozterjellParameter, hazszamParameter, epuletParameter, lepcsohazParameter, emeletParameter, ajtoParameter, sikeres);
         }
 
         /// <summary>
@@ -327,7 +328,7 @@ namespace obratia
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76506), tid) :
                 new ObjectParameter(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76506), typeof(int));
     
-            return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76516), tidParameter, sikeres);
+            return this.ExecuteFunction(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(76516), tidParameter, sikeres);
         }
     }
 }
