@@ -67,7 +67,7 @@ namespace obratia
 
                     // The stored procedure hands out the next number for this year and document
                     // type. A negative result is an error code, handled in the else branch below.
-                    IEnumerable<bszam_readResult> result = wkd.Database.SqlQuery<bszam_readResult>("[bszam_read] @ev,@biztipid,@bizkeltdat ", new object[] { ev, tbadat.fejlec.biztipid, tbadat.fejlec.bizkelt.ToString("yyyy-MM-dd") });
+                    IEnumerable<bszam_readResult> result = wkd.Database.SqlQuery<bszam_readResult>("[bszam_read] @ev,@biztipid,@bizkeltdat ", new object[] { new SqlParameter("@ev", ev), new SqlParameter("@biztipid", tbadat.fejlec.biztipid), new SqlParameter("@bizkeltdat", tbadat.fejlec.bizkelt.ToString("yyyy-MM-dd")) });
                     bszam_readResult linq = (from s in result select s).FirstOrDefault();
                     int bsz = Convert.ToInt32(linq.s1);
 

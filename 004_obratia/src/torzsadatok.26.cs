@@ -58,21 +58,16 @@ namespace obratia
                 if (!string.IsNullOrEmpty(par.fiznevek)) PDFReport.FoFejlec.SzuroAdd("Fizetési mód: "+par.fiznevek);
 
                 string sql = Felhsqlosszeallit(par);
-                // The arguments are positional, so their order must match the placeholders in the
-                // SQL text that Felhsqlosszeallit builds from par. Reordering or dropping one
-                // binds the wrong value silently.
+                // The values are passed by the names the SQL text that Felhsqlosszeallit builds
+                // from par declares (@kezdodatum, @zarodatum, @pcsopid, @vevokarty, @ceskod,
+                // @devizatip); a name the text does not use is ignored.
                 var _Felhelyezesek = _wkdc.Database.SqlQuery<KruserLista>(sql,
-                    par.datumtol,
-                    par.datumig,
-                    par.listakod,
-                    kruserid,
-                    par.pcsopid,
-                    par.vevokartya,
-                    par.eutip,
-                    par.gyariszam,
-                    par.raktar,
-                    par.cikkcsopid,
-                    par.devizatip
+                    new SqlParameter("@kezdodatum", par.datumtol),
+                    new SqlParameter("@zarodatum", par.datumig),
+                    new SqlParameter("@pcsopid", par.pcsopid),
+                    new SqlParameter("@vevokarty", (object)par.vevokartya ?? DBNull.Value),
+                    new SqlParameter("@ceskod", par.cikkcsopid),
+                    new SqlParameter("@devizatip", (object)par.devizatip ?? DBNull.Value)
                 );
                 string s = "Felhasználók: ";
                 // The query runs only when this loop enumerates it. A database error therefore
@@ -87,20 +82,15 @@ namespace obratia
                 PDFReport.FoFejlec.SzuroAdd(s.Trim());
 
                 sql = Artipqlosszeallit(par);
-                // Takes the same argument list in the same order as the user query above, so it
-                // must match the placeholders Artipqlosszeallit produces.
+                // Takes the same named values as the user query above: Artipqlosszeallit declares
+                // the same names.
                 var _Felhelyezesek2 = _wkdc.Database.SqlQuery<ArtipLista>(sql,
-                    par.datumtol,
-                    par.datumig,
-                    par.listakod,
-                    kruserid,
-                    par.pcsopid,
-                    par.vevokartya,
-                    par.eutip,
-                    par.gyariszam,
-                    par.raktar,
-                    par.cikkcsopid,
-                    par.devizatip
+                    new SqlParameter("@kezdodatum", par.datumtol),
+                    new SqlParameter("@zarodatum", par.datumig),
+                    new SqlParameter("@pcsopid", par.pcsopid),
+                    new SqlParameter("@vevokarty", (object)par.vevokartya ?? DBNull.Value),
+                    new SqlParameter("@ceskod", par.cikkcsopid),
+                    new SqlParameter("@devizatip", (object)par.devizatip ?? DBNull.Value)
                 );
                 s = "Termékcikkek: ";
                 foreach (ArtipLista m in _Felhelyezesek2)

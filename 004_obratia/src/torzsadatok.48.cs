@@ -349,7 +349,7 @@ namespace obratia
                             {
                                 // This runs at once inside the open transaction, unlike the entity
                                 // changes, which wait for SaveChanges.
-                                _wkdc.Database.ExecuteSqlCommand("DELETE FROM nav_nyo WHERE nyomtip_azon=@nyomtip_azon", elozo);
+                                _wkdc.Database.ExecuteSqlCommand("DELETE FROM nav_nyo WHERE nyomtip_azon=@nyomtip_azon", new System.Data.SqlClient.SqlParameter("@nyomtip_azon", elozo));
                             }
                         }
                         var eredeti = nav_nyoEgysorkiolvas(_wkdc, elozo, Navcsvindexszerint(s0, 1));

@@ -146,9 +146,8 @@ namespace obratia {
                 bool lb = true;
 
 
-                // SqlQuery binds these positionally, so the order of the array must match the
-                // @datumtol, @datumig order in the SQL.
-                IEnumerable<elabe> lwk = _wkdc.Database.SqlQuery<elabe>(sqlstr, new object[] { par.datumtol, par.datumig });
+                // The dates are bound by the names the SQL declares, @datumtol and @datumig.
+                IEnumerable<elabe> lwk = _wkdc.Database.SqlQuery<elabe>(sqlstr, new object[] { new System.Data.SqlClient.SqlParameter("@datumtol", par.datumtol), new System.Data.SqlClient.SqlParameter("@datumig", par.datumig) });
                 ObservableCollection<elabe> observable = new ObservableCollection<elabe>(lwk);
 
 

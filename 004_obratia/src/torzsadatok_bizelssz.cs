@@ -123,9 +123,8 @@ namespace obratia
                 var sql = BizelszListasqlosszeallit(par);
                 b1 = true; b2 = true;
 
-                // The two ? placeholders in the built SQL are bound positionally, so the order
-                // pcsopid, cikkcsopid must match their order in the query text.
-                var dogen = _wkdc.Database.SqlQuery<bizelszseged>(sql, par.pcsopid, par.cikkcsopid);
+                // The built SQL declares @datumtol and @datumig; the date range is bound by them.
+                var dogen = _wkdc.Database.SqlQuery<bizelszseged>(sql, new System.Data.SqlClient.SqlParameter("@datumtol", par.datumtol), new System.Data.SqlClient.SqlParameter("@datumig", par.datumig));
                 var result1 = new ObservableCollection<bizelszseged>(dogen);
                 // Partners are grouped by id together with both name parts, so the same partnerid
                 // with differing names forms separate groups and is counted more than once in jx.

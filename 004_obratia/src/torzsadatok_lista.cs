@@ -544,17 +544,12 @@ namespace obratia
 
                 string sql = vevoszallitolistasqlosszeallit(par);
                 var master = wkdc.Database.SqlQuery<Vevoszallitolistamaster>(sql
-                    , par.datumtol
-                    , par.datumig
-                    , par.listakod
-                    , kruserid
-                    , par.pcsopid
-                    , par.vevokartya
-                    , par.eutip
-                    , par.gyariszam
-                    , par.raktar
-                    , par.cikkcsopid
-                    , par.devizatip
+                    , new System.Data.SqlClient.SqlParameter("@kezdodatum", par.datumtol)
+                    , new System.Data.SqlClient.SqlParameter("@zarodatum", par.datumig)
+                    , new System.Data.SqlClient.SqlParameter("@pcsopid", par.pcsopid)
+                    , new System.Data.SqlClient.SqlParameter("@vevokarty", (object)par.vevokartya ?? DBNull.Value)
+                    , new System.Data.SqlClient.SqlParameter("@ceskod", par.cikkcsopid)
+                    , new System.Data.SqlClient.SqlParameter("@devizatip", (object)par.devizatip ?? DBNull.Value)
                     );
                 bool b1 = true;
                 System.Windows.Input.Mouse.OverrideCursor = null;

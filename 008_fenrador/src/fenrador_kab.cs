@@ -1856,9 +1856,9 @@ namespace fenrador
                 sql = sql + @"
                      )h1 order by induldat,keletkezett,bfizmname,szallsz";
 
-                // The one positional argument dmin feeds the query's date filter. Rows come back
-                // ordered by induldat, then keletkezett and the later keys.
-                List<BetoltBizAdatRenravio> mukeletes = ent.Database.SqlQuery<BetoltBizAdatRenravio>(sql, dmin).ToList();
+                // dmin is bound as @betdate, the query's date filter. Rows come back ordered by
+                // induldat, then keletkezett and the later keys.
+                List<BetoltBizAdatRenravio> mukeletes = ent.Database.SqlQuery<BetoltBizAdatRenravio>(sql, new System.Data.SqlClient.SqlParameter("@betdate", dmin)).ToList();
 
                 dgbetoltItems.ItemsSource = mukeletes;
 
