@@ -570,7 +570,9 @@ namespace obratia
                     else
                         db = b.Count;
                     bbreak = false;
-                    foreach (var master1 in master)
+                    // b holds the rows read once: the named parameters above can be added to one
+                    // command only.
+                    foreach (var master1 in b)
                     {
                         if (b1)
                         {
