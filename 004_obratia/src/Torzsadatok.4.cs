@@ -451,7 +451,7 @@ namespace obratia
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string CegekRead()
         {
-            string retstring = "<lista>" + System.Environment.NewLine;
+            string retstring = "<kalmar><cegek>" + System.Environment.NewLine;
 
             try
             {
@@ -464,7 +464,7 @@ namespace obratia
                     XmlNodeList nodeList = doc.SelectNodes("/kalmar/cegek/ceg");
                     foreach (XmlNode node in nodeList)
                     {
-                        CegadatokXmlbol regceg = CegnevRead_id(prgvar.Cegnyitasbolcegadat.Id);
+                        CegadatokXmlbol regceg = CegnevRead_id(Convert.ToInt32(node.SelectSingleNode("id").InnerText));
                         retstring += "<ceg>";
                         { retstring += "<id>" + regceg.id.ToString() + "</id>"; }
                         {

@@ -17,8 +17,7 @@ namespace obratia
         string error;
 
         /// <summary>
-        /// Rows currently loaded; btnMind_Click repoints it to whatever list the grid shows, so a
-        /// save after filtering and ticking all writes only the filtered rows.
+        /// Rows currently loaded; OK saves these.
         /// </summary>
         List<CikkKijelolDisplay> li;
         /// <summary>
@@ -340,19 +339,19 @@ namespace obratia
         private void btnMind_Click(object sender, RoutedEventArgs e)
         {
 
-             li = dgItems.ItemsSource as List<CikkKijelolDisplay>;
-             if (li != null)
+             var lv = dgItems.ItemsSource as List<CikkKijelolDisplay>;
+             if (lv != null)
              {
                  int r = 0;
                  if (sender == btnMind) r = 1;
                  // Detach before changing van so the grid redraws every tick box when the list is
                  // reattached.
                  dgItems.ItemsSource = null;
-                 foreach (CikkKijelolDisplay dsp in li)
+                 foreach (CikkKijelolDisplay dsp in lv)
                  {
                      dsp.van = r;
                  }
-                 dgItems.ItemsSource = li;
+                 dgItems.ItemsSource = lv;
                  dgitemcursorbeall();
              }
 

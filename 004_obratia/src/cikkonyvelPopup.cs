@@ -88,7 +88,7 @@ namespace obratia
         {
             // The string is rebuilt from scratch, not merged into what was loaded. Any tag the
             // load returned that is not written below is lost on save.
-            param = "";
+            param = "<profil>";
             param = param + "<HUFBKP>" + this.HUFBKP.Text + "</HUFBKP>";
             param = param + "<HUFEKP>" + this.HUFEKP.Text + "</HUFEKP>";
             param = param + "<HUF3KP>" + this.HUF3KP.Text + "</HUF3KP>";
@@ -109,7 +109,7 @@ namespace obratia
             // account fields can only hold digits, so they need no escaping.
             param = param + "<MUNKASZAM>" + this.MUNKASZAM.Text.XmlKarCsere() + "</MUNKASZAM>";
 
-            param += "</4</data>";
+            param += "</profil>";
         }
 
         // gombok kezelése

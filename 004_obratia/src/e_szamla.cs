@@ -140,9 +140,9 @@ namespace obratia
         {
             try
             {
-                // The return value is not used; every field is filled through out parameters, so
-                // adat must be a non-null instance.
-                string a = compservice.getCompanyData(Sessionid, pid,
+                // The return value is the tax number; the other fields are filled through out
+                // parameters, so adat must be a non-null instance.
+                adat.tax_number = compservice.getCompanyData(Sessionid, pid,
                 out adat.name,
                 out adat.short_name,
                 out adat.email,

@@ -254,10 +254,9 @@ namespace fenrador
             // a half-built list.
             scbBiztip.ItemsSource = alapadatok.rogzbiztips;
             scbFizmod.ItemsSource = alapadatok.rogzfizmods;
-            // The number of decimal places for quantities comes from the kerekitesdbnum setting in
-            // altpar. For example, a value of 2 gives the format "{0:N2}". Until this line runs,
+            // Quantities use the host's quantity format (prgvar.stringdbformat). Until this line runs,
             // dbformat stays "{0:N0}" from the constructor.
-            dbformat = "{0:N" + strproc.FindStringParam(altpar, "[ÁRINDÍTÁS]name=kerekitesdbnum:", "]").ToString() + "}";
+            dbformat = prgvar.stringdbformat;
             // The list button stays disabled until the selection lists are loaded, because
             // Controlbol reads them.
             btnLista.IsEnabled = true;

@@ -74,7 +74,7 @@ namespace obratia.crm
 
 
             cb_felelos.ItemsSource = dbc.GaetAllUser();
-            cb_felelos.DisplayMemberPath = "kruserid_b";
+            cb_felelos.DisplayMemberPath = "krusernev";
             cb_felelos.SelectedValuePath = "kruserid";
             // The stored user id is a string, and so is the fallback current user id. A stored id
             // that is not in the list leaves nothing selected, and the filter is then skipped on
@@ -505,8 +505,8 @@ namespace obratia.crm
                     CheckBox chk = checkboxok.Where<CheckBox>(x => x.Name == "cb_" + id.ToString()).FirstOrDefault<CheckBox>();
                     if (chk != null && chk.IsChecked == true && tb2 != null)
                     {
-                        // Dates are written as yyMMdd, and a cleared picker gives an empty string.
-                        XElement wheres = new XElement("m", new XAttribute("metaid", tb.Name), new XAttribute("eqhu", tb.Value == null ? string.Empty : Convert.ToDateTime(tb.Value).ToString("yyMMdd")), new XAttribute("tipus", tb2.Value == null ? string.Empty : Convert.ToDateTime(tb2.Value).ToString("yyMMdd")));
+                        // Dates are written as yyyy.MM.dd, and a cleared picker gives an empty string.
+                        XElement wheres = new XElement("m", new XAttribute("metaid", tb.Name), new XAttribute("eqhu", tb.Value == null ? string.Empty : Convert.ToDateTime(tb.Value).ToString("yyyy.MM.dd")), new XAttribute("tipus", tb2.Value == null ? string.Empty : Convert.ToDateTime(tb2.Value).ToString("yyyy.MM.dd")));
                         elem.Add(wheres);
                     }
                 }

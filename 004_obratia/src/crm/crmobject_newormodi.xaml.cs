@@ -92,8 +92,8 @@ namespace obratia.crm
             }
 
             cb_felelos.ItemsSource = dbc.GaetAllUser();
-            cb_felelos.DisplayMemberPath = "felasu";
-            cb_felelos.SelectedValuePath = "userid";
+            cb_felelos.DisplayMemberPath = "krusernev";
+            cb_felelos.SelectedValuePath = "kruserid";
             // A new record defaults the responsible user to the logged-in user.
             cb_felelos.SelectedValue = (self != Guid.Empty) ? selfcrm.felelos : prgvar.Aktuseradat.kruserid;
 

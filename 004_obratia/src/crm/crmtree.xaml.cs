@@ -90,14 +90,10 @@ namespace obratia.crm
             {
                 st.Children.Clear();
                 tremodistack.Visibility = Visibility.Hidden;
-                // The built-in nodes T001..T003 also start with "T00", so they take this branch
-                // too; T002 and T003 additionally get their own views below.
-                if (((sender as TreeView).SelectedItem as TreeViewItem).Name.Substring(0, 3) == "T00")
+                if ((sender as TreeView).SelectedItem != T002 && (sender as TreeView).SelectedItem != T003 && ((sender as TreeView).SelectedItem as TreeViewItem).Name.Substring(0, 3) == "T00")
                 {
                     string tag1 = ((sender as TreeView).SelectedItem as TreeViewItem).Name;
-                    // The sender is the TreeView, never T001, so this substitution does not
-                    // trigger here.
-                    if (sender == T001)
+                    if ((sender as TreeView).SelectedItem == T001)
                         tag1 = "T004";
                     // Without an active period no quick view is built and a notice is shown
                     // instead.
