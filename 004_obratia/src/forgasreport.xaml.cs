@@ -306,7 +306,7 @@ namespace obratia
             par.listakod = listakod;
             if (pdf.IsChecked == true) par.output = 0;
             if (excel.IsChecked == true) par.output = 1;
-            if (rbFekvo.IsChecked == true) par.pdfoldaltip = 1;
+            par.pdfoldaltip = rbFekvo.IsChecked == true ? 1 : 0;
             if (excel.IsChecked == true) par.output = 1;
             // This is the index into betutipcombo's list, starting at 0 for Courier.
             par.pdffont = betutipcombo.SelectedIndex;

@@ -122,7 +122,7 @@ namespace obratia
             if (pdf.IsChecked == true) par.output = 0;
             if (excel.IsChecked == true) par.output = 1;
             par.csaka0tolelteroek = checkBoxnemnulla.IsChecked == true;
-            if (rbFekvo.IsChecked == true) par.pdfoldaltip = 1;
+            par.pdfoldaltip = rbFekvo.IsChecked == true ? 1 : 0;
             par.pdffont = betutipcombo.SelectedIndex;
             par.kivcikk = rbKivPartner.IsChecked == true;
 

@@ -145,9 +145,6 @@ namespace obratia
             par.datumtol = par.datumig.AddDays(1);
 
             par.listakod = listakod;
-            // par is reused between runs and output and pdfoldaltip are only written when PDF,
-            // Excel or landscape is chosen, so a cleared choice keeps its value from an earlier
-            // run.
             if (this.pdf.IsChecked == true)
                 par.output = 0;
 
@@ -155,8 +152,7 @@ namespace obratia
                 par.output = 1;
 
             par.csaka0tolelteroek = (this.checkBoxnemnulla.IsChecked == true);
-            if (this.rbFekvo.IsChecked == true)
-                par.pdfoldaltip = 1;
+            par.pdfoldaltip = this.rbFekvo.IsChecked == true ? 1 : 0;
             if (this.excel.IsChecked == true)
                 par.output = 1;
 

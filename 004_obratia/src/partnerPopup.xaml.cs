@@ -393,7 +393,7 @@ namespace obratia
                 string tmp = dbclient.GetCegadatxml();
                 // The requesting company's own tax number is read from the company data XML and
                 // cut to its first 8 characters.
-                oi.taxnumber = obratiacommon.strproc.FindStringParam(tmp, "Adoszam", "").SafeSubstring(0, 8);
+                oi.taxnumber = obratiacommon.strproc.FindStringParam(tmp, "adoszam", "").SafeSubstring(0, 8);
                 oi.softwareId = prgvar.NavsoftwareId;
                 oi.softwareName = prgvar.NavsoftwareName;
                 oi.softwareDevContact = prgvar.NavsoftwareDevContact;

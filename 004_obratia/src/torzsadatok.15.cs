@@ -251,22 +251,17 @@ namespace obratia
                         kod = kadat.kid1;
                         if (string.IsNullOrEmpty(kod)) kod = tadat.kid2;
                         break;
-                    // Cases 6, 7 and 8 share one path. Each matching row overwrites kod, so with
-                    // several rows the last one returned wins. The three different fallbacks named
-                    // in the comments all end up as termekid here.
                     case 6: // Limitáló Partner - Termék kapcsolótáblából - termékid & partnerid -> először ha nincs akkor Terméktörzs ID
                     case 7: // Limitáló Partner - Termék kapcsolótáblából - termékid & partnerid -> először ha nincs akkor Mass_Termék  cikkszám1
                     case 8: // Limitáló Partner - Termék kapcsolótáblából - termékid & partnerid -> először ha nincs akkor Mass_termék  cikkszám2
+                        kod = string.Empty;
                         foreach (var item in wkdcx.partterm.Where(i => i.termekid == termekid && i.partnerid == partnerid))
                         {
-                            kod = item.ToString();
+                            kod = item.gyartokod;
                         }
-                        // The empty check only works because kod is overwritten by the loop. If
-                        // the caller passed in a non-empty kod and no row matched, that incoming
-                        // value is kept.
                         if (string.IsNullOrEmpty(kod))
                         {
-                            kod = termekid.ToString();
+                            kod = kkodtip == 7 ? tadat.kid1 : kkodtip == 8 ? tadat.kid2 : termekid.ToString();
                         }
                         break;
                 }

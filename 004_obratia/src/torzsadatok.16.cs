@@ -77,6 +77,7 @@ namespace obratia
                 }
                 foreach (var arctetel in arctetelek)
                 {
+                    szumma = 0;
                     // For classifications 3, 52 or 100 read from the temporary table, the
                     // referenced item (hivtetelid) is loaded first, and unless its own document
                     // type has classification 100, a sign-flipped copy of it is added before the
@@ -94,9 +95,7 @@ namespace obratia
                         {
                             // szumma keeps the referenced quantity before the sign flip, e.g. 5
                             // stays 5 while the copy becomes -5. It is later written into
-                            // kiegymennyiseg of the current line. It is not reset per item, so a
-                            // line whose reference has classification 100 inherits the value of an
-                            // earlier line.
+                            // kiegymennyiseg of the current line.
                             szumma = tetel_rs.mennyiseg;
                             tetel_rs.mennyiseg = -1 * tetel_rs.mennyiseg;
                             tetel_rs.helyehivtetelid = Convert.ToInt32(arctetel.hivtetelid);
@@ -376,8 +375,7 @@ namespace obratia
                     tetelnul.mennyiseg = -1 * tetelnul.mennyiseg;
                     tetelnul.helyehivtetelid = Convert.ToInt32(tetel.hivtetelid);
                     // The negated copy references the original item id and gets tetelid 0, so it
-                    // is treated as a new line. Because tetelid is 0, the serial number read below
-                    // uses 0, not the original id.
+                    // is treated as a new line.
                     tetelnul.hivtetelid = tetelnul.tetelid;
                     tetelnul.tetelid = 0;
 
@@ -402,7 +400,7 @@ namespace obratia
                     {
                         return false;
                     }
-                    res = TetelGyariszamokAdatkiolvas(wkdc_loc, tetelnul.tetelid, ref tetelnul.gysz, prgvar.getparnev(74120));
+                    res = TetelGyariszamokAdatkiolvas(wkdc_loc, tetelnul.hivtetelid, ref tetelnul.gysz, prgvar.getparnev(74120));
                     if (!res)
                     {
                         return false;

@@ -26,9 +26,6 @@ namespace obratia
                 engitips[0, 1] = (bizadat.partner.engtermek == 1);
                 engitips[0, 2] = (bizadat.partner.engpartcsoport == 1);
                 engitips[0, 3] = (bizadat.partner.engforg == 1);
-                // The group rate is loaded even when the group source is off. The combination step
-                // below only skips it for rule 1; rules 0 and 2 still count it.
-                engis[2] = Convert.ToDouble(bizadat.pcsop.engi);
                 engitips[2, 0] = (bizadat.pcsop.engpartner == 1);
                 engitips[2, 1] = (bizadat.pcsop.engtermek == 1);
                 engitips[2, 3] = (bizadat.pcsop.engforg == 1);

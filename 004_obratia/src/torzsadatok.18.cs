@@ -441,10 +441,10 @@ namespace obratia
                 {
                     // Each update runs even if an earlier one failed, because &= does not
                     // short-circuit. The result is false if any one failed.
-                    ret &= TmpArcpubaEgyAdatUpdate(wkdcx, fiok, "netto", bizadat.fejlec.nettovegosszeg);
-                    ret &= TmpArcpubaEgyAdatUpdate(wkdcx, fiok, "brutto", bizadat.fejlec.bruttovegosszeg);
-                    ret &= TmpArcpubaEgyAdatUpdate(wkdcx, fiok, "devizae_net", bizadat.fejlec.devizanettovegosszeg);
-                    ret &= TmpArcpubaEgyAdatUpdate(wkdcx, fiok, "devizae_brutto", bizadat.fejlec.devizabruttovegosszeg);
+                    ret &= TmpArcpubaEgyAdatUpdate(wkdcx, fiok, "nettovegosszeg", bizadat.fejlec.nettovegosszeg);
+                    ret &= TmpArcpubaEgyAdatUpdate(wkdcx, fiok, "bruttovegosszeg", bizadat.fejlec.bruttovegosszeg);
+                    ret &= TmpArcpubaEgyAdatUpdate(wkdcx, fiok, "devizanettovegosszeg", bizadat.fejlec.devizanettovegosszeg);
+                    ret &= TmpArcpubaEgyAdatUpdate(wkdcx, fiok, "devizabruttovegosszeg", bizadat.fejlec.devizabruttovegosszeg);
                 }
                 return ret;
             }

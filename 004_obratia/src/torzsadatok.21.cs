@@ -115,8 +115,8 @@ namespace obratia
 				bool bOK = true;
 				partner pa = new partner();
 				bOK &= Egypartnerkiolvas(_d, partnerid, ref pa);
-				bOK &= TmpArcpubaEgyAdatUpdate(_d, fiok, "fizmodtip", Convert.ToInt32(pa.fizmodtip));
-				bOK &= TmpArcpubaEgyAdatUpdate(_d, fiok, "ugyintezo", Convert.ToInt16(pa.artipid));
+				bOK &= TmpArcpubaEgyAdatUpdate(_d, fiok, "fizmodid", Convert.ToInt32(pa.fizmodtip));
+				bOK &= TmpArcpubaEgyAdatUpdate(_d, fiok, "artipid", Convert.ToInt32(pa.artipid));
 				bOK &= TmpArcpubaEgyAdatUpdate(_d, fiok, "partnerid", partnerid);
 				bOK &= TmpArcpubaEgyAdatUpdate(_d, fiok, "telephelyid", telephelyid);
 				bOK &= TmpArcpubaEgyAdatUpdate(_d, fiok, "partnerkid", partnerkid);
@@ -252,8 +252,7 @@ namespace obratia
 				
 				ObjectParameter _retval = new ObjectParameter("Errid", 0);
 				
-				// The same serial number is passed twice, so regigysz never reaches the procedure.
-				_d.gyariszam_insertupdate(mod, zarol, tetelid, ujgysz, ujgysz, _retval);
+				_d.gyariszam_insertupdate(mod, zarol, tetelid, ujgysz, string.IsNullOrEmpty(regigysz) ? ujgysz : regigysz, _retval);
 				
 				
 					return (Int32)_retval.Value != 0;

@@ -36,9 +36,8 @@ namespace obratia
                 kegysegrogziteshez akegy = new kegysegrogziteshez();
                 akegy.nev = k.knev; akegy.kegysegid = k.kegysegid; akegy.alap = k.alap;
                 if (k.alap == 1) tetelsegedadat.tte.kegysegid = akegy.kegysegid;
-                // This assignment runs for every unit, so after the loop kegysegid holds the last
-                // unit read, not the base unit set just above; the price read below is always for
-                // the current unit.
+                // Each unit in turn, so its price is read below; the base unit and its prices are
+                // put back after the loop.
                 tetelsegedadat.tte.kegysegid = k.kegysegid;
                 if (kimorbej)
                 {
@@ -61,6 +60,8 @@ namespace obratia
                 akegy.viszony = System.Convert.ToDouble(k.viszony);
                 tetelsegedadat.allkegyseg.Add(akegy);
             }
+            var ak = tetelsegedadat.allkegyseg.FirstOrDefault(a => a.alap == 1);
+            if (ak != null) { tetelsegedadat.tte.kegysegid = ak.kegysegid; tetelsegedadat.tte.nettoeladar = ak.netto; tetelsegedadat.tte.nettodevizaeladar = ak.dnetto; tetelsegedadat.tte.nettonyilvar = ak.nnetto; }
 
             int aktualis_afatipid = 0;
             // eutip selects the VAT case: 0 domestic uses the product's own VAT key, 1 to 3 take

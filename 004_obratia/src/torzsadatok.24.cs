@@ -71,8 +71,7 @@ namespace obratia
                     bszam_readResult linq = (from s in result select s).FirstOrDefault();
                     int bsz = Convert.ToInt32(linq.s1);
 
-                    // res is reassigned here, not combined with the earlier value.
-                    res = bsz > 0;
+                    res &= bsz > 0;
                     if (bsz > 0)
                     {
                         tbadat.fejlec.nyomtatva = 0;
@@ -294,7 +293,7 @@ namespace obratia
                                     // quantities.
                                     if (ti.mennyiseg > 0 && ti.nettoeladar > 0)
                                     {
-                                        termekar tar = (from x in wkd.termekar where (x.termekid == ti.termekid && x.artipid == 4) select x).FirstOrDefault();
+                                        termekar tar = (from x in wkd.termekar where (x.termekid == ti.termekid && x.artipid == 4 && x.kegysegid == ti.kegysegid) select x).FirstOrDefault();
                                         tar.hufarnetto = Convert.ToDecimal(ti.nettoeladar);
                                         // The foreign-currency price is also updated when the
                                         // document currency is the euro.
@@ -353,7 +352,7 @@ namespace obratia
                                     // positive quantity.
                                     if (ti.nettoeladar > 0)
                                     {
-                                        termekar tar = (from x in wkd.termekar where (x.termekid == ti.termekid && x.artipid == 4) select x).FirstOrDefault();
+                                        termekar tar = (from x in wkd.termekar where (x.termekid == ti.termekid && x.artipid == 4 && x.kegysegid == ti.kegysegid) select x).FirstOrDefault();
                                         tar.hufarnetto = Convert.ToDecimal(ti.nettoeladar);
                                         if (tbadat.fejlec.devrovnev.ToUpper() == kifejezesek.Euro && ti.nettodevizaeladar > 0)
                                         {

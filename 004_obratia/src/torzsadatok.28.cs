@@ -170,7 +170,7 @@ namespace obratia
 
             // Each matched node is read as one label setting. A node that fails conversion is
             // skipped as a whole by the empty catch, and no partial entry is added.
-            XmlNodeList etntlistselmode = Xmlpar.SelectNodes("param/etikettekmujveletek");
+            XmlNodeList etntlistselmode = Xmlpar.SelectNodes("param/etikettekmujveletek/pimuvelet");
             if (etntlistselmode != null)
             {
                 foreach (XmlNode listselmode in etntlistselmode)

@@ -98,7 +98,7 @@ namespace obratia
 				ppar=PartnerListaParamsKiolvas(par.listakod);
 				// Field definitions are sorted by their order value before the per-row Exists
 				// checks read them.
-				ppar.EtikettListaAdat = ppar.EtikettListaAdat.OrderBy(zz => zz.sorrend).ToList();
+				ppar.EtikettListaAdat = ppar.EtikettListaAdat.OrderBy(zz => zz.oid).ToList();
 
 				EtikettAdat egyetikett=null;
 
@@ -128,12 +128,8 @@ namespace obratia
 				int vmagas=egyetikett.evonalkodmagassag;
 				int vszeles=egyetikett.evonalkodszelesseg;
 				
-				// Labels per row and rows per page are derived with rounding, not truncation. For
-				// example, a 210 mm sheet with a 5 mm left margin and 70 mm labels gives 205 / 70
-				// = 2.93, which becomes 3 columns. A label that only partly fits can therefore
-				// still be counted.
-				int etettoszlop = Convert.ToInt32((lapwidth - lapbalmargo) / EtikettWidth);
-				int etikettsor = Convert.ToInt32((lapheight - lapfelsomargo) / EtikettHeight);
+				int etettoszlop = (int)Math.Floor((lapwidth - lapbalmargo) / EtikettWidth);
+				int etikettsor = (int)Math.Floor((lapheight - lapfelsomargo) / EtikettHeight);
 
 				double EtikettbalsarokX = 0;
 				double EtikettbalsarokY = 0;
@@ -187,7 +183,7 @@ namespace obratia
 
 
 					// j is taken from a DataTable load so the progress dialog has a total row
-					// count for its percentage.
+					// count for its percentage; the load closes the reader, so it is reopened.
 					SqlDataReader re = sqlcomm.ExecuteReader();
 
 					if (re.HasRows)
@@ -198,6 +194,7 @@ namespace obratia
                             dt.Load(re);
                             j = dt.Rows.Count;
                         }
+                        re = sqlcomm.ExecuteReader(); re.Read();
                         // The drawing runs inside the progress dialog callback. Cancellation is
                         // checked once per label, after that label is drawn.
                         ProgressDialog.ProgressDialogResult result = ProgressDialog.ProgressDialog.Execute(Application.Current.MainWindow, "Nyomtatványkészítés ... ", (reportExportStatus, sender) =>
@@ -334,11 +331,12 @@ namespace obratia
                                     else { sori = 1; }
 
 
-                                    // While rows remain, a new page is started and the grid origin
-                                    // and counters are reset.
-                                    if (i < j)
+                                    // When the page is full and rows remain, a new page is started
+                                    // and the grid origin and counters are reset.
+                                    if (i < j && i % (etettoszlop * etikettsor) == 0)
                                     {
                                         PDFReport.PDF.InsertPage();
+                                        pos = 0;
 
                                         sori = 1;
                                         oszlopi = 1;
@@ -414,9 +412,9 @@ namespace obratia
 			
 			// All three field lists are sorted by order value, because column positions in both
 			// PDF and CSV follow list order.
-			ppar.PartnerListaAdat = ppar.PartnerListaAdat.OrderBy(zz => zz.sorrend).ToList();
-			ppar.PartnerListaAdattelephely = ppar.PartnerListaAdattelephely.OrderBy(zz => zz.sorrend).ToList();
-			ppar.PartnerListaAdatvevokartya = ppar.PartnerListaAdatvevokartya.OrderBy(zz => zz.sorrend).ToList();
+			ppar.PartnerListaAdat = ppar.PartnerListaAdat.OrderBy(zz => zz.oid).ToList();
+			ppar.PartnerListaAdattelephely = ppar.PartnerListaAdattelephely.OrderBy(zz => zz.oid).ToList();
+			ppar.PartnerListaAdatvevokartya = ppar.PartnerListaAdatvevokartya.OrderBy(zz => zz.oid).ToList();
 
 					
 			PDFReport = new TPDFReport(obratiacommon.strproc.PdfDllPath(),false);
@@ -643,6 +641,7 @@ namespace obratia
 						dt.Load(re);
 						j = dt.Rows.Count;
 					}
+					re = sqlcomm.ExecuteReader(); re.Read();
 					ProgressDialog.ProgressDialogResult result = ProgressDialog.ProgressDialog.Execute(Application.Current.MainWindow, "Nyomtatványkészítés ... ", (reportExportStatus,sender) =>
 					{
 						// Each main row clears the first three cells. Fields with ids 1, 2, 7 and
@@ -658,6 +657,7 @@ namespace obratia
 
 
 							pv=false;
+							int oi = 0;
 							foreach(EtikettListaAdat ea in ppar.PartnerListaAdat)
 							{
 								if (ea.b && ea.id!=5)
@@ -681,14 +681,11 @@ namespace obratia
 									{
 										c=c.TooCut(20);
 									}
-									PDFReport.r[0].fejlecadat[i]=c;
+									PDFReport.r[0].fejlecadat[oi++]=c.ToHtml();
 
 								}
 							}
 
-							// The cell is HTML-encoded because SorKiir renders markup. The bold
-							// labels and &nbsp; in site and card text depend on this.
-							PDFReport.r[0].fejlecadat[i]=PDFReport.r[0].fejlecadat[i].ToHtml();
 					
 						
 							if (par.output==0) PDFReport.SorKiir(PDFReport.r[0]);
@@ -702,6 +699,7 @@ namespace obratia
 									SqlConnection cont = new SqlConnection(prgvar.ConnectionString);
 									cont.Open();
 									sqlcommt.Parameters["@partnerid"].Value=Convert.ToInt32(re["azon"]);
+									sqlcommt.Connection = cont;
 									SqlDataReader ret = sqlcommt.ExecuteReader();
 									var FE=new ppPDFElemInfo();
 									FE.Clear();
@@ -983,6 +981,7 @@ namespace obratia
 									SqlConnection conv = new SqlConnection(prgvar.ConnectionString);
 									conv.Open();
 									sqlcommv.Parameters["@partnerid"].Value=Convert.ToInt32(re["azon"]);
+									sqlcommv.Connection = conv;
 									SqlDataReader retv = sqlcommv.ExecuteReader();
 									var FE=new ppPDFElemInfo();
 									FE.Clear();

@@ -144,6 +144,7 @@ namespace obratia
 
     public partial class partterm
     {
+        public string gyartokod { get; set; }
         public int partnerid { get; set; }
         public int termekid { get; set; }
     }

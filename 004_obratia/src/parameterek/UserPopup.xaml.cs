@@ -110,7 +110,7 @@ namespace obratia.parameterek
                 }
 
 
-                if (this.cb_secur.SelectedIndex == 1 && this.tb_email.Text.Trim() == string.Empty)
+                if (this.cb_secur.SelectedIndex == 2 && this.tb_email.Text.Trim() == string.Empty)
                 {
                     this.error += "A jelszóvisszaállításhoz email címet is meg kell adni!" + Environment.NewLine;
                     if (valid)
@@ -119,7 +119,7 @@ namespace obratia.parameterek
                     }
                     valid = false;
                 }
-                if (this.cb_secur.SelectedIndex == 2 && this.tb_sms.Text.Trim() == string.Empty)
+                if (this.cb_secur.SelectedIndex >= 1 && this.tb_sms.Text.Trim() == string.Empty)
                 {
                     this.error += "A jelszóvisszaállításhoz smsként elküldendő telefonszámot is meg kell adni!" + Environment.NewLine;
                     if (valid)
