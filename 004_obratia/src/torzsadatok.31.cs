@@ -538,16 +538,14 @@ namespace obratia
                 sqlstring = sqlstring + " and b.adoid=0 ";
             if (par.cikkcsopid != 0)
                 sqlstring = sqlstring + " and a.cikkcsoprtetegid =" + par.cikkcsopid.ToString()+" ";
-            // elso decides between " and " and " or ": only the first added condition gets " and
-            // ", every later one gets " or ". The group filter then appears again here, after the
-            // one already added with " and " above.
+            // elso stays true, so every added condition is joined with " and ". The group filter
+            // then appears again here, after the one already added with " and " above.
             bool elso = true;
             if (par.kivcikk)
             {
                 if (elso)
                 {
                     sqlstring = sqlstring + @" and ";
-                    elso = false;
                 }
                 else
                 {
@@ -562,7 +560,6 @@ namespace obratia
                 if (elso)
                 {
                     sqlstring = sqlstring + @" and ";
-                    elso = false;
                 }
                 else
                 {
@@ -577,7 +574,6 @@ namespace obratia
                 if (elso)
                 {
                     sqlstring = sqlstring + @" and ";
-                    elso = false;
                 }
                 else
                 {

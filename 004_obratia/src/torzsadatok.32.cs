@@ -368,6 +368,7 @@ namespace obratia
                             w.Load(re);
                             cnt = w.Rows.Count;
                         }
+                        re = sqlcomm.ExecuteReader();
                         // Rows are handled inside the progress dialog's worker. The totals are
                         // captured variables and are read after Execute returns, to write the
                         // closing rows.

@@ -266,10 +266,10 @@ namespace obratia
                                             if (par.output == 0)
                                             {
                                                 PDFReport.r[1].kiirsor(true);
-                                                PDFReport.r[1].fejlecadat[0] = re["kodd"].ToString();
-                                                PDFReport.r[1].fejlecadat[1] = re["megnev"].ToString();
-                                                PDFReport.r[1].fejlecadat[2] = re["megnev"].ToString();
-                                                PDFReport.r[1].fejlecadat[3] = Convert.ToDouble(re["ertek"]).ToString("n2");
+                                                PDFReport.r[1].fejlecadat[0] = re1["kodd"].ToString();
+                                                PDFReport.r[1].fejlecadat[1] = re1["megnev"].ToString();
+                                                PDFReport.r[1].fejlecadat[2] = re1["megnev"].ToString();
+                                                PDFReport.r[1].fejlecadat[3] = Convert.ToDouble(re1["ertek"]).ToString("n2");
                                                 PDFReport.r[1].sorkiir();
                                                 PDFReport.r[1].kiirsor(false);
 
@@ -277,7 +277,7 @@ namespace obratia
                                                 {
                                                     sqlCommt.Parameters.Remove(sqlCommt.Parameters["@bizid"]);
                                                     sqlCommt.Parameters.Add(new SqlParameter("@bizid", System.Data.SqlDbType.Int));
-                                                    sqlCommt.Parameters["@bizid"].Value = Convert.ToInt32(re["kodd"]);
+                                                    sqlCommt.Parameters["@bizid"].Value = Convert.ToInt32(re1["kodd"]);
                                                     SqlDataReader re2 = sqlCommt.ExecuteReader();
 
                                                     if (re2.HasRows)
@@ -308,10 +308,10 @@ namespace obratia
                                             }
 						                else
 						                {
-							                csv.Cellamodi(1, re["kodd"].ToString(), csvCellState.numeric);
-							                csv.Cellamodi(2, re["megnev"].ToString(), csvCellState.texString);
-							                csv.Cellamodi(3, re["megnev"].ToString(), csvCellState.texString);
-							                csv.Cellamodi(4, Convert.ToDouble(re["ertek"]).ToString("n2"), csvCellState.texString);
+							                csv.Cellamodi(1, re1["kodd"].ToString(), csvCellState.numeric);
+							                csv.Cellamodi(2, re1["megnev"].ToString(), csvCellState.texString);
+							                csv.Cellamodi(3, re1["megnev"].ToString(), csvCellState.texString);
+							                csv.Cellamodi(4, Convert.ToDouble(re1["ertek"]).ToString("n2"), csvCellState.texString);
                                                 if (par.reszletes)
                                                     {
 									                csv.Cellamodi(5,"", csvCellState.texString);
@@ -321,7 +321,7 @@ namespace obratia
 
                                                 sqlCommt.Parameters.Remove(sqlCommt.Parameters["@bizid"]);
                                                 sqlCommt.Parameters.Add(new SqlParameter("@bizid", System.Data.SqlDbType.Int));
-                                                sqlCommt.Parameters["@bizid"].Value = Convert.ToInt32(re["kodd"]);
+                                                sqlCommt.Parameters["@bizid"].Value = Convert.ToInt32(re1["kodd"]);
                                                 SqlDataReader re2 = sqlCommt.ExecuteReader();
                                                 if (re2.HasRows)
                                                 {

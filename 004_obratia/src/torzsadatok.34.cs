@@ -173,6 +173,7 @@ namespace obratia
 							dt.Load(re);
 							jx = dt.Rows.Count;
 						}
+						re = sqlcomm.ExecuteReader();
 						// The rows are processed inside the progress dialog callback. jx, the row
 						// count, is only shown as the starting message.
 						ProgressDialogResult result2 = ProgressDialog.ProgressDialog.Execute(Application.Current.MainWindow, EncodedStrings.Get(141658), (bw, we) =>
@@ -269,11 +270,13 @@ namespace obratia
 											{
 
 												sconnt.Open();
-												// The detail command is shared by all sites. Its
-												// site parameter is set to this row's kr2 before
-												// each run, and the initial pid value of 0 only
-												// gives the parameter a value when it is created.
+												// The detail command is shared by all sites and
+												// runs on this site's own connection. Its site
+												// parameter is set to this row's kr2 before each
+												// run, and the initial pid value of 0 only gives
+												// the parameter a value when it is created.
 												sqlcommt.Parameters[EncodedStrings.Get(149374)].Value = toa.kr2;
+												sqlcommt.Connection = sconnt;
 												rt = sqlcommt.ExecuteReader();
 												if (rt.HasRows)
 												{
@@ -379,6 +382,7 @@ namespace obratia
 
 												sconnt.Open();
 												sqlcommt.Parameters[EncodedStrings.Get(149374)].Value = toa.kr2;
+												sqlcommt.Connection = sconnt;
 												rt = sqlcommt.ExecuteReader();
 												if (rt.HasRows)
 												{
@@ -404,6 +408,7 @@ namespace obratia
 												}
 											}
 										}
+										csv.Write(false);
 									} // csv ouput
 
 								}

@@ -186,6 +186,7 @@ namespace obratia
 
                             jx = dt.Rows.Count;
                         }
+                        re = sqlcomm.ExecuteReader();
                         {
                             // The progress dialog runs the row loop. jx holds the row count read
                             // into the DataTable above.
@@ -200,10 +201,7 @@ namespace obratia
                                     PDFReport.r[1].adat[3] = String.Format(numberformat, ert);
                                     ert = re.IsDBNull(re.GetOrdinal("afakulcs")) ? 0 : Convert.ToDouble(re["afakulcs"]);
                                     PDFReport.r[1].adat[4] = String.Format("{0:F0}", ert);
-                                    // At this point ert still holds the afakulcs value, so obrutto
-                                    // is the sum of the VAT rates over all rows. The footer prints
-                                    // this sum in the quantity column.
-                                    obrutto = obrutto + ert;
+                                    obrutto += re.IsDBNull(re.GetOrdinal("mennyi")) ? 0 : Convert.ToDouble(re["mennyi"]);
                                     ert = re.IsDBNull(re.GetOrdinal("nyibrutto")) ? 0 : Convert.ToDouble(re["nyibrutto"]);
                                     PDFReport.r[1].adat[5] = String.Format(numberformat, ert);
                                     odevbrutto = odevbrutto + ert;
@@ -459,8 +457,7 @@ namespace obratia
                 if (par.output == 1)
                 {
                     par.pdffilename = csv.filename;
-                    // CSV header cells start at index 1, while data cells below start at index 0.
-                    short ols = 1;
+                    short ols = 0;
                     csv.Cellamodi(ols++, "Hely", csvCellState.texString);
                     csv.Cellamodi(ols++, "Cikknév", csvCellState.texString);
                     csv.Cellamodi(ols++, "Mennyiség", csvCellState.texString);
@@ -578,6 +575,7 @@ namespace obratia
                         // Rows that match no hestet branch keep the ertek value that came from the
                         // query.
                         PDFReport.r[1].adat[4] = String.Format(numberformat, de.ertek);
+                        total += de.ertek;
                         if (cs.Count == 0)
                         {
                             cs.Add(new TOsszesen());
@@ -662,7 +660,6 @@ namespace obratia
                     // Every column is cleared before the totals row, so no text from the last item
                     // shows in it.
                     for (int x = 0; x < PDFReport.r[1].oszlopokszama; x++) { PDFReport.r[1].adat[x] = ""; }
-                    // total is set to 0 before the loop and is not changed inside it.
                     PDFReport.r[1].adat[4] = String.Format(numberformat, total);
                     PDFReport.TablazatSorRajzol(1, b1);
                     PDFReport.Veglegesit();
@@ -795,7 +792,7 @@ namespace obratia
                 if (par.output == 1)
                 {
                     par.pdffilename = csv.filename;
-                    short ols = 1;
+                    short ols = 0;
                     csv.Cellamodi(ols++, "Hely", csvCellState.texString);
                     csv.Cellamodi(ols++, "Cikknév", csvCellState.texString);
                     csv.Cellamodi(ols++, "Mennyiség", csvCellState.texString);
@@ -831,6 +828,7 @@ namespace obratia
                         // The displayed value is nyiker as returned by the query. This is also the
                         // value added to the buckets.
                         PDFReport.r[1].adat[4] = String.Format(numberformat, de.nyiker);
+                        total += de.nyiker;
 
                         if (cs.Count == 0)
                         {
@@ -910,7 +908,6 @@ namespace obratia
                 {
                     PDFReport.Vonalrajzol(0, 100);
                     for (int x = 0; x < PDFReport.r[1].oszlopokszama; x++) { PDFReport.r[1].adat[x] = ""; }
-                    // total stays 0 in this method, because nothing inside the loop adds to it.
                     PDFReport.r[1].adat[4] = String.Format(numberformat, total);
                     PDFReport.TablazatSorRajzol(1, b1);
                     PDFReport.Veglegesit();

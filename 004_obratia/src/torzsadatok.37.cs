@@ -108,10 +108,9 @@ namespace obratia
                 var sqlstr = LeltarListasqlosszeallit(par);
 
                 Mouse.OverrideCursor = Cursors.Wait;
-                // The three values bind positionally, in the order raktar, datumtol, datumig. The
-                // SQL built by LeltarListasqlosszeallit must use its placeholders in that same
-                // order.
-                var itemCollection = _wkdc.Database.SqlQuery<kartonseged>(sqlstr, new object[] { par.raktar, par.datumtol, par.datumig });
+                // The three values bind positionally, in the order the SQL built by
+                // LeltarListasqlosszeallit asks for them: raktar, datumig, datumtol.
+                var itemCollection = _wkdc.Database.SqlQuery<kartonseged>(sqlstr, new object[] { par.raktar, par.datumig, par.datumtol });
                 Mouse.OverrideCursor = null;
                 var observable = new ObservableCollection<kartonseged>(itemCollection);
                 int jx = observable.Count();
@@ -131,18 +130,17 @@ namespace obratia
                                 breaking = true;
                                 break;
                             }
-                            int rowil = 7;
+                            int rowil = 1;
                             if (par.output == 1)
                             {
                                 csv.NewRow();
                             }
                             // The column headers and widths for PDF row 2 are reset on every row
                             // according to megj_1. With megj_1 off, the real-quantity column moves
-                            // to index 7 and an extra index 9 is set. rowil starts at 4 instead of
-                            // 7.
+                            // to index 7 and an extra index 9 is set.
                             if (par.megj_1 == false)
                             {
-                                rowil = 4;
+                                rowil = 1;
                                 PDFReport.r[2].fejlecadat[5] = prgvar.LangRes.GetString("TorzsadatokCS_Leltarlista_Bookedquantity1");
                                 PDFReport.r[2].szelesseg[5] = 15;
                                 PDFReport.r[2].fejlecadat[6] = "";
@@ -158,7 +156,7 @@ namespace obratia
                             }
                             else
                             {
-                                rowil = 7;
+                                rowil = 1;
                                 PDFReport.r[2].fejlecadat[5] = prgvar.LangRes.GetString("TorzsadatokCS_Leltarlista_Bookedquantity1");
                                 PDFReport.r[2].szelesseg[5] = 12.0;
                                 PDFReport.r[2].igazitas[5] = 2;
@@ -212,8 +210,7 @@ namespace obratia
                             if (par.output == 1)
                             {
                                 // rowil is passed by reference, so each CellAdd moves the column
-                                // position for the next cell. Its starting value comes from the
-                                // megj_1 branch above.
+                                // position for the next cell. It starts at 1, as the header does.
                                 csv.CellAdd(ref rowil, ((i + 1).ToString()), csvCellState.numString);
                                 csv.CellAdd(ref rowil, item.termekkod, csvCellState.texString);
                                 csv.CellAdd(ref rowil, Gettermeknev(item.termekkod, par.vvnev, item.ev, _wkdc), csvCellState.texString);

@@ -21,8 +21,8 @@ namespace obratia
         /// </summary>
         public bool Szamla2xml(tbizadat badat, ref string err, string filenev) //W470
         {
-            // Sums the per-rate VAT amounts over the loop that builds the summary, always from
-            // AfaErtek, the non-currency value, even on foreign currency documents; the companion
+            // Sums the per-rate net amounts over the loop that builds the summary, always from
+            // NettoErtek, the non-currency value, even on foreign currency documents; the companion
             // file writes this total as OsszesenNetto.
             double afaertek = 0;
 
@@ -144,9 +144,7 @@ namespace obratia
                 nInvoice_invoiceHead_customerInfo.AppendChild(nInvoice_invoiceHead_customerInfo_TaxNumber);
             }
 
-            // The customer block reuses the element name supplierAddress; consumers reading the
-            // customer address must look under that name inside customerInfo.
-            XmlNode nInvoice_invoiceHead_customerInfo_addr = doc.CreateElement("supplierAddress");
+            XmlNode nInvoice_invoiceHead_customerInfo_addr = doc.CreateElement("customerAddress");
             XmlNode nInvoice_invoiceHead_customerInfo_addr_Country = doc.CreateElement("n:countryCode");
             nInvoice_invoiceHead_customerInfo_addr_Country.InnerText = badat.partner.orszag;
             XmlNode nInvoice_invoiceHead_customerInfo_addr_City = doc.CreateElement("n:city");
@@ -247,9 +245,7 @@ namespace obratia
             }
 
             // Advance invoices are listed after the referenced documents with their gross amount
-            // and currency. The currency text is glued straight onto the amount when devrovnev is
-            // set, so 1000 EUR comes out as "1,000.00EUR", while the default adds a space as "
-            // HUF".
+            // and currency, e.g. "1,000.00 EUR".
             if (badat.eloleg.szamlak.Count() > 0)
             {
                 foreach (thivarcpenzadat biz in badat.eloleg.szamlak)
@@ -264,13 +260,12 @@ namespace obratia
                     if (string.IsNullOrEmpty(badat.fejlec.devrovnev))
                         nInvoice_invoiceHead_fejaadat_paidamounts_tmp = nInvoice_invoiceHead_fejaadat_paidamounts_tmp + " HUF, ";
                     else
-                        nInvoice_invoiceHead_fejaadat_paidamounts_tmp = nInvoice_invoiceHead_fejaadat_paidamounts_tmp + badat.fejlec.devrovnev + ", ";
+                        nInvoice_invoiceHead_fejaadat_paidamounts_tmp = nInvoice_invoiceHead_fejaadat_paidamounts_tmp + " " + badat.fejlec.devrovnev + ", ";
                 }
             }
 
-            // Removes only the very last character, the trailing space of ", ", so the text still
-            // ends with a comma; for "A 1, " the result is "A 1,".
-            if (nInvoice_invoiceHead_fejaadat_paidamounts_tmp.Length > 0) nInvoice_invoiceHead_fejaadat_paidamounts_tmp = nInvoice_invoiceHead_fejaadat_paidamounts_tmp.Substring(0, nInvoice_invoiceHead_fejaadat_paidamounts_tmp.Length - 1);
+            // Removes the trailing ", "; for "A 1, " the result is "A 1".
+            if (nInvoice_invoiceHead_fejaadat_paidamounts_tmp.Length > 0) nInvoice_invoiceHead_fejaadat_paidamounts_tmp = nInvoice_invoiceHead_fejaadat_paidamounts_tmp.Substring(0, nInvoice_invoiceHead_fejaadat_paidamounts_tmp.Length - 2);
 
             nInvoice_invoiceHead_fejaadat_paidamounts.InnerText = nInvoice_invoiceHead_fejaadat_paidamounts_tmp;
             // paidAmount is appended only when something was listed, so with no referenced or
@@ -320,10 +315,6 @@ namespace obratia
             //tetelek
             XmlNode nInvoice_tetelek = doc.CreateElement("invoiceLines");
             int lineNumber = 1;
-            // dllparstr becomes a composite format string such as "aruk.felso." when the "helyi"
-            // key is absent. It is passed as the format for the quantity, so the quantity only
-            // appears in the text if the parameter value itself contains a "{0}" placeholder;
-            // braces that don't form a valid item make string.Format throw.
             string dllparstr = "aruk." + strproc.FindStringParam(badat.altpar,"helyi", "felso") + ".";
 
             //áruk
@@ -360,7 +351,7 @@ namespace obratia
                 nInvoice_tetelek_tetel.AppendChild(nInvoice_tetelek_tetel_unitofmeasure);
 
                 XmlNode nInvoice_tetelek_tetel_tetelmennyiseg = doc.CreateElement("quantity");
-                nInvoice_tetelek_tetel_tetelmennyiseg.InnerText = string.Format(nfo, dllparstr, tetel.mennyiseg);
+                nInvoice_tetelek_tetel_tetelmennyiseg.InnerText = string.Format(nfo, "{0:#,0.00}", tetel.mennyiseg);
                 nInvoice_tetelek_tetel.AppendChild(nInvoice_tetelek_tetel_tetelmennyiseg);
 
                 XmlNode nInvoice_tetelek_tetel_unitprice = doc.CreateElement("unitPrice");
@@ -594,23 +585,21 @@ namespace obratia
 
                 nInvoice_tetelek_summary.AppendChild(nInvoice_tetelek_summary_sumsum_nRow_tetel);
 
-                afaertek = afaertek + badat.afabont.AfaErtek(i);
+                afaertek = afaertek + badat.afabont.NettoErtek(i);
             }
 
             //Összesen
             XmlNode nInvoice_tetelek_summary_sumsum_nRow_osszesen = doc.CreateElement("summaryNormal");
 
-            // All three totals share the element name invoiceNetAmount; they are distinguished
-            // only by their order: net, VAT, gross.
             XmlNode nInvoice_tetelek_summary_sumsum_nRow_osszesen_netto = doc.CreateElement("invoiceNetAmount");
             nInvoice_tetelek_summary_sumsum_nRow_osszesen_netto.InnerText = string.Format(nfo, "{0:#,0.00}", osszeg_netto);
             nInvoice_tetelek_summary_sumsum_nRow_osszesen.AppendChild(nInvoice_tetelek_summary_sumsum_nRow_osszesen_netto);
 
-            XmlNode nInvoice_tetelek_summary_sumsum_nRow_osszesen_afa = doc.CreateElement("invoiceNetAmount");
+            XmlNode nInvoice_tetelek_summary_sumsum_nRow_osszesen_afa = doc.CreateElement("invoiceVatAmount");
             nInvoice_tetelek_summary_sumsum_nRow_osszesen_afa.InnerText = string.Format(nfo, "{0:#,0.00}", osszeg_afa);
             nInvoice_tetelek_summary_sumsum_nRow_osszesen.AppendChild(nInvoice_tetelek_summary_sumsum_nRow_osszesen_afa);
 
-            XmlNode nInvoice_tetelek_summary_sumsum_nRow_osszesen_brutto = doc.CreateElement("invoiceNetAmount");
+            XmlNode nInvoice_tetelek_summary_sumsum_nRow_osszesen_brutto = doc.CreateElement("invoiceGrossAmount");
             nInvoice_tetelek_summary_sumsum_nRow_osszesen_brutto.InnerText = string.Format(nfo, "{0:#,0.00}", osszeg_brutto);
             nInvoice_tetelek_summary_sumsum_nRow_osszesen.AppendChild(nInvoice_tetelek_summary_sumsum_nRow_osszesen_brutto);
 
@@ -746,14 +735,11 @@ namespace obratia
 
             //összesen
             XmlNode xades_osszeg_osszesen_net = xadesdoc.CreateElement("OsszesenNetto");
-            // Despite its name, OsszesenNetto receives the VAT total accumulated in afaertek.
             xades_osszeg_osszesen_net.InnerText = string.Format(nfo, "{0:#,0.00}", afaertek);
             xades_gyoker.AppendChild(xades_osszeg_osszesen_net);
 
             XmlNode xades_fizhatarido = xadesdoc.CreateElement("FizetesiHatarido");
-            // FizetesiHatarido is filled from afateljdat, not from fizhat used for paymentDate
-            // above.
-            xades_fizhatarido.InnerText = badat.fejlec.afateljdat.ToString("yyyy-MM-dd");
+            xades_fizhatarido.InnerText = badat.fejlec.fizhat.ToString("yyyy-MM-dd");
             xades_gyoker.AppendChild(xades_fizhatarido);
 
             if (!File.Exists(xmlfile)) xadesdoc.Save(xmlfile);

@@ -39,7 +39,7 @@ namespace obratia
             {
                 // The foreign-currency amount is used only when devrovnev is non-empty; null or
                 // empty falls back to ertek.
-                fs.dbr = string.IsNullOrEmpty(fs.devrovnev) ? string.Format("{0:C2} HUF", fs.ertek) : string.Format("{0:C2} HUF", fs.devertek);
+                fs.dbr = string.IsNullOrEmpty(fs.devrovnev) ? string.Format("{0:C2} HUF", fs.ertek) : string.Format("{0:N2} {1}", fs.devertek, fs.devrovnev);
             }
 
             return felbontasnev;

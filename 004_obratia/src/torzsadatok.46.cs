@@ -423,6 +423,7 @@ namespace obratia
                             int kj = 0;
                             foreach (projektseged item in observable)
                             {
+                                item.id1 = item.felbtipid;
                                 if (par.output == 0)
                                 { //pdf
                                     fosorokkiir(PDFReport, item, par.balmargo, b1);

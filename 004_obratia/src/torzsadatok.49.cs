@@ -150,8 +150,6 @@ namespace obratia
                 //hibaplasztik paraméterek
                 if (qval.valt_mezobol == 2)
                 {
-                    // The name is matched case-sensitively here. "egyeb_JD" contains capitals and
-                    // cannot equal the lower-cased name the callers pass in.
                     switch (qval.valt_nev)
                     {
                         case "datumtol":
@@ -163,7 +161,7 @@ namespace obratia
                         case "napidatum":
                             Eretek = vseged.napidatum.ToString("yyyy.MM.dd");
                             break;
-                        case "egyeb_JD":
+                        case "egyeb_jd":
                             Eretek = DateTime.Today.ToString("yyyyMMdd");
                             break;
                         case "hp":

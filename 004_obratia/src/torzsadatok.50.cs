@@ -32,7 +32,7 @@ namespace obratia
                 // Static pages are evaluated with Statikusoldalkiertekel. Pages with any other
                 // dinamikus value, including null, add nothing unless the next condition matches.
                 if (s.dinamikus == 0) Statikusoldalkiertekel(_wkdc, doc, lapok, nyomtnev, s.lap, vseged, kiertekelo);
-                if (s.dinamikus == 1 && nyomtnev.Substring(0, 7) == "NyomtatvanyMunkavegzesiLAP") DinamikusoldalkiertekelPTGSZLAA(_wkdc, doc, lapok, nyomtnev, s.lap, vseged, kiertekelo);
+                if (s.dinamikus == 1 && nyomtnev.StartsWith("NyomtatvanyMunkavegzesiLAP")) DinamikusoldalkiertekelPTGSZLAA(_wkdc, doc, lapok, nyomtnev, s.lap, vseged, kiertekelo);
             }
             // The lapok node is attached only after all of its pages have been filled.
             node.AppendChild(lapok);
@@ -59,7 +59,7 @@ namespace obratia
                     // The distinct, sorted csoport values of the daily data are collected here; an
                     // empty list means no daily returns were found for the range.
                     vseged.PTGSZLAAhetnapjai = vseged.PTGSZLAAadatok.Select(r => r.csoport).Distinct().OrderBy(r => r).ToList();
-                    if (nyomtnev.Substring(0,7) == "NyomtatvanyMunkavegzesiLAP" && vseged.PTGSZLAAhetnapjai.Count() == 0) 
+                    if (nyomtnev.StartsWith("NyomtatvanyMunkavegzesiLAP") && vseged.PTGSZLAAhetnapjai.Count() == 0) 
                     {
                         err = err + "Nem találuk a napi bevallásokat!";
                         return false;
@@ -88,8 +88,6 @@ namespace obratia
                     {
                         doc.Save(xmlfilenev);
                     }
-
-                    doc.Save(xmlfilenev);
                 }
             }
             catch (Exception e)

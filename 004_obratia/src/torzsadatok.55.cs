@@ -48,7 +48,7 @@ namespace obratia
           str7 = str7 + (string.IsNullOrEmpty(str7) ? "" : " and ") + "    crmcrmcatsrc.eutip = " + par.eutip.ToString() + Environment.NewLine;
         if (!string.IsNullOrEmpty(str7))
         {
-          str1 = str1 + str6 + str7;
+          str1 = str1 + str6 + "where " + str7;
           flag = true;
         }
         if (objectMetatipusaiNaptarbanis.Count > 0)
@@ -57,18 +57,16 @@ namespace obratia
           // appended term gets no "or" because the string still equals the seed.
           str8 = "where ( 1=0 ";
           string str9 = par.datumtol.ToString("yyyy-MM-dd");
-          // The upper bound is the last millisecond of the chosen day, e.g. 2024-03-05 00:00 gives
-          // 2024-03-05 23:59:59.999. Formatting it as yyyy-MM-dd yields the same date as the lower
-          // bound.
+          // The upper bound is the next day, excluded: 2024-03-05 gives 2024-03-06.
           DateTime dateTime = par.datumtol.AddDays(1.0);
-          dateTime = dateTime.AddMilliseconds(-1.0);
           string str10 = dateTime.ToString("yyyy-MM-dd");
           foreach (crmmetatipusdisplay tipusdisplay in objectMetatipusaiNaptarbanis)
             str8 = str8 + (str8 == "where ( 1=0 " ? "" : "      or ") + "( Convert([Value](crmobjectmetatipus.metaid), System.String) = " + tipusdisplay.metaid.ToString() + " and Convert([Value](crmobject.meta), System.String) >= " + str9 + " and Convert([Value](crmobjectmetatipus.metaid), System.String) = " + tipusdisplay.metaid.ToString() + " and Convert([Value](crmobject.meta), System.String) < " + str10 + " )" + Environment.NewLine;
           str8 = str8 + ")" + Environment.NewLine;
-          // If the user/eutip filter was emitted, "from" is already present and this block is
-          // joined with "and"; otherwise the "from" line is prepended here.
-          str1 = str1 + (flag ? " and " : str6) + str8;
+          // If the user/eutip filter was emitted, "from" and "where" are already present and this
+          // block is joined with "and" without its own "where"; otherwise the "from" line is
+          // prepended here.
+          str1 = str1 + (flag ? " and " + str8.Substring(6) : str6 + str8);
         }
         try
         {

@@ -130,9 +130,9 @@ namespace obratia
                     szamla.key = c.navkulcs;
                     szamla.keyexch = c.navcskulcs;
                     string cegadatxml = GetCegadatxml(ent);
-                    // Only the first 8 characters of the company tax number attribute are sent as
+                    // Only the first 8 characters of the company tax number (adoszam) are sent as
                     // the tax number.
-                    szamla.taxnumber = strproc.FindStringParam(cegadatxml, "<ceg adoszam=\"", "").SafeSubstring(0,8);
+                    szamla.taxnumber = strproc.FindStringParam(cegadatxml, "adoszam", "").SafeSubstring(0,8);
                     szamla.softwareId = prgvar.NavsoftwareId;
                     szamla.softwareName = prgvar.NavsoftwareName;
                     szamla.softwareDevContact = prgvar.NavsoftwareDevContact;
@@ -208,7 +208,7 @@ namespace obratia
                         szamla.key = c.navkulcs;
                         szamla.keyexch = c.navcskulcs;
                         string cegadatxml = GetCegadatxml(ent);
-                        szamla.taxnumber = strproc.FindStringParam(cegadatxml, "<ceg adoszam=\"", "").SafeSubstring(0, 8);
+                        szamla.taxnumber = strproc.FindStringParam(cegadatxml, "adoszam", "").SafeSubstring(0, 8);
                         szamla.softwareId = prgvar.NavsoftwareId;
                         szamla.softwareName = prgvar.NavsoftwareName;
                         szamla.softwareDevContact = prgvar.NavsoftwareDevContact;
@@ -336,7 +336,7 @@ namespace obratia
         }
 
         /// <summary>
-        /// Maps the service's processing status onto the record: VALID gives 4, NEW gives 5 and
+        /// Maps the service's processing status onto the record: VALID gives 5, NEW gives 4 and
         /// INVALID gives 6. Errors are appended to navexception.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -357,7 +357,7 @@ namespace obratia
                     szamla.key = c.navkulcs;
                     szamla.keyexch = c.navcskulcs;
                     string cegadatxml = GetCegadatxml(ent);
-                    szamla.taxnumber = strproc.FindStringParam(cegadatxml, "<ceg adoszam=\"", "").SafeSubstring(0, 8);
+                    szamla.taxnumber = strproc.FindStringParam(cegadatxml, "adoszam", "").SafeSubstring(0, 8);
                     szamla.softwareId = prgvar.NavsoftwareId;
                     szamla.softwareName = prgvar.NavsoftwareName;
                     szamla.softwareDevContact = prgvar.NavsoftwareDevContact;
@@ -368,9 +368,8 @@ namespace obratia
                     Int16 registatusz = truj.navstatusz;
 
 
-                    // Only records with a transaction id (3 = sent, 4 = valid) are queried. 5
-                    // (NEW) and 6 (INVALID) are never polled again from here, and 4 is queried
-                    // again, so a valid invoice can still change state.
+                    // Only records with a transaction id (3 = sent, 4 = NEW) are queried, until the
+                    // invoice is final: 5 (VALID) or 6 (INVALID).
                     if (truj.navstatusz == 3 || truj.navstatusz == 4)
                     {
                         if (szamla.GetStatus(truj.navtranid))
@@ -378,9 +377,9 @@ namespace obratia
                             if (szamla.StatusResponse != null)
                             {                                
                                 if (szamla.StatusResponse.processingResults.processingResult.invoiceStatus == "VALID")
-                                    truj.navstatusz = 4;
-                                if (szamla.StatusResponse.processingResults.processingResult.invoiceStatus == "NEW")
                                     truj.navstatusz = 5;
+                                if (szamla.StatusResponse.processingResults.processingResult.invoiceStatus == "NEW")
+                                    truj.navstatusz = 4;
                                 if (szamla.StatusResponse.processingResults.processingResult.invoiceStatus == "INVALID")
                                     truj.navstatusz = 6;
                                 // csak akkor fut le, ha változott a státusz
