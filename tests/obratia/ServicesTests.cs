@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Xml.Linq;
 using obratia.checkvatservice;
@@ -119,6 +122,36 @@ namespace obratia.Tests.obratia
                 Assert.Equal("minta@example.hu", email);
 
                 auth.endSession(sid);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void EszamlaPartnerSearchKeepsTheTaxNumber()
+        {
+            var server = new EszamlaServer();
+            server.AddUser("kalmar", "titok");
+            string url = FreePrefix();
+            server.Start(url);
+            try
+            {
+                // e_szamla's constructor makes its clients from the config alone, which fails under
+                // Mono, so its clients are given a binding and the addresses it builds from defURL.
+                var esz = (e_szamla)FormatterServices.GetUninitializedObject(typeof(e_szamla));
+                var f = BindingFlags.NonPublic | BindingFlags.Instance;
+                typeof(e_szamla).GetField("authservice", f).SetValue(esz, new AuthenticationServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "AuthenticationService?WSDL")));
+                typeof(e_szamla).GetField("adminservice", f).SetValue(esz, new AdministrationServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "administrationservice?WSDL")));
+                typeof(e_szamla).GetField("compservice", f).SetValue(esz, new CompanyServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "companyservice?WSDL")));
+                esz.username = "kalmar"; esz.password = "titok";
+                Assert.True(esz.SessionStart(), esz.LastErrorMessage);
+                string username = string.Empty;
+                Assert.True(esz.EgyPartnerRegisztral("Minta Kft.", "minta@example.hu", "12345678-2-42", ref username), esz.LastErrorMessage);
+                var found = new List<TCompanyData>();
+                Assert.True(esz.EszamlaPartnerKeres("", "minta", "", ref found), esz.LastErrorMessage);
+                Assert.Equal("12345678-2-42", found.Single().tax_number);
             }
             finally
             {

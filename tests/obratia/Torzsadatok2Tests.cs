@@ -186,5 +186,22 @@ namespace obratia.Tests.obratia
             Assert.False(new torzsadatok(false).BizonylatPdfSave(b, 1, f));
             Assert.False(File.Exists(f));
         }
+
+        [Fact]
+        public void GroupRateStaysOutWhenOnlyThePartnerSourceIsOn()
+        {
+            // ENGTIPOK 2: partner source only; the partner's group has its own rate.
+            var t = new torzsadatok(false);
+            t.engitips[0, 0] = true;
+            var b = new tbizadat();
+            b.fejlec.partnerid = 7;
+            b.partner.engi = -5;
+            b.pcsop.engi = -10;
+            foreach (int v in new[] { 0, 2 })
+            {
+                b.ENGVISZONY = v;
+                Assert.Equal(-5, t.partengikiszamol(null, ref b));
+            }
+        }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using navxml;
 using Xunit;
 
@@ -82,6 +85,34 @@ namespace obratia.Tests.obratia
             Assert.Contains("<bruttoar>1270</bruttoar>", xml);
             Assert.DoesNotContain("Anya", xml);
             File.Delete(nx.filename);
+        }
+
+        [Fact]
+        public void ProductListKeepsEveryFilter()
+        {
+            // Group 5 with deleted products hidden: both conditions must hold.
+            string sql = new torzsadatok(false).Cikklistasqlosszeallit(new Listaparams { cikkcsopid = 5 }, new PartnerListaParams());
+            Assert.Contains("= 5 and (a.torolt is null or a.torolt<>1)", Regex.Replace(sql, @"\s+", " "));
+        }
+
+        [Fact]
+        public void CompanyListHoldsEachCompanyOnce()
+        {
+            // The file where CegekRead looks for it.
+            string dir = prgvar.AbsPath() + "App_Data", f = dir + "/dbcegek.xml";
+            bool made = !Directory.Exists(dir);
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(f, "<kalmar><cegek><ceg><id>1</id><CegNev>Egy Kft.</CegNev></ceg><ceg><id>2</id><CegNev>Ketto Bt.</CegNev></ceg></cegek></kalmar>");
+            try
+            {
+                var x = XDocument.Parse(new torzsadatok(false).CegekRead());
+                Assert.Equal(new[] { "1", "2" }, x.Descendants("id").Select(i => i.Value));
+            }
+            finally
+            {
+                File.Delete(f);
+                if (made) Directory.Delete(dir);
+            }
         }
     }
 }
