@@ -66,13 +66,11 @@ namespace obratia
                         if (!String.IsNullOrEmpty(master1.fiznev)) rcsv.Cellamodi(2, master1.fiznev, csvCellState.texString);
                         else rcsv.Cellamodi(2, "", csvCellState.texString);
                         rcsv.Cellamodi(3, master1.bszamstr, csvCellState.texString);
-                        // Substring(0, 11) assumes the date's default string form is at least 11
-                        // characters long. A culture with a shorter date format would throw here.
-                        if (master1.bizkelt != null) rcsv.Cellamodi(4, master1.bizkelt.ToString().Substring(0, 11), csvCellState.texString);
+                        if (master1.bizkelt != null) rcsv.Cellamodi(4, master1.bizkelt.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
                         else rcsv.Cellamodi(4, "", csvCellState.texString);
-                        if (master1.teljdat != null) rcsv.Cellamodi(5, master1.teljdat.ToString().Substring(0, 11), csvCellState.texString);
+                        if (master1.teljdat != null) rcsv.Cellamodi(5, master1.teljdat.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
                         else rcsv.Cellamodi(5, "", csvCellState.texString);
-                        if (master1.fizhat != null) rcsv.Cellamodi(6, master1.fizhat.ToString().Substring(0, 11), csvCellState.texString);
+                        if (master1.fizhat != null) rcsv.Cellamodi(6, master1.fizhat.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
                         else rcsv.Cellamodi(6, "", csvCellState.texString);
                         rcsv.Cellamodi(7, master1.partnerid.ToString(), csvCellState.texString);
                         rcsv.Cellamodi(8, master1.nev1, csvCellState.texString);
@@ -364,11 +362,11 @@ namespace obratia
                         UserParams up = UserAdatKiolvas((int)master1.kruserid, false);
 
                         rcsv.Cellamodi(1, master1.biztipnev + " " + master1.bszamstr, csvCellState.texString);
-                        if (master1.teljdat != null) rcsv.Cellamodi(2, master1.teljdat.ToString().Substring(0, 11), csvCellState.texString);
+                        if (master1.teljdat != null) rcsv.Cellamodi(2, master1.teljdat.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
                         else rcsv.Cellamodi(2, "", csvCellState.texString);
-                        if (master1.bizkelt != null) rcsv.Cellamodi(3, master1.bizkelt.ToString().Substring(0, 11), csvCellState.texString);
+                        if (master1.bizkelt != null) rcsv.Cellamodi(3, master1.bizkelt.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
                         else rcsv.Cellamodi(3, "", csvCellState.texString);
-                        if (master1.fizhat != null) rcsv.Cellamodi(4, master1.fizhat.ToString().Substring(0, 11), csvCellState.texString);
+                        if (master1.fizhat != null) rcsv.Cellamodi(4, master1.fizhat.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
                         else rcsv.Cellamodi(4, "", csvCellState.texString);
                         if (!String.IsNullOrEmpty(master1.fiznev)) rcsv.Cellamodi(5, master1.fiznev, csvCellState.texString);
                         else rcsv.Cellamodi(5, "", csvCellState.texString);
@@ -683,18 +681,16 @@ namespace obratia
                         PDFReport.r[1].adat[0] = master1.biztipnev;
                         if (!String.IsNullOrEmpty(master1.fiznev))
                         {
-                            // The PDF shows the payment method id, not its name, and only when a
-                            // name exists.
-                            PDFReport.r[1].adat[1] = master1.fizmodid.ToString();
+                            PDFReport.r[1].adat[1] = master1.fiznev;
                         }
                         else PDFReport.r[1].adat[1] = string.Empty;
                         PDFReport.r[1].adat[2] = master1.bszamstr;
-                        if (master1.bizkelt != null) PDFReport.r[1].adat[3] = master1.bizkelt.ToString().Substring(0, 11);
+                        if (master1.bizkelt != null) PDFReport.r[1].adat[3] = master1.bizkelt.Value.ToString("yyyy.MM.dd.");
                         else PDFReport.r[1].adat[3] = string.Empty;
 
-                        if (master1.teljdat != null) PDFReport.r[1].adat[4] = master1.teljdat.ToString().Substring(0, 11);
+                        if (master1.teljdat != null) PDFReport.r[1].adat[4] = master1.teljdat.Value.ToString("yyyy.MM.dd.");
                         else PDFReport.r[1].adat[4] = string.Empty;
-                        if (master1.fizhat != null) PDFReport.r[1].adat[5] = master1.fizhat.ToString().Substring(0, 11);
+                        if (master1.fizhat != null) PDFReport.r[1].adat[5] = master1.fizhat.Value.ToString("yyyy.MM.dd.");
                         else PDFReport.r[1].adat[5] = string.Empty;
                         PDFReport.r[1].adat[6] = master1.partnerid.ToString();
                         PDFReport.r[1].adat[7] = master1.nev1;
@@ -974,11 +970,11 @@ namespace obratia
                         if (!String.IsNullOrEmpty(master1.fiznev)) rcsv.Cellamodi(2, master1.fiznev, csvCellState.texString);
                         else rcsv.Cellamodi(2, "", csvCellState.texString);
                         rcsv.Cellamodi(3, master1.bszamstr, csvCellState.texString);
-                        if (master1.bizkelt != null) rcsv.Cellamodi(4, master1.bizkelt.ToString().Substring(0, 11), csvCellState.texString);
+                        if (master1.bizkelt != null) rcsv.Cellamodi(4, master1.bizkelt.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
                         else rcsv.Cellamodi(4, "", csvCellState.texString);
-                        if (master1.teljdat != null) rcsv.Cellamodi(5, master1.teljdat.ToString().Substring(0, 11), csvCellState.texString);
+                        if (master1.teljdat != null) rcsv.Cellamodi(5, master1.teljdat.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
                         else rcsv.Cellamodi(5, "", csvCellState.texString);
-                        if (master1.fizhat != null) rcsv.Cellamodi(6, master1.fizhat.ToString().Substring(0, 11), csvCellState.texString);
+                        if (master1.fizhat != null) rcsv.Cellamodi(6, master1.fizhat.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
                         else rcsv.Cellamodi(6, "", csvCellState.texString);
 
                         rcsv.Cellamodi(7, master1.termekid.ToString(), csvCellState.texString);
@@ -1426,11 +1422,11 @@ namespace obratia
                         bisz = 0;
                         PDFReport.r[1].adat[0] = master1.biztipnev;
                         PDFReport.r[1].adat[1] = master1.bszamstr;
-                        if (master1.bizkelt != null) PDFReport.r[1].adat[2] = master1.bizkelt.ToString().Substring(0, 11);
+                        if (master1.bizkelt != null) PDFReport.r[1].adat[2] = master1.bizkelt.Value.ToString("yyyy.MM.dd.");
                         else PDFReport.r[1].adat[2] = string.Empty;
-                        if (master1.teljdat != null) PDFReport.r[1].adat[3] = master1.teljdat.ToString().Substring(0, 11);
+                        if (master1.teljdat != null) PDFReport.r[1].adat[3] = master1.teljdat.Value.ToString("yyyy.MM.dd.");
                         else PDFReport.r[1].adat[3] = string.Empty;
-                        if (master1.fizhat != null) PDFReport.r[1].adat[4] = master1.fizhat.ToString().Substring(0, 11);
+                        if (master1.fizhat != null) PDFReport.r[1].adat[4] = master1.fizhat.Value.ToString("yyyy.MM.dd.");
                         else PDFReport.r[1].adat[4] = string.Empty;
                         PDFReport.r[1].adat[5] = master1.termekid.ToString();
                         PDFReport.r[1].adat[6] = master1.termeknev;
@@ -1438,10 +1434,6 @@ namespace obratia
                         // FirstOrDefault gives 0 when there is no purchase row.
                         int uj = wkdc.Database.SqlQuery<int>(sql, master1.termekid, master1.ev, master1.biztipid, master1.bszam).FirstOrDefault();
                         PDFReport.r[1].adat[7] = uj.ToString();
-                        PDFReport.TablazatSorRajzol(1, b1);
-                        b1 = false;
-                        PDFReport.Soremeles(0);
-
                         if (par.kerloptid != null)
                         {
                             PDFReport.r[1].adat[7 + ik] = String.Format("{0:" + strproc.FindStringParam(par.altparam, "mask", "N" + master1.kerekites.ToString()) + "}", master1.ujeladar);
@@ -1464,7 +1456,13 @@ namespace obratia
                                     PDFReport.r[1].adat[8 + ik + 1] = "OK";
                                 }
                             }
+                        }
+                        PDFReport.TablazatSorRajzol(1, b1);
+                        b1 = false;
+                        PDFReport.Soremeles(0);
 
+                        if (par.kerloptid != null)
+                        {
                             if (par.devizatip == "HUF" || par.devizatip == "" || master1.devizae == 1)
                             {
                                 if (par.netto) { bruttoar = Convert.ToDecimal(master1.nettoeladar); PDFReport.r[2].adat[0] = Translationwithparam.GetWord("10") + numberformat + Translationwithparam.GetWord("11"); PDFReport.r[2].nm(0, master1.nettoeladar); }

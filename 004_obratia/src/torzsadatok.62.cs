@@ -154,7 +154,7 @@ namespace obratia
                     {
                         //számla kelte
                         if (row.bizkelt != null)
-                            PDFReport.r[1].adat[0] = row.bizkelt.ToString().Substring(0, 11);
+                            PDFReport.r[1].adat[0] = row.bizkelt.Value.ToString("yyyy.MM.dd.");
                         else
                             PDFReport.r[1].adat[0] = string.Empty;
                         PDFReport.r[1].adat[1] = row.biztipnev;
@@ -176,10 +176,9 @@ namespace obratia
                             szor = -1;
                         }
                         o = Math.Abs(o);
-                        // Keeps only the last decimal digit of the absolute amount, so 1234.0
-                        // gives 4. The cast truncates, so a fractional amount such as 12.7 gives 2
-                        // and any fraction is ignored.
-                        ik = (short)(o % 10.0);
+                        // Keeps only the last digit of the absolute amount rounded to whole units,
+                        // so 1234.0 gives 4 and 12.7 gives 3.
+                        ik = (short)(Math.Round(o, MidpointRounding.AwayFromZero) % 10);
                         // Gives the correction needed to round to the nearest multiple of five,
                         // with the sign restored from szor. Examples: 1231 gives -1, 1233 gives
                         // +2, 1236 gives -1, 1238 gives +2, and -1238 gives -2. Digits 0 and 5
@@ -226,8 +225,6 @@ namespace obratia
                         {
                             PDFReport.TablazatSorRajzol(1, b1);
                         }
-                        // tossz sums the signed corrections over all rows, but it is not written
-                        // to either output in this method.
                         tossz += kerek;
 
                         b1 = false;
@@ -237,7 +234,7 @@ namespace obratia
                     {
                         //számla kelte
                         if (row.bizkelt != null)
-                            csv.Cellamodi(1, row.bizkelt.ToString().Substring(0, 11), csvCellState.texString);
+                            csv.Cellamodi(1, row.bizkelt.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
                         else
                             csv.Cellamodi(1, Szovegtar.Szoveg(10680), csvCellState.texString);
                         csv.Cellamodi(2, row.biztipnev, csvCellState.texString);
@@ -256,11 +253,8 @@ namespace obratia
                             szor = -1;
                         }
                         o = Math.Abs(o);
-                        // Unlike the PDF branch, Convert.ToInt16 rounds to the nearest even
-                        // integer instead of truncating. For example, 12.7 gives digit 3 here but
-                        // 2 in the PDF, so fractional totals can round differently in the two
-                        // outputs.
-                        ik = Convert.ToInt16(o % 10.0);
+                        // The same digit as in the PDF branch: 12.7 gives 3.
+                        ik = (short)(Math.Round(o, MidpointRounding.AwayFromZero) % 10);
                         switch (ik)
                         {
                             case 1:
@@ -316,6 +310,21 @@ namespace obratia
                     }
                 }
 
+                // The total correction closes the list, in both modes.
+                if (c > 0 && par.output == 0)
+                {
+                    for (int i = 0; i < 6; i++) PDFReport.r[1].adat[i] = string.Empty;
+                    PDFReport.r[1].adat[4] = "Összesen:";
+                    PDFReport.r[1].adat[6] = string.Format("{0:0}", tossz);
+                    PDFReport.TablazatSorRajzol(1, !par.reszletes);
+                }
+                if (c > 0 && par.output == 1)
+                {
+                    csv.clearrow();
+                    csv.Cellamodi(5, "Összesen:", csvCellState.texString);
+                    csv.Cellamodi(7, string.Format("{0:0}", tossz), csvCellState.texFloat);
+                    csv.Write(true);
+                }
 
                 // Result carries the queried rows to RunWorkerCompleted, which opens the file only
                 // when the list is non-empty.

@@ -343,10 +343,10 @@ namespace obratia
                             {
                                 b2 = true;
                                 var lista1 = owner.reszletes_szallitolevelek(_wkdc, item.Key.partnerid, b.termekid, par);
-                                b2 = false;
                                 foreach (var szalitolevseg in lista1)
                                 {
                                     owner.bizelszsegedkiir(szalitolevseg, true, PDFReport, b2, true, ref c1, csv);
+                                    b2 = false;
                                     var szamlaseg = owner.reszletes_szamlak(_wkdc, szalitolevseg.tetelid);
                                     foreach (var szamlasor in szamlaseg)
                                     {

@@ -177,9 +177,7 @@ namespace obratia
                         // A null megjelenik stays null, and null != 0 is true, so a missing value
                         // counts as active.
                         p.aktiv = (o.megjelenik == null ? null : (int?)o.megjelenik) != 0;
-                        // This overwrites the tax, bank and contact text built above, so only the
-                        // similarity percentage is shown in egyeb.
-                        p.egyeb = string.Format("Hasonlóság: {0:0.##}%", f);
+                        p.egyeb = (p.egyeb + " " + string.Format("Hasonlóság: {0:0.##}%", f)).Trim();
                         s.Add(p);
                     }
                 }

@@ -255,10 +255,6 @@ namespace obratia
                     {
                         //magyarnak kell lennie áfanak, ezért meg kell adni adószámnak
                         bool adoszamok = (!string.IsNullOrWhiteSpace(badat.partner.adoszam)) && (onlineinvoice.TaxNumberCDVCheck(badat.partner.adoszam));
-                        // Besides the checksum test, the tax number must also match huvatpattern.
-                        // Regex.IsMatch throws on a null adoszam, and the catch then returns
-                        // false.
-                        adoszamok &= (Regex.IsMatch(badat.partner.adoszam, huvatpattern));
                         if (!adoszamok)
                         {
                             error += "A vevő a Partner modulban meg van nyitva vevőként, de nem ad meg érvényesen adószám mezőt. Kérjük Partner szerkesztése nevű almenüben, szerkessze meg és pótolja a hiányzó adatokat." + Environment.NewLine;

@@ -171,7 +171,7 @@ namespace obratia {
                                // multiplies each term.
                                totale = totale + (item.eladmene * item.eladmenny);
                                totalb = totalb + (item.bekerulesi * item.eladmenny);
-                               totala = totala + ((item.eladmenny - item.eladmene) * item.eladmenny);
+                               totala = totala + ((item.eladmene - item.bekerulesi) * item.eladmenny);
 
                                bw.ReportProgress(0, ix.ToString() + "/" + jx);
 

@@ -14,7 +14,7 @@ namespace obratia
         public static String pattern = @"^[a-zA-Z0-9][a-zA-Z0-9\._-]{0,}@[a-zA-Z0-9][a-zA-Z0-9\.-]{0,}(\.[a-zA-Z0-9]{2,}){1,}$";
         public static String irszpattern = @"^\d{4}$";
         public static String huvatpattern = @"^[A-Za-z]{2}$";
-        public String[] HonapNevek = { "Januar", "Februar", "Március", "Április", "Május", "Június", "Július", "Augusztus", "Szeptember", "Október", "November", "December" };
+        public String[] HonapNevek = { "Január", "Február", "Március", "Április", "Május", "Június", "Július", "Augusztus", "Szeptember", "Október", "November", "December" };
         public String ConnString = prgvar.EFConnectionString;
         protected String SaveConnString = String.Empty;
         /// <summary>

@@ -359,9 +359,9 @@ namespace obratia
 
                         List<navonline30.ProductCodeType> productCode = new List<navonline30.ProductCodeType>();
                         var productCodeLine = new navonline30.ProductCodeType();
-                        // A code that does not match the pattern is sent as an own value under the
-                        // VTSZ category. A matching code is read as "CATEGORY:code".
-                        if (!Regex.IsMatch(termkod, pattern, RegexOptions.IgnoreCase))
+                        // A code without a "CATEGORY:" prefix is sent as an own value under the
+                        // VTSZ category. A code with the prefix is read as "CATEGORY:code".
+                        if (!Regex.IsMatch(termkod, @"^[A-Z]+:", RegexOptions.IgnoreCase))
                         {
                             productCodeLine.Item = termkod;
                             productCodeLine.ItemElementName = navonline30.ItemChoiceType1.productCodeOwnValue;

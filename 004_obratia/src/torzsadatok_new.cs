@@ -292,7 +292,7 @@ namespace obratia
                     hiba &= TmpArcpubaEgyAdatUpdate(wkdc, badat.fejlec.bszam, "szerzszam", ureskitoltveacharcpen.szerzszam);
                     hiba &= TmpArcpubaEgyAdatUpdate(wkdc, badat.fejlec.bszam, "devizjel", ureskitoltveacharcpen.devrovnev);
                     if (ttip == 0)
-                        hiba &= TmpArcpubaEgyAdatUpdate(wkdc, badat.fejlec.bszam, "referkelt", ureskitoltveacharcpen.teljdat);
+                        hiba &= TmpArcpubaEgyAdatUpdate(wkdc, badat.fejlec.bszam, "referkelt", ureskitoltveacharcpen.bizkelt);
                     if (ttip == 1)
                         hiba &= TmpArcpubaEgyAdatUpdate(wkdc, badat.fejlec.bszam, "referkelt", ureskitoltveacharcpen.teljdat);
                     hiba &= TmpArcpubaEgyAdatUpdate(wkdc, badat.fejlec.bszam, "teljdat", ureskitoltveacharcpen.bizkelt);
@@ -359,7 +359,7 @@ namespace obratia
                 // document as stored.
                 hiba &= Bizonylatkiolvas(wkdc, ref badat, Convert.ToInt16(badat.fejlec.bszam), teljkuser, badat.fejlec.biztipid, Convert.ToInt16(badat.fejlec.bszam), false, false);
                 dbTran.Commit();                                
-                return true;
+                return hiba;
             }
             catch
             {

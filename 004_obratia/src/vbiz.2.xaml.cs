@@ -475,8 +475,7 @@ namespace obratia
                             }
                         }
                     }
-                    // When nothing matches, the loop ends with the last row chosen, so the last
-                    // row is selected rather than the selection cleared.
+                    if (num5 >= list.Count) return;
                     src.SelectedItem = selectedItem;
                     src.UpdateLayout();
                     src.ScrollIntoView(src.SelectedItem, src.Columns[0]);
