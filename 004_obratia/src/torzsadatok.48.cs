@@ -99,8 +99,8 @@ namespace obratia
                             foreach (var node in nodes)
                             {
                                 string attribute_0 = node.Attribute("name").Value; string value_1 = node.Value;
-                                StringExtensions.MindStringCsere(value_1, "&#xD;", "\r");
-                                StringExtensions.MindStringCsere(value_1, "\r", "\n");
+                                value_1 = StringExtensions.MindStringCsere(value_1, "&#xD;", "\r");
+                                value_1 = StringExtensions.MindStringCsere(value_1, "\r", "\n");
                                 strproc.SetProperty(nav_nyt, attribute_0, value_1);
                             }
 
@@ -143,8 +143,8 @@ namespace obratia
                             foreach (var node in nodes)
                             {
                                 string attribute_0 = node.Attribute("name").Value; string value_1 = node.Value;
-                                StringExtensions.MindStringCsere(value_1, "&#xD;", "\r");
-                                StringExtensions.MindStringCsere(value_1, "\r", "\n");
+                                value_1 = StringExtensions.MindStringCsere(value_1, "&#xD;", "\r");
+                                value_1 = StringExtensions.MindStringCsere(value_1, "\r", "\n");
                                 strproc.SetProperty(nyt, attribute_0, value_1);
                             }
                             // Shared fields are matched by valt_nev. A new name is inserted. For
@@ -184,8 +184,8 @@ namespace obratia
                             foreach (var node in nodes)
                             {
                                 string attribute_0 = node.Attribute("name").Value; string value_1 = node.Value;
-                                StringExtensions.MindStringCsere(value_1, "&#xD;", "\r");
-                                StringExtensions.MindStringCsere(value_1, "\r", "\n");
+                                value_1 = StringExtensions.MindStringCsere(value_1, "&#xD;", "\r");
+                                value_1 = StringExtensions.MindStringCsere(value_1, "\r", "\n");
                                 strproc.SetStringParam(ref altpar, attribute_0, value_1);
                             }
                         }
@@ -257,8 +257,8 @@ namespace obratia
                     foreach (var node in nodes)
                     {
                         string attribute_0 = node.Attribute("name").Value; string value_1 = node.Value;
-                        StringExtensions.MindStringCsere(value_1, "&#xD;", "\r");
-                        StringExtensions.MindStringCsere(value_1, "\r", "\n");
+                        value_1 = StringExtensions.MindStringCsere(value_1, "&#xD;", "\r");
+                        value_1 = StringExtensions.MindStringCsere(value_1, "\r", "\n");
                         strproc.SetProperty(nav_nyo, attribute_0, value_1);
                     }
                     // The nav_nyo table holds rows for every form in the file, so only rows of the

@@ -39,7 +39,7 @@ namespace obratia
             string partid = DllInterfaceC.Siteconst + bizadat.fejlec.partnerid.ToString();
             if (!String.IsNullOrEmpty(bizadat.fejlec.partnerkid))
             {
-                partid += " (" + bizadat.fejlec.partnerkid + ":" + bizadat.partnerkulsoidadat.szemely;
+                partid += " (" + bizadat.fejlec.partnerkid + ":" + bizadat.partnerkulsoidadat.szemely + ")";
             }
             txtp1.Text = partid.Trim();
             // The name parts and address fields are joined with single spaces. Trim removes only
@@ -68,7 +68,7 @@ namespace obratia
             // the tax number is missing.
             if (!String.IsNullOrEmpty(bizadat.partner.adoszam))
             {
-                partofazon2 = "Adoszám" + ":" + bizadat.partner.adoszam;
+                partofazon2 = "Adószám" + ":" + bizadat.partner.adoszam;
             } else
             {
                 partofazon2 = "";
@@ -132,14 +132,14 @@ namespace obratia
                 }
             }
             cbBiztip.SelectionChanged += cbBiztip_SelectionChanged;
-            Label6.Text = "Teljesítés idõpontja:";
+            Label6.Text = "Teljesítés időpontja:";
             // Category 14 relabels the performance date as the payment deadline. Category 15
             // relabels the payment field as the document date, and category 63 relabels it as
             // payments received. The check for 63 runs last.
             if (bizadat.biztip.bt.besorolas == 14)
-                Label6.Text = "Fizetés határidõ:";
+                Label6.Text = "Fizetés határidő:";
             else
-                Label6.Text = "Teljesítés idõpontja:";
+                Label6.Text = "Teljesítés időpontja:";
             if ((bizadat.biztip.bt.besorolas == 15))
                 Label5.Text = "Bizonylat kelte:";
             else

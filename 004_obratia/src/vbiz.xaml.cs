@@ -147,6 +147,7 @@ namespace obratia
             {
                 ctrl = false;
             }
+            if (e.Key == Key.LeftShift) leftshift = false;
         }
 
         void vbiz_KeyDown(object sender, KeyEventArgs e)
@@ -156,11 +157,8 @@ namespace obratia
             }
             if (leftshift && e.Key == Key.Return && sender == megj) {
                 int i = megj.SelectionStart;
-                // The caret is moved to i + 1 after the insert. With a two-character
-                // Environment.NewLine ("\r\n"), this leaves the caret between the two characters,
-                // not after the full break.
                 megj.Text = megj.Text.Insert(megj.SelectionStart, Environment.NewLine);
-                megj.Select(i + 1, 0);
+                megj.Select(i + Environment.NewLine.Length, 0);
                 megj.UpdateLayout();
                 leftshift = false;
             }

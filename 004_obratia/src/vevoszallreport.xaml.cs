@@ -351,10 +351,7 @@ namespace obratia
 			par.datumtol = Convert.ToDateTime(Datumtol.SelectedDate);
 
 
-			if (rbTeljdat.IsChecked == true)
-				par.datumtip = 1;
-			if (rbfizhat.IsChecked == true)
-				par.datumtip = 2;
+			par.datumtip = rbTeljdat.IsChecked == true ? 1 : rbfizhat.IsChecked == true ? 2 : 0;
 
 			par.eutip = eutipCombo.SelectedIndex - 1;
 
@@ -399,8 +396,7 @@ namespace obratia
 			par.sztorno = chbStorno.IsChecked == true ? true : false;
 			par.tetelmegj = chbTetelMegj.IsChecked == true ? true : false;
 			par.vevokartya = Vevokartya.Text;
-			if (rbFekvo.IsChecked == true)
-				par.pdfoldaltip = 1;//'FEKVŐ';
+			par.pdfoldaltip = rbFekvo.IsChecked == true ? 1 : 0;//'FEKVŐ';
 			if (excel.IsChecked == true)
 				par.output = 1;//'EXCEL';
 

@@ -906,7 +906,7 @@ namespace kprint
                 FontSelect(this.mf);
                 sor = Pos; //Ha mar letezik oldal, akkor a poziciot cserelni kell
      
-                if (Se.fejlecujoldalon)
+                if (Se.fejlecujoldalon || f)
                 {
 
                     // Header heights are measured again on the new page, then the headers are
@@ -1044,17 +1044,17 @@ namespace kprint
             {
                 System.Xml.XmlNode xmlline = doc.CreateElement("line");
                 System.Xml.XmlAttribute lineattx = doc.CreateAttribute("strokewidth");
-                lineattx.Value = strproc.FibFormatFloat("f0.00", 0.3);
+                lineattx.Value = strproc.FibFormatFloat("0.00", 0.3);
                 xmlline.Attributes.Append(lineattx);
                 System.Xml.XmlAttribute lineattatx = doc.CreateAttribute("x1");
                 // XML coordinates and lengths are converted from points to millimetres.
-                lineattatx.Value = strproc.FibFormatFloat("f0.00", bal / MmToPoints);
+                lineattatx.Value = strproc.FibFormatFloat("0.00", bal / MmToPoints);
                 xmlline.Attributes.Append(lineattatx);
                 System.Xml.XmlAttribute lineattay = doc.CreateAttribute("y1");
-                lineattay.Value = strproc.FibFormatFloat("f0.00", p / MmToPoints);
+                lineattay.Value = strproc.FibFormatFloat("0.00", p / MmToPoints);
                 xmlline.Attributes.Append(lineattay);
                 System.Xml.XmlAttribute lineattb = doc.CreateAttribute("width");
-                lineattb.Value = strproc.FibFormatFloat("f0.00", (jobb - bal) / MmToPoints);
+                lineattb.Value = strproc.FibFormatFloat("0.00", (jobb - bal) / MmToPoints);
                 xmlline.Attributes.Append(lineattb);
                 System.Xml.XmlAttribute lineatt = doc.CreateAttribute("color");
                 lineatt.Value = "#000000";
@@ -1086,16 +1086,16 @@ namespace kprint
             {
                 System.Xml.XmlNode xmlline = doc.CreateElement("line");
                 System.Xml.XmlAttribute lineattx = doc.CreateAttribute("strokewidth");
-                lineattx.Value = strproc.FibFormatFloat("f0.00", 0.5);
+                lineattx.Value = strproc.FibFormatFloat("0.00", 0.5);
                 xmlline.Attributes.Append(lineattx);
                 System.Xml.XmlAttribute lineattatx = doc.CreateAttribute("x1");
-                lineattatx.Value = strproc.FibFormatFloat("f0.00", bal / MmToPoints);
+                lineattatx.Value = strproc.FibFormatFloat("0.00", bal / MmToPoints);
                 xmlline.Attributes.Append(lineattatx);
                 System.Xml.XmlAttribute lineattay = doc.CreateAttribute("y1");
-                lineattay.Value = strproc.FibFormatFloat("f0.00", p / MmToPoints - 1);
+                lineattay.Value = strproc.FibFormatFloat("0.00", p / MmToPoints - 1);
                 xmlline.Attributes.Append(lineattay);
                 System.Xml.XmlAttribute lineattb = doc.CreateAttribute("width");
-                lineattb.Value = strproc.FibFormatFloat("f0.00", (jobb - bal) / MmToPoints);
+                lineattb.Value = strproc.FibFormatFloat("0.00", (jobb - bal) / MmToPoints);
                 xmlline.Attributes.Append(lineattb);
                 System.Xml.XmlAttribute lineatt = doc.CreateAttribute("color");
                 lineatt.Value = "#000000";
@@ -1127,16 +1127,16 @@ namespace kprint
             {
                 System.Xml.XmlNode xmlline = doc.CreateElement("line");
                 System.Xml.XmlAttribute lineattx = doc.CreateAttribute("strokewidth");
-                lineattx.Value = strproc.FibFormatFloat("f0.00", 0.3);
+                lineattx.Value = strproc.FibFormatFloat("0.00", 0.3);
                 xmlline.Attributes.Append(lineattx);
                 System.Xml.XmlAttribute lineattatx = doc.CreateAttribute("x1");
-                lineattatx.Value = strproc.FibFormatFloat("f0.00", x / MmToPoints);
+                lineattatx.Value = strproc.FibFormatFloat("0.00", x / MmToPoints);
                 xmlline.Attributes.Append(lineattatx);
                 System.Xml.XmlAttribute lineattay = doc.CreateAttribute("y1");
-                lineattay.Value = strproc.FibFormatFloat("f0.00", y0 / MmToPoints);
+                lineattay.Value = strproc.FibFormatFloat("0.00", y0 / MmToPoints);
                 xmlline.Attributes.Append(lineattay);
                 System.Xml.XmlAttribute lineattb = doc.CreateAttribute("width");
-                lineattb.Value = strproc.FibFormatFloat("f0.00", (y1 - y0) / MmToPoints);
+                lineattb.Value = strproc.FibFormatFloat("0.00", (y1 - y0) / MmToPoints);
                 xmlline.Attributes.Append(lineattb);
                 System.Xml.XmlAttribute lineatt = doc.CreateAttribute("color");
                 lineatt.Value = "#000000";
@@ -1342,6 +1342,7 @@ namespace kprint
 
                 sor = PDF.PageHeight() - this.felsom - PDF.GetTextHeight();
                 os2 = peldany.ToString() + ". példány " + ps;
+                PDF.DrawText(pw + balm - 1, sor, os2);
 
                 // The XML page is found through its pagenr attribute, which holds the outoldal
                 // value given by Ujoldal.
@@ -1369,6 +1370,7 @@ namespace kprint
                     logosXmlnodeattmag.Value = strproc.FibFormatFloat("f2", (PDF.GetTextHeight()) / MmToPoints);
                     logosXmlnode.Attributes.Append(logosXmlnodeattmag);
                     logosXmlnode.InnerText = os2;
+                    logosXmlnodepage.AppendChild(logosXmlnode);
                 }
 
 
@@ -2004,20 +2006,20 @@ namespace kprint
             {
                 System.Xml.XmlNode xmlimage = doc.CreateElement("image");
                 System.Xml.XmlAttribute imagettz = doc.CreateAttribute("strokewidth");
-                imagettz.Value = strproc.FibFormatFloat("f0.000000", 1);
+                imagettz.Value = strproc.FibFormatFloat("0.000000", 1);
                 xmlimage.Attributes.Append(imagettz);
 
                 System.Xml.XmlAttribute imageatt = doc.CreateAttribute("x");
-                imageatt.Value = strproc.FibFormatFloat("f0.000000", x / MmToPoints);
+                imageatt.Value = strproc.FibFormatFloat("0.000000", x / MmToPoints);
                 xmlimage.Attributes.Append(imageatt);
                 System.Xml.XmlAttribute imageatty = doc.CreateAttribute("y");
-                imageatty.Value = strproc.FibFormatFloat("f0.000000", y / MmToPoints);
+                imageatty.Value = strproc.FibFormatFloat("0.000000", y / MmToPoints);
                 xmlimage.Attributes.Append(imageatty);
                 System.Xml.XmlAttribute imageattseg = doc.CreateAttribute("width");
-                imageattseg.Value = strproc.FibFormatFloat("f0.000000", dx / MmToPoints);
+                imageattseg.Value = strproc.FibFormatFloat("0.000000", dx / MmToPoints);
                 xmlimage.Attributes.Append(imageattseg);
                 System.Xml.XmlAttribute imageattmag = doc.CreateAttribute("height");
-                imageattmag.Value = strproc.FibFormatFloat("f0.000000", dy / MmToPoints);
+                imageattmag.Value = strproc.FibFormatFloat("0.000000", dy / MmToPoints);
                 xmlimage.Attributes.Append(imageattmag);
                 System.Xml.XmlAttribute imagecolor = doc.CreateAttribute("color");
                 imagecolor.Value = "#000000";

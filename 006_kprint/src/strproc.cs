@@ -93,17 +93,16 @@ namespace kprint
         {//mker_expround
 
             // Before Math.Round, which uses round-half-to-even by default, non-negative values are
-            // nudged up by 0.001 and negative values down by 0.1. This pushes midpoints away from
-            // zero: 2.5 becomes 2.501 and rounds to 3, and -2.5 becomes -2.6 and rounds to -3.
-            // Because the nudges are not symmetric, a negative value such as -2.45 also becomes
-            // -2.55 and rounds to -3.
+            // nudged up by 0.001 and negative values down by 0.001. This pushes midpoints away
+            // from zero: 2.5 becomes 2.501 and rounds to 3, and -2.5 becomes -2.501 and rounds to
+            // -3.
             if (y >= 0)
             {
                 y = y + 0.001;
             }
             else
             {
-                y = y - 0.1;
+                y = y - 0.001;
             }
             return Math.Round(y);
         }//mker_expround
@@ -275,14 +274,15 @@ namespace kprint
         }//StringCsere
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void MindStringCsere(string S, string mit, string mire)
+        public static string MindStringCsere(string S, string mit, string mire)
         {//MindStringCsere
          // Ha van a Stringben mit akkor mindaddig hívogatja mignem mit csere mire
 
-            while (S.IndexOf(mit) > 0)
+            while (S.IndexOf(mit) >= 0)
             {
                 S = StringCsere(S, mit, mire);
             }
+            return S;
         }//MindStringCsere
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -402,7 +402,7 @@ namespace kprint
             // forced to "." so the output does not depend on the current culture.
             NumberFormatInfo FibFormatLib = new NumberFormatInfo();
             FibFormatLib.NumberDecimalSeparator = ".";
-            R = string.Format(FibFormatLib, Format, Value);
+            R = Value.ToString(Format, FibFormatLib);
             return R;
         }//FibFormatFloat
 
@@ -655,7 +655,7 @@ namespace kprint
                 // "AB0099" gives "AB0100". When the number grows past the width, as with "999",
                 // the result is "1000". With no trailing digits, as with "ABC", the input comes
                 // back as it was.
-                aktSzam = (Convert.ToSingle(azonhoz) + 1).ToString();
+                aktSzam = (Convert.ToDecimal(azonhoz) + 1).ToString();
                 if (azonhoz.Length > aktSzam.Length)
                 {
                     aktSzam = strproc.replicate("0", azonhoz.Length - aktSzam.Length) + aktSzam;
@@ -837,7 +837,7 @@ namespace kprint
         {//Base64String2File
             try
             {
-                FileStream f = System.IO.File.Open(fname, FileMode.OpenOrCreate, FileAccess.Write);
+                FileStream f = System.IO.File.Open(fname, FileMode.Create, FileAccess.Write);
                 // The text is written with code page 1250, after an optional Base64 encoding of
                 // its UTF-16 bytes. Any failure returns false.
                 StreamWriter w = new StreamWriter(f, Encoding.GetEncoding(1250));

@@ -491,7 +491,7 @@ namespace kprint
             }
             if (ba.partner.jovengszam != null && ba.partner.jovengszam.Trim() != "")
             {
-                vev.Add("Vevók engedély száma: " + ba.partner.jovengszam.Trim());
+                vev.Add("Vevők engedély száma: " + ba.partner.jovengszam.Trim());
             }
             if (ba.partner.mukengszam != null && ba.partner.mukengszam.Trim() != "")
             {
@@ -1851,8 +1851,9 @@ namespace kprint
 
         /// <summary>
         /// Merges lines that match on the key fields into ossze_tt and adds up their quantities. A
-        /// line with serial numbers never joins an existing merged line. If several merged lines
-        /// match, the last one gets the quantity.
+        /// line with serial numbers never joins an existing merged line, nor does any line join
+        /// it; its serial numbers are kept. If several merged lines match, the last one gets the
+        /// quantity.
         /// </summary>
         private void osszevonom()
         {
@@ -1877,7 +1878,7 @@ namespace kprint
                           seg.engedmeny == seg1.engedmeny &&
                           seg.viszony == seg1.viszony &&
                           seg.gyartasfejid == seg1.gyartasfejid &&
-                          seg.gysz.Count == 0
+                          seg.gysz.Count == 0 && seg1.gysz.Count == 0
                         )
                     {
                         k = j;
@@ -1926,6 +1927,7 @@ namespace kprint
                         seg2.afatipadat.idegentetnev = seg.afatipadat.idegentetnev;
                         seg2.afatipadat.afatipdat.afabiznev = seg.afatipadat.afatipdat.afabiznev;
                         seg2.afatipadat.idegennev = seg.afatipadat.idegennev;
+                        seg2.gysz.AddRange(seg.gysz);
                     }
                 }
                 tteteladat seg3 = ossze_tt[k];

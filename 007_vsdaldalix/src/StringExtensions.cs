@@ -187,9 +187,10 @@ namespace obratiacommon
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void MindStringCsere(this string S, string mit, string mire)
+        public static string MindStringCsere(this string S, string mit, string mire)
         {
-            for (; S.IndexOf(mit) > 0; S = S.Replace(mit, mire));
+            while (S.IndexOf(mit) >= 0) S = S.Replace(mit, mire);
+            return S;
         }
     }
 }

@@ -135,9 +135,7 @@ namespace obratiacommon
         {
             try
             {
-                // OpenOrCreate does not truncate. Writing shorter content over an existing longer
-                // file leaves its old tail in place.
-                FileStream stream = File.Open(fname, FileMode.OpenOrCreate, FileAccess.Write);
+                FileStream stream = File.Open(fname, FileMode.Create, FileAccess.Write);
                 // The file is written as code page 1250. File2Base64String reads it back with
                 // Encoding.Default, which matches only on systems using that code page.
                 StreamWriter writer = new StreamWriter(stream, Encoding.GetEncoding(1250));
@@ -591,10 +589,9 @@ namespace obratiacommon
                     }
                 case 12:
                     {
-                        // The first day of next month: add a month, then step back to day 1. For
-                        // Jan 31, AddMonths clamps to Feb 28/29, and subtracting 30 days then
-                        // lands in January. The time of day is kept from Now.
-                        return DateTime.Now.AddMonths(1).AddDays(-1 * DateTime.Now.Day + 1).ToString(format);
+                        // The first day of next month: step back to day 1, then add a month. The
+                        // time of day is kept from Now.
+                        return DateTime.Now.AddDays(1 - DateTime.Now.Day).AddMonths(1).ToString(format);
                     }
                 case 13:
                     {
@@ -814,7 +811,7 @@ namespace obratiacommon
                         break;
 
                     case 'ő':
-                        str = str + "ś";
+                        str = str + "Ő";
                         break;
 
                     case 'ú':
@@ -1019,11 +1016,9 @@ namespace obratiacommon
             {
                 regular = FontStyle.Italic;
             }
-            // 3 maps back to Regular, not Bold | Italic, so StyleToInt and IntToStyle do not
-            // round-trip for that value.
             if ((iStyle == 3))
             {
-                regular = FontStyle.Regular;
+                regular = FontStyle.Bold | FontStyle.Italic;
             }
             return regular;
         }
@@ -1115,10 +1110,7 @@ namespace obratiacommon
             }
             if (str != "")
             {
-                // The trailing digits go through float before adding one, and float holds only
-                // about 7 significant digits. Longer numeric tails lose precision, and large
-                // values may format in exponent form.
-                string str2 = string.Format("{0}", Convert.ToSingle(str) + 1f);
+                string str2 = string.Format("{0}", decimal.Parse(str) + 1);
                 // Leading zeros are kept by padding back to the old width. "0099" + 1 gives "100"
                 // and is padded to "0100". When the value grows wider, as "999" to "1000", the
                 // field simply grows.

@@ -282,10 +282,10 @@ namespace fenrador
                     PDFReport.r[1].fejlecadat[5] = "Lejárt 15-30";
                     PDFReport.r[1].szelesseg[5] = 10; 
                     PDFReport.r[1].igazitas[5] = 2;
-                    PDFReport.r[1].fejlecadat[6] = "Lejárt 31-60";
+                    PDFReport.r[1].fejlecadat[6] = "Lejárt 31-40";
                     PDFReport.r[1].szelesseg[6] = 10; 
                     PDFReport.r[1].igazitas[6] = 2;
-                    PDFReport.r[1].fejlecadat[7] = "Lejárt 31-40";
+                    PDFReport.r[1].fejlecadat[7] = "Lejárt 41-60";
                     PDFReport.r[1].szelesseg[7] = 10; 
                     PDFReport.r[1].igazitas[7] = 2;
                     PDFReport.r[1].fejlecadat[8] = "Lejárt 60+";
@@ -1198,7 +1198,7 @@ namespace fenrador
                             }
                             csv.Cellamodi(oszi++, ertekf);
                         }
-                        csv.writesumformula(sor, oszi, "SUM(B" + sor.ToString() + ":L" + sor.ToString() + ")");
+                        csv.writesumformula(sor, oszi, "SUM(B" + sor.ToString() + ":" + Convert.ToChar(64 + oszi - 1) + sor.ToString() + ")");
                         csv.Write(true);
                         sor++;
                         ++counter;
@@ -1381,7 +1381,7 @@ namespace fenrador
                         {
                             csv.Cellamodi(oszi++, item);
                         }
-                        csv.writesumformula(sor, oszi, "SUM(C" + sor.ToString() + ":L" + sor.ToString() + ")");
+                        csv.writesumformula(sor, oszi, "SUM(C" + sor.ToString() + ":" + Convert.ToChar(64 + oszi - 1) + sor.ToString() + ")");
                         csv.Write(true);
                         sor++;
                         ++counter;
@@ -1710,18 +1710,20 @@ namespace fenrador
                         if (lekerdez1.Count() > 0)
                         {
                             bool b1 = true;
+                            short kieg = oszi;
                             foreach (var item1 in lekerdez1)
                             {
+                                oszi = kieg;
                                 maradek = maradek - item1.kiegyossz.GetValueOrDefault();
                                 // The first payment goes on the invoice's own line. Each later
-                                // payment starts a new line, with columns 1 to 10 blanked first.
+                                // payment starts a new line, with columns 1 to 11 blanked first.
                                 if ((b1 == true))
                                 {
                                     b1 = false;
                                 }
                                 else
                                 {
-                                    for (int q = 1; q <= 10; q++)
+                                    for (int q = 1; q <= 11; q++)
                                     {
                                         csv.Cellamodi(q, string.Empty, csvCellState.tsubmissionformat);
                                     }
