@@ -55,8 +55,8 @@ namespace obratia
         //NAV online számla:
         public string navusernev;                    //30      //Technikai felhasználónév
         public string navjelszo;                     //30      //Felhasználó jelszava
-        public string navkulcs;                      //30      //Cserekulcs
-        public string navcskulcs;                    //30      //Digitális aláíráshoz csoportkulcs
+        public string navkulcs;                      //30      //Digitális aláíráshoz kulcs
+        public string navcskulcs;                    //30      //Cserekulcs
         public bool navszazezer;
 
 

@@ -327,10 +327,10 @@ namespace obratiacommon
         {
             try
             {
-                // The profile string must parse as XML, or the catch leaves profilelist unchanged.
-                // A missing element is created under the root, and the whole document is
-                // serialized back into the ref argument.
-                XElement source = XElement.Parse(profilelist);
+                // The profile string must parse as XML, or the catch leaves profilelist unchanged;
+                // an empty one starts a new <profil> root. A missing element is created under the
+                // root, and the whole document is serialized back into the ref argument.
+                XElement source = XElement.Parse(string.IsNullOrWhiteSpace(profilelist) ? "<profil></profil>" : profilelist);
                 XElement element = source.Element(pname);
                 if (element == null)
                 {

@@ -342,9 +342,8 @@ namespace fenrador
                         newctm.kiszerelestipus = obratiacommon.strproc.FindStringParam(ctm.param, "kiszerelestipus", string.Empty);
                         newctm.alkoholfok = obratiacommon.strproc.FindStringParam(ctm.param, "alkoholfok", string.Empty);
                     }
-                    // A tipus of 0 marks the product as a service in the read-only checkbox
-                    // column.
-                    newctm.Szolgaltatas = Convert.ToInt16(ctm.tipus) == 0;
+                    // A tipus of 1 (service) is shown ticked in the read-only checkbox column.
+                    newctm.Szolgaltatas = Convert.ToInt16(ctm.tipus) == 1;
 
                     ctermeklist.Add(newctm);
 
@@ -446,11 +445,11 @@ namespace fenrador
                     PDFReport.r[3].balmargo = 3;
                     PDFReport.r[3].fejlecadat[0] = "Időpont";
                     PDFReport.r[3].szelesseg[0] = 10;
-                    PDFReport.r[3].fejlecadat[1] = "Bizonylat szám";
+                    PDFReport.r[3].fejlecadat[1] = "Partner neve";
                     PDFReport.r[3].szelesseg[1] = 20;
-                    PDFReport.r[3].fejlecadat[2] = "Partner neve";
+                    PDFReport.r[3].fejlecadat[2] = "Engedélyszám";
                     PDFReport.r[3].szelesseg[2] = 10;
-                    PDFReport.r[3].fejlecadat[3] = "Nyitó";
+                    PDFReport.r[3].fejlecadat[3] = "Bizonylat szám";
                     PDFReport.r[3].szelesseg[3] = 10;
                     PDFReport.r[3].fejlecadat[4] = "Beszerzés";
                     PDFReport.r[3].szelesseg[4] = 10;
@@ -530,13 +529,13 @@ namespace fenrador
                     PDFReport.r[1].oszlopokszama = 4;
                     PDFReport.r[1].balmargo = 0;
                     PDFReport.r[1].tablaszelesseg = 100;
-                    PDFReport.r[1].fejlecadat[0] = "Cikkszám:";
+                    PDFReport.r[1].fejlecadat[0] = "Partner neve:";
                     PDFReport.r[1].szelesseg[0] = 30;
-                    PDFReport.r[1].fejlecadat[1] = "Raktár:";
+                    PDFReport.r[1].fejlecadat[1] = "Adószám:";
                     PDFReport.r[1].szelesseg[1] = 15;
-                    PDFReport.r[1].fejlecadat[2] = "Cikkcsoport:";
+                    PDFReport.r[1].fejlecadat[2] = "Engedélyszám:";
                     PDFReport.r[1].szelesseg[2] = 15;
-                    PDFReport.r[1].fejlecadat[3] = "Cikk neve:";
+                    PDFReport.r[1].fejlecadat[3] = "Cím:";
                     PDFReport.r[1].szelesseg[3] = 40;
 
 
@@ -553,7 +552,7 @@ namespace fenrador
                     PDFReport.r[3].szelesseg[2] = 10;
                     PDFReport.r[3].fejlecadat[3] = "Besorolás";
                     PDFReport.r[3].szelesseg[3] = 10;
-                    PDFReport.r[3].fejlecadat[4] = "Csoportnév";
+                    PDFReport.r[3].fejlecadat[4] = "Termék neve";
                     PDFReport.r[3].szelesseg[4] = 30;
                     PDFReport.r[3].fejlecadat[5] = "Mennyiség";
                     PDFReport.r[3].szelesseg[5] = 10;
@@ -728,10 +727,9 @@ namespace fenrador
                     new SqlParameter("tcstipid", csopItem != null ? (object)csopItem.tcstipid : DBNull.Value)
                     ).ToList();
 
-                 // Rows are grouped by warehouse, product and the descriptive fields, including
-                 // hufarnetto. Each distinct combination gets its own header block and totals.
-                 var newlist = JHaresult.Select(x => new { raktid = x.raktid, termekid = x.termekid, nev = x.nev, kid1 = x.kid1, kid2 = x.kid2, knev = x.knev, besorolas1 = x.besorolas1, hufarnetto = x.hufarnetto }).
-                     Distinct().ToList();
+                 // Rows are grouped by warehouse and product; each group gets one header block
+                 // and totals.
+                 var newlist = JHaresult.GroupBy(x => new { x.raktid, x.termekid }).Select(g => g.First()).ToList();
                 DateTime datumtolvalt = Convert.ToDateTime(Datumtol.SelectedDate);
                 bool isselectonepage = true;
                 foreach (var newitem in newlist)
@@ -754,8 +752,8 @@ namespace fenrador
                      PDFReport.r[1].adat[5] = newitem.nev;
                      PDFReport.TablazatSorRajzol(1,false);
 
-                     PDFReport.r[2].adat[1] = newitem.besorolas1;
-                     PDFReport.r[2].adat[3] = newitem.knev;
+                     PDFReport.r[2].adat[1] = newitem.knev;
+                     PDFReport.r[2].adat[3] = newitem.besorolas1;
                      PDFReport.r[2].adat[5] = String.Format(floatstrformat, newitem.hufarnetto);
                      
                      PDFReport.TablazatSorRajzol(2,false);
@@ -855,8 +853,7 @@ namespace fenrador
                              else
                                  PDFReport.r[3].adat[7] = "";
 
-                             // Classes 10 and 11 are totalled as scrap. They share column 7 with
-                             // sales, so a row in both ranges shows the later value.
+                             // Classes 10 and 11 are totalled as scrap.
                              if (obratiacommon.strproc.Eleme_e((int)item.besorolas, 10, 11))
                              {
                                  he.egyenleg += item.mennyiseg*item.viszony; 
@@ -864,10 +861,11 @@ namespace fenrador
                                      he.nyito += item.mennyiseg * item.viszony;
                                  else
                                  {
-                                     PDFReport.r[3].adat[7] = String.Format(obratia.prgvar.stringdbformat, item.mennyiseg * item.viszony);
+                                     PDFReport.r[3].adat[6] = String.Format(obratia.prgvar.stringdbformat, item.mennyiseg * item.viszony);
                                      he.selejt += item.mennyiseg * item.viszony;
                                  }
                              }
+                             else PDFReport.r[3].adat[6] = "";
                              PDFReport.r[3].adat[8] = String.Format(obratia.prgvar.stringdbformat, he.egyenleg);
                              
                              // Only rows dated on or after the start date are printed. Earlier
@@ -875,7 +873,6 @@ namespace fenrador
                              // its header, and later rows are drawn without it.
                              if (item.bizkelt >= datumtolvalt.Date && !obratiacommon.strproc.Eleme_e((int)item.besorolas, 60))
                              {
-                                 he.nyito += item.mennyiseg * item.viszony;
                                  PDFReport.TablazatSorRajzol(3, isselectonepage);
                                  isselectonepage = false;
                              }
@@ -950,7 +947,7 @@ namespace fenrador
                     PDFReport.Soremeles(0);
 
                     PDFReport.r[5].adat[1] = "Készletváltozás terhére mindösszesen";
-                    PDFReport.r[5].adat[2] = String.Format(obratia.prgvar.stringdbformat, (he.belfert + he.skisker + he.tagert + he.expert));
+                    PDFReport.r[5].adat[2] = String.Format(obratia.prgvar.stringdbformat, (he.belfert + he.skisker + he.tagert + he.expert + he.selejt));
                     PDFReport.TablazatSorRajzol(5, false);
                     PDFReport.Soremeles(0);
                     
@@ -1049,7 +1046,7 @@ namespace fenrador
 
 
         string floatstrformat="{0:N0}";
-        string floatstrformatiras="{0:N2}";
+        string floatstrformatiras="{0:0.00}";
 
         obratia.TPDFReport PDFReport = new obratia.TPDFReport(obratiacommon.strproc.PdfDllPath(), false);
         obratia.csvcreate csvre = new obratia.csvcreate();
@@ -1182,7 +1179,7 @@ namespace fenrador
                             str1 += ";" + (!string.IsNullOrWhiteSpace(item.besorolas1) ? new string(item.besorolas1.Where(char.IsDigit).ToArray()).SafeSubstring(0, 8) : string.Empty);
                             str1 += ";" + item.nev.SafeSubstring(0, 40);
                             // The invariant culture keeps "." as the decimal sign whatever the
-                            // machine's settings are. For example, 1234.5 becomes "1,234.50".
+                            // machine's settings are. For example, 1234.5 becomes "1234.50".
                             str1 += ";" + string.Format(CultureInfo.InvariantCulture, floatstrformatiras, item.mennyiseg).SafeSubstring(0, 15);
 
                             // A "%" in the packaging type or the strength is written as "DB".
@@ -1201,13 +1198,13 @@ namespace fenrador
                         // header.
                         if (oldpartnerid != item.partnerid)
                         {
-                            oldpartnerid = item.partnerid;
                             PDFReport.r[1].adat[0] = item.nev1 + " " + item.nev2;
                             PDFReport.r[1].adat[1] = item.adoszam;
                             PDFReport.r[1].adat[2] = item.mukengszam;
                             PDFReport.r[1].adat[3] = Partnercim(item);
                             if (oldpartnerid != 0)
                                 PDFReport.Vonalrajzol(0, 100);
+                            oldpartnerid = item.partnerid;
                             
                             PDFReport.TablazatSorRajzol(1, true);
                             isono = true;

@@ -109,10 +109,11 @@ namespace NTSConverter
 								cut = Convert.ToInt32(decimal.Remainder(S.Length, 3));
 								if (cut == 0) cut = 3;
 							}
-							// A group that is all zeros gets no suffix.
+							// A group that is all zeros gets no suffix. A thousands group of one is
+							// "bin", not "birbin".
 							if (Convert.ToInt32(S.Substring(k, cut)) > 0)
 							{
-								AddNum(Ones(S, moneyStrLen) + CUTAG[Convert.ToInt32((decimal.Divide(i - 1, 3)))] + sep, money);
+								AddNum((i == 4 && Convert.ToInt32(S.Substring(k, cut)) == 1 ? "" : Ones(S, moneyStrLen)) + CUTAG[Convert.ToInt32((decimal.Divide(i - 1, 3)))] + sep, money);
 							}
 						}
 						if ((decimal.Remainder(i + 1, 3)) == decimal.Zero)

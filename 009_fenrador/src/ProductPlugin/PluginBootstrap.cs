@@ -17,8 +17,8 @@ namespace ProductPlugin
 
     public class Lista1
     {
-        public string Code { get; set; }
-        public string Name { get; set; }
+        public string kvtdtorzskod { get; set; }
+        public string nev { get; set; }
         public decimal egysegar { get; set; }
         public decimal mennyi { get; set; }
     }

@@ -24,6 +24,7 @@ namespace fenrador
             this.currentProductCode = string.Empty;
 
             InitializeComponent();
+            PriceTextBox.Mask = "0.######";
 
             this.Loaded += OnLoaded;
 

@@ -24,6 +24,7 @@ namespace fenrador
             this.error = string.Empty;
             this.id = 0;
             this.InitializeComponent();
+            PriceTextBox.Mask = "0.######";
             this.Loaded += new RoutedEventHandler(OnLoaded);
         }
 

@@ -374,8 +374,8 @@ namespace fenrador
                 // kifutas is nullable, so ToString on a null value gives an empty string and this
                 // branch adds only a space; otherwise the date is appended in yyyy.MM.dd form.
                 e.egyeb += (string.IsNullOrEmpty(item.kifutas.ToString())) ? " " : "  " + Convert.ToDateTime(item.kifutas).ToString(("yyyy.MM.dd"));
-                // A tipus of 0 is shown ticked in the service column.
-                e.Szolgaltatas = Convert.ToInt16(item.tipus) == 0;
+                // A tipus of 1 (service) is shown ticked in the service column.
+                e.Szolgaltatas = Convert.ToInt16(item.tipus) == 1;
                 e.termekid = item.termekid;
                 ki.Add(e);
             }
@@ -726,8 +726,8 @@ namespace fenrador
 
                     foreach (Lista1 item in Items)
                     {
-                        PDFReport.r[1].adat[0] = item.Code;
-                        PDFReport.r[1].adat[1] = item.Name;
+                        PDFReport.r[1].adat[0] = item.kvtdtorzskod;
+                        PDFReport.r[1].adat[1] = item.nev;
                         PDFReport.r[1].adat[2] = string.Format(prgvar.numformat, item.mennyi);
                         PDFReport.r[1].adat[3] = string.Format(prgvar.numformat, item.egysegar);
                         // The value column is quantity times unit price, rounded through
@@ -761,8 +761,8 @@ namespace fenrador
                         {
                             PDFReport.r[2].adat[0] = partner.nev1 + " " + partner.nev2;
                             // The tax identifier is read from the partner's param string under the
-                            // [ADOSZ] key; a null param is treated as empty.
-                            PDFReport.r[2].adat[1] = strproc.FindStringParam(partner.param ?? "", @"[ADOSZ]", string.Empty);
+                            // ADOSZ key; a null param is treated as empty.
+                            PDFReport.r[2].adat[1] = strproc.FindStringParam(partner.param ?? "", "ADOSZ", string.Empty);
                             PDFReport.r[2].adat[2] = partner.adoszam;
                             string cim = (string.IsNullOrEmpty(partner.telepules)) ? "" : " " + partner.telepules;
                             cim += (string.IsNullOrEmpty(partner.irsz)) ? "" : " " + partner.irsz;
@@ -829,9 +829,9 @@ namespace fenrador
                 e.cim += (string.IsNullOrEmpty(item.emelet)) ? "" : " " + item.emelet;
                 e.cim += (string.IsNullOrEmpty(item.ajto)) ? "" : " " + item.ajto;
                 e.cim = e.cim.Trim();
-                // The editable column shows the [ADOSZ] value from param; the rest of param is not
+                // The editable column shows the ADOSZ value from param; the rest of param is not
                 // shown.
-                e.egyeb = strproc.FindStringParam(item.param ?? "", @"[ADOSZ]", string.Empty); 
+                e.egyeb = strproc.FindStringParam(item.param ?? "", "ADOSZ", string.Empty); 
                 e.hasznalt = Convert.ToInt16(item.hasznalt);
                 // A partner counts as active when megjelenik is null or nonzero; only an explicit
                 // 0 makes it inactive.
@@ -866,9 +866,9 @@ namespace fenrador
                     var rec = ent.partner.FirstOrDefault(x => x.partnerid == akt.partnerid);
                     ent.partner.Attach(rec);
                     string str0 = (rec.param ?? "");
-                    // Only the [ADOSZ] entry inside param is replaced; the other entries in the
+                    // Only the ADOSZ entry inside param is replaced; the other entries in the
                     // string are kept.
-                    strproc.SetStringParam(ref str0 , "[ADOSZ]", param);
+                    strproc.SetStringParam(ref str0 , "ADOSZ", param);
                     rec.param = str0;
                     ent.SaveChanges();
                 }

@@ -323,8 +323,8 @@ namespace fenrador
         /// <summary>
         /// Reports whether the stored partner already matches the record built from the import, so
         /// that unchanged partners are not written again. Null and empty compare as equal. Only the
-        /// fields listed here are compared, so a change in any other field, such as the tax number,
-        /// does not trigger an update on its own.
+        /// fields listed here are compared, so a change in any other field does not trigger an
+        /// update on its own.
         /// </summary>
         private bool Partnereq(partner p, PartnerModiAdat px)
         {
@@ -341,7 +341,8 @@ namespace fenrador
                 && (p.fax ?? "") == (px.p.fax ?? "")
                 && (p.bankszam ?? "") == (px.p.bankszam ?? "")
                 && (p.euadoszam ?? "") == (px.p.euadoszam ?? "")
-                && (p.megjegyzes ?? "") == (px.p.megjegyzes ?? "");
+                && (p.megjegyzes ?? "") == (px.p.megjegyzes ?? "")
+                && (p.adoszam ?? "") == (px.p.adoszam ?? "");
         }
         /// <summary>
         /// Bulk invoice import. It runs in four passes, and their order matters. First, partners

@@ -160,7 +160,7 @@ namespace mirira
 
         private string bizonylatszamField;
 
-        private object biz_egyedi_idField;
+        private string biz_egyedi_idField;
 
         private string bookingDateField;
 
@@ -189,11 +189,9 @@ namespace mirira
         }
 
         /// <summary>
-        /// Typed object, so a null value is omitted, and a non-null value of a type the serializer
-        /// was not told about makes serialization fail; in practice it should hold a string or a
-        /// known primitive.
+        /// A null value is omitted.
         /// </summary>
-        public object biz_egyedi_id
+        public string biz_egyedi_id
         {
             get
             {
@@ -307,8 +305,7 @@ namespace mirira
     }
 
     /// <summary>
-    /// Partner data of a voucher. Several fields are typed object, so each of those takes only
-    /// null, strings or types the serializer already knows.
+    /// Partner data of a voucher.
     /// </summary>
     [System.SerializableAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
@@ -318,13 +315,13 @@ namespace mirira
 
         private string nameField;
 
-        private object secondaryNameField;
+        private string secondaryNameField;
 
-        private object adoszamField;
+        private string adoszamField;
 
-        private object euTaxNumberField;
+        private string euTaxNumberField;
 
-        private object bankAccountNumberField;
+        private string bankAccountNumberField;
 
         private konyvelesBizonylatPartneradatCim addressField;
 
@@ -345,7 +342,7 @@ namespace mirira
         /// Written as nev2; left null, the element is omitted rather than written empty.
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("nev2")]
-        public object SecondaryName
+        public string SecondaryName
         {
             get
             {
@@ -361,7 +358,7 @@ namespace mirira
         /// Keeps its property name as the element name, adoszam, because it has no XmlElement
         /// attribute.
         /// </summary>
-        public object adoszam
+        public string adoszam
         {
             get
             {
@@ -374,7 +371,7 @@ namespace mirira
         }
 
         [System.Xml.Serialization.XmlElementAttribute("euadoszam")]
-        public object EuTaxNumber
+        public string EuTaxNumber
         {
             get
             {
@@ -387,7 +384,7 @@ namespace mirira
         }
 
         [System.Xml.Serialization.XmlElementAttribute("bankszamlaszam")]
-        public object BankAccountNumber
+        public string BankAccountNumber
         {
             get
             {
