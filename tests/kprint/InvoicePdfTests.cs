@@ -1,7 +1,9 @@
 extern alias invoice;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using invoice::kprint;
 using UglyToad.PdfPig;
 using Xunit;
@@ -22,13 +24,12 @@ namespace obratia.Tests.kprint
             return t;
         }
 
-        [Fact]
-        public void InvoiceIsPrintedWithHeaderPartnerLinesAndVatBreakdown()
+        private static tbizadat Szamla()
         {
             tbizadat b = new tbizadat();
             b.dlllang = "<nyelvi_szovegek><szoveg1 szov=\"Eladó\"/><szoveg2 szov=\"Vevő\"/><szoveg5 szov=\"Megnevezés\"/>"
                 + "<szoveg13 szov=\"ÁFA\"/><szoveg17 szov=\"Nettó\"/><szoveg18 szov=\"ÁFA érték\"/><szoveg19 szov=\"Bruttó\"/>"
-                + "<szoveg20 szov=\"Fizetendő\"/><szoveg26 szov=\"Sorszám:\"/><szoveg37 szov=\"Adószám: \"/></nyelvi_szovegek>";
+                + "<szoveg20 szov=\"Fizetendő\"/><szoveg22 szov=\"eredeti\"/><szoveg26 szov=\"Sorszám:\"/><szoveg37 szov=\"Adószám: \"/></nyelvi_szovegek>";
             b.dllparam.param = "<Param><TERMEKKOD>1</TERMEKKOD></Param>";
             b.cegadat = "<Param><adoszam>11111111-2-08</adoszam><cszekhelycim1>9021 Győr, Fő tér 1.</cszekhelycim1></Param>";
             b.regcegnev = "Kalmár Kft";
@@ -51,10 +52,15 @@ namespace obratia.Tests.kprint
             b.afabont.Atszamol(0);
             b.afabont.AfanevModi(0, "27%");
             b.afabont.AfanevModi(1, "5%");
+            return b;
+        }
 
+        [Fact]
+        public void InvoiceIsPrintedWithHeaderPartnerLinesAndVatBreakdown()
+        {
             string fn = Path.Combine(Path.GetTempPath(), "kprint_szamla.pdf");
             tbiz2pdf p = new tbiz2pdf(string.Empty, false, string.Empty);
-            p.bizonylatok.Add(b);
+            p.bizonylatok.Add(Szamla());
             p.kellsave = true;
             Assert.True(p.allnyomtat(fn, DateTime.Today));
             p.tbiz2pdf_end();
@@ -64,9 +70,27 @@ namespace obratia.Tests.kprint
                 string s = string.Join(" ", d.GetPage(1).GetWords().Select(w => w.Text));
                 foreach (string v in new[] { "Eladó", "Vevő", "Kalmár", "11111111-2-08", "Árvíztűrő", "22222222-1-41",
                     "SZÁMLA", "SZ-2024/00017", "Megnevezés", "Csavar", "Könyv",
-                    "Nettó", "270.00", "1050.00", "2000.00", "2320.00", "kétezer-háromszázhúsz" })
+                    "Nettó", "270.00", "1050.00", "2000.00", "2320.00", "kétezer-háromszázhúsz", "1. példány eredeti" })
                     Assert.Contains(v, s);
             }
+        }
+
+        [Fact]
+        public void InvoiceXmlHoldsTheCopyLabelAndNumericCoordinates()
+        {
+            string fn = Path.Combine(Path.GetTempPath(), "kprint_szamla_xml.pdf");
+            tbiz2pdf p = new tbiz2pdf(string.Empty, true, string.Empty);
+            p.bizonylatok.Add(Szamla());
+            p.kellsave = true;
+            Assert.True(p.allnyomtat(fn, DateTime.Today));
+            p.tbiz2pdf_end();
+
+            XDocument x = XDocument.Load(Path.ChangeExtension(fn, ".xml"));
+            Assert.Contains(x.Descendants().Where(e => e.Name.LocalName == "text"), e => e.Value == "1. példány eredeti");
+            var koord = x.Descendants().Attributes().Where(a => new[] { "x", "y", "x1", "y1", "width", "height" }.Contains(a.Name.LocalName)).ToList();
+            Assert.Contains(koord, a => a.Name.LocalName == "x1");
+            double d;
+            Assert.All(koord, a => Assert.True(double.TryParse(a.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d), a.Name + "=" + a.Value));
         }
     }
 }

@@ -12,5 +12,12 @@ namespace obratia.Tests.kprint
             Assert.Equal("eksi kırkiki", Converter.MoneyToString(-42));
             Assert.Equal("Desteklenen Aralık Dışında Değer Girildi.", Converter.MoneyToString(1234567890));
         }
+
+        [Fact]
+        public void AThousandOfOneIsBin()
+        {
+            Assert.Equal("bin", Converter.MoneyToString(1000));
+            Assert.Equal("onbirbin", Converter.MoneyToString(11000));
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using obratiacommon;
 using Xunit;
 
@@ -11,6 +12,7 @@ namespace obratia.Tests.obratiacommon
             Assert.Equal("AB13", strproc.IncrementBizAzon("AB12"));
             Assert.Equal("SZ0100", strproc.IncrementBizAzon("SZ0099"));
             Assert.Equal("ABC", strproc.IncrementBizAzon("ABC"));
+            Assert.Equal("SZ20240002", strproc.IncrementBizAzon("SZ20240001"));
         }
 
         [Fact]
@@ -39,6 +41,13 @@ namespace obratia.Tests.obratiacommon
             Assert.Equal(42, "0042".strzeroreverse());
             Assert.Equal(0, "12a3".strzeroreverse());
             Assert.Equal("  ab", "ab".jobbra(4));
+        }
+
+        [Fact]
+        public void MonthStartDefaultIsTheFirstOfNextMonth()
+        {
+            DateTime ma = DateTime.Today;
+            Assert.Equal(new DateTime(ma.Year, ma.Month, 1).AddMonths(1).ToString("yyyy.MM.dd"), strproc.GetMetaDateDefaultErtek(12, "yyyy.MM.dd"));
         }
     }
 }
