@@ -378,7 +378,7 @@ namespace obratia
         }
 
         /// <summary>
-        /// Resets the user's editing slot (fiók) to its base state: the temporary lines, their serial
+        /// Resets the user's editing slot (fiók) to its base state: its lines (arctet), their serial
         /// numbers and references are removed and the header totals are cleared, so a document can be
         /// loaded into it. The slot's rows are those with ev = user id and bszam = fiók.
         /// </summary>
@@ -388,11 +388,11 @@ namespace obratia
             try
             {
                 short uid = Convert.ToInt16(prgvar.Aktuseradat.kruserid);
-                foreach (var tet in _wkdc.tmp_arctet.Where(a => a.ev == uid && a.bszam == fiok).ToList())
+                foreach (var tet in _wkdc.arctet.Where(a => a.ev == uid && a.bszam == fiok).ToList())
                 {
-                    foreach (var gysz in _wkdc.tmp_gyariszam.Where(g => g.tetelid == tet.tetelid).ToList())
-                        _wkdc.tmp_gyariszam.Remove(gysz);
-                    _wkdc.tmp_arctet.Remove(tet);
+                    foreach (var gysz in _wkdc.gyariszam.Where(g => g.tetelid == tet.tetelid).ToList())
+                        _wkdc.gyariszam.Remove(gysz);
+                    _wkdc.arctet.Remove(tet);
                 }
                 foreach (var hiv in _wkdc.tmp_hivarcpenz.Where(h => h.ev == uid && h.bszam == fiok).ToList())
                     _wkdc.tmp_hivarcpenz.Remove(hiv);

@@ -867,7 +867,7 @@ namespace obratia
                 raktar r = this.raktar.SelectedItem as raktar;
                 akttetel.raktid = r == null ? defraktar : r.raktid;
                 akttetel.afateljdat = bizadat.fejlec.afateljdat;
-                if (!dbclient.Egytettelcheck(akttetel, ref warning, ref error))
+                if (!dbclient.Egytettelcheck(akttetel, ref warning, ref error) || !string.IsNullOrEmpty(error))
                 {
                     MessageBox.Show(error);
                     return;
@@ -889,7 +889,7 @@ namespace obratia
             if (sender == btnFotarol)
             {
                 fejlectarol();
-                if (!dbclient.Mindcheck(fiok, bizadat.fejlec.biztipid, fiok, ref warning, ref error, Convert.ToInt16(kruserid), kimorbej))
+                if (!dbclient.Mindcheck(fiok, bizadat.fejlec.biztipid, fiok, ref warning, ref error, Convert.ToInt16(kruserid), kimorbej) || !string.IsNullOrEmpty(error))
                 {
                     MessageBox.Show(error + warning);
                     return;
@@ -924,6 +924,18 @@ namespace obratia
                     MessageBox.Show("A partner kiválasztása nem sikerült!");
                 Bizonylatkiolvasstart(true);
             }
+        }
+
+        /// <summary>
+        /// EU VAT number check of the document's partner through VIES (Viescheck); its answer is shown.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void btn_vtszcheck_Click(object sender, RoutedEventArgs e)
+        {
+            string warning = string.Empty;
+            string error = string.Empty;
+            fejlectarol();
+            MessageBox.Show(dbclient.Viescheck(bizadat, ref warning, ref error) ? "A VIES ellenőrzés rendben." : error);
         }
 
         /// <summary>

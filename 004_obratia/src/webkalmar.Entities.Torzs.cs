@@ -308,6 +308,7 @@ namespace obratia
     public partial class nyelv
     {
         public int nyelvid { get; set; }
+        public string dlllang { get; set; }
     }
 
     public partial class navegyseg
