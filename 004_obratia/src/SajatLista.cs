@@ -115,6 +115,9 @@ namespace obratia
         public DateTime? fizhat { get; set; }
         public int termekid { get; set; }
         public string termeknev { get; set; }
+        // A bizonylat ártípusa és a tétel egysége: a kerekített ár ebbe az árba íródik vissza.
+        public int artipid { get; set; }
+        public int kegysegid { get; set; }
         public short devizae { get; set; }
         public decimal eladar { get; set; }
         public decimal devizaeladar { get; set; }

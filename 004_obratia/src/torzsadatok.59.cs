@@ -393,14 +393,14 @@ namespace obratia
             return wkdc.tcsoptip.OrderBy(x => x.tcsnev).ToList();
         }
 
-        /// <summary>Fills the combo box with the years from the first to the last stored document.</summary>
+        /// <summary>Fills the combo box with the years, as text, from the first to the last stored document.</summary>
         public void Minmaxevcomboba(System.Windows.Controls.ComboBox cbev)
         {
             cbev.Items.Clear();
             var evek = wkdc.arcpenz.Select(a => a.ev);
             if (!evek.Any()) return;
             for (int ev = evek.Min(); ev <= evek.Max(); ev++)
-                cbev.Items.Add(ev);
+                cbev.Items.Add(ev.ToString());
             cbev.SelectedIndex = cbev.Items.Count - 1;
         }
     }

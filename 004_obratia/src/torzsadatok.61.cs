@@ -1460,7 +1460,7 @@ namespace obratia
                                 if (par.kerupdate == 1)
                                 {
                                     sql = kerekitesupdatesql(master1.ujeladar, master1.termekid);
-                                    wkdc.Database.ExecuteSqlCommand(sql, master1.ujeladar, master1.termekid);
+                                    wkdc.Database.ExecuteSqlCommand(sql, master1.ujeladar, master1.termekid, master1.artipid, master1.kegysegid);
                                     PDFReport.r[1].adat[8 + ik + 1] = "OK";
                                 }
                             }
@@ -1665,7 +1665,7 @@ namespace obratia
     
 
         // A listát kérő felhasználó, a lista szövegeinek kulcsa és a lista neve.
-        public UserParams _user = new UserParams();
+        public UserParams _user = new UserParams { User = prgvar.Aktuseradat };
         public string scrBizonylatFej = "scrBizonylatFej";
         public string txtListaNev = string.Empty;
 
@@ -1774,7 +1774,7 @@ namespace obratia
             string ar = "CASE WHEN a.devizae > 0 THEN t.nettodevizaeladar ELSE t.nettoeladar END";
             string sql = "SELECT a.ev, a.biztipid, a.bszam, b.nev AS biztipnev, a.fizmodid, f.fiznev, a.bszamstr,"
                 + " a.bizkelt, a.teljdat, a.fizhat, p.nev1, ISNULL(a.bruttovegosszeg,0) AS bruttovegosszeg, a.devizae, a.kruserid,"
-                + " CAST(a.storno AS int) AS storno, a.megjbiz, a.megjnobiz, t.termekid, tm.nev AS termeknev,"
+                + " CAST(a.storno AS int) AS storno, a.megjbiz, a.megjnobiz, t.termekid, tm.nev AS termeknev, a.artipid, t.kegysegid,"
                 + " " + ar + " AS eladar, t.nettoeladar, t.nettoeladar * (1 + t.afa / 100) AS bruttoeladar,"
                 + " t.nettodevizaeladar, t.nettodevizaeladar * (1 + t.afa / 100) AS bruttodevizaeladar,"
                 + " CAST(a.kerekit AS int) AS kerekites, ROUND(" + ar + ", a.kerekit) AS ujeladar,"
@@ -1832,11 +1832,14 @@ namespace obratia
 
         /// <summary>
         /// A kerekítési lista nettó / ÁFA / bruttó fejléccellájának (i = 2, 1, 0) oszlopa: a
-        /// megjegyzés oszlopa (9) előtti három oszlop.
+        /// fejlécfeliratok utolsó három oszlopa, azután, hogy a hívó erfizmod és kerupdate szerint
+        /// oszlopokat törölt (a 7.-et az 1-es módon kívül, az 1-es mód árfrissítés nélkül a 7. és 8.-at).
         /// </summary>
         public int kerekbalresz(Listaparams par, int i)
         {
-            return 8 - i;
+            if (par.kerloptid == null) return 8 - i;
+            if (par.erfizmod != 1) return 7 - i;
+            return (par.kerupdate == 1 ? 8 : 6) - i;
         }
 
         /// <summary>
@@ -1854,13 +1857,15 @@ namespace obratia
         }
 
         /// <summary>
-        /// A kerekített eladási ár visszaírása a termék ma érvényes forintos áraiba. Paraméterek:
-        /// @p0 ujeladar, @p1 termekid.
+        /// A kerekített eladási ár visszaírása a termék ma érvényes forintos árába, a bizonylat
+        /// ártípusának és a tétel egységének sorába. Paraméterek: @p0 ujeladar, @p1 termekid,
+        /// @p2 artipid, @p3 kegysegid.
         /// </summary>
         public string kerekitesupdatesql(decimal ujeladar, int termekid)
         {
-            return "UPDATE termekar SET hufarnetto = @p0"
-                + " WHERE termekid = @p1 AND ervkezd <= GETDATE()";
+            return "UPDATE termekar SET hufarnetto = @p0 WHERE termekarid = (SELECT TOP(1) termekarid FROM termekar"
+                + " WHERE termekid = @p1 AND artipid = @p2 AND kegysegid = @p3 AND ervkezd <= GETDATE()"
+                + " ORDER BY ervkezd DESC, termekarid DESC)";
         }
 
         /// <summary>

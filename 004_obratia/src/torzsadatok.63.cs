@@ -47,7 +47,7 @@ namespace obratia
                                 // drawn as text.
                                 if (!obratiacommon.strproc.Eleme_e(adat.id, new int[] { 3, 5 }))
                                 {
-                                    cgp.cgo.ss = cgp.cgo.cgn.CikkMezostrir_kegyseg(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, false);
+                                    cgp.cgo.ss = cgp.cgo.cgn.CikkEtikettMezostrir(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, cgp.cgo.par.orszag);
                                     // An fsize of 0 means the field has no size of its own, so the
                                     // shared fontmeret is used.
                                     if (adat.fsize == 0)
@@ -66,7 +66,7 @@ namespace obratia
                                 }
                                 else
                                 {
-                                    cgp.cgo.ss = cgp.cgo.cgn.CikkMezostrir_kegyseg(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, false);
+                                    cgp.cgo.ss = cgp.cgo.cgn.CikkEtikettMezostrir(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, cgp.cgo.par.orszag);
                                     // A barcode needs vmagas + 8 of room below pos, but pos moves
                                     // down by only vmagas + 3. An empty value draws nothing and
                                     // leaves pos unchanged.
@@ -109,6 +109,19 @@ namespace obratia
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// A cikketikett egy mezője szövegként (a Feldolgoz sora): az ártípus mezők oszlopa
+        /// artip_&lt;id&gt; (Listaparamload, a mező id-je a listabeli helye), a többi mező a cikklista
+        /// mezője (CikkMezostrir). A 3-as és 5-ös mező szövegét a hívó vonalkódként rajzolja.
+        /// </summary>
+        public string CikkEtikettMezostrir(int id, SqlDataReader re, double afa, bool reszletes, string orszag)
+        {
+            string oszlop = "artip_" + id;
+            for (int i = 0; i < re.FieldCount; i++)
+                if (re.GetName(i) == oszlop) return re.IsDBNull(i) ? "" : re[i].ToString();
+            return CikkMezostrir(id, re);
         }
 
         /// <summary>

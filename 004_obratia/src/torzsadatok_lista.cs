@@ -360,6 +360,15 @@ namespace obratia
             csv.Write(true);
 
         }
+        /// <summary>
+        /// A lista összeg cellája szövegként: ha szám, a devizanem összesenjéhez adódik; más szöveg
+        /// (megjegyzés) nem ad hozzá.
+        /// </summary>
+        public void osszesenadd(string devizanem, string osszeg, ref List<TOsszesen> osszesen)
+        {
+            double d;
+            if (double.TryParse(osszeg, out d)) Osszesenadd(devizanem, d, ref osszesen);
+        }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Osszesenadd(string devizanem, double osszeg, ref List<TOsszesen> osszesen)
         {
@@ -735,7 +744,7 @@ namespace obratia
                             }
 
 
-                            Osszesenadd(master1.devizanem, Convert.ToDouble(vevomegj2), ref osszesen);
+                            osszesenadd(master1.devizanem, vevomegj2, ref osszesen);
 
                         }
                         #endregion
