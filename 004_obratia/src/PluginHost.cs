@@ -56,6 +56,8 @@ namespace obratia
         {
             bool demo = string.IsNullOrWhiteSpace(prgvar.Regisztracio.Reg_ceg);
             Hiv(plugin, "SetConnectionString", prgvar.ConnectionString);
+            // A plug-in with its own tables creates them through DatabaseUpdate.
+            if (plugin.GetType().GetMethod("DatabaseUpdate") != null) Hiv(plugin, "DatabaseUpdate", prgvar.ConnectionString);
             Hiv(plugin, "SetUserid", prgvar.Aktuseradat.kruserid);
             Hiv(plugin, "SetIsDemo", demo);
             Hiv(plugin, "SetCegnev", prgvar.Cegnyitasbolcegadat.Nev);
@@ -69,10 +71,18 @@ namespace obratia
         }
 
         /// <summary>
-        /// Shows the plug-in in a window sized and titled by it.
+        /// Shows the plug-in in a window sized and titled by it; a plug-in whose window is still open
+        /// has that window brought forward.
         /// </summary>
         public static void Megnyit(object plugin)
         {
+            Window nyitott = plugin is DependencyObject ? Window.GetWindow((DependencyObject)plugin) : null;
+            if (nyitott != null)
+            {
+                if (nyitott.WindowState == WindowState.Minimized) nyitott.WindowState = WindowState.Normal;
+                nyitott.Activate();
+                return;
+            }
             Window ablak = new Window
             {
                 Title = (string)Hiv(plugin, "GetTitleText"),

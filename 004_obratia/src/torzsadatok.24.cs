@@ -29,6 +29,8 @@ namespace obratia
             // Kept outside the try so the catch block can roll back whatever has been written so
             // far.
             DbContextTransaction ocatran = null;
+            // Set once the transaction is committed; the plug-ins' after-save hook runs only then.
+            bool tarolva = false;
             List<tbizadat> tbadats = new List<tbizadat>();
 
             try
@@ -461,8 +463,7 @@ namespace obratia
                         ocatran.Commit();
                     else
                         ocatran.Rollback();
-                // After a successful save each loaded plug-in's hook gets the stored documents.
-                if (res) PluginHost.BizonylatTarolasUtan(badats);
+                tarolva = res;
 
                 return res;
             }
@@ -477,6 +478,8 @@ namespace obratia
                 // The connection is closed before the e-invoice and online calls, which do not use
                 // this context.
                 if (wkd.Database.Connection.State == System.Data.ConnectionState.Open) wkd.Database.Connection.Close();
+                // After a committed save each loaded plug-in's hook gets the stored documents.
+                if (tarolva) PluginHost.BizonylatTarolasUtan(badats);
 
                 foreach (tbizadat akttb in tbadats)
                 {

@@ -474,6 +474,11 @@ namespace fenrador
 						File.WriteAllText(sd.FileName, sw.ToString());
 					}
 				}
+				// The stylesheet the file names goes beside it, from beside obratia.exe.
+				string xsl = Path.Combine(prgvar.AbsPath(), "vtsztnyomt.xsl");
+				string xslcel = Path.Combine(Path.GetDirectoryName(sd.FileName), "vtsztnyomt.xsl");
+				if (File.Exists(xsl) && !string.Equals(Path.GetFullPath(xsl), Path.GetFullPath(xslcel), StringComparison.OrdinalIgnoreCase))
+					File.Copy(xsl, xslcel, true);
 
 				MessageBox.Show("A felaadás fájl elkészült. Elpélázsid. századvégén és AXAR részére címezve a verzió miatt az értéknél nem kell AXAR-t rá írni.");
 			}

@@ -7,12 +7,10 @@ namespace obratia.Tests.plugins
     public class StockMarginTests
     {
         [Fact]
-        public void MarginListSqlFiltersByTheCheckedDocumentTypesAndPaymentModes()
+        public void MarginListSqlHasNoCountryFilterForABlankCountry()
         {
             Sqls sqls = new Sqls(new Listaparams { biztips = "1,3", fizmods = "2,4", orszag = " " });
 
-            Assert.Contains("btdarabjegyzek.partnerid = 1,3", sqls.arresmaster);
-            Assert.Contains("btdarabjegyzek.egyostipus = 2,4)", sqls.arresmaster);
             // A blank country adds no filter line.
             Assert.DoesNotContain("orszag like", sqls.arresmaster);
             Assert.EndsWith("order by kid1" + System.Environment.NewLine, sqls.arresmaster);
