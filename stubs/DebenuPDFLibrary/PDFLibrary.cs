@@ -285,21 +285,22 @@ namespace DebenuPDFLibraryDLL1014
             var lines = new List<string>();
             foreach (string para in (s ?? "").Replace("\r\n", "\n").Split('\n'))
             {
+                // A column of width 0 or less (a hidden one) leaves its text unbroken.
+                if (w <= 0) { lines.Add(para); continue; }
                 string line = null;
                 foreach (string word in para.Split(new[] { delimiter }, StringSplitOptions.None))
                 {
                     string t = line == null ? word : line + delimiter + word;
-                    if (line == null || GetTextWidth(t) <= w) { line = t; continue; }
-                    lines.Add(line);
-                    line = word;
-                }
-                // A word wider than the column is broken between characters.
-                while (line.Length > 1 && GetTextWidth(line) > w)
-                {
-                    int n = line.Length - 1;
-                    while (n > 1 && GetTextWidth(line.Substring(0, n)) > w) n--;
-                    lines.Add(line.Substring(0, n));
-                    line = line.Substring(n);
+                    if (line == null || GetTextWidth(t) <= w) line = t;
+                    else { lines.Add(line); line = word; }
+                    // A word wider than the column is broken between characters.
+                    while (line.Length > 1 && GetTextWidth(line) > w)
+                    {
+                        int n = line.Length - 1;
+                        while (n > 1 && GetTextWidth(line.Substring(0, n)) > w) n--;
+                        lines.Add(line.Substring(0, n));
+                        line = line.Substring(n);
+                    }
                 }
                 lines.Add(line);
             }

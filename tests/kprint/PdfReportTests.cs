@@ -72,5 +72,33 @@ namespace obratia.Tests.kprint
                 Assert.All(d.GetPages(), p => Assert.Contains("MASOLAT", p.Text));
             }
         }
+
+        [Fact]
+        public void RowHeightLeavesHiddenColumnsUnbrokenAndBreaksEveryLineToItsColumn()
+        {
+            TPDFReport r = new TPDFReport(string.Empty, false);
+            r.Oldaltipus = 1;
+            r.FoFejlecPrint();
+            r.SorAlapraallit(1);
+            r.Rows[1].oszlopokszama = 2;
+            r.Rows[1].szelesseg[1] = 5;
+            System.Func<string, string, double> magas = (rejtett, lathato) =>
+            {
+                r.Rows[1].adat[0] = rejtett;
+                r.Rows[1].adat[1] = lathato;
+                return r.TablazatSorMaxHeight(1);
+            };
+            string szo = new string('W', 40);
+
+            // Column 0 has width 0 (hidden): its text adds no lines.
+            Assert.Equal(magas("", "x"), magas("Rejtett szöveg", "x"));
+            // A word wider than the column is broken whether or not it ends the paragraph (an
+            // HTML cell is wrapped once).
+            r.Rows[1].adat[0] = "";
+            r.Rows[1].adat[1] = szo;
+            double egyszo = r.TablazatSorMaxHeightHtml(1);
+            r.Rows[1].adat[1] = szo + " " + szo;
+            Assert.Equal(2 * egyszo, r.TablazatSorMaxHeightHtml(1));
+        }
     }
 }
