@@ -49,7 +49,9 @@ namespace StandIn
                         sessions.Remove(arg("sessionid"));
                         return new XElement(E + "endSessionResponse");
                     case "AdministrationService#registerCustomer":
-                        string id = (companies.Count + 1).ToString(), username = "u" + id, newpassword = Guid.NewGuid().ToString("N").Substring(0, 10);
+                        // The new account's username is the company id: the program keeps it as the
+                        // partner's e-invoice id and uploads invoices to it.
+                        string id = (companies.Count + 1).ToString(), username = id, newpassword = Guid.NewGuid().ToString("N").Substring(0, 10);
                         companies[id] = CompanyFields.ToDictionary(f => f, f => arg(f));
                         users[username] = newpassword;
                         return new XElement(E + "registerCustomerResponse", new XElement(E + "username", username), new XElement(E + "password", newpassword));

@@ -10,6 +10,7 @@ using obratia.checkvatservice;
 using obratia.e_szamla_AdministrationService;
 using obratia.e_szamla_AuthenticationService;
 using obratia.e_szamla_CompanyService;
+using obratia.e_szamla_InvoiceService;
 using obratia.MNBServiceReference;
 using StandIn;
 using Xunit;
@@ -117,6 +118,34 @@ namespace obratia.Tests.obratia
                     out number, out building, out staircase, out floor, out door, out postalCode, out city, out countryName);
                 Assert.Equal("12345678-2-42", taxnumber);
                 Assert.Equal("minta@example.hu", email);
+
+                auth.endSession(sid);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void EszamlaInvoiceIsUploadedToTheIdTheRegistrationGave()
+        {
+            var server = new EszamlaServer();
+            server.AddUser("kalmar", "titok");
+            string url = FreePrefix();
+            server.Start(url);
+            try
+            {
+                var auth = new AuthenticationServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "AuthenticationService?WSDL"));
+                var admin = new AdministrationServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "administrationservice?WSDL"));
+                var inv = new InvoiceServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "InvoiceService?WSDL"));
+
+                string sid = auth.startSession("kalmar", "titok", "", "obratia", "1.0");
+                string tmp = string.Empty;
+                // eidPopup stores the registration's answer as the partner's e-invoice id, and
+                // e_szamla.EgySzamlaPost uploads to that id with these arguments.
+                string pid = admin.registerCustomer(sid, "Minta Kft.", "minta@example.hu", "12345678-2-42", ref tmp, "hu", 1, "");
+                inv.uploadInvoice(sid, pid, new byte[] { 1 }, new byte[] { 2 }, 1, 1, 0, 1, "", "minta@example.hu", null, "", null, "", null, "", null, 0);
 
                 auth.endSession(sid);
             }
