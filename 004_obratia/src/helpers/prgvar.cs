@@ -73,12 +73,13 @@ namespace obratia
         public static bool kvtdvan;
         public static string vonalkodfont = "ean13";
 
-        // Data of the software sent to NAV online invoicing.
-        public static string NavsoftwareId = string.Empty;
+        // Data of the software sent to NAV online invoicing; id, developer name and contact from the
+        // appSettings keys navsoftwareid, navsoftwaredevname and navsoftwaredevcontact.
+        public static string NavsoftwareId = ConfigurationManager.AppSettings["navsoftwareid"] ?? string.Empty;
         public static string NavsoftwareName = programnev;
         public static string NavsoftwareOperation = "LOCAL_SOFTWARE";
-        public static string NavsoftwareDevName = string.Empty;
-        public static string NavsoftwareDevContact = string.Empty;
+        public static string NavsoftwareDevName = ConfigurationManager.AppSettings["navsoftwaredevname"] ?? string.Empty;
+        public static string NavsoftwareDevContact = ConfigurationManager.AppSettings["navsoftwaredevcontact"] ?? string.Empty;
 
         public static Csoportok csoportok = new Csoportok();
         public static Osztas Oszt = new Osztas();
