@@ -13,6 +13,7 @@ using obratia.checkvatservice;
 using obratia.e_szamla_AdministrationService;
 using obratia.e_szamla_AuthenticationService;
 using obratia.e_szamla_CompanyService;
+using obratia.e_szamla_InvoiceService;
 using obratia.MNBServiceReference;
 using StandIn;
 using Xunit;
@@ -130,7 +131,7 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
-        public void EszamlaPartnerSearchKeepsTheTaxNumber()
+        public void EszamlaRegistrationSearchAndUpload()
         {
             var server = new EszamlaServer();
             server.AddUser("kalmar", "titok");
@@ -145,6 +146,7 @@ namespace obratia.Tests.obratia
                 typeof(e_szamla).GetField("authservice", f).SetValue(esz, new AuthenticationServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "AuthenticationService?WSDL")));
                 typeof(e_szamla).GetField("adminservice", f).SetValue(esz, new AdministrationServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "administrationservice?WSDL")));
                 typeof(e_szamla).GetField("compservice", f).SetValue(esz, new CompanyServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "companyservice?WSDL")));
+                typeof(e_szamla).GetField("invservice", f).SetValue(esz, new InvoiceServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "InvoiceService?WSDL")));
                 esz.username = "kalmar"; esz.password = "titok";
                 Assert.True(esz.SessionStart(), esz.LastErrorMessage);
                 string username = string.Empty;
@@ -152,6 +154,11 @@ namespace obratia.Tests.obratia
                 var found = new List<TCompanyData>();
                 Assert.True(esz.EszamlaPartnerKeres("", "minta", "", ref found), esz.LastErrorMessage);
                 Assert.Equal("12345678-2-42", found.Single().tax_number);
+                // eidPopup stores the registration's answer as the partner's e-invoice id; the upload goes to it.
+                string pdf = Path.GetTempFileName() + ".pdf";
+                File.WriteAllBytes(pdf, new byte[] { 1 });
+                File.WriteAllBytes(Path.ChangeExtension(pdf, ".xml"), new byte[] { 2 });
+                Assert.True(esz.EgySzamlaPost(pdf, username, "minta@example.hu"), esz.LastErrorMessage);
             }
             finally
             {
