@@ -14,8 +14,10 @@ namespace obratia.Tests.kprint
         }
 
         [Fact]
-        public void AThousandOfOneIsBin()
+        public void AThousandOrHundredOfOneIsBinOrYuz()
         {
+            Assert.Equal("yüz", Converter.MoneyToString(100));
+            Assert.Equal("binikiyüz", Converter.MoneyToString(1200));
             Assert.Equal("bin", Converter.MoneyToString(1000));
             Assert.Equal("onbirbin", Converter.MoneyToString(11000));
         }

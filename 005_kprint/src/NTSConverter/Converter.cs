@@ -120,9 +120,10 @@ namespace NTSConverter
 						{
 							AddNum(Tens(S, moneyStrLen - 1), money);
 						}
+						// A hundred of one is "yüz", not "biryüz".
 						if ((decimal.Remainder(i, 3)) == decimal.Zero && Ones(S, moneyStrLen) != "")
 						{
-							AddNum(Ones(S, moneyStrLen) + "yüz", money);
+							AddNum((S[moneyStrLen - 1] == '1' ? "" : Ones(S, moneyStrLen)) + "yüz", money);
 						}
 					}
 					// Math.Abs was used for the digits, so the sign is restored only here.
