@@ -115,7 +115,7 @@ namespace obratia
         public DateTime? fizhat { get; set; }
         public int termekid { get; set; }
         public string termeknev { get; set; }
-        // A bizonylat ártípusa és a tétel egysége: a kerekített ár ebbe az árba íródik vissza.
+        // The document's price type and the line's unit: the rounded price is written back to that price.
         public int artipid { get; set; }
         public int kegysegid { get; set; }
         public short devizae { get; set; }

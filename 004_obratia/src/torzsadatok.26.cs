@@ -11,6 +11,22 @@ namespace obratia
     public partial class torzsadatok
     {
         /// <summary>
+        /// The values of the list filters, named as the SQL texts of Felhsqlosszeallit,
+        /// Artipqlosszeallit and vevoszallitolistasqlosszeallit declare them; a name a text does
+        /// not use is ignored. A SqlParameter belongs to one query, so each query gets new ones.
+        /// </summary>
+        SqlParameter[] Listaszuroparameterek(Listaparams par)
+        {
+            return new[] {
+                new SqlParameter("@kezdodatum", par.datumtol),
+                new SqlParameter("@zarodatum", par.datumig),
+                new SqlParameter("@pcsopid", par.pcsopid),
+                new SqlParameter("@vevokarty", (object)par.vevokartya ?? DBNull.Value),
+                new SqlParameter("@ceskod", par.cikkcsopid),
+                new SqlParameter("@devizatip", (object)par.devizatip ?? DBNull.Value) };
+        }
+
+        /// <summary>
         /// Fills the report title, file name and active filter lines from par, then prints the
         /// header. PDFReport is passed by ref and changed in place; the caller's report gets every
         /// field set here.
@@ -58,17 +74,7 @@ namespace obratia
                 if (!string.IsNullOrEmpty(par.fiznevek)) PDFReport.FoFejlec.SzuroAdd("Fizetési mód: "+par.fiznevek);
 
                 string sql = Felhsqlosszeallit(par);
-                // The values are passed by the names the SQL text that Felhsqlosszeallit builds
-                // from par declares (@kezdodatum, @zarodatum, @pcsopid, @vevokarty, @ceskod,
-                // @devizatip); a name the text does not use is ignored.
-                var _Felhelyezesek = _wkdc.Database.SqlQuery<KruserLista>(sql,
-                    new SqlParameter("@kezdodatum", par.datumtol),
-                    new SqlParameter("@zarodatum", par.datumig),
-                    new SqlParameter("@pcsopid", par.pcsopid),
-                    new SqlParameter("@vevokarty", (object)par.vevokartya ?? DBNull.Value),
-                    new SqlParameter("@ceskod", par.cikkcsopid),
-                    new SqlParameter("@devizatip", (object)par.devizatip ?? DBNull.Value)
-                );
+                var _Felhelyezesek = _wkdc.Database.SqlQuery<KruserLista>(sql, Listaszuroparameterek(par));
                 string s = "Felhasználók: ";
                 // The query runs only when this loop enumerates it. A database error therefore
                 // surfaces here, after the earlier filter lines have already been added.
@@ -82,16 +88,7 @@ namespace obratia
                 PDFReport.FoFejlec.SzuroAdd(s.Trim());
 
                 sql = Artipqlosszeallit(par);
-                // Takes the same named values as the user query above: Artipqlosszeallit declares
-                // the same names.
-                var _Felhelyezesek2 = _wkdc.Database.SqlQuery<ArtipLista>(sql,
-                    new SqlParameter("@kezdodatum", par.datumtol),
-                    new SqlParameter("@zarodatum", par.datumig),
-                    new SqlParameter("@pcsopid", par.pcsopid),
-                    new SqlParameter("@vevokarty", (object)par.vevokartya ?? DBNull.Value),
-                    new SqlParameter("@ceskod", par.cikkcsopid),
-                    new SqlParameter("@devizatip", (object)par.devizatip ?? DBNull.Value)
-                );
+                var _Felhelyezesek2 = _wkdc.Database.SqlQuery<ArtipLista>(sql, Listaszuroparameterek(par));
                 s = "Termékcikkek: ";
                 foreach (ArtipLista m in _Felhelyezesek2)
                 {

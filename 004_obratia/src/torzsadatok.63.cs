@@ -112,9 +112,10 @@ namespace obratia
         }
 
         /// <summary>
-        /// A cikketikett egy mezője szövegként (a Feldolgoz sora): az ártípus mezők oszlopa
-        /// artip_&lt;id&gt; (Listaparamload, a mező id-je a listabeli helye), a többi mező a cikklista
-        /// mezője (CikkMezostrir). A 3-as és 5-ös mező szövegét a hívó vonalkódként rajzolja.
+        /// One field of the product label as text (a line of Feldolgoz): a price-type field is read
+        /// from its column artip_&lt;id&gt; (Listaparamload; the field's id is its place in the list),
+        /// any other field is the product list's field (CikkMezostrir). The caller draws the text of
+        /// fields 3 and 5 as a barcode.
         /// </summary>
         public string CikkEtikettMezostrir(int id, SqlDataReader re, double afa, bool reszletes, string orszag)
         {

@@ -552,14 +552,7 @@ namespace obratia
 
 
                 string sql = vevoszallitolistasqlosszeallit(par);
-                var master = wkdc.Database.SqlQuery<Vevoszallitolistamaster>(sql
-                    , new System.Data.SqlClient.SqlParameter("@kezdodatum", par.datumtol)
-                    , new System.Data.SqlClient.SqlParameter("@zarodatum", par.datumig)
-                    , new System.Data.SqlClient.SqlParameter("@pcsopid", par.pcsopid)
-                    , new System.Data.SqlClient.SqlParameter("@vevokarty", (object)par.vevokartya ?? DBNull.Value)
-                    , new System.Data.SqlClient.SqlParameter("@ceskod", par.cikkcsopid)
-                    , new System.Data.SqlClient.SqlParameter("@devizatip", (object)par.devizatip ?? DBNull.Value)
-                    );
+                var master = wkdc.Database.SqlQuery<Vevoszallitolistamaster>(sql, Listaszuroparameterek(par));
                 bool b1 = true;
                 System.Windows.Input.Mouse.OverrideCursor = null;
                 ProgressDialogResult result = ProgressDialog.ProgressDialog.Execute(Application.Current.MainWindow, "Lista készül ...", (bw, ez) =>
