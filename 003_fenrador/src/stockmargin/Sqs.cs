@@ -35,8 +35,8 @@ namespace stockmargin
             arresmaster += ")" + Environment.NewLine;
             // These filter lines are added only when the country value has non-whitespace text.
             // Null, empty or blank values add nothing.
-            if (!string.IsNullOrWhiteSpace(par.orszag)) arresmaster += "and orszag like ''" + Environment.NewLine;
-            if (!string.IsNullOrWhiteSpace(par.torszag)) arresmaster += "and torszag like ''" + Environment.NewLine;
+            if (!string.IsNullOrWhiteSpace(par.orszag)) arresmaster += "and orszag like @orszag" + Environment.NewLine;
+            if (!string.IsNullOrWhiteSpace(par.torszag)) arresmaster += "and torszag like @torszag" + Environment.NewLine;
             // Only products whose termeklap is 0 are listed.
             arresmaster += "and t.termeklap = 0" + Environment.NewLine;
             arresmaster += "order by kid1" + Environment.NewLine;
@@ -45,16 +45,16 @@ namespace stockmargin
             arresdetail += "select distinct " + Environment.NewLine;
             arresdetail += "  t .termekid, t .kid1, t .nev" + Environment.NewLine;
             arresdetail += "from " + Environment.NewLine;
-            arresdetail += "  termektörzs t " + Environment.NewLine;
+            arresdetail += "  termektörzs t, btdarabjegyzek " + Environment.NewLine;
             arresdetail += "Where" + Environment.NewLine;
             arresdetail += "btdarabjegyzek.termekid = t.termekid" + Environment.NewLine;
             arresdetail += "and not exists" + Environment.NewLine;
             arresdetail += "(" + Environment.NewLine;
             arresdetail += "select 1 from cikktörzstarol where cikktörzstarol.termekid = t .termekid and cikktörzstarol.targyall = 0" + Environment.NewLine;
             arresdetail += ")" + Environment.NewLine;
-            arresdetail += "and btdarabjegyzek.partnerid = " + Environment.NewLine;
+            arresdetail += "and btdarabjegyzek.partnerid = " + par.biztips + Environment.NewLine;
             arresdetail += "and t.termeklap = 0" + Environment.NewLine;
-            arresdetail += "and btdarabjegyzek.egyostipus =  " + Environment.NewLine;
+            arresdetail += "and btdarabjegyzek.egyostipus = " + par.fizmods + Environment.NewLine;
             arresdetail += "order by teljdat desc" + Environment.NewLine;
 
             // keszlet
@@ -64,8 +64,8 @@ namespace stockmargin
             // "1 = 1" lets every optional filter below begin with "and", whether or not an earlier
             // one was added.
             keszletmaster += "where 1 = 1" + Environment.NewLine;
-            if (!string.IsNullOrWhiteSpace(par.orszag)) keszletmaster += "and orszag like ''" + Environment.NewLine;
-            if (!string.IsNullOrWhiteSpace(par.torszag)) keszletmaster += "and torszag like ''" + Environment.NewLine;
+            if (!string.IsNullOrWhiteSpace(par.orszag)) keszletmaster += "and orszag like @orszag" + Environment.NewLine;
+            if (!string.IsNullOrWhiteSpace(par.torszag)) keszletmaster += "and torszag like @torszag" + Environment.NewLine;
             // Only sorrend values 0 and 1 add an order by. Any other value leaves the stock list
             // unordered.
             if (par.sorrend == 0) keszletmaster += "order by kid1" + Environment.NewLine;
