@@ -35,7 +35,7 @@ namespace obratia
         {
             this.tb_bnev.Focus();
             cb_ftip.ItemsSource = new List<string> { "Előleg", "Fizetés", "Társ.ksz", "Gépkocsi" };
-            cb_ftip.SelectedIndex = this.fizmodtip;
+            cb_ftip.SelectedIndex = this.fizmodtip > 0 ? this.fizmodtip - 1 : 0;
         }
 
         /// <summary>
