@@ -452,56 +452,54 @@ namespace obratia
             liment.InnerText = param.evnyilv;
             gy.AppendChild(liment);
           }
-          // This encrypts into the caller's own param object, so after a successful save its
-          // navusernev, navjelszo, navkulcs and navcskulcs hold ciphertext. Calling this method
-          // twice with the same object encrypts them twice. Reload with GetTavnyomtatasparameter
-          // before editing again.
-          param.navusernev = navonline.deandencrypt.Encrypt(param.navusernev);
+          // The navusernev, navjelszo, navkulcs and navcskulcs values are encrypted into local
+          // variables, so the caller's param object keeps the plain values.
+          string encnavusernev = navonline.deandencrypt.Encrypt(param.navusernev);
           xn = xd.SelectSingleNode("//navusernev");
           if (xn != null)
           {
-            xn.InnerText = param.navusernev;
+            xn.InnerText = encnavusernev;
           }
           else
           {
             XmlNode liment = xd.CreateElement("navusernev");
-            liment.InnerText = param.navusernev;
+            liment.InnerText = encnavusernev;
             gy.AppendChild(liment);
           }
-          param.navjelszo = navonline.deandencrypt.Encrypt(param.navjelszo);
+          string encnavjelszo = navonline.deandencrypt.Encrypt(param.navjelszo);
           xn = xd.SelectSingleNode("//navjelszo");
           if (xn != null)
           {
-            xn.InnerText = param.navjelszo;
+            xn.InnerText = encnavjelszo;
           }
           else
           {
             XmlNode liment = xd.CreateElement("navjelszo");
-            liment.InnerText = param.navjelszo;
+            liment.InnerText = encnavjelszo;
             gy.AppendChild(liment);
           }
-          param.navkulcs = navonline.deandencrypt.Encrypt(param.navkulcs);
+          string encnavkulcs = navonline.deandencrypt.Encrypt(param.navkulcs);
           xn = xd.SelectSingleNode("//navkulcs");
           if (xn != null)
           {
-            xn.InnerText = param.navkulcs;
+            xn.InnerText = encnavkulcs;
           }
           else
           {
             XmlNode liment = xd.CreateElement("navkulcs");
-            liment.InnerText = param.navkulcs;
+            liment.InnerText = encnavkulcs;
             gy.AppendChild(liment);
           }
-          param.navcskulcs = navonline.deandencrypt.Encrypt(param.navcskulcs);
+          string encnavcskulcs = navonline.deandencrypt.Encrypt(param.navcskulcs);
           xn = xd.SelectSingleNode("//navcskulcs");
           if (xn != null)
           {
-            xn.InnerText = param.navcskulcs;
+            xn.InnerText = encnavcskulcs;
           }
           else
           {
             XmlNode liment = xd.CreateElement("navcskulcs");
-            liment.InnerText = param.navcskulcs;
+            liment.InnerText = encnavcskulcs;
             gy.AppendChild(liment);
           }
           xn = xd.SelectSingleNode("//navszazezer");
