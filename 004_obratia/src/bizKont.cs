@@ -208,12 +208,15 @@ namespace obratia
                     if (k != null)
                     {
                         k.devb = k.devb + m;
+                        k.devn = k.devb - k.devafa;
                     }
 
                     // Forint amounts are rebuilt from devn and devafa times each line's rate for
-                    // every line.
+                    // every line with a nonzero rate.
                     foreach (TKontElem kelem in atl)
                     {
+                        if (kelem.arfolyam == 0)
+                            continue;
                         kelem.hufa = strproc.mker(kelem.devafa * kelem.arfolyam, 0);
                         kelem.hufn = strproc.mker(kelem.devn * kelem.arfolyam, 0);
                         kelem.hufb = kelem.hufn + kelem.hufa;
