@@ -325,7 +325,8 @@ namespace obratia
                         break;
                 }
                 // Any other key keeps the row, but still reselects and scrolls it; if nothing was
-                // selected, row is -1 and the indexer below throws.
+                // selected, the first row is taken.
+                if (row < 0) row = 0;
                 dgItems.SelectedIndex = row;
                 dgItems.SelectedItem = (dgItems.ItemsSource as List<CikkKijelolDisplay>)[row];
                 dgItems.UpdateLayout();
