@@ -141,9 +141,9 @@ namespace obratia.crm
             crmlista.keresesid = 0;
             List<CrmobjectDisplay> l_chainitem = dbc.GetChain(o_crmod);
 
-            // A chain of one item is kept whole, and a chain of exactly four keeps its last item;
-            // any other length loses its last item before being pushed onto verem.
-            if (l_chainitem.Count() > 1 && l_chainitem.Count() != 4)
+            // A chain of one item is kept whole; any longer chain loses its last item before
+            // being pushed onto verem.
+            if (l_chainitem.Count() > 1)
             {
                 l_chainitem.Remove(l_chainitem.Last());
             }
