@@ -353,6 +353,7 @@ namespace obratia.crm
                     {
                         RadioButton rdc = new RadioButton();
                         rdc.Content = item.Value;
+                        rdc.CommandParameter = item.Key;
                         rdc.Tag = "m" + o.metaid.ToString();
                         rdc.GroupName = "m" + o.metaid.ToString();
                         // The name contains '_', and the button Tag holds the field key "m" +
@@ -566,7 +567,7 @@ namespace obratia.crm
                         {
                             // Uses the radio button's Tag (the field key) as metaid rather than
                             // the panel's name.
-                            XElement wheres = new XElement("m", new XAttribute("metaid", rd.Tag.ToString()), new XAttribute("eqhu", rd.Content), new XAttribute("tipus", "string"));
+                            XElement wheres = new XElement("m", new XAttribute("metaid", rd.Tag.ToString()), new XAttribute("eqhu", Convert.ToString(rd.CommandParameter)), new XAttribute("tipus", "string"));
                             elem.Add(wheres);
                         }
                     }
