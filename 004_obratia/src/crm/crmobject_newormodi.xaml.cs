@@ -309,6 +309,7 @@ namespace obratia.crm
                         RadioButton radiobutton = new RadioButton();
                         radiobutton.Content = rl.Value;
                         radiobutton.Tag = "meta" + mt.metaid.ToString();
+                        radiobutton.DataContext = rl;
                         // GroupName is unique per field, so several radio groups on the form do
                         // not clear one another.
                         radiobutton.GroupName = "meta" + mt.metaid.ToString();
@@ -504,10 +505,10 @@ namespace obratia.crm
                 {
                     if (rd.IsChecked == true)
                     {
-                        // The stored value for a radio group is the checked button's Content, that
-                        // is its display Value, and the element is named from the Tag, which holds
+                        // The stored value for a radio group is the Key of the checked button's
+                        // list item, and the element is named from the Tag, which holds
                         // the group's meta name.
-                        XElement tn = new XElement(rd.Tag.ToString(), rd.Content);
+                        XElement tn = new XElement(rd.Tag.ToString(), ((metatipuslistaelem)rd.DataContext).Key);
                         newgyuker.Add(tn);
                     }
                 }
