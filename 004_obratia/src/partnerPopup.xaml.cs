@@ -308,6 +308,7 @@ namespace obratia
 
         private void dbclient_PartnerMuvCompleted(int Result)
         {
+            Mouse.OverrideCursor = null;
             // A positive result is the partner's id, kept in partnerid so the caller can read it
             // after DialogResult closes the dialog. Zero or less means the save failed.
             if (Result > 0)
