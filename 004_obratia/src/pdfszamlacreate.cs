@@ -197,9 +197,12 @@ namespace obratia
 
                 if (_buffer.Length != 0)
                 {
-                    // GetTempFileName creates an empty file. It is deleted so the extended name
-                    // can be opened with CreateNew, which throws if the path exists.
-                    string nev = Path.GetTempFileName() + Localization._DHively(@"G.FzY");
+                    // GetTempFileName creates an empty file, which is deleted. Any file at the
+                    // extended name is deleted so it can be opened with CreateNew, which throws
+                    // if the path exists.
+                    string alapnev = Path.GetTempFileName();
+                    string nev = alapnev + Localization._DHively(@"G.FzY");
+                    File.Delete(alapnev);
                     File.Delete(nev);
                     FileStream fs = new FileStream(nev, FileMode.CreateNew);
                     BinaryWriter writer = new BinaryWriter(fs);
