@@ -182,8 +182,8 @@ namespace obratia
                     {
                         // Only the newest row comes back (TOP(1) ordered by afateljdat, then
                         // tetelid, descending), so nar is that row's home price for devizae 0 and
-                        // its foreign price for any other devizae.
-                        if (devizae == 0) nar = Convert.ToDouble(xitem.nettoeladar); else nar = Convert.ToDouble(xitem.nettodevizaeladar);
+                        // 1 and its foreign price for any other devizae.
+                        if (devizae == 0 || devizae == 1) nar = Convert.ToDouble(xitem.nettoeladar); else nar = Convert.ToDouble(xitem.nettodevizaeladar);
                     }
 
                     // A zero price, whether no earlier purchase exists or the stored price was 0,
