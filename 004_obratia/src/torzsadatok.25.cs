@@ -52,7 +52,7 @@ namespace obratia
                        left join fetlev fetlev on fetlev.fizlevid=fizm.fizlevid
                         left join partner partner on b1.partnerid=partner.partnerid
                         left join partner partcsop on b1.bizkapcs=partcsop.partnerid
-                        where a.bizkapcs= ?
+                        where b1.bizkapcs= ?
                         and b1.biztipid=coalesce(?,b1.biztipid) 
                         and (b1.bizkelt between ? and ?) and (?=0 or b1.partnerid=?)
                         order by bizkelt desc";
@@ -166,10 +166,12 @@ namespace obratia
                         order by bizkelt desc";
             }
 
-            // The SQL has five or six positional markers but only four values are passed, in the
-            // order biztipid, d0, d1, partnerid; any marker added must keep this list in step with
-            // the text.
-            var query = wkdc.Database.SqlQuery<BizonylatokDisplayLq>(q, new object[] { biztipid, d0.ToString("yyyy.MM.dd"), d1.ToString("yyyy.MM.dd"), partnerid });
+            // The SQL has five or six positional markers; values follow the order of the text,
+            // with partnerid first only when the query filters on bizkapcs, and the special views
+            // pass a null type filter. Any marker added must keep this list in step with the text.
+            var pars = new List<object> { biztipid < 0 ? (object)DBNull.Value : biztipid, d0.ToString("yyyy.MM.dd"), d1.ToString("yyyy.MM.dd"), partnerid, partnerid };
+            if (q.Contains("b1.bizkapcs= ?")) pars.Insert(0, partnerid);
+            var query = wkdc.Database.SqlQuery<BizonylatokDisplayLq>(q, pars.ToArray());
 
             short n = 0;
             short ny = 0;
