@@ -102,7 +102,7 @@ namespace obratia
             if (!osszesen)
             {
                 //stornók, amennyiben végösszesen lekérdezés nem ellenőrizzük a sztornokat
-                if (!par.sztorno) result = result + "--  sztornó ellenőrzés" + System.Environment.NewLine; //ha nem veszünk be sztornókat
+                if (!par.sztorno && !reszletes) result = result + "and bizonylatok.sztorno=false" + System.Environment.NewLine; //ha nem veszünk be sztornókat
             }
             else
             {
@@ -130,18 +130,18 @@ namespace obratia
                     // For datumtip 0, document type 2 is filtered by document date and every other
                     // type by fulfilment date. For example, a type 2 document with a bizdatum
                     // inside the range is included even if its teljdatum is outside it.
-                    result = result + "((bizonylatok.teljdatum between @kezdodatum and @zarodatum) and (bizonylatok.biztipid != 2))" + System.Environment.NewLine; //default esetben teljesítési dátum szerint davàja, kivéve a rendeléseket... ott 'hozzunk el mindent... rendelés dátumig bezáródik
-                    result = result + "or   ((bizonylatok.bizdatum between @kezdodatum and @zarodatum) and (bizonylatok.biztipid = 2))" + System.Environment.NewLine; //vevőrendelés esetén bizdátum szerint
+                    result = result + "and (((bizonylatok.teljdatum between @kezdodatum and @zarodatum) and (bizonylatok.biztipid != 2))" + System.Environment.NewLine; //default esetben teljesítési dátum szerint davàja, kivéve a rendeléseket... ott 'hozzunk el mindent... rendelés dátumig bezáródik
+                    result = result + "or   ((bizonylatok.bizdatum between @kezdodatum and @zarodatum) and (bizonylatok.biztipid = 2)))" + System.Environment.NewLine; //vevőrendelés esetén bizdátum szerint
                 }
                 // A datumtip other than 0, 1 or 2 adds no date condition at all.
                 if (par.datumtip == 1)
                 {
-                    result = result + "(bizonylatok.bizdatum between @kezdodatum" + System.Environment.NewLine; //módosított esetben bizdátum szerint davàja
+                    result = result + "and (bizonylatok.bizdatum between @kezdodatum" + System.Environment.NewLine; //módosított esetben bizdátum szerint davàja
                     result = result + "and @zarodatum)" + System.Environment.NewLine;
                 }
                 if (par.datumtip == 2)
                 {
-                    result = result + "(bizonylatok.teljdatum between @kezdodatum" + System.Environment.NewLine; //teljesítési dátum hátha kell
+                    result = result + "and (bizonylatok.teljdatum between @kezdodatum" + System.Environment.NewLine; //teljesítési dátum hátha kell
                     result = result + "and @zarodatum)" + System.Environment.NewLine;
                 }
 
