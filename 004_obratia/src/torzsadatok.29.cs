@@ -20,7 +20,7 @@ namespace obratia
             // Each selected attnev is appended straight after this fixed text, so every entry must
             // be a valid SQL select expression. The joined aliases rt, pcs and pk must also exist,
             // or the query fails.
-            kapasql += "   select distinct pt.partnerkod,pt.partnerid,pt.tnev,pt.adoszam,geo.leker,geo.cim,geo.irsz,geo.ort,rt.nev as orszag,rt.log as rendeletetusszam,rt.eu as egyeb,pt.kellalos ,ISNULL(pcs.tnevph + ' ','') + pcs.cim as postacim,ISNULL(pk.pkod,'') as pkod IN (";
+            kapasql += "   select distinct pt.partnerkod,pt.partnerid,pt.tnev,pt.adoszam,geo.leker,geo.cim,geo.irsz,geo.ort,rt.nev as orszag,rt.log as rendeletetusszam,rt.eu as egyeb,pt.kellalos ,ISNULL(pcs.tnevph + ' ','') + pcs.cim as postacim,ISNULL(pk.pkod,'') as pkod,";
             
             string pars = string.Empty;
             foreach (EtikettListaAdat fa in ppar.EtikettListaAdat)
@@ -47,25 +47,24 @@ namespace obratia
 
                 // With kivpartner the address join uses pt.ptkod and the identifier join uses
                 // pt.aktalapcim. Without it they use pt.kod and pt.aktszamlacim.
-                if (tnevv) kapasql += " left outer join rendelethiv as rt on geo.iterszam = rt.rendeletetusszam ";
+                kapasql += " left outer join rendelethiv as rt on geo.iterszam = rt.rendeletetusszam ";
 
                 if (anevv) kapasql += " left outer join azonosito as az on az.btkod = pt.aktalapcim ";
 
-                if (kellalos) kapasql += " left outer join partnercimseg as pcs on pt.partnerid=pcs.partnerid ";
+                kapasql += " left outer join partnercimseg as pcs on pt.partnerid=pcs.partnerid ";
 
             }
             else
             {
                 kapasql += " inner join geo as geo on geo.geoid = pt.kod ";
-                if (tnevv) kapasql += " left outer join rendelethiv as rt on geo.iterszam = rt.rendeletetusszam ";
+                kapasql += " left outer join rendelethiv as rt on geo.iterszam = rt.rendeletetusszam ";
                 if (anevv) kapasql += " left outer join azonosito as az on az.btkod = pt.aktszamlacim ";
-                if (kellalos) kapasql += " left outer join partnercimseg as pcs on pt.partnerid=pcs.partnerid ";
+                kapasql += " left outer join partnercimseg as pcs on pt.partnerid=pcs.partnerid ";
 
             }
 
-            // pk is joined only when kivpartner is set, but the select always reads pk.pkod. So
-            // this query is only complete when kivpartner is true.
-            if (par.kivpartner) kapasql += " left outer join pozicio as pk on pt.poziciokod=pk.posid ";
+            // pk is joined for every query, because the select always reads pk.pkod.
+            kapasql += " left outer join pozicio as pk on pt.poziciokod=pk.posid ";
 
             if (par.pcsopid != 0) kapasql += "inner join partnercsoporttag as cstg on cstg.partnerid=pt.partnerid ";
 
@@ -116,8 +115,7 @@ namespace obratia
                 {
                     kapasql += " and ";
                 }
-                // rt is joined only when the column list includes tnev. If that column is missing,
-                // this filter names an alias the query never defines.
+                // rt is joined for every query, so this filter can always read it.
                 kapasql += " rt.eu like '%belf%' ";
             }
             if (!string.IsNullOrEmpty(par.torszag))
@@ -184,24 +182,20 @@ namespace obratia
         }
 
         /// <summary>
-        /// Builds the partner list query. It writes its result into the global temp table
-        /// ##particsop, so two runs at the same time on one server collide on that name.
+        /// Builds the partner list query. Its rows are read straight from the command's reader.
         /// </summary>
         public string Partnerlistasqlosszeallit(Listaparams par, PartnerListaParams ppar)
         {
             string kapasql = string.Empty;
             int usindex = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
-            // In this method the rt and az joins depend on the country and card filters, not on
-            // the selected columns. The fixed select still reads rt columns, so the rt join must
-            // be present.
+            // In this method the az join depends on the card filter, not on the selected
+            // columns, and the rt join is always added. The fixed select still reads rt columns,
+            // so the rt join must be present.
             bool tnevv = (par.torszag==null || par.torszag=="") ? false :  true ;
             bool anevv = (par.vevokartya == null || par.vevokartya == "") ? false : true;
 
 
-            // The "into ##particsop" text comes before the appended selected columns. Those
-            // columns must therefore fit in that position of the statement.
-            kapasql += "   select distinct pt.partnerkod,pt.partnerid,pt.tnev,pt.adoszam,geo.leker,geo.cim,geo.irsz,geo.ort,rt.nev as orszag,rt.log as rendeletetusszam,rt.eu as egyeb,pt.kellalos,ISNULL(pcs.tnevph + ' ','') + pcs.cim as postacim "+
-                           "into ##particsop";
+            kapasql += "   select distinct pt.partnerkod,pt.partnerid,pt.tnev,pt.adoszam,geo.leker,geo.cim,geo.irsz,geo.ort,rt.nev as orszag,rt.log as rendeletetusszam,rt.eu as egyeb,pt.kellalos,ISNULL(pcs.tnevph + ' ','') + pcs.cim as postacim,";
             string pars = string.Empty;
             foreach (EtikettListaAdat fa in ppar.PartnerListaAdat)
             {
@@ -218,14 +212,16 @@ namespace obratia
             if (par.kivpartner)
             {
                 kapasql += " inner join geo as geo on geo.geoid = pt.ptkod ";
-                if (tnevv) kapasql += " left outer join rendelethiv as rt on geo.iterszam = rt.rendeletetusszam ";
+                kapasql += " left outer join rendelethiv as rt on geo.iterszam = rt.rendeletetusszam ";
                 if (anevv) kapasql += " left outer join azonosito as az on az.btkod = pt.aktalapcim ";
+                kapasql += " left outer join partnercimseg as pcs on pt.partnerid=pcs.partnerid ";
             }
             else
             {
                 kapasql += " inner join geo as geo on geo.geoid = pt.kod ";
-                if (tnevv) kapasql += " left outer join rendelethiv as rt on geo.iterszam = rt.rendeletetusszam ";
+                kapasql += " left outer join rendelethiv as rt on geo.iterszam = rt.rendeletetusszam ";
                 if (anevv) kapasql += " left outer join azonosito as az on az.btkod = pt.aktszamlacim ";
+                kapasql += " left outer join partnercimseg as pcs on pt.partnerid=pcs.partnerid ";
             }
 
             if (par.kivpartner) kapasql += " left outer join pozicio as pk on pt.poziciokod=pk.posid ";
