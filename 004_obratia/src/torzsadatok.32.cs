@@ -240,7 +240,7 @@ namespace obratia
                 List<TOsszesen> osszesitettek = new List<TOsszesen>();
                 // Custom number format with a space as the group separator, e.g. 1234567.5 -> "1
                 // 234 567.50".
-                string numberformat = "# ##0.00";
+                string numberformat = "{0:# ##0.00}";
                 webkalmarEntities ac = new webkalmarEntities(this.ConnString);
                 int kruserid = Convert.ToInt32(prgvar.Aktuseradat.kruserid);
                 bool b = true;
@@ -566,8 +566,8 @@ namespace obratia
             string res = string.Empty;
             res += @"SELECT tptpts.partid,tptpts.fizodat  ";
             res += @",tptpts.teljesdat AS teljesdat ,tptpts.munkaszam AS munkaszam "; 
-            // When kivpartner is set, extra sums and a GROUP BY over partner and dates are added,
-            // and the results are ordered by partner.
+            // When kivpartner is set, extra sums are added and the results are ordered by partner;
+            // the GROUP BY over partner and dates is always added.
             if (par.kivpartner)
                 res += @", SUM(tptpts.bruttoosszeg) AS bruttoosszeg,SUM(tptpts.fflevelert) ";
             res += ", SUM(tptpts.setetbruttoert) AS setetbruttoert,SUM(tptpts.setetalapert) AS setetalapert,SUM(tptpts.setetafaert) ";//7
@@ -586,7 +586,6 @@ namespace obratia
             if (par.pcsopid != 0)
                 res += " AND tptpttet.pcsopid=" + par.pcsopid.ToString() + " ";
             if (!string.IsNullOrEmpty(par.fizmods)) res += @"AND mrogzptsbeszoveg.pfizmod IN(" + EgeszListaSzures(par.fizmods) + ") ";
-            if (par.kivpartner)
             {
                 res += "GROUP BY tptpts.partid,tptpts.fizodat  ";
                 res += ",tptpts.teljesdat ,tptpts.munkaszam ";
@@ -595,8 +594,8 @@ namespace obratia
             res += ",mrogzptsbeszoveg.vanszoveg ";
             if (par.kivpartner) res += ",tptpts.partid ";
             res += "ORDER BY ";
-            if (par.kivpartner) res += "tptpts.partid ";
-            res += ",tptpts.fizodat,tptpts.munkaszam";
+            if (par.kivpartner) res += "tptpts.partid,";
+            res += "tptpts.fizodat,tptpts.munkaszam";
             return res;
         }
 
