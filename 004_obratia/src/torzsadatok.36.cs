@@ -178,7 +178,7 @@ namespace obratia
                     {
                         PDFReport.r[1].adat[ic] = "";
                     }
-                    PDFReport.r[1].adat[4] = string.Format(mits, sumBesz);
+                    PDFReport.r[1].adat[2] = string.Format(mits, sumBesz);
                     PDFReport.TablazatSorRajzol(1, b1);
                     PDFReport.Veglegesit();
                     PDFReport.kellsave = true;
@@ -259,7 +259,7 @@ namespace obratia
                 qstr += "  and convert(nvarchar(10),kiszam)+convert(nvarchar(10),termek.termekid) in (SELECT convert(nvarchar(10),termekalap.kiszam)+convert(nvarchar(10),termek.termekid) ";
                 qstr += "    from termek left outer join termekalap on termek.termekid = termekalap.alapid ";
             }
-            if (par.kivcikk)
+            if (par.csaka0tolelteroek && par.kivcikk)
             {
                 // listakod and the current user id are written into the SQL as literals rather
                 // than as placeholders.
@@ -267,11 +267,7 @@ namespace obratia
                 qstr = qstr + "    and termekalap.kuserid = " + prgvar.Aktuseradat.kruserid.ToString() + " ";
                 qstr += "	 AND termekalap.UTOLSO = 1 ";
             }
-            if (par.cikkcsopid != 0)
-            {
-                qstr += "	 AND termek.cikkcsopid = ? ";
-                qstr = qstr + "  and termekalap.kuserid = " + par.cikkcsopid.ToString() + " ";
-            }
+            if (par.csaka0tolelteroek) qstr += " ) ";
 
             if (par.sorrend == 0)
             {
@@ -281,7 +277,7 @@ namespace obratia
             }
             else
             {
-                qstr += "   ORDER BY Raktar.raktid,  ";
+                qstr += "   ORDER BY Raktar.raktid ";
             }
             return qstr;
         }
@@ -344,6 +340,7 @@ namespace obratia
             qstr += " 	 LEFT OUTER JOIN partner ON zarartart.partid = partner.partid ";
             qstr += " 	 LEFT OUTER JOIN braktar ON zarartart.elszam = braktar.elszam ";
             qstr += " 	 LEFT OUTER JOIN Mertek ON Mertek.mertekid = Termek.etnykod ";
+            if (par.raktartip != 0) qstr += "      left outer join raktkitolt on raktkitolt.raktid=raktar.raktid ";
             qstr += " WHERE raktar.ftipus<3 and zarartart.zarvege <= '2049-01-01 00:00:00.000'";
 
             qstr = qstr + "    and Zarartart.termekid = " + termekid.ToString() + " ";
