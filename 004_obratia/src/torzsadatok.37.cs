@@ -183,6 +183,7 @@ namespace obratia
                                 // The booked quantity is shown net of fogkelt. For example,
                                 // mennyiseg 10 and fogkelt 3 print 7.
                                 PDFReport.r[2].adat[5] = (item.mennyiseg - item.fogkelt).ToString();
+                                osszkest += Convert.ToDouble(item.mennyiseg - item.fogkelt);
                                 PDFReport.r[2].adat[6] = "";
                                 if (par.megj_1 != false)
                                 {
