@@ -156,6 +156,8 @@ namespace obratia
             // The value 0 means no group filter.
             scmd.Parameters.Add("@csoportid", SqlDbType.Int);
             scmd.Parameters["@csoportid"].Value = par.pcsopid;
+            if (par.kivpartner)
+                scmd.Parameters.AddWithValue("@partnerid", par.listakod);
 
             SqlDataReader sdr = scmd.ExecuteReader();
             if (sdr.HasRows)
