@@ -27,6 +27,7 @@ namespace obratia
             webkalmarEntities wkdcloc = new webkalmarEntities(prgvar.EFConnectionString);
             DbContextTransaction transaction = null;
             int c = 0;
+            string[] d_files = new string[0];
             try
             {
                 // The connection is opened explicitly so that DokumentumMuv, DokKatMuv and
@@ -103,15 +104,15 @@ namespace obratia
                     }
                     // Stored files are named "<dokguid>.<extension>", so every extension stored
                     // for the document matches.
-                    string[] d_files = Directory.GetFiles(prgvar.DokDirCeg, g.ToString() + ".*");
-                    foreach (string s in d_files)
-                    {
-                        File.Delete(s);
-                    }
+                    d_files = Directory.GetFiles(prgvar.DokDirCeg, g.ToString() + ".*");
                 }
 
                 wkdcloc.SaveChanges();
                 transaction.Commit();
+                foreach (string s in d_files)
+                {
+                    try { File.Delete(s); } catch { }
+                }
                 return c;
             }
             catch
@@ -195,6 +196,7 @@ namespace obratia
                     {
                         MemoryStream ms2 = new MemoryStream();
                         ic.Save(ms2);
+                        ms2.Seek(0, SeekOrigin.Begin);
                         IconBitmapDecoder ibmd = new IconBitmapDecoder(ms2, BitmapCreateOptions.None, BitmapCacheOption.Default);
                         res = ibmd.Frames[0];
                     }
