@@ -161,6 +161,7 @@ namespace obratia
                 {
                     foreach (var xxy in observable)
                     {
+                        osszesito.Add(xxy);
                         // b1 flips once per row, so after the loop it reflects whether the row
                         // count was odd or even; the PDF rows below use it.
                         b1 = !b1;
@@ -206,6 +207,20 @@ namespace obratia
 
                 if (par.output == 1)
                 {
+                    foreach (var r in osszesito)
+                    {
+                        System.Int16 oszlop = 1;
+                        csvc.Cellamodi(oszlop++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(141402), csvCellState.texString);
+                        csvc.Cellamodi(oszlop++, r.devrovnev, csvCellState.texString);
+                        csvc.Cellamodi(oszlop++, string.Format(numberformat, r.nemlejart), csvCellState.texString);
+                        csvc.Cellamodi(oszlop++, string.Format(numberformat, r.lejart17), csvCellState.texString);
+                        csvc.Cellamodi(oszlop++, string.Format(numberformat, r.lejart814), csvCellState.texString);
+                        csvc.Cellamodi(oszlop++, string.Format(numberformat, r.lejart1530), csvCellState.texString);
+                        csvc.Cellamodi(oszlop++, string.Format(numberformat, r.lejart3160), csvCellState.texString);
+                        csvc.Cellamodi(oszlop++, string.Format(numberformat, r.lejart60), csvCellState.texString);
+                        csvc.Cellamodi(oszlop++, string.Format(numberformat, r.osszesen), csvCellState.texString);
+                        csvc.Write(true);
+                    }
                     csvc.Save();
                 }
 
