@@ -140,13 +140,17 @@ namespace obratia
                     szamla.softwareMainVersion = prgvar.prgver;
                     szamla.softwareOperation = prgvar.NavsoftwareOperation;
 
-                    // If the check call itself fails, eredmeny keeps its initial true, so the
-                    // caller treats the invoice as already registered. Any exception returns false
-                    // instead.
+                    // If the check call itself fails, eredmeny is set to false, so the caller
+                    // does not treat the invoice as already registered. Any exception also
+                    // returns false.
                     if (szamla.CheckInv(bsz, bound, asz))
                     {
                         eredmeny = szamla.checkdata.invoiceCheckResult;
-                    }                   
+                    }
+                    else
+                    {
+                        eredmeny = false;
+                    }
                 }
                 return eredmeny;
             }
