@@ -448,7 +448,7 @@ namespace obratia
                     }
                     if (ukod < maxlength)
                     {
-                        _wkdc.Database.ExecuteSqlCommand("ALTER TABLE webkalmar.partner PCHARACTER SET = {0}", maxlength);
+                        _wkdc.Database.ExecuteSqlCommand("DBCC CHECKIDENT ('partner', RESEED, {0})", maxlength);
                     }
                 }
                 // Changes are committed only when every partner was saved. Otherwise the
