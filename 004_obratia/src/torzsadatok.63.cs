@@ -343,13 +343,13 @@ namespace obratia
                         lekerdezes.adatok.csv.Write(true);
                     }
                     // The totals are added up for both output modes, after the row is written.
-                    lekerdezes.adatok.oalap = lekerdezes.adatok.oalap + Convert.ToDouble(lekerdezes.re["tetelalap"]) * lekerdezes.adatok.iranya;
-                    lekerdezes.adatok.oafa = lekerdezes.adatok.oafa + Convert.ToDouble(lekerdezes.re["tetelafa"]) * lekerdezes.adatok.iranya;
-                    lekerdezes.adatok.obrutto = lekerdezes.adatok.obrutto + Convert.ToDouble(lekerdezes.re["tetelbrutto"]) * lekerdezes.adatok.iranya;
+                    lekerdezes.adatok.oalap = lekerdezes.adatok.oalap + (lekerdezes.re.IsDBNull(lekerdezes.re.GetOrdinal("tetelalap")) ? 0 : Convert.ToDouble(lekerdezes.re["tetelalap"])) * lekerdezes.adatok.iranya;
+                    lekerdezes.adatok.oafa = lekerdezes.adatok.oafa + (lekerdezes.re.IsDBNull(lekerdezes.re.GetOrdinal("tetelafa")) ? 0 : Convert.ToDouble(lekerdezes.re["tetelafa"])) * lekerdezes.adatok.iranya;
+                    lekerdezes.adatok.obrutto = lekerdezes.adatok.obrutto + (lekerdezes.re.IsDBNull(lekerdezes.re.GetOrdinal("tetelbrutto")) ? 0 : Convert.ToDouble(lekerdezes.re["tetelbrutto"])) * lekerdezes.adatok.iranya;
 
-                    lekerdezes.adatok.mindoalap = lekerdezes.adatok.mindoalap + Convert.ToDouble(lekerdezes.re["tetelalap"]) * lekerdezes.adatok.iranya;
-                    lekerdezes.adatok.mindoafa = lekerdezes.adatok.mindoafa + Convert.ToDouble(lekerdezes.re["tetelafa"]) * lekerdezes.adatok.iranya;
-                    lekerdezes.adatok.mindobrutto = lekerdezes.adatok.mindobrutto + Convert.ToDouble(lekerdezes.re["tetelbrutto"]) * lekerdezes.adatok.iranya;
+                    lekerdezes.adatok.mindoalap = lekerdezes.adatok.mindoalap + (lekerdezes.re.IsDBNull(lekerdezes.re.GetOrdinal("tetelalap")) ? 0 : Convert.ToDouble(lekerdezes.re["tetelalap"])) * lekerdezes.adatok.iranya;
+                    lekerdezes.adatok.mindoafa = lekerdezes.adatok.mindoafa + (lekerdezes.re.IsDBNull(lekerdezes.re.GetOrdinal("tetelafa")) ? 0 : Convert.ToDouble(lekerdezes.re["tetelafa"])) * lekerdezes.adatok.iranya;
+                    lekerdezes.adatok.mindobrutto = lekerdezes.adatok.mindobrutto + (lekerdezes.re.IsDBNull(lekerdezes.re.GetOrdinal("tetelbrutto")) ? 0 : Convert.ToDouble(lekerdezes.re["tetelbrutto"])) * lekerdezes.adatok.iranya;
 
                     sorszam++;
                     // Progress and cancellation work as in the label loop. Cancelling sets bbreak,
