@@ -263,7 +263,7 @@ namespace obratia
                     l.beszerzes = lista1.elabeertek;
                     l.arres = l.ertekesites - l.beszerzes;
                     if (par.beszerzeshezviszonyitva)
-                        l.arres_sz = ((l.ertekesites / l.beszerzes) - 1) * 100;
+                        l.arres_sz = l.beszerzes != 0 ? ((l.ertekesites / l.beszerzes) - 1) * 100 : 0;
                     else l.arres_sz = l.ertekesites != 0 ? 100 * l.arres / l.ertekesites : 0;
                     l.hiba = lista1.hiba;
                     l.hibastr = lista1.hibastr;
