@@ -72,7 +72,7 @@ namespace obratia
                 _wkdc.SaveChanges();
 
                 //csoportop (pcsoptip)
-                if (adat.pcstipid != 0)
+                if (adat.pcstipid != 0 && newormodi == 0)
                 {
                     pcsop pcsadat = new obratia.pcsop();
                     pcsadat.partnerid = adat.p.partnerid;
