@@ -427,16 +427,15 @@ namespace obratia
                     bool iret = true;
                     foreach (var x in finds)
                     {
-                        // A null in any of these four fields of any partner throws, and the catch
-                        // then returns an empty list.
-                        iret = iret && ((p.nev1.ToUpper().Contains(x) || (p.nev2.ToUpper().Contains(x)) || p.vevofszam.ToUpper().Contains(x) || p.szallitofszam.ToUpper().Contains(x)) == true);
+                        // A null in any of these four fields is treated as an empty string.
+                        iret = iret && (((p.nev1 ?? string.Empty).ToUpper().Contains(x) || ((p.nev2 ?? string.Empty).ToUpper().Contains(x)) || (p.vevofszam ?? string.Empty).ToUpper().Contains(x) || (p.szallitofszam ?? string.Empty).ToUpper().Contains(x)) == true);
                     }
                     return iret;
                     }).Take(take).ToList();
 
                 // The parts are trimmed before joining. nev1 "Alfa " with an empty nev2 sorts as
                 // "Alfa".
-                wkpartners = wkpartners.OrderBy(o => (o.nev1.Trim() + " " + o.nev2.Trim()).Trim()).ToList();
+                wkpartners = wkpartners.OrderBy(o => ((o.nev1 ?? string.Empty).Trim() + " " + (o.nev2 ?? string.Empty).Trim()).Trim()).ToList();
                 
                 
                 foreach (var item in wkpartners)
