@@ -97,17 +97,17 @@ namespace obratia
                 if (!strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 3, 5, 17, 30, 50, 52, 100) && badat.fejlec.eutip != 0) error += "Áfatipus beállítási hiba. Kérem állítsa be VS-ben, kalmar-cloud-ban" + Environment.NewLine;
                 // The five altpar settings are multiplied together, and a missing setting reads as
                 // 0. The product is 0 if any one of them is 0. For example, 3*4*0*7*9 = 0, so the
-                // message is added even though four settings are present.
-                if ((badat.fejlec.eutip != 0) && (strproc.FindIntegerParam(badat.altpar, "adomag", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajatAbaERTKAFA", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajat27afa", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajat5afa", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajatmentesafa", 0)) == 0) error += "Végszámla/számla nem lehet alanyi adómentesnél/EKAER tartalom/Utólagos áfa számításnál" + Environment.NewLine;
+                // message is only added when all five settings are present.
+                if ((badat.fejlec.eutip != 0) && (strproc.FindIntegerParam(badat.altpar, "adomag", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajatAbaERTKAFA", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajat27afa", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajat5afa", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajatmentesafa", 0)) != 0) error += "Végszámla/számla nem lehet alanyi adómentesnél/EKAER tartalom/Utólagos áfa számításnál" + Environment.NewLine;
 
                 if ((strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 3, 5, 6, 10, 11, 17, 100)))
                 {
                     //Bekért előlegszámlához képest régebbi a számla kelte
                     int ev = badat.fejlec.bizkelt.Year;
-                    // Takes the earliest matching document of the same year, because of ORDER BY
-                    // ASC and FirstOrDefault. Parameters @p0 and @p1 are the year and this
+                    // Takes the latest matching document of the same year, because of ORDER BY
+                    // DESC and FirstOrDefault. Parameters @p0 and @p1 are the year and this
                     // document's type id.
-                    var dt = dbcontext.Database.SqlQuery<DateTime?>("Select bizkelt From bizfejlec Where EXTRACT(YEAR FROM bizkelt) = @p0 And ((biztipid = 14 And doktipus = 1)  Or (biztipid = @p1 And doktipus = 1) Or biztipid = 70) Order By bizkelt ASC", ev, badat.fejlec.biztipid).ToList().FirstOrDefault();
+                    var dt = dbcontext.Database.SqlQuery<DateTime?>("Select bizkelt From bizfejlec Where EXTRACT(YEAR FROM bizkelt) = @p0 And ((biztipid = 14 And doktipus = 1)  Or (biztipid = @p1 And doktipus = 1) Or biztipid = 70) Order By bizkelt DESC", ev, badat.fejlec.biztipid).ToList().FirstOrDefault();
                     DateTime d;
                     // If no row is found, MinValue is used, so the comparison below can never be
                     // true.
