@@ -9,13 +9,13 @@ namespace obratia {
     public partial class torzsadatok {
         public string BizelszListasqlosszeallit(Listaparams par) {
             string sqlstr = string.Empty;
-            sqlstr += "select * from ";
-            sqlstr += " (select tabsegmt2.bszam, bizkelt, dat, tab_1.nev, pnev, xxreccikk, tabbizonc3.novekedes, beszmeg ";
+            sqlstr += "select * from (select * from ";
+            sqlstr += " (select tabsegmt2.bszam, bizkelt, dat, tabbizonc3.nev, pnev, xxreccikk, tabbizonc3.novekedes, beszmeg ";
             if (par.kivcikk) sqlstr += " ,cikkcsopkod ";
             if (par.cikkcsopid != 0) sqlstr += " ,cikkcsopid ";
 
 
-            if (par.kivpartner) sqlstr += " ,szallkod ";
+            sqlstr += " ,szallkod ";
             if (par.pcsopid != 0) sqlstr += " ,szalltip ";
 
             // Rows with negative change rank bszam descending and the rest ascending, within
@@ -54,7 +54,7 @@ namespace obratia {
             if (par.kivcikk) {
                 sqlstr += " and  (cikkcsopkod in ";
                 sqlstr = sqlstr + "(select cikkcsopkod from (select * from cikkcsopkodok where rogzw = " + prgvar.Aktuseradat.kruserid.ToString() + ") ";
-                sqlstr += "a where a.cikkcsopkod=cikkcsopkod ) or terkod in (select termekkod from tabbizm where elado=0 and szerkod<=0 and termekkod not in (select termekkod from tabbizm where eladas=1) )) ";
+                sqlstr += "a where a.cikkcsopkod=cikkcsopkod ) or pnev in (select termekkod from tabbizm where elado=0 and szerkod<=0 and termekkod not in (select termekkod from tabbizm where eladas=1) )) ";
             }
             if (par.cikkcsopid != 0) {
                 sqlstr += " and  cikkcsopid ";
