@@ -33,9 +33,9 @@ namespace obratia
             sql += "    LEFT JOIN STR_MEGYEJARASTELEP tekor ON te.tektelepulesmjid=tekor.mjid " + Environment.NewLine;
             sql += "    LEFT JOIN STR_TKMINOSITES tekmj ON te.tekutcajarulekodid=tekmj.mjid " + Environment.NewLine;
             sql += "    Where t.tkaktiv=1 And t.tversion>0" + Environment.NewLine;
-            if (par.kivpartner) sql += " and t.tkid=" + Environment.NewLine;
-            if (par.pcsopid != 0) sql += " and tipus.tertipcsop=" + Environment.NewLine;
-            sql += "    AND (tipus.tertercheginyommal=0 or tipus.tertercheginyommal=NULL) " + Environment.NewLine;
+            if (par.kivpartner) sql += " and t.tkid=" + par.listakod.ToString() + Environment.NewLine;
+            if (par.pcsopid != 0) sql += " and tipus.tertipcsop=@p1" + Environment.NewLine;
+            sql += "    AND (tipus.tertercheginyommal=0 or tipus.tertercheginyommal IS NULL) " + Environment.NewLine;
             // When vevok is true only rows with tkvevoszallito 0 are listed, otherwise only rows
             // with 1, so exactly one of the two partner kinds appears.
             if (par.vevok) sql += "And t.tkvevoszallito=0 " + Environment.NewLine; else sql += "And t.tkvevoszallito=1" + Environment.NewLine;
@@ -49,13 +49,13 @@ namespace obratia
                 // The user id is read from prgvar.Aktuseradat when the text is built, so the same
                 // query rebuilt after a user change filters differently.
                 sql += "and t.tkfelvittuser=" + prgvar.Aktuseradat.kruserid.ToString() + Environment.NewLine;
-                sql += "and t.tkkeszulet=" + Environment.NewLine;
                 }
             // Every non-aggregated column named in the select list must also appear in this GROUP
             // BY; a column added above needs adding here too.
             sql += "    GROUP BY t.tkid, t.tkcim, t.tkkesfajt, t.tkkiegesz, t.tkszakma, t.tkmtfkod, t.tktkaid, t.tkkat, t.tkajanlano, t.tkstatusz, t.tktkaid, t.tkkat, t.tkszbejarato, " + Environment.NewLine;
             sql += "    t.tkvevoszallito, t.tkpartnerstat, t.tkmunkakezd, t.tkmunkavege, t.tkkartyazon, t.tkkartyazon2, t.tkrendelonev, t.tkosszkor, t.tkmegjegyzes, " + Environment.NewLine;
-            sql += "    t.tkszarnap, t.tkiddatum, t.tkazonosito, t.tkadoszam, t.tkszamlanev, t.tklevelezcim, t.tkmegjegyzes, t.tkkozossegtagok, t.tkhazipatikatip, t.tkteaorxml, te.tekpartner, cs.csnadatexp, cs.csnteend, pcs.csnpcscim, pcs.csnpcsref, tekor.torvenyesmjkod, tekmj.torvenyesmjkod " + Environment.NewLine;
+            sql += "    t.tkszarnap, t.tkiddatum, t.tkazonosito, t.tkadoszam, t.tkszamlanev, t.tklevelezcim, t.tkmegjegyzes, t.tkkozossegtagok, t.tkhazipatikatip, t.tkteaorxml, te.tekpartner, cs.csnadatexp, cs.csnteend, pcs.csnpcscim, pcs.csnpcsref, tekor.torvenyesmjkod, tekmj.torvenyesmjkod, " + Environment.NewLine;
+            sql += "    te.tekopolgzip, te.tektelepules, te.tekutca, te.tekhsz, te.tekfsz, te.tekajto " + Environment.NewLine;
             return sql;
             }
 
@@ -84,7 +84,7 @@ namespace obratia
             sql += "    LEFT JOIN STR_MEGYEJARASTELEP tekor ON te.tektelepulesmjid=tekor.mjid " + Environment.NewLine;
             sql += "    LEFT JOIN STR_TKMINOSITES tekmj ON te.tekutcajarulekodid=tekmj.mjid " + Environment.NewLine;
             sql += "    Where t.tkaktiv=1 And t.tversion>0" + Environment.NewLine;
-            sql += "AND (tipus.tertercheginyommal=0 or tipus.tertercheginyommal=NULL) " + Environment.NewLine;
+            sql += "AND (tipus.tertercheginyommal=0 or tipus.tertercheginyommal IS NULL) " + Environment.NewLine;
             sql += "		AND t.tkszarnap is NULL" + Environment.NewLine;
             sql += "  AND (cs.csnteend is Null or cs.csnteend='3152-10-10')" + Environment.NewLine;
             // Grouping includes the four total columns, so any further EOS column selected above
