@@ -248,10 +248,10 @@ namespace obratia
                 + " LEFT join ccikkcsoport caccs on caccs.cikkcsopkod=ca.cikkcsopkod "
                 + " LEFT join ccikkcsoport cccs on cccs.cikkcsopkod=caccs.cikkcsopkod_fo ";
             outs += " LEFT OUTER JOIN cikkvaltozat ca3 on k.valtozatkod=ca3.valtozatkod and k.termekid=ca3.cikkid"
-                + " LEFT OUTER JOIN cikk ca2 ON ca3.cikkid = ca2.cikkid "
+                + " LEFT OUTER JOIN cikk cav2 ON ca3.cikkid = cav2.cikkid "
                 + " LEFT OUTER JOIN cikkme ca4 ON ca4.me = k.me "
                 + " LEFT OUTER JOIN cikkme ca5 ON ca5.me = ca3.me "
-                + " left join ccikkcsoport cavccs on cavccs.cikkcsopkod=ca2.cikkcsopkod "
+                + " left join ccikkcsoport cavccs on cavccs.cikkcsopkod=cav2.cikkcsopkod "
                 + " left join ccikkcsoport cvcccs on cvcccs.cikkcsopkod=cavccs.cikkcsopkod_fo ";
             outs += " left outer join vkarton ck on ck.valtozatkod=k.valtozatkod "
                 + " left outer join cikkvaltozat cc3 on ck.valtozatkod=cc3.valtozatkod"
@@ -266,7 +266,7 @@ namespace obratia
                 + " LEFT OUTER JOIN cikkegyseg ca2 ON ca2.egysultkod = ifnull(k.egysultkod,cc3.egysultkod2) ";
             if (par.kivcikk) outs += " left outer join temp_rlistawork tl on tl.cikkid=k.termekid ";
             if (par.cikkcsopid != 0) outs += " LEFT join vpcs kparc on kparc.pcsopkod = ca.pcsopkod and kparc.cikkcsopkod=ca.cikkcsopkod "
-                + " LEFT join vpcs kparv on kparv.pcsopkod = ca2.pcsopkod and kparv.cikkcsopkod=ca2.cikkcsopkod ";
+                + " LEFT join vpcs kparv on kparv.pcsopkod = cav2.pcsopkod and kparv.cikkcsopkod=cav2.cikkcsopkod ";
             outs += " WHERE k.rfajta=0 and k.stornostatus=0";
             outs += " and not k.termekid is null ";
             outs += " and ifnull(kkr.afa,0)<>2 "
@@ -288,12 +288,15 @@ namespace obratia
                 outs += " and not ifnull(kparc.cikkcsopid,kparv.cikkcsopid) is null ";
                 outs = outs + " and ifnull(kparc.cikkcsopid,kparv.cikkcsopid)=" + par.cikkcsopid.ToString() + " ";
             }
+            outs += " group by k.raktid, ifnull(kkr.afa_teljdat, ifnull(kki.fel4, ifnull(kkr.teljdat, k.rdat))), IFNULL(c3.nev,ca3.nev) "
+                + " , ifnull(k.partnerid,0), IFNULL(ck.termekid,cc.cikkid), CASE WHEN kkr.afa=0 THEN 0 ELSE 1 end, IFNULL(ck.nev,ca.nev) ";
+            if (par.raktartip != 0) outs += " , k.raktartip ";
             // With sorrend 0 the list is ordered by a column position: cikkkodtip 0 orders by the
             // first selected column, 1 by the second, and so on.
             if (par.sorrend == 0)
                 outs = outs + " order by " + (par.cikkkodtip + 1).ToString();
             else
-                outs += " order by if(kkr.afa_teljdat is null,if(kki.fel4 is null,if(kkr.teljdat is null,k.rdat,kkr.teljdat),kki.fel4),kkr.afa_teljdat) desc,kprk.termekid,k.raktipus desc,k.raktid desc";
+                outs += " order by if(kkr.afa_teljdat is null,if(kki.fel4 is null,if(kkr.teljdat is null,k.rdat,kkr.teljdat),kki.fel4),kkr.afa_teljdat) desc,k.termekid,k.raktipus desc,k.raktid desc";
             return outs;
         }
         /// <summary>
@@ -338,7 +341,7 @@ namespace obratia
                 + " LEFT OUTER JOIN cikkegyseg ca2 ON ca2.egysultkod = ifnull(ck.egysultkod,ca3.egysultkod2) ";
             // ckk picks up the vkarton row of the same issue and VAT flag. ckov, below, collects
             // rows of the same product where variant, issue or VAT flag differ.
-            sql += " left outer join vkarton ckk on ckk.raktid = kvki.raktid and ckk.valtozatkod=ifnull(ckk.valtozatkod,0) and kkr.vkiveid=ckk.vkiveid "
+            sql += " left outer join vkarton ckk on ckk.raktid = kvki.raktid and ckk.valtozatkod=ifnull(ck.valtozatkod,0) and kkr.vkiveid=ckk.vkiveid "
                 + " and kkr.afa=ckk.afa ";
             sql += " LEFT OUTER JOIN partner c5 ON c5.partnerid = ckk.partnerid "
                 + " LEFT OUTER JOIN partnerproft c4 ON c5.partnerid = c4.partnerid and c4.egysultkod=ckk.egysult1kod "
