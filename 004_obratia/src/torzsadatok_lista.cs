@@ -46,7 +46,7 @@ namespace obratia
 
             sql += " FROM Bizonylatfej t2 INNER JOIN Bizonylatteteltorzs t3 ON (t2.bizid = t3.bizid)";
             sql += Environment.NewLine;
-            sql += " INNER JOIN (Torzsadatok g5 INNER JOIN Bizonylatvevotetelkiegeszites t4 ON (g5.torzsadatid=t4.cikkid AND g5.torzstip=@t4.cikktip) ";
+            sql += " INNER JOIN (Torzsadatok g5 INNER JOIN Bizonylatvevotetelkiegeszites t4 ON (g5.torzsadatid=t4.cikkid AND g5.torzstip=@t4.cikktip)) ";
             sql += Environment.NewLine;
             sql += " LEFT JOIN Cikkcsoport t5 ON (g5.defnc0 = t5.cikkcsoportid) ";
             sql += " left JOIN Cikkcsoport t6 ON (t6.torzstip = 4 and t6.aktiv = 1 and g5.defnc0 = t6.cikkcsoportid)";
@@ -625,12 +625,14 @@ namespace obratia
                             PDFReport.r[1].adat[6] = master1.mennyi.ToString();
                             PDFReport.r[1].adat[7] = master1.partnernev;
                             if (par.sztorno)
-                                PDFReport.r[1].adat[8] = master1.biztip2.ToString();
+                                PDFReport.r[1].adat[9] = master1.biztip2.ToString();
 
-                            PDFReport.r[1].adat[9] = master1.cfelszamlaz.ToString();
+                            PDFReport.r[1].adat[8] = master1.cfelszamlaz.ToString();
                             PDFReport.r[1].adat[10] = String.Format(numberformat, vevomegj);
                             PDFReport.r[1].adat[11] = master1.devizanem;
                             PDFReport.r[1].adat[12] = master1.alcsoportkod;
+                            PDFReport.TablazatSorRajzol(1, true);
+                            PDFReport.Soremeles(0);
 
                             #region Megjegyzesek
                             if (master1.bizmegj != "" && par.bizmegj)
