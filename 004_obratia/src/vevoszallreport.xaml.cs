@@ -173,6 +173,8 @@ namespace obratia
 				if (m.tcstipid == tipid)
 					CikkCsopid.SelectedItem = m;
 			}
+			if (CikkCsopid.SelectedItem == null)
+				CikkCsopid.SelectedIndex = 0;
 
 			CsopID.ItemsSource = alapadatok.pcsoptip;
 			CsopID.DisplayMemberPath = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79904);
