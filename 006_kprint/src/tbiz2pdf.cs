@@ -541,6 +541,7 @@ namespace kprint
                 if (ba.fejlec.nyelvid == 0) rt += pelda + strproc.unicode2String("106A012B0165007200FA0020006200610072010150007500E7006B0061") + " " + strproc.unicode2String("41006C0061007000E90072007400410020006600E900720061");
                 else rt += pelda + strproc.unicode2String("5354“F2D5354“F2D00530054004F005200");
             }
+            if (rt == string.Empty) rt = pelda;
             return rt;
         }
         /// <summary>
