@@ -25,7 +25,7 @@ namespace obratiacommon
                 foreach (string value in values)
                 {
                     if (!string.IsNullOrEmpty(value))
-                        res &= str.Contains(value);
+                        res &= str != null && str.Contains(value);
                 }
             }
             return res;
