@@ -405,7 +405,8 @@ namespace fenrador
                         #region Partnerek
                         foreach (var item in rt.Tranzakcio.BFejlec)
                         {
-                            partner pp = session2.partner.Where(x => x.idegenid == item.BOToID).FirstOrDefault();
+                            string idegen = item.BOToID.SafeSubstring(0, 20);
+                            partner pp = session2.partner.Where(x => x.idegenid == idegen).FirstOrDefault();
                             PartnerModiAdat p = new PartnerModiAdat();
                             p.p = new partner();
                             partner pb = null;
@@ -448,7 +449,8 @@ namespace fenrador
                                 // otherwise it is type 0. The email override below and the
                                 // remote-printing check in the third pass both depend on this.
                                 bool emailvan = !string.IsNullOrWhiteSpace(item.Partner.PEmail);
-                                partner par = session.partner.Where(x => x.idegenid == item.BOToID).FirstOrDefault();
+                                string idegen = item.BOToID.SafeSubstring(0, 20);
+                                partner par = session.partner.Where(x => x.idegenid == idegen).FirstOrDefault();
                                 // Headers whose partner is still missing after the partner pass
                                 // are skipped without an error message. Only a missing article
                                 // adds to the error text.
@@ -785,7 +787,7 @@ namespace fenrador
         {
             tc.IsEnabled = false;
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
-            if (dgItemsb.ItemsSource != null)
+            if (dgItemsb.ItemsSource != null && dgItemsb.SelectedItem != null)
             {
                 int bfrom = 0;
                 int bto = 0;
@@ -1025,7 +1027,7 @@ namespace fenrador
             sor = dllparams.uszovegek.uszovegek.betusszam(bizadat.fejlec.bruttovegosszeg) + " " + dllparams.uszovegek.uszovegek.filler(bizadat.fejlec.bruttovegosszeg);
             BIXOLON.BXLAPI.PrintText(towin1251(sor), 0, litsize, alignment);
             BIXOLON.BXLAPI.PrintText("\n", 0, litsize, alignment);
-            sor = bizadat.fejlec.megjbiz.Trim();
+            sor = (bizadat.fejlec.megjbiz ?? string.Empty).Trim();
             BIXOLON.BXLAPI.PrintText(towin1251(sor), 0, litsize, alignment);
             BIXOLON.BXLAPI.PrintText("\n", 0, litsize, alignment);
             BIXOLON.BXLAPI.PrintText("\n", 0, litsize, alignment);
@@ -1110,7 +1112,7 @@ namespace fenrador
                 List<kalmarrootBFejlec> lbf = new List<kalmarrootBFejlec>();
                 using (obratia.webkalmarEntities ent = new obratia.webkalmarEntities(dbclient.ConnString))
                 {
-                    foreach (var item in dgItemsb.ItemsSource as List<BizonylatokDisplay>)
+                    foreach (var item in (dgItemsb.ItemsSource as List<BizonylatokDisplay>) ?? new List<BizonylatokDisplay>())
                     {
                         arcpenz ac = ent.arcpenz.FirstOrDefault(x => x.ev == item.ev && x.biztipid == item.biztipid && x.bszam == item.bszam);
                         if (ac != null)
@@ -1199,9 +1201,9 @@ namespace fenrador
                             for (int i2 = 2; i2 <= icntbiz; i2++)
                             {
                                 sor = i2;
-                                // Value2 of an empty cell can be null, in which case ToString
-                                // throws and the row number appears in the error message.
-                                string sztring = ss.Range[i2, ToOneBasedIndex("G")].Value2.ToString();
+                                // Value2 of an empty cell can be null, in which case the row is
+                                // skipped.
+                                string sztring = Convert.ToString(ss.Range[i2, ToOneBasedIndex("G")].Value2);
                                 if (!string.IsNullOrEmpty(sztring))
                                 {
                                     string ox = ss.Range[i2, ToOneBasedIndex("G")].Value2.ToString().Replace('.', ',').Replace(" ", string.Empty);
@@ -1392,13 +1394,19 @@ namespace fenrador
 
         /// <summary>
         /// Prints the selected invoice as many times as the copies box says. A value that is not a
-        /// number throws, and a value of 0 or less prints nothing. Unlike the range print, type 1
+        /// number shows a message, and a value of 0 or less prints nothing. Unlike the range print, type 1
         /// invoices are printed here as well.
         /// </summary>
         private void btprintcsII_Click(object sender, RoutedEventArgs e)
         {
             if (dgItemsbII.SelectedItem != null)
             {
+                int meret;
+                if (!int.TryParse(peldany.Text.Trim(), out meret))
+                {
+                    MessageBox.Show("Hibás példányszám!");
+                    return;
+                }
                 int iret = BIXOLON.BXLAPI.PrinterOpen(2, "", 0, 0, 0, 0);
                 if (iret != 0)
                 {
@@ -1415,7 +1423,6 @@ namespace fenrador
                     short ceg = (dgItemsbII.SelectedItem as BizonylatokDisplay).ev;
                     int bt = (dgItemsbII.SelectedItem as BizonylatokDisplay).biztipid;
                     int bsz = (dgItemsbII.SelectedItem as BizonylatokDisplay).bszam;
-                    int meret = Convert.ToInt32(peldany.Text.Trim());
                     dbclient.Bizonylatkiolvas(session, ref bizadat, 0, ceg, bt, bsz, true, false);
                     for (int i = 1; i <= meret; i++)
                     {
