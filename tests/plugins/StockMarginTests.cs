@@ -17,11 +17,21 @@ namespace obratia.Tests.plugins
         }
 
         [Fact]
+        public void MarginDetailSqlJoinsItsTableAndComparesWithTheChosenIds()
+        {
+            string sql = new Sqls(new Listaparams { biztips = "3", fizmods = "4" }).arresdetail;
+
+            Assert.Contains("termektörzs t, btdarabjegyzek", sql);
+            Assert.Contains("and btdarabjegyzek.partnerid = 3" + System.Environment.NewLine, sql);
+            Assert.Contains("and btdarabjegyzek.egyostipus = 4" + System.Environment.NewLine, sql);
+        }
+
+        [Fact]
         public void StockListSqlIsOrderedAsChosen()
         {
             string sql = new Sqls(new Listaparams { sorrend = 1, orszag = "A100" }).keszletmaster;
 
-            Assert.Contains("and orszag like ''", sql);
+            Assert.Contains("and orszag like @orszag", sql);
             Assert.EndsWith("order by knev" + System.Environment.NewLine, sql);
         }
     }
