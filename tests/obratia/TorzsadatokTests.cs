@@ -103,6 +103,21 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void PartnerAndLabelListsAreWellFormed()
+        {
+            var t = new torzsadatok(false);
+            PartnerListaParams pp = t.PartnerListaParamsKiolvas(301);
+            pp.PartnerListaAdat[2].b = true;
+            Assert.Contains("as postacim,pt.adoszam from partner pt", t.Partnerlistasqlosszeallit(new Listaparams(), pp));
+            // The label's fixed columns read rt, pcs and pk whatever columns are chosen.
+            string s = t.Etikettsqlosszeallit(new Listaparams(), pp);
+            Assert.Contains("as pkod,az.nev as anev", s);
+            Assert.Contains("join rendelethiv as rt", s);
+            Assert.Contains("join partnercimseg as pcs", s);
+            Assert.Contains("join pozicio as pk", s);
+        }
+
+        [Fact]
         public void ProductListKeepsEveryFilter()
         {
             // Group 5 with deleted products hidden: both conditions must hold.
