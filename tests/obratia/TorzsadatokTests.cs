@@ -118,6 +118,15 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void SalesListConditionsAreJoined()
+        {
+            string s = new torzsadatok(false).Felhsqlosszeallit(new Listaparams());
+            Assert.Contains("and bizonylatok.sztorno=false", s);
+            Assert.Contains(")and (((bizonylatok.teljdatum", s);
+            Assert.Contains("(bizonylatok.biztipid = 2)))", s);
+        }
+
+        [Fact]
         public void ProductListKeepsEveryFilter()
         {
             // Group 5 with deleted products hidden: both conditions must hold.
