@@ -127,6 +127,14 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void PaymentListOrderWithoutPartner()
+        {
+            string s = new torzsadatok(false).PtopListasqlosszeallit(new Listaparams());
+            Assert.Contains("GROUP BY", s);
+            Assert.EndsWith("ORDER BY tptpts.fizodat,tptpts.munkaszam", s);
+        }
+
+        [Fact]
         public void ProductListKeepsEveryFilter()
         {
             // Group 5 with deleted products hidden: both conditions must hold.
