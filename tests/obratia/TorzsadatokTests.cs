@@ -143,6 +143,25 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void KartonListGroupsItsSums()
+        {
+            Assert.Contains(" group by k.raktid,", new torzsadatok(false).KartonListasqlosszeallit(new Listaparams()));
+        }
+
+        [Fact]
+        public void ConsignmentListSqlClosesEveryParenthesis()
+        {
+            string sql = new torzsadatok(false).BizelszListasqlosszeallit(new Listaparams());
+            Assert.Equal(sql.Count(c => c == '('), sql.Count(c => c == ')'));
+        }
+
+        [Fact]
+        public void KorositottListBindsThePartnerGroup()
+        {
+            Assert.Contains("tipus.tertipcsop=@p1", new torzsadatok(false).KorositottListasqlosszeallit(new Listaparams { pcsopid = 3 }));
+        }
+
+        [Fact]
         public void CompanyListHoldsEachCompanyOnce()
         {
             // The file where CegekRead looks for it.
