@@ -108,9 +108,12 @@ namespace obratia
                 var sqlstr = LeltarListasqlosszeallit(par);
 
                 Mouse.OverrideCursor = Cursors.Wait;
-                // The three values bind positionally, in the order the SQL built by
-                // LeltarListasqlosszeallit asks for them: raktar, datumig, datumtol.
-                var itemCollection = _wkdc.Database.SqlQuery<kartonseged>(sqlstr, new object[] { par.raktar, par.datumig, par.datumtol });
+                // The values bind positionally, in the order the SQL built by
+                // LeltarListasqlosszeallit asks for them: raktar, datumig, datumtol, then
+                // cikkcsopid when it is set.
+                var sqlpars = new List<object> { par.raktar, par.datumig, par.datumtol };
+                if (par.cikkcsopid != 0) sqlpars.Add(par.cikkcsopid);
+                var itemCollection = _wkdc.Database.SqlQuery<kartonseged>(sqlstr, sqlpars.ToArray());
                 Mouse.OverrideCursor = null;
                 var observable = new ObservableCollection<kartonseged>(itemCollection);
                 int jx = observable.Count();
