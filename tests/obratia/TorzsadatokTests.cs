@@ -50,6 +50,18 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void StockTakingSqlIsWellFormed()
+        {
+            var t = new torzsadatok(false);
+            string s = t.LeltarListasqlosszeallit(new Listaparams { csaka0tolelteroek = true, cikkcsopid = 5, sorrend = 1 });
+            Assert.Equal(s.Count(c => c == '('), s.Count(c => c == ')'));
+            Assert.Equal(4, s.Count(c => c == '?'));
+            Assert.DoesNotMatch(@",\s*$", s);
+            s = t.LeltarListasqlosszeallit(new Listaparams { kivcikk = true });
+            Assert.Single(Regex.Matches(s, @"\bwhere\b", RegexOptions.IgnoreCase));
+        }
+
+        [Fact]
         public void ProjectListLevelsFollowTheChosenOrder()
         {
             var t = new torzsadatok(false);
