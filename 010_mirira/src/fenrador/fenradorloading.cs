@@ -1443,7 +1443,7 @@ namespace fenrador
         {
             tc.IsEnabled = false;
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
-            if (dgItemsbII.ItemsSource != null)
+            if (dgItemsbII.ItemsSource != null && dgItemsbII.SelectedItem != null)
             {
                 int bfrom = 0;
                 int bto = 0;
