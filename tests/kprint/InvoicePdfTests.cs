@@ -76,6 +76,22 @@ namespace obratia.Tests.kprint
         }
 
         [Fact]
+        public void ReprintedInvoiceCarriesTheCopyLabel()
+        {
+            string fn = Path.Combine(Path.GetTempPath(), "kprint_szamla_masodlat.pdf");
+            tbiz2pdf p = new tbiz2pdf(string.Empty, false, string.Empty);
+            tbizadat b = Szamla();
+            b.fejlec.nyomtatva = 1;
+            p.bizonylatok.Add(b);
+            p.kellsave = true;
+            Assert.True(p.allnyomtat(fn, DateTime.Today));
+            p.tbiz2pdf_end();
+
+            using (PdfDocument d = PdfDocument.Open(File.ReadAllBytes(fn)))
+                Assert.Contains(global::kprint.strproc.unicode2String("41006C007000E90070007000E90072007400E9006B"), string.Concat(d.GetPage(1).Letters.Select(l => l.Value)));
+        }
+
+        [Fact]
         public void InvoiceXmlHoldsTheCopyLabelAndNumericCoordinates()
         {
             string fn = Path.Combine(Path.GetTempPath(), "kprint_szamla_xml.pdf");
