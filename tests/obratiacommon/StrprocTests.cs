@@ -44,6 +44,13 @@ namespace obratia.Tests.obratiacommon
         }
 
         [Fact]
+        public void ContainsAnyAndOnNoTextFindsNoWord()
+        {
+            Assert.False(((string)null).ContainsAnyAnd("A"));
+            Assert.False("".ContainsAnyAnd("A"));
+        }
+
+        [Fact]
         public void MonthStartDefaultIsTheFirstOfNextMonth()
         {
             DateTime ma = DateTime.Today;
