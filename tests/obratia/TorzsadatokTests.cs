@@ -50,6 +50,18 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void StockTakingSqlIsWellFormed()
+        {
+            var t = new torzsadatok(false);
+            string s = t.LeltarListasqlosszeallit(new Listaparams { csaka0tolelteroek = true, cikkcsopid = 5, sorrend = 1 });
+            Assert.Equal(s.Count(c => c == '('), s.Count(c => c == ')'));
+            Assert.Equal(4, s.Count(c => c == '?'));
+            Assert.DoesNotMatch(@",\s*$", s);
+            s = t.LeltarListasqlosszeallit(new Listaparams { kivcikk = true });
+            Assert.Single(Regex.Matches(s, @"\bwhere\b", RegexOptions.IgnoreCase));
+        }
+
+        [Fact]
         public void ProjectListLevelsFollowTheChosenOrder()
         {
             var t = new torzsadatok(false);
@@ -103,11 +115,62 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void PartnerAndLabelListsAreWellFormed()
+        {
+            var t = new torzsadatok(false);
+            PartnerListaParams pp = t.PartnerListaParamsKiolvas(301);
+            pp.PartnerListaAdat[2].b = true;
+            Assert.Contains("as postacim,pt.adoszam from partner pt", t.Partnerlistasqlosszeallit(new Listaparams(), pp));
+            // The label's fixed columns read rt, pcs and pk whatever columns are chosen.
+            string s = t.Etikettsqlosszeallit(new Listaparams(), pp);
+            Assert.Contains("as pkod,az.nev as anev", s);
+            Assert.Contains("join rendelethiv as rt", s);
+            Assert.Contains("join partnercimseg as pcs", s);
+            Assert.Contains("join pozicio as pk", s);
+        }
+
+        [Fact]
+        public void SalesListConditionsAreJoined()
+        {
+            string s = new torzsadatok(false).Felhsqlosszeallit(new Listaparams());
+            Assert.Contains("and bizonylatok.sztorno=false", s);
+            Assert.Contains(")and (((bizonylatok.teljdatum", s);
+            Assert.Contains("(bizonylatok.biztipid = 2)))", s);
+        }
+
+        [Fact]
+        public void PaymentListOrderWithoutPartner()
+        {
+            string s = new torzsadatok(false).PtopListasqlosszeallit(new Listaparams());
+            Assert.Contains("GROUP BY", s);
+            Assert.EndsWith("ORDER BY tptpts.fizodat,tptpts.munkaszam", s);
+        }
+
+        [Fact]
         public void ProductListKeepsEveryFilter()
         {
             // Group 5 with deleted products hidden: both conditions must hold.
             string sql = new torzsadatok(false).Cikklistasqlosszeallit(new Listaparams { cikkcsopid = 5 }, new PartnerListaParams());
             Assert.Contains("= 5 and (a.torolt is null or a.torolt<>1)", Regex.Replace(sql, @"\s+", " "));
+        }
+
+        [Fact]
+        public void KartonListGroupsItsSums()
+        {
+            Assert.Contains(" group by k.raktid,", new torzsadatok(false).KartonListasqlosszeallit(new Listaparams()));
+        }
+
+        [Fact]
+        public void ConsignmentListSqlClosesEveryParenthesis()
+        {
+            string sql = new torzsadatok(false).BizelszListasqlosszeallit(new Listaparams());
+            Assert.Equal(sql.Count(c => c == '('), sql.Count(c => c == ')'));
+        }
+
+        [Fact]
+        public void KorositottListBindsThePartnerGroup()
+        {
+            Assert.Contains("tipus.tertipcsop=@p1", new torzsadatok(false).KorositottListasqlosszeallit(new Listaparams { pcsopid = 3 }));
         }
 
         [Fact]
