@@ -14,19 +14,19 @@ namespace obratia
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void prgvar_altpar_feltolt()
         {
-            prgvar.dbformat = prgvar.Altparam.FindStringParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79642), fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79662));
-            prgvar.stringdbformat = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(19536) + prgvar.dbformat + fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(19546);
-            prgvar.milyenkeszlet[0] = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87140), 0) == 1;
-            prgvar.milyenkeszlet[1] = prgvar.Altparam.FindIntegerParam( fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87164), 0) == 1;
-            prgvar.milyenkeszlet[2] = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87188), 0) == 1;
-            prgvar.milyenkeszlet[3] = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87212), 0) == 1;
-            prgvar.felkegysegar_szallito = (Int16)prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87236), 0);
-            prgvar.keszletminuszrafut = Convert.ToInt16(prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87282), 0));
+            prgvar.dbformat = prgvar.Altparam.FindStringParam(RejtettSzovegek.Szoveg(79642), RejtettSzovegek.Szoveg(79662));
+            prgvar.stringdbformat = RejtettSzovegek.Szoveg(19536) + prgvar.dbformat + RejtettSzovegek.Szoveg(19546);
+            prgvar.milyenkeszlet[0] = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87140), 0) == 1;
+            prgvar.milyenkeszlet[1] = prgvar.Altparam.FindIntegerParam( RejtettSzovegek.Szoveg(87164), 0) == 1;
+            prgvar.milyenkeszlet[2] = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87188), 0) == 1;
+            prgvar.milyenkeszlet[3] = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87212), 0) == 1;
+            prgvar.felkegysegar_szallito = (Int16)prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87236), 0);
+            prgvar.keszletminuszrafut = Convert.ToInt16(prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87282), 0));
             prgvar.utolsozarasdatuma = KeszletZarasDatumKeres(wkdc);
-            prgvar.felbontasnetto = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87322), 0) == 1;
-            prgvar.felbontprojekt = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87350), 1) == 1;
-            prgvar.felbontkoltsegnem = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87382), 1) == 1;
-            prgvar.felbontkoltseghely = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87420),1)==1;
+            prgvar.felbontasnetto = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87322), 0) == 1;
+            prgvar.felbontprojekt = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87350), 1) == 1;
+            prgvar.felbontkoltsegnem = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87382), 1) == 1;
+            prgvar.felbontkoltseghely = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87420),1)==1;
             // Remote printing and the web store go through the remote-printing account.
             Tavnyomtatasparameter tp = GetTavnyomtatasparameter(wkdc);
             prgvar.Tavszamlalehet = tp != null && !string.IsNullOrEmpty(tp.tavkod) && !string.IsNullOrEmpty(tp.tavnev) && !string.IsNullOrEmpty(tp.tavjelszo);
@@ -69,7 +69,7 @@ namespace obratia
                     prgvar.Aktuseradat.krusernev = jofelhasznalo[0].krusernev;
                     prgvar.Aktuseradat.mobilszam = jofelhasznalo[0].mobilszam;
                     prgvar.Aktuseradat.userprofile = jofelhasznalo[0].userprofile;
-                    if (String.IsNullOrEmpty(prgvar.Aktuseradat.userprofile)) prgvar.Aktuseradat.userprofile = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(85312);
+                    if (String.IsNullOrEmpty(prgvar.Aktuseradat.userprofile)) prgvar.Aktuseradat.userprofile = RejtettSzovegek.Szoveg(85312);
 
                     krusergroup groupuser = GaetUsergroup(prgvar.Aktuseradat.krusergroupid);
                     if (groupuser != null && (groupuser.ervveg == null || groupuser.ervveg >= DateTime.Now))

@@ -20,7 +20,7 @@ namespace obratia
             {
                 System.Collections.Generic.List<TOsszesen> osszesenlista = new System.Collections.Generic.List<TOsszesen>();
                 webkalmarEntities _wkdc = new webkalmarEntities(ConnString);
-                System.String numberformat = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66838);
+                System.String numberformat = RejtettSzovegek.Szoveg(66838);
                 System.Int32 honnan = System.Convert.ToInt32(prgvar.Aktuseradat.kruserid);
                 System.Boolean res = true;
                 Listaparams par = parx;
@@ -54,29 +54,29 @@ namespace obratia
                     PDFReport.r[1].oszlopokszama = 9;
                     PDFReport.r[1].balmargo = 0;
                     PDFReport.r[1].tablaszelesseg = 100;
-                    PDFReport.r[1].fejlecadat[0] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(160982);
+                    PDFReport.r[1].fejlecadat[0] = RejtettSzovegek.Szoveg(160982);
                     PDFReport.r[1].szelesseg[0] = 25;
                     PDFReport.r[1].fejlecadat[1] = "";
                     PDFReport.r[1].szelesseg[1] = 5;
-                    PDFReport.r[1].fejlecadat[2] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190758);
+                    PDFReport.r[1].fejlecadat[2] = RejtettSzovegek.Szoveg(190758);
                     PDFReport.r[1].szelesseg[2] = 10;
                     PDFReport.r[1].igazitas[2] = 2;
-                    PDFReport.r[1].fejlecadat[3] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190782);
+                    PDFReport.r[1].fejlecadat[3] = RejtettSzovegek.Szoveg(190782);
                     PDFReport.r[1].szelesseg[3] = 10;
                     PDFReport.r[1].igazitas[3] = 2;
-                    PDFReport.r[1].fejlecadat[4] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190800);
+                    PDFReport.r[1].fejlecadat[4] = RejtettSzovegek.Szoveg(190800);
                     PDFReport.r[1].szelesseg[4] = 10;
                     PDFReport.r[1].igazitas[4] = 2;
-                    PDFReport.r[1].fejlecadat[5] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190820);
+                    PDFReport.r[1].fejlecadat[5] = RejtettSzovegek.Szoveg(190820);
                     PDFReport.r[1].szelesseg[5] = 10;
                     PDFReport.r[1].igazitas[5] = 2;
-                    PDFReport.r[1].fejlecadat[6] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190842);
+                    PDFReport.r[1].fejlecadat[6] = RejtettSzovegek.Szoveg(190842);
                     PDFReport.r[1].szelesseg[6] = 10;
                     PDFReport.r[1].igazitas[6] = 2;
-                    PDFReport.r[1].fejlecadat[7] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190864);
+                    PDFReport.r[1].fejlecadat[7] = RejtettSzovegek.Szoveg(190864);
                     PDFReport.r[1].szelesseg[7] = 10;
                     PDFReport.r[1].igazitas[7] = 2;
-                    PDFReport.r[1].fejlecadat[8] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(141402);
+                    PDFReport.r[1].fejlecadat[8] = RejtettSzovegek.Szoveg(141402);
                     PDFReport.r[1].szelesseg[8] = 10;
                     PDFReport.r[1].igazitas[8] = 2;
 
@@ -87,28 +87,28 @@ namespace obratia
                     PDFReport.r[2].oszlopokszama = 10;
                     PDFReport.r[2].balmargo = 0;
                     PDFReport.r[2].tablaszelesseg = 100;
-                    PDFReport.r[2].fejlecadat[0] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190876);
+                    PDFReport.r[2].fejlecadat[0] = RejtettSzovegek.Szoveg(190876);
                     PDFReport.r[2].szelesseg[0] = 10;
-                    PDFReport.r[2].fejlecadat[1] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(151128);
+                    PDFReport.r[2].fejlecadat[1] = RejtettSzovegek.Szoveg(151128);
                     PDFReport.r[2].szelesseg[1] = 15;
                     PDFReport.r[2].fejlecadat[2] = "";
                     PDFReport.r[2].szelesseg[2] = 5;
-                    PDFReport.r[2].fejlecadat[3] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190758);
+                    PDFReport.r[2].fejlecadat[3] = RejtettSzovegek.Szoveg(190758);
                     PDFReport.r[2].szelesseg[3] = 10;
                     PDFReport.r[2].igazitas[3] = 2;
-                    PDFReport.r[2].fejlecadat[4] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190782);
+                    PDFReport.r[2].fejlecadat[4] = RejtettSzovegek.Szoveg(190782);
                     PDFReport.r[2].szelesseg[4] = 10;
                     PDFReport.r[2].igazitas[4] = 2;
-                    PDFReport.r[2].fejlecadat[5] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190800);
+                    PDFReport.r[2].fejlecadat[5] = RejtettSzovegek.Szoveg(190800);
                     PDFReport.r[2].szelesseg[5] = 10;
                     PDFReport.r[2].igazitas[5] = 2;
-                    PDFReport.r[2].fejlecadat[6] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190820);
+                    PDFReport.r[2].fejlecadat[6] = RejtettSzovegek.Szoveg(190820);
                     PDFReport.r[2].szelesseg[6] = 10;
                     PDFReport.r[2].igazitas[6] = 2;
-                    PDFReport.r[2].fejlecadat[7] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190842);
+                    PDFReport.r[2].fejlecadat[7] = RejtettSzovegek.Szoveg(190842);
                     PDFReport.r[2].szelesseg[7] = 10;
                     PDFReport.r[2].igazitas[7] = 2;
-                    PDFReport.r[2].fejlecadat[8] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190864);
+                    PDFReport.r[2].fejlecadat[8] = RejtettSzovegek.Szoveg(190864);
                     PDFReport.r[2].szelesseg[8] = 10;
                     PDFReport.r[2].igazitas[8] = 2;
                     PDFReport.r[2].fejlecadat[9] = "";
@@ -131,15 +131,15 @@ namespace obratia
                     // after each header cell, giving nine header cells.
                     System.Int16 oszlopszam = 1;
                     
-                    csvc.Cellamodi(oszlopszam++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(160982), csvCellState.texString);
-                    csvc.Cellamodi(oszlopszam++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(156660), csvCellState.texString);
-                    csvc.Cellamodi(oszlopszam++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190758), csvCellState.texString);
-                    csvc.Cellamodi(oszlopszam++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190782), csvCellState.texString);
-                    csvc.Cellamodi(oszlopszam++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190800), csvCellState.texString);
-                    csvc.Cellamodi(oszlopszam++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190820), csvCellState.texString);
-                    csvc.Cellamodi(oszlopszam++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190842), csvCellState.texString);
-                    csvc.Cellamodi(oszlopszam++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(190896), csvCellState.texString);
-                    csvc.Cellamodi(oszlopszam++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(141402), csvCellState.texString);
+                    csvc.Cellamodi(oszlopszam++, RejtettSzovegek.Szoveg(160982), csvCellState.texString);
+                    csvc.Cellamodi(oszlopszam++, RejtettSzovegek.Szoveg(156660), csvCellState.texString);
+                    csvc.Cellamodi(oszlopszam++, RejtettSzovegek.Szoveg(190758), csvCellState.texString);
+                    csvc.Cellamodi(oszlopszam++, RejtettSzovegek.Szoveg(190782), csvCellState.texString);
+                    csvc.Cellamodi(oszlopszam++, RejtettSzovegek.Szoveg(190800), csvCellState.texString);
+                    csvc.Cellamodi(oszlopszam++, RejtettSzovegek.Szoveg(190820), csvCellState.texString);
+                    csvc.Cellamodi(oszlopszam++, RejtettSzovegek.Szoveg(190842), csvCellState.texString);
+                    csvc.Cellamodi(oszlopszam++, RejtettSzovegek.Szoveg(190896), csvCellState.texString);
+                    csvc.Cellamodi(oszlopszam++, RejtettSzovegek.Szoveg(141402), csvCellState.texString);
                     csvc.Write(true);
                 }
 
@@ -157,7 +157,7 @@ namespace obratia
                 // not query the database again.
                 var observable = new ObservableCollection<korositottseged>(commandResult);
                 int jx = observable.Count();
-                var result = obratia.ProgressDialog.ProgressDialog.Execute(System.Windows.Application.Current.MainWindow, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(141658), (bw, we) =>
+                var result = obratia.ProgressDialog.ProgressDialog.Execute(System.Windows.Application.Current.MainWindow, RejtettSzovegek.Szoveg(141658), (bw, we) =>
                 {
                     foreach (var xxy in observable)
                     {
@@ -180,7 +180,7 @@ namespace obratia
 
                     foreach (var r in osszesito)
                     {
-                        PDFReport.r[1].adat[0] = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(141402);
+                        PDFReport.r[1].adat[0] = RejtettSzovegek.Szoveg(141402);
                         PDFReport.r[1].adat[1] = r.devrovnev;
                         PDFReport.r[1].adat[2] = string.Format(numberformat, r.nemlejart);
                         PDFReport.r[1].adat[3] = string.Format(numberformat, r.lejart17);

@@ -27,7 +27,7 @@ namespace obratia
                 Grid parent = (sender as FrameworkElement).Parent as Grid;
                 // Only runs for senders whose runtime type name differs from the looked-up string;
                 // for a matching type, Enter is left to that control's own handling.
-                if ((sender as UIElement).GetType().ToString() != fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66526))
+                if ((sender as UIElement).GetType().ToString() != RejtettSzovegek.Szoveg(66526))
                 {
                     // When the anchor is the last text box, Enter goes to the OK button instead of
                     // searching the grid.
@@ -182,7 +182,7 @@ namespace obratia
             {
                 this.txtmaxmennyiseglabel.Visibility = Visibility.Visible;
                 this.Page_valt(this.tc_tools, 2);
-                string text = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66590);
+                string text = RejtettSzovegek.Szoveg(66590);
                 // hivtetelid 0 marks a line not taken from another document.
                 if (this.akttetel.hivtetelid == 0)
                 {
@@ -190,7 +190,7 @@ namespace obratia
                     // divides by it.
                     if (this.akttetel.viszony <= 0.0)
                     {
-                        text = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66602);
+                        text = RejtettSzovegek.Szoveg(66602);
                     }
                     else if (this.kimorbej)
                     {
@@ -199,7 +199,7 @@ namespace obratia
                             // In Junior mode a fixed text replaces the live stock query.
                             if (prgvar.Junior)
                             {
-                                text = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66646);
+                                text = RejtettSzovegek.Szoveg(66646);
                             }
                             else if ((prgvar.keszletminuszrafut != 0) && prgvar.milyenkeszlet.Contains<bool>(true))
                             {
@@ -211,12 +211,12 @@ namespace obratia
                             }
                             else
                             {
-                                text = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66690);
+                                text = RejtettSzovegek.Szoveg(66690);
                             }
                         }
                         else
                         {
-                            text = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66736);
+                            text = RejtettSzovegek.Szoveg(66736);
                         }
                     }
                     else
@@ -488,7 +488,7 @@ namespace obratia
         {
             // Gross price is net times (1 + VAT%) times (1 + discount%); for example 1000 with 27%
             // VAT and -10% gives 1143.
-            this.txtbruttoar.Text = string.Format(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66764), (this.nar.Value * (1.0 + (this.akttetel.afa / 100.0))) * (1.0 + (this.engi.Value / 100.0)));
+            this.txtbruttoar.Text = string.Format(RejtettSzovegek.Szoveg(66764), (this.nar.Value * (1.0 + (this.akttetel.afa / 100.0))) * (1.0 + (this.engi.Value / 100.0)));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -597,14 +597,14 @@ namespace obratia
             string text = string.Empty;
             if ((this.bizadat.eloleg.brutto > 0.0) || (this.bizadat.eloleg.devizabrutto > 0.0))
             {
-                text = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66804);
+                text = RejtettSzovegek.Szoveg(66804);
                 if (this.bizadat.fejlec.devizae == 0)
                 {
-                    text = text + string.Format(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66838), this.bizadat.eloleg.brutto);
+                    text = text + string.Format(RejtettSzovegek.Szoveg(66838), this.bizadat.eloleg.brutto);
                 }
                 else
                 {
-                    text = text + string.Format(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66838), this.bizadat.eloleg.devizabrutto);
+                    text = text + string.Format(RejtettSzovegek.Szoveg(66838), this.bizadat.eloleg.devizabrutto);
                 }
                 this.labeloleg.Text = text;
                 this.labeloleg.Visibility = Visibility.Visible;
@@ -615,14 +615,14 @@ namespace obratia
             }
             if (this.bizadat.fejlec.devizae == 0)
             {
-                this.txtnet.Text = string.Format(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66838), this.bizadat.fejlec.nettovegosszeg);
-                this.txtbr.Text = string.Format(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66838), this.bizadat.fejlec.bruttovegosszeg);
-                this.txthuf.Text = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(63706);
+                this.txtnet.Text = string.Format(RejtettSzovegek.Szoveg(66838), this.bizadat.fejlec.nettovegosszeg);
+                this.txtbr.Text = string.Format(RejtettSzovegek.Szoveg(66838), this.bizadat.fejlec.bruttovegosszeg);
+                this.txthuf.Text = RejtettSzovegek.Szoveg(63706);
             }
             else
             {
-                this.txtnet.Text = string.Format(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66838), this.bizadat.fejlec.devizanettovegosszeg);
-                this.txtbr.Text = string.Format(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66838), this.bizadat.fejlec.devizabruttovegosszeg);
+                this.txtnet.Text = string.Format(RejtettSzovegek.Szoveg(66838), this.bizadat.fejlec.devizanettovegosszeg);
+                this.txtbr.Text = string.Format(RejtettSzovegek.Szoveg(66838), this.bizadat.fejlec.devizabruttovegosszeg);
                 this.txthuf.Text = this.bizadat.fejlec.devrovnev;
             }
             this.btnFotarol.IsEnabled = this.Rogzithetmeg;
@@ -664,7 +664,7 @@ namespace obratia
                 }
                 this.afateljdat.DisplayDate = today;
                 this.afateljdat.SelectedDate = new DateTime?(today);
-                this.afateljdat.Text = today.ToString(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(59244));
+                this.afateljdat.Text = today.ToString(RejtettSzovegek.Szoveg(59244));
                 this.bizadat.fejlec.afateljdat = Convert.ToDateTime(this.afateljdat.SelectedDate);
                 this.afateljdat.UpdateLayout();
             }
@@ -709,7 +709,7 @@ namespace obratia
                 }
                 this.fizhat.DisplayDate = today;
                 this.fizhat.SelectedDate = new DateTime?(today);
-                this.fizhat.Text = today.ToString(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(59244));
+                this.fizhat.Text = today.ToString(RejtettSzovegek.Szoveg(59244));
             }
             else
             {
@@ -792,7 +792,7 @@ namespace obratia
                 this.bizadat.fejlec.fizmodid = ((fizmoddispl)this.cbFizmod.SelectedItem).fz.fizmodid;
                 this.bizadat.fejlec.iktatoszam = this.iktatoszam.Text.Trim();
                 this.bizadat.fejlec.kapcsolat1 = 0;
-                this.bizadat.fejlec.kerekit = Convert.ToInt16(obratiacommon.strproc.FindIntegerParam(this.bizadat.altpar, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66862), 0));
+                this.bizadat.fejlec.kerekit = Convert.ToInt16(obratiacommon.strproc.FindIntegerParam(this.bizadat.altpar, RejtettSzovegek.Szoveg(66862), 0));
                 this.bizadat.fejlec.kipont = prgvar.kvtdvan ? ((short)this.cbKipont.SelectedIndex) : ((short)0);
                 this.bizadat.fejlec.kruserid = this.kruserid;
                 this.bizadat.fejlec.megjbiz = this.megjbiz.Text.Trim();
@@ -856,7 +856,7 @@ namespace obratia
                 {
                     this.bizadat.fejlec.tipus = 2;
                 }
-                this.dbclient_ArcpenzTarolCompleted(this.dbclient.ArcpenzTarol(this.bizadat.fejlec, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(66886), null, string.Empty, string.Empty));
+                this.dbclient_ArcpenzTarolCompleted(this.dbclient.ArcpenzTarol(this.bizadat.fejlec, RejtettSzovegek.Szoveg(66886), null, string.Empty, string.Empty));
             }
         }
 

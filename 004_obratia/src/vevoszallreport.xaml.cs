@@ -20,7 +20,7 @@ namespace obratia
 
 		private bool VevOrSzall = true;
 
-		public string dbformat = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79626);
+		public string dbformat = RejtettSzovegek.Szoveg(79626);
 
 		public torzsadatok dbclient = null;
 
@@ -41,13 +41,13 @@ namespace obratia
 		{
 			if (VevOrSzall)
 			{
-				Title = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(83600);	//Vevői összesített forgalmi lista
+				Title = RejtettSzovegek.Szoveg(83600);	//Vevői összesített forgalmi lista
 				title.Text = Title;
 				listakod = 303;
 			}
 			else
 			{
-				Title = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(83650);	//Szállító összesített forgalmi lista
+				Title = RejtettSzovegek.Szoveg(83650);	//Szállító összesített forgalmi lista
 				title.Text = Title;
 				listakod = 304;
 				ImageButton1.Visibility = Visibility.Collapsed;
@@ -75,11 +75,11 @@ namespace obratia
 
 			Datumtol.DisplayDate = DatumTol;
 			Datumtol.SelectedDate = DatumTol;
-			Datumtol.Text = DatumTol.ToString(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(59244));
+			Datumtol.Text = DatumTol.ToString(RejtettSzovegek.Szoveg(59244));
 
 			Datumig.DisplayDate = DatumIg;
 			Datumig.SelectedDate = DatumIg;
-			Datumig.Text = DatumIg.ToString(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(59244));
+			Datumig.Text = DatumIg.ToString(RejtettSzovegek.Szoveg(59244));
 
 			LayoutRoot.UpdateLayout();
 
@@ -150,24 +150,24 @@ namespace obratia
 
 			//Raktár
 			raktar.ItemsSource = alapadatok.rogzraktars;
-			raktar.DisplayMemberPath = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(68352);
+			raktar.DisplayMemberPath = RejtettSzovegek.Szoveg(68352);
 			raktar.UpdateLayout();
 			raktar.SelectedIndex = 0;
 
 
 
 			//Gyáriszámos
-			chbGyariszam.Content = obratiacommon.strproc.FindStringParam(altpar, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(68420), fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(68448)) + fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(83708);
-			txtgyariszam.Text = obratiacommon.strproc.FindStringParam(altpar, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(68420), fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(68448));
+			chbGyariszam.Content = obratiacommon.strproc.FindStringParam(altpar, RejtettSzovegek.Szoveg(68420), RejtettSzovegek.Szoveg(68448)) + RejtettSzovegek.Szoveg(83708);
+			txtgyariszam.Text = obratiacommon.strproc.FindStringParam(altpar, RejtettSzovegek.Szoveg(68420), RejtettSzovegek.Szoveg(68448));
 
 
-			dbformat = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(19536) + obratiacommon.strproc.FindStringParam(altpar, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79642), fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79662)) + fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(19546);
+			dbformat = RejtettSzovegek.Szoveg(19536) + obratiacommon.strproc.FindStringParam(altpar, RejtettSzovegek.Szoveg(79642), RejtettSzovegek.Szoveg(79662)) + RejtettSzovegek.Szoveg(19546);
 
 
 			//CikkCsopid
-			int tipid = obratiacommon.strproc.FindIntegerParam(alapadatok.up.User.userprofile, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(68526), 0);
+			int tipid = obratiacommon.strproc.FindIntegerParam(alapadatok.up.User.userprofile, RejtettSzovegek.Szoveg(68526), 0);
 			CikkCsopid.ItemsSource = alapadatok.tcsoptip;
-			CikkCsopid.DisplayMemberPath = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(65816);
+			CikkCsopid.DisplayMemberPath = RejtettSzovegek.Szoveg(65816);
 			foreach (var m in alapadatok.tcsoptip)
 			{
 				if (m.tcstipid == tipid)
@@ -175,14 +175,14 @@ namespace obratia
 			}
 
 			CsopID.ItemsSource = alapadatok.pcsoptip;
-			CsopID.DisplayMemberPath = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79904);
+			CsopID.DisplayMemberPath = RejtettSzovegek.Szoveg(79904);
 			CsopID.SelectedIndex = 0;
 
 			ImageButton1.IsEnabled = true;
 			btnLista.IsEnabled = true;
 
 			cbDeviza.ItemsSource = Result.devizas;
-			cbDeviza.DisplayMemberPath = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(63672);
+			cbDeviza.DisplayMemberPath = RejtettSzovegek.Szoveg(63672);
 			cbDeviza.SelectedIndex = 0;
 		}
 
@@ -304,7 +304,7 @@ namespace obratia
 			if (Object.ReferenceEquals(sender, btnPartKijel))
 			{
 				partnerkijelolPopup dlg = new partnerkijelolPopup();
-				dlg.txtTitle.Text = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79920);	//"Partnerek kijelölése";
+				dlg.txtTitle.Text = RejtettSzovegek.Szoveg(79920);	//"Partnerek kijelölése";
 				dlg.listakod = listakod;
 				dlg.Owner = this;
 				dlg.ShowDialog();
@@ -312,7 +312,7 @@ namespace obratia
 			if (Object.ReferenceEquals(sender, btnCikkKijel))
 			{
 				cikkkijelolPopup dlg = new cikkkijelolPopup();
-				dlg.txtTitle.Text = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79766);	//"Cikkek kijelölése";
+				dlg.txtTitle.Text = RejtettSzovegek.Szoveg(79766);	//"Cikkek kijelölése";
 
 				dlg.listakod = listakod;
 				dlg.Owner = this;
@@ -335,8 +335,8 @@ namespace obratia
 			{
 				if (m.van)
 				{
-					s1 += m.biztipid.ToString() + fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(19566);//","
-					s2 += m.nev + fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(19566);//","
+					s1 += m.biztipid.ToString() + RejtettSzovegek.Szoveg(19566);//","
+					s2 += m.nev + RejtettSzovegek.Szoveg(19566);//","
 				}
 			}
 			if (s1.Length > 1) s1 = s1.Substring(0, s1.Length - 1);
@@ -361,8 +361,8 @@ namespace obratia
 			{
 				if (m.van == 1)
 				{
-					s1 += m.fz.fizmodid.ToString() + fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(19566);//","
-					s2 += m.cbnev + fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(19566);//","
+					s1 += m.fz.fizmodid.ToString() + RejtettSzovegek.Szoveg(19566);//","
+					s2 += m.cbnev + RejtettSzovegek.Szoveg(19566);//","
 				}
 			}
 			if (s1.Length > 1) s1 = s1.Substring(0, s1.Length - 1);
@@ -405,16 +405,16 @@ namespace obratia
 			switch (par.eutip)
 			{
 				case 1:
-					par.eutipnev = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(83732);	//'saját cég'
+					par.eutipnev = RejtettSzovegek.Szoveg(83732);	//'saját cég'
 					break;
 				case 2:
-					par.eutipnev = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(83776);	//'EU-ba fizető magán'
+					par.eutipnev = RejtettSzovegek.Szoveg(83776);	//'EU-ba fizető magán'
 					break;
 				case 3:
-					par.eutipnev = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(83838);	//'EU-tól kapó magán'
+					par.eutipnev = RejtettSzovegek.Szoveg(83838);	//'EU-tól kapó magán'
 					break;
 				case 4:
-					par.eutipnev = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(83916);	//'saját alanyi adóalany'
+					par.eutipnev = RejtettSzovegek.Szoveg(83916);	//'saját alanyi adóalany'
 					break;
 				default:
 					break;
@@ -433,7 +433,7 @@ namespace obratia
 			Controlbol(ref par);
 			if (string.IsNullOrEmpty(par.biztips))
 			{
-				MessageBox.Show(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(80928));	//"Kell legyen legalább egy bizonylattipus kijelölve!");
+				MessageBox.Show(RejtettSzovegek.Szoveg(80928));	//"Kell legyen legalább egy bizonylattipus kijelölve!");
 			}
 			else
 			{
@@ -459,7 +459,7 @@ namespace obratia
 			}
 			else
 			{
-				MessageBox.Show(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(60120));	//"Nem sikerült lekérdezni az adatokat...");
+				MessageBox.Show(RejtettSzovegek.Szoveg(60120));	//"Nem sikerült lekérdezni az adatokat...");
 			}
 		}
 

@@ -1,13 +1,13 @@
-namespace fSxStKlmqHyEdGRUYu
+namespace obratia
 {
     /// <summary>
     /// String table of the program: the texts are hidden strings and are not decoded here; the
     /// member returns its argument as text.
     /// </summary>
-    public static class m4bpguG5abU260W8Ln
+    public static class RejtettSzovegek
     {
         // hidden string: not decoded
-        public static string iAGT7PZUW(int n)
+        public static string Szoveg(int n)
         {
             return n.ToString();
         }
