@@ -113,15 +113,15 @@ namespace obratia
 
             if (kimorbej)
             {
-                this.Title = alf.vbiz.CAProxyStrings._7396(66270);
+                this.Title = VbizRejtettSzovegek.Szoveg(66270);
                 title.Text = Title;
-                btn_partner.Content = alf.vbiz.CAProxyStrings._7396(66332);
+                btn_partner.Content = VbizRejtettSzovegek.Szoveg(66332);
             }
             else
             {
-                this.Title = alf.vbiz.CAProxyStrings._7396(66368);
+                this.Title = VbizRejtettSzovegek.Szoveg(66368);
                 title.Text = Title;
-                btn_partner.Content = alf.vbiz.CAProxyStrings._7396(66332);
+                btn_partner.Content = VbizRejtettSzovegek.Szoveg(66332);
                 bbengi.Visibility = Visibility.Hidden;
                 rgtip1.IsChecked = true;
                 rgtip1.Visibility = Visibility.Hidden; rgtip2.Visibility = Visibility.Hidden; rgtip3.Visibility = Visibility.Hidden;
@@ -461,9 +461,9 @@ namespace obratia
             // devizae changes, or the column keeps showing the old property.
             DataGridTextColumn c = (dgItems.Columns[7] as DataGridTextColumn);
             if (bizadat.fejlec.devizae == 0)
-                c.Binding = new System.Windows.Data.Binding(alf.vbiz.CAProxyStrings._7396(66434));
+                c.Binding = new System.Windows.Data.Binding(VbizRejtettSzovegek.Szoveg(66434));
             else
-                c.Binding = new System.Windows.Data.Binding(alf.vbiz.CAProxyStrings._7396(66474));
+                c.Binding = new System.Windows.Data.Binding(VbizRejtettSzovegek.Szoveg(66474));
         }
 
         /// <summary>
@@ -504,7 +504,7 @@ namespace obratia
                     Grid g = BizonylatofejleckGrid;
                     // Enter from the sender type named by this string is left alone, so that
                     // control keeps its own Return handling.
-                    if ((sender as UIElement).GetType().ToString() != alf.vbiz.CAProxyStrings._7396(66526))
+                    if ((sender as UIElement).GetType().ToString() != VbizRejtettSzovegek.Szoveg(66526))
                     {
                         if (uifocused == lastTextBox) return;
 
