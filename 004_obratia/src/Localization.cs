@@ -2,7 +2,7 @@ namespace obratia
 {
     public static class Localization
     {
-        public static string _DHively(string s)
+        public static string Szoveg(string s)
         {
             // hidden string: not decoded; the key is returned as text.
             return s;

@@ -29,12 +29,12 @@ namespace obratia
             plugIn = null;
             // The plugin is optional: it is loaded and instantiated only when the file exists
             // beside the program.
-            string walletPath = prgvar.AbsPath() + Localization._DHively(@"bcb~ddh");
+            string walletPath = prgvar.AbsPath() + Localization.Szoveg(@"bcb~ddh");
             if (File.Exists(walletPath))
             {
                 Assembly _Assembly = Assembly.LoadFrom(walletPath);
                 object[] _args = { strproc.PdfDllPath(), false, string.Empty };
-                plugIn = _Assembly.CreateInstance(Localization._DHively(@"RNbZYO8ymZnQHe"), false, BindingFlags.CreateInstance, null, _args, null, null);
+                plugIn = _Assembly.CreateInstance(Localization.Szoveg(@"RNbZYO8ymZnQHe"), false, BindingFlags.CreateInstance, null, _args, null, null);
             }
         }
 
@@ -61,18 +61,18 @@ namespace obratia
             {
                 if (o == 1)
                 {
-                    if (kivazsnyomtva == 1) tmp = Localization._DHively(@"EYMG6c7DMK");
+                    if (kivazsnyomtva == 1) tmp = Localization.Szoveg(@"EYMG6c7DMK");
                 }
                 else
                 {
-                    if (barazsnyomtva == 1) tmp = Localization._DHively(@"EYMG6c7DMK");
+                    if (barazsnyomtva == 1) tmp = Localization.Szoveg(@"EYMG6c7DMK");
                 }
             }
 
             if (ba.biztip.bt.besorolas != 2 && ba.fejlec.storno == 1 && strproc.Eleme_e(ba.fejlec.tipus, 0, 1, 2))
             {
                 // nyelvid 0 selects one text and any other value selects the other.
-                if (ba.fejlec.nyelvid == 0) hszov += tmp + Localization._DHively(@"TCMGkmDhrF"); else hszov += tmp + Localization._DHively(@"85KGBgF98d");
+                if (ba.fejlec.nyelvid == 0) hszov += tmp + Localization.Szoveg(@"TCMGkmDhrF"); else hszov += tmp + Localization.Szoveg(@"85KGBgF98d");
             }
 
             Result = hszov;
@@ -97,13 +97,13 @@ namespace obratia
                     bizadat.peldanytol = 1;
                     bizadat.biztip.bs.peldany = 1;
 
-                    bizadat.pregyebszov = Localization._DHively(@"BeDYEm8Ytz");
-                    if (bizadat.fejlec.nyelvid > 0) bizadat.pregyebszov += Localization._DHively(@"DJFCFXLLw8");
+                    bizadat.pregyebszov = Localization.Szoveg(@"BeDYEm8Ytz");
+                    if (bizadat.fejlec.nyelvid > 0) bizadat.pregyebszov += Localization.Szoveg(@"DJFCFXLLw8");
 
                     // Documents with a year before 2000 are rendered as previews.
                     if (bizadat.fejlec.ev < 2000) bizadat.preview = true;
 
-                    filenev = System.IO.Path.GetTempPath() + Guid.NewGuid().ToString() + Localization._DHively(@"G.FzY");
+                    filenev = System.IO.Path.GetTempPath() + Guid.NewGuid().ToString() + Localization.Szoveg(@"G.FzY");
                 }
 
                 if (tmp == 1)
@@ -138,8 +138,8 @@ namespace obratia
                     bizadat.peldanytol = 1;
                     bizadat.biztip.bs.peldany = 1;
 
-                    szovegkozepre = Localization._DHively(@"BeDYEm8Ytz");
-                    if (bizadat.fejlec.nyelvid > 0) szovegkozepre += Localization._DHively(@"DJFCFXLLw8");
+                    szovegkozepre = Localization.Szoveg(@"BeDYEm8Ytz");
+                    if (bizadat.fejlec.nyelvid > 0) szovegkozepre += Localization.Szoveg(@"DJFCFXLLw8");
 
                     bizadat.peldanytol = 1;
                     bizadat.biztip.bs.peldany = 1;
@@ -150,10 +150,10 @@ namespace obratia
                 // The PDF name is built from the document type id, number and year. It replaces
                 // filenev only for states 1, 3, 4 and 5, so state 0 keeps the temp path from mode
                 // 0, or whatever filenev already held.
-                string azon = bizadat.fejlec.biztipid + Localization._DHively(@"E..ZMw13nM") + bizadat.fejlec.bszam + Localization._DHively(@"E..ZMw13nM") + bizadat.fejlec.ev;
-                if (strproc.Eleme_e(allapot, 3, 5)) filenev = prgvar.PdfDir + azon + Localization._DHively(@"G.FzY");
-                if (strproc.Eleme_e(allapot, 1, 3, 5)) filenev = prgvar.PdfDir + azon + Localization._DHively(@"G.FzY");
-                if (strproc.Eleme_e(allapot, 4, 5)) filenev = prgvar.PdfDir + azon + Localization._DHively(@"G.FzY");
+                string azon = bizadat.fejlec.biztipid + Localization.Szoveg(@"E..ZMw13nM") + bizadat.fejlec.bszam + Localization.Szoveg(@"E..ZMw13nM") + bizadat.fejlec.ev;
+                if (strproc.Eleme_e(allapot, 3, 5)) filenev = prgvar.PdfDir + azon + Localization.Szoveg(@"G.FzY");
+                if (strproc.Eleme_e(allapot, 1, 3, 5)) filenev = prgvar.PdfDir + azon + Localization.Szoveg(@"G.FzY");
+                if (strproc.Eleme_e(allapot, 4, 5)) filenev = prgvar.PdfDir + azon + Localization.Szoveg(@"G.FzY");
 
 
                 torzsadatok t = new torzsadatok();
@@ -190,16 +190,16 @@ namespace obratia
                 ret &= SzamlaCreate(ref bizadat, tmp);
                 object[] _args = { filenev, szovegkozepre };
 
-                plugIn.GetType().GetMethod(Localization._DHively(@"lRdR.hMVe6oi5Sqstm")).Invoke(plugIn, _args);
+                plugIn.GetType().GetMethod(Localization.Szoveg(@"lRdR.hMVe6oi5Sqstm")).Invoke(plugIn, _args);
 
-                FieldInfo fillist = plugIn.GetType().GetField(Localization._DHively(@"QzqYSbCNoWYTRMvMOFBhVpFeZkGB"));
+                FieldInfo fillist = plugIn.GetType().GetField(Localization.Szoveg(@"QzqYSbCNoWYTRMvMOFBhVpFeZkGB"));
                 byte[] _buffer = (byte[])fillist.GetValue(plugIn);
 
                 if (_buffer.Length != 0)
                 {
                     // GetTempFileName creates an empty file. It is deleted so the extended name
                     // can be opened with CreateNew, which throws if the path exists.
-                    string nev = Path.GetTempFileName() + Localization._DHively(@"G.FzY");
+                    string nev = Path.GetTempFileName() + Localization.Szoveg(@"G.FzY");
                     File.Delete(nev);
                     FileStream fs = new FileStream(nev, FileMode.CreateNew);
                     BinaryWriter writer = new BinaryWriter(fs);

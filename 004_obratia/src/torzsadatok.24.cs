@@ -536,8 +536,8 @@ namespace obratia
         /// </summary>
         private static string BizonylatPdfNev(int ev, int biztipid, int bszam)
         {
-            string azon = biztipid + Localization._DHively(@"E..ZMw13nM") + bszam + Localization._DHively(@"E..ZMw13nM") + ev;
-            return prgvar.PdfDir + azon + Localization._DHively(@"G.FzY");
+            string azon = biztipid + Localization.Szoveg(@"E..ZMw13nM") + bszam + Localization.Szoveg(@"E..ZMw13nM") + ev;
+            return prgvar.PdfDir + azon + Localization.Szoveg(@"G.FzY");
         }
 
         /// <summary>
@@ -553,11 +553,11 @@ namespace obratia
             try
             {
                 if (string.IsNullOrEmpty(filenev)) filenev = BizonylatPdfNev(bizadat.fejlec.ev, bizadat.fejlec.biztipid, bizadat.fejlec.bszam);
-                string pluginPath = prgvar.AbsPath() + Localization._DHively(@"bcb~ddh");
+                string pluginPath = prgvar.AbsPath() + Localization.Szoveg(@"bcb~ddh");
                 if (!System.IO.File.Exists(pluginPath)) return false;
                 System.Reflection.Assembly _Assembly = System.Reflection.Assembly.LoadFrom(pluginPath);
                 object[] _args = { obratiacommon.strproc.PdfDllPath(), bizadat.fejlec.tipus == 2, string.Empty };
-                object plugIn = _Assembly.CreateInstance(Localization._DHively(@"RNbZYO8ymZnQHe"), false, System.Reflection.BindingFlags.CreateInstance, null, _args, null, null);
+                object plugIn = _Assembly.CreateInstance(Localization.Szoveg(@"RNbZYO8ymZnQHe"), false, System.Reflection.BindingFlags.CreateInstance, null, _args, null, null);
                 if (plugIn == null) return false;
                 Type t = plugIn.GetType();
                 ((List<tbizadat>)t.GetField("bizonylatok").GetValue(plugIn)).Add(bizadat);

@@ -97,26 +97,26 @@ namespace obratia
         /// </summary>
         public string VatData2params()
         {
-            string Result = Localization._DHively(@"CY9iIacP8");
-            strproc.SetBooleanParam(ref Result, Localization._DHively(@"TsX5bDVdW"), valid);
-            strproc.SetDatumParam(ref Result, Localization._DHively(@"8pjxHAFFX"), requestDatetime);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"yIO3.6lw7"), countryCode);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"awpmHXjF5"), vatNumber);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"NhfK4DpKX"), traderName);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"45ZrYaCE4"), traderCompanyType);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"BLjFrbLTh"), traderStreet);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"IlTJfs220"), traderPostcode);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"urOGESB8N"), traderCity);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"Ovc2fxM00"), requesterCountryCode);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"CqttQYfWB"), requesterVatNumber);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"yEE4oHvrp"), traderAddress);
-            strproc.SetStringParam(ref Result, Localization._DHively(@"gwOrx.xr4"), requestIdentifier);
+            string Result = Localization.Szoveg(@"CY9iIacP8");
+            strproc.SetBooleanParam(ref Result, Localization.Szoveg(@"TsX5bDVdW"), valid);
+            strproc.SetDatumParam(ref Result, Localization.Szoveg(@"8pjxHAFFX"), requestDatetime);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"yIO3.6lw7"), countryCode);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"awpmHXjF5"), vatNumber);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"NhfK4DpKX"), traderName);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"45ZrYaCE4"), traderCompanyType);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"BLjFrbLTh"), traderStreet);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"IlTJfs220"), traderPostcode);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"urOGESB8N"), traderCity);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"Ovc2fxM00"), requesterCountryCode);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"CqttQYfWB"), requesterVatNumber);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"yEE4oHvrp"), traderAddress);
+            strproc.SetStringParam(ref Result, Localization.Szoveg(@"gwOrx.xr4"), requestIdentifier);
             // Match codes are stored as their numeric enum values.
-            strproc.SetIntegerParam(ref Result, Localization._DHively(@"GO7HJAo3e"), Convert.ToInt32(traderNameMatch));
-            strproc.SetIntegerParam(ref Result, Localization._DHively(@"2yPUK.sTZ"), Convert.ToInt32(traderCompanyTypeMatch));
-            strproc.SetIntegerParam(ref Result, Localization._DHively(@"evDiIeH22"), Convert.ToInt32(traderStreetMatch));
-            strproc.SetIntegerParam(ref Result, Localization._DHively(@"LqtN0aaAX"), Convert.ToInt32(traderPostcodeMatch));
-            strproc.SetIntegerParam(ref Result, Localization._DHively(@"yhqTvYzLF"), Convert.ToInt32(traderCityMatch));
+            strproc.SetIntegerParam(ref Result, Localization.Szoveg(@"GO7HJAo3e"), Convert.ToInt32(traderNameMatch));
+            strproc.SetIntegerParam(ref Result, Localization.Szoveg(@"2yPUK.sTZ"), Convert.ToInt32(traderCompanyTypeMatch));
+            strproc.SetIntegerParam(ref Result, Localization.Szoveg(@"evDiIeH22"), Convert.ToInt32(traderStreetMatch));
+            strproc.SetIntegerParam(ref Result, Localization.Szoveg(@"LqtN0aaAX"), Convert.ToInt32(traderPostcodeMatch));
+            strproc.SetIntegerParam(ref Result, Localization.Szoveg(@"yhqTvYzLF"), Convert.ToInt32(traderCityMatch));
             return Result;
         }
 
@@ -129,23 +129,23 @@ namespace obratia
             string Result = string.Empty;
             string cre = html ? @"<BR>" : Environment.NewLine;
 
-            bool valid = strproc.FindBooleanParam(profile, Localization._DHively(@"TsX5bDVdW"), false);
-            Result += (valid ? Localization._DHively(@"wK7UI8p2b") : Localization._DHively(@"IRjlLnh9k")) + cre;
+            bool valid = strproc.FindBooleanParam(profile, Localization.Szoveg(@"TsX5bDVdW"), false);
+            Result += (valid ? Localization.Szoveg(@"wK7UI8p2b") : Localization.Szoveg(@"IRjlLnh9k")) + cre;
 
-            Result += Localization._DHively(@"4hGIkhUJd") + strproc.FindStringParam(profile, Localization._DHively(@"yIO3.6lw7"), "") + cre;
+            Result += Localization.Szoveg(@"4hGIkhUJd") + strproc.FindStringParam(profile, Localization.Szoveg(@"yIO3.6lw7"), "") + cre;
             // The full VAT number is the country code followed by the number.
-            Result += Localization._DHively(@"mgjkZtnz8") + strproc.FindStringParam(profile, Localization._DHively(@"yIO3.6lw7"), "") + strproc.FindStringParam(profile, Localization._DHively(@"awpmHXjF5"), "") + cre;
-            Result += Localization._DHively(@"J7vNfTnsz") + strproc.FindStringParam(profile, Localization._DHively(@"8pjxHAFFX"), "") + cre;
+            Result += Localization.Szoveg(@"mgjkZtnz8") + strproc.FindStringParam(profile, Localization.Szoveg(@"yIO3.6lw7"), "") + strproc.FindStringParam(profile, Localization.Szoveg(@"awpmHXjF5"), "") + cre;
+            Result += Localization.Szoveg(@"J7vNfTnsz") + strproc.FindStringParam(profile, Localization.Szoveg(@"8pjxHAFFX"), "") + cre;
 
-            string tname = strproc.FindStringParam(profile, Localization._DHively(@"NhfK4DpKX"), "");
-            Result += Localization._DHively(@"ABxEqkS8n") + (!string.IsNullOrWhiteSpace(tname) ? tname : Localization._DHively(@"7IBqX8hG")) + cre;
+            string tname = strproc.FindStringParam(profile, Localization.Szoveg(@"NhfK4DpKX"), "");
+            Result += Localization.Szoveg(@"ABxEqkS8n") + (!string.IsNullOrWhiteSpace(tname) ? tname : Localization.Szoveg(@"7IBqX8hG")) + cre;
 
             // The joined address includes its separators, so it is never blank and the placeholder
             // text on the next line cannot appear.
-            string taddress = strproc.FindStringParam(profile, Localization._DHively(@"IlTJfs220"), "") + Localization._DHively(@"phmJWYvYz") + strproc.FindStringParam(profile, Localization._DHively(@"urOGESB8N"), "") + Localization._DHively(@"phmJWYvYz") + strproc.FindStringParam(profile, Localization._DHively(@"BLjFrbLTh"), "") + Localization._DHively(@"phmJWYvYz") + strproc.FindStringParam(profile, Localization._DHively(@"yEE4oHvrp"), "");
-            Result += Localization._DHively(@"6MGBAfIUD") + (!string.IsNullOrWhiteSpace(taddress) ? taddress : Localization._DHively(@"7IBqX8hG")) + cre;
+            string taddress = strproc.FindStringParam(profile, Localization.Szoveg(@"IlTJfs220"), "") + Localization.Szoveg(@"phmJWYvYz") + strproc.FindStringParam(profile, Localization.Szoveg(@"urOGESB8N"), "") + Localization.Szoveg(@"phmJWYvYz") + strproc.FindStringParam(profile, Localization.Szoveg(@"BLjFrbLTh"), "") + Localization.Szoveg(@"phmJWYvYz") + strproc.FindStringParam(profile, Localization.Szoveg(@"yEE4oHvrp"), "");
+            Result += Localization.Szoveg(@"6MGBAfIUD") + (!string.IsNullOrWhiteSpace(taddress) ? taddress : Localization.Szoveg(@"7IBqX8hG")) + cre;
 
-            Result += Localization._DHively(@"XFVJklxQi") + strproc.FindStringParam(profile, Localization._DHively(@"gwOrx.xr4"), "") + cre;
+            Result += Localization.Szoveg(@"XFVJklxQi") + strproc.FindStringParam(profile, Localization.Szoveg(@"gwOrx.xr4"), "") + cre;
 
             return Result;
         }
@@ -157,10 +157,10 @@ namespace obratia
         public string GetNote(vtszchecknaplo vat)
         {
             string Result = string.Empty;
-            if (vat == null) return Localization._DHively(@"UJWOiqTM3"); else
+            if (vat == null) return Localization.Szoveg(@"UJWOiqTM3"); else
             {
-                bool valid = strproc.FindBooleanParam(vat.naplo, Localization._DHively(@"TsX5bDVdW"), false);
-                Result = Localization._DHively(@"MCKprIMGZ") + (valid ? Localization._DHively(@"R4gSSlHOG") : Localization._DHively(@"MbufTdhOX")) + Localization._DHively(@"MCKGoituj") + strproc.FindStringParam(vat.naplo, Localization._DHively(@"gwOrx.xr4"), "");
+                bool valid = strproc.FindBooleanParam(vat.naplo, Localization.Szoveg(@"TsX5bDVdW"), false);
+                Result = Localization.Szoveg(@"MCKprIMGZ") + (valid ? Localization.Szoveg(@"R4gSSlHOG") : Localization.Szoveg(@"MbufTdhOX")) + Localization.Szoveg(@"MCKGoituj") + strproc.FindStringParam(vat.naplo, Localization.Szoveg(@"gwOrx.xr4"), "");
                 return Result;
             }
         }
