@@ -19,7 +19,7 @@ namespace obratia
         #region műveletek lista (továbbiak a műveletek listaablakban)
         #region elábé érték lekérdezés
 
-        private sealed partial class qd
+        private sealed partial class ElabeErtekLista
         {
             /// <summary>
             /// Set by the caller before the background run, as in KeszletertekLista; chj is the
@@ -444,7 +444,7 @@ namespace obratia
 
         #region kartonszállító visszaigazolása
 
-        private sealed partial class qn
+        private sealed partial class KartonszallitoLista
         {
             /// <summary>
             /// These fields are set by the caller before the background run, in the same pattern as
