@@ -47,7 +47,7 @@ namespace obratia
                                 // drawn as text.
                                 if (!obratiacommon.strproc.Eleme_e(adat.id, new int[] { 3, 5 }))
                                 {
-                                    cgp.cgo.ss = cgp.cgo.cgn.CikkEtikettMezostrir(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, cgp.cgo.par.orszag);
+                                    cgp.cgo.ss = cgp.cgo.owner.CikkEtikettMezostrir(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, cgp.cgo.par.orszag);
                                     // An fsize of 0 means the field has no size of its own, so the
                                     // shared fontmeret is used.
                                     if (adat.fsize == 0)
@@ -66,7 +66,7 @@ namespace obratia
                                 }
                                 else
                                 {
-                                    cgp.cgo.ss = cgp.cgo.cgn.CikkEtikettMezostrir(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, cgp.cgo.par.orszag);
+                                    cgp.cgo.ss = cgp.cgo.owner.CikkEtikettMezostrir(adat.id, cgp.re, cgp.cgo.afa, cgp.cgo.par.reszletes, cgp.cgo.par.orszag);
                                     // A barcode needs vmagas + 8 of room below pos, but pos moves
                                     // down by only vmagas + 3. An empty value draws nothing and
                                     // leaves pos unchanged.
@@ -128,7 +128,7 @@ namespace obratia
         /// <summary>
         /// Shared state for one article label run: the list parameters, the label grid and font
         /// taken from the first label parameter set, the running grid position (sori, oszlopi,
-        /// pos) and cgn, the owning torzsadatok that formats the fields.
+        /// pos) and owner, the owning torzsadatok that formats the fields.
         /// </summary>
         private sealed class CikkEtikettAdatok
         {
@@ -136,7 +136,7 @@ namespace obratia
             public Listaparams par;
             public PartnerListaParams ppar;
             public TPDFReport PDFReport;
-            public torzsadatok cgn;
+            public torzsadatok owner;
             public string ss;
             public double lapwidth;
             public double lapheight;

@@ -22,7 +22,7 @@ namespace obratia
         private sealed partial class ElabeErtekLista
         {
             /// <summary>
-            /// Set by the caller before the background run, as in KeszletertekLista; chj is the
+            /// Set by the caller before the background run, as in KeszletertekLista; owner is the
             /// owning torzsadatok.
             /// </summary>
             public webkalmarEntities _wkdc;
@@ -37,7 +37,7 @@ namespace obratia
             public string numberformat_excel;
             public int jx;
             public bool bbreak;
-            public torzsadatok chj;
+            public torzsadatok owner;
 
             internal void lista_elabeertekcsekkel(BackgroundWorker bw, DoWorkEventArgs we)
             {
@@ -47,7 +47,7 @@ namespace obratia
                 DateTime t2 = DateTime.Now;
                 ObservableCollection<elabeseged> listaelabeseged = null;
                 //elábésegedek kérése adatbázisból csak egyszer olyan formátumban, amivel majd a legegyszerűbben lehet feldolgozni
-                listaelabeseged = chj.elabesegedfeltolt(_wkdc, par.datumtol, par.datumig, true);
+                listaelabeseged = owner.elabesegedfeltolt(_wkdc, par.datumtol, par.datumig, true);
                 foreach (elabe item in observable)
                 {
                     keszletertek lista1 = new keszletertek();
@@ -60,7 +60,7 @@ namespace obratia
 
                     // lista1 is passed by ref and receives mennyiseg, elabeertek, hiba and hibastr
                     // from this call. The fields set above are its inputs.
-                    chj.Mennyiakeszletertek(ref lista1, listaelabeseged, _wkdc);
+                    owner.Mennyiakeszletertek(ref lista1, listaelabeseged, _wkdc);
 
                     t2 = DateTime.Now;
                     TimeSpan elapsed1 = t2 - t1;
@@ -458,7 +458,7 @@ namespace obratia
             public csvcreate csv;
             public int jx;
             public bool bbreak;
-            public torzsadatok chs;
+            public torzsadatok owner;
         }
         #endregion
         #endregion
