@@ -15,7 +15,7 @@ namespace obratia
         //termárban keresendő.
         public bool Egysegarszamol(webkalmarEntities wkdcx, int termekid, int kegysegid, int artipid, int partnerid, ref bool nemparttermar, double arfolyam, Int16 devizae, DateTime ervkezd, ref double ertek)
         {
-            my m = new my();
+            ArkeresKulcs m = new ArkeresKulcs();
             m.termekid = termekid;
             m.kegysegid = kegysegid;
             m.partnerid = partnerid;

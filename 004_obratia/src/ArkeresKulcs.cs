@@ -5,7 +5,7 @@ namespace obratia
     /// <summary>
     /// Az árkereséshez (Egysegarszamol) összegyűjtött kulcsok.
     /// </summary>
-    public class my
+    public class ArkeresKulcs
     {
         public int termekid;
         public int kegysegid;
