@@ -49,21 +49,21 @@ namespace obratia
         /// </summary>
         public CikkKeszlet()
         {
-            // Labels come from sn and every quantity text starts as zero formatted with
+            // Labels come from CikkKeszletFeliratok and every quantity text starts as zero formatted with
             // prgvar.stringdbformat, so the window shows a consistent number format before any
             // data is loaded.
-            this.skdiplnev = sn.CikkKeszletSK();
+            this.skdiplnev = CikkKeszletFeliratok.CikkKeszletSK();
             this.skdipl = string.Format(prgvar.stringdbformat, 0);
-            this.badiplnev = sn.CikkKeszletBA();
+            this.badiplnev = CikkKeszletFeliratok.CikkKeszletBA();
             this.badipl = string.Format(prgvar.stringdbformat, 0);
-            this.bkdiplnev = sn.CikkKeszletBK();
+            this.bkdiplnev = CikkKeszletFeliratok.CikkKeszletBK();
             this.bkdipl = string.Format(prgvar.stringdbformat, 0);
-            this.lfdiplnev = sn.CikkKeszletLf();
+            this.lfdiplnev = CikkKeszletFeliratok.CikkKeszletLf();
             this.lfdipl = string.Format(prgvar.stringdbformat, 0);
             // The underline row has only a label and a visibility flag, with no quantity behind
             // it.
-            this.alahuzdipl = sn.CikkKeszletAlH();
-            this.osszdiplnev = sn.CikkKeszletOsz();
+            this.alahuzdipl = CikkKeszletFeliratok.CikkKeszletAlH();
+            this.osszdiplnev = CikkKeszletFeliratok.CikkKeszletOsz();
             this.osszdipl = string.Format(prgvar.stringdbformat, 0);
 
             // Every row starts collapsed, so a state appears only when something sets its

@@ -4,7 +4,7 @@ namespace obratia
     /// A cikk készlet ablak sorainak feliratai (a prgvar.milyenkeszlet négy készletfajtája, az
     /// aláhúzás és az összesen sor).
     /// </summary>
-    public static class sn
+    public static class CikkKeszletFeliratok
     {
         public static string CikkKeszletSK() { return "Saját készlet:"; }
         public static string CikkKeszletBA() { return "Bizományba adott:"; }
