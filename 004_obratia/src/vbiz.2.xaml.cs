@@ -405,7 +405,7 @@ namespace obratia
                     // The filter always starts from the full cikkssave list, so deleting letters
                     // widens the result again.
                     this.dgCikkItems.ItemsSource = (from x in this.cikkssave
-                                                    where NavWind.sfc.MindenSzoKell(x.termek.nev, finds)
+                                                    where Kereses.MindenSzoKell(x.termek.nev, finds)
                                                     select x).ToList<CikkDisplayRogziteshez>();
                     if (akt != null)
                     {

@@ -1,9 +1,9 @@
 using obratiacommon;
 
-namespace NavWind
+namespace obratia
 {
     /// <summary>Search helpers of the lookup grids.</summary>
-    public static class sfc
+    public static class Kereses
     {
         /// <summary>
         /// True when the text holds every one of the words (the words come upper-cased, the text is
