@@ -273,7 +273,7 @@ namespace obratia
 
                 // The country code is checked for every company type. The box allows at most 2
                 // characters.
-                if (!checkcountrycode.Cc.Valid(tb_country.Text))
+                if (!Orszagkod.Valid(tb_country.Text))
                 {
                     error += "Az ország kód nem megfelelő!" + Environment.NewLine;
                     if (fine)

@@ -1,9 +1,9 @@
 using System.Globalization;
 
-namespace checkcountrycode
+namespace obratia
 {
     /// <summary>Country codes of the partner addresses.</summary>
-    public static class Cc
+    public static class Orszagkod
     {
         /// <summary>True for a two-letter ISO 3166 country code the system knows (e.g. "HU").</summary>
         public static bool Valid(string kod)
