@@ -46,12 +46,12 @@ namespace obratia
     /// <summary>
     /// A pair of values (e.g. page and its dinamikus flag of a NAV form).
     /// </summary>
-    public class ep<T1, T2>
+    public class LapDinamikus<T1, T2>
     {
         public T1 lap { get; set; }
         public T2 dinamikus { get; set; }
 
-        public ep(T1 lap, T2 dinamikus)
+        public LapDinamikus(T1 lap, T2 dinamikus)
         {
             this.lap = lap;
             this.dinamikus = dinamikus;

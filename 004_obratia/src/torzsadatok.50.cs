@@ -24,10 +24,10 @@ namespace obratia
             XmlNode lapok = doc.CreateElement("lapok");
             // One entry per distinct (lap, dinamikus) pair for the form, in lap order, which fixes
             // the order of pages in the output.
-            IOrderedQueryable<ep<string, short?>> q = (from p in _wkdc.nav_nyo
+            IOrderedQueryable<LapDinamikus<string, short?>> q = (from p in _wkdc.nav_nyo
                                                        where p.nyomtip_azon == nyomtnev
-                                                       select new ep<string, short?>(p.lap, p.dinamikus)).Distinct().OrderBy(lm => lm.lap);
-            foreach (ep<string, short?> s in q)
+                                                       select new LapDinamikus<string, short?>(p.lap, p.dinamikus)).Distinct().OrderBy(lm => lm.lap);
+            foreach (LapDinamikus<string, short?> s in q)
             {
                 // Static pages are evaluated with Statikusoldalkiertekel. Pages with any other
                 // dinamikus value, including null, add nothing unless the next condition matches.
