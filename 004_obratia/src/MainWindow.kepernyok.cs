@@ -151,7 +151,7 @@ namespace obratia
         {
             torzsadatok dbclient = new torzsadatok();
             parameterek.UserPopup dlg = new parameterek.UserPopup();
-            dlg.cb_jogkor.ItemsSource = dbclient.GaetAllUsergroup();
+            dlg.cb_jogkor.ItemsSource = dbclient.GetAllUsergroup();
             dlg.cb_jogkor.DisplayMemberPath = "ugnev";
             dlg.cb_jogkor.SelectedIndex = 0;
             dlg.Owner = this;

@@ -71,7 +71,7 @@ namespace obratia
                     prgvar.Aktuseradat.userprofile = jofelhasznalo[0].userprofile;
                     if (String.IsNullOrEmpty(prgvar.Aktuseradat.userprofile)) prgvar.Aktuseradat.userprofile = RejtettSzovegek.Szoveg(85312);
 
-                    krusergroup groupuser = GaetUsergroup(prgvar.Aktuseradat.krusergroupid);
+                    krusergroup groupuser = GetUsergroup(prgvar.Aktuseradat.krusergroupid);
                     if (groupuser != null && (groupuser.ervveg == null || groupuser.ervveg >= DateTime.Now))
                     {
                         prgvar.Userjogok = UserJogokKiolvas(prgvar.Aktuseradat.kruserid, prgvar.Aktuseradat.krusergroupid, true);
@@ -136,7 +136,7 @@ namespace obratia
             if (jo.Count > 0)
             {
                 UresUser.User = jo[0];
-                krusergroup groupuser = GaetUsergroup(UresUser.User.krusergroupid);
+                krusergroup groupuser = GetUsergroup(UresUser.User.krusergroupid);
                 if (groupuser != null && (groupuser.ervveg == null || groupuser.ervveg >= DateTime.Now))
                 {
                     UresUser.userjogok = UserJogokKiolvas(UresUser.User.kruserid, UresUser.User.krusergroupid, true);
@@ -241,7 +241,7 @@ namespace obratia
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public List<krusergroup> GaetAllUsergroup()
+        public List<krusergroup> GetAllUsergroup()
         {
             List<krusergroup> UG = new List<krusergroup>();
             UG = (from g in wkdc.krusergroup
@@ -254,7 +254,7 @@ namespace obratia
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public krusergroup GaetUsergroup(int guid)
+        public krusergroup GetUsergroup(int guid)
         {
             List<krusergroup> UG = new List<krusergroup>();
             UG = (from g in wkdc.krusergroup
@@ -264,7 +264,7 @@ namespace obratia
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public List<kruser> GaetAllGroupInUser(int grid)
+        public List<kruser> GetAllGroupInUser(int grid)
         {
             List<kruser> UU = new List<kruser>();
             using (webkalmarEntities webkalmarEntityData = new webkalmarEntities(ConnString))
@@ -278,7 +278,7 @@ namespace obratia
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public List<kruser> GaetAllUser()
+        public List<kruser> GetAllUser()
         {
             List<kruser> UU = new List<kruser>();
 

@@ -27,7 +27,7 @@ namespace obratia.crm
 
         void crm_naptar_Loaded(object sender, RoutedEventArgs e)
         {
-            List<kruser> u_all = dbc.GaetAllUser();
+            List<kruser> u_all = dbc.GetAllUser();
             kruser o_fu = new kruser();
             o_fu.kruserid = 0;
             o_fu.krusernev = "*** ÖSSZES ***";   

@@ -73,7 +73,7 @@ namespace obratia.crm
             }
 
 
-            cb_felelos.ItemsSource = dbc.GaetAllUser();
+            cb_felelos.ItemsSource = dbc.GetAllUser();
             cb_felelos.DisplayMemberPath = "krusernev";
             cb_felelos.SelectedValuePath = "kruserid";
             // The stored user id is a string, and so is the fallback current user id. A stored id

@@ -91,7 +91,7 @@ namespace obratia.crm
                 partneridx.LastPartner = LastPartner;
             }
 
-            cb_felelos.ItemsSource = dbc.GaetAllUser();
+            cb_felelos.ItemsSource = dbc.GetAllUser();
             cb_felelos.DisplayMemberPath = "krusernev";
             cb_felelos.SelectedValuePath = "kruserid";
             // A new record defaults the responsible user to the logged-in user.
