@@ -511,48 +511,48 @@ namespace fenrador
                                         // The payment method id is replaced with the id actually
                                         // read back, so the header and the fizmod record agree.
                                         ujbizonylat.fejlec.fizmodid = ujbizonylat.fizmod.fz.fizmodid;
-                                        tteteladat xxx = new tteteladat();
+                                        tteteladat ujtetel = new tteteladat();
                                         // The VAT type is the one valid for the article's VAT key
                                         // on the VAT fulfilment date, so the same article can get
                                         // a different rate depending on the date.
-                                        xxx.afatipid = dbclient.ervenyes_afakulcs_afatipidje(session, term.afakeyert, ujbizonylat.fejlec.afateljdat);
-                                        dbclient.EgyTAfatipadatkiolvas(session, xxx.afatipid, ref xxx.afatipadat);
-                                        xxx.afa = Convert.ToDouble(xxx.afatipadat.afatipdat.afa);
-                                        xxx.biztipid = ujbizonylat.fejlec.biztipid;
-                                        xxx.engedmeny = 0;
-                                        xxx.ev = ujbizonylat.fejlec.ev;
-                                        xxx.helyehivtetelid = 0;
+                                        ujtetel.afatipid = dbclient.ervenyes_afakulcs_afatipidje(session, term.afakeyert, ujbizonylat.fejlec.afateljdat);
+                                        dbclient.EgyTAfatipadatkiolvas(session, ujtetel.afatipid, ref ujtetel.afatipadat);
+                                        ujtetel.afa = Convert.ToDouble(ujtetel.afatipadat.afatipdat.afa);
+                                        ujtetel.biztipid = ujbizonylat.fejlec.biztipid;
+                                        ujtetel.engedmeny = 0;
+                                        ujtetel.ev = ujbizonylat.fejlec.ev;
+                                        ujtetel.helyehivtetelid = 0;
                                         // The base unit (alap == 1) of the article supplies the
                                         // unit data.
                                         kegyseg kg = session.kegyseg.Where(x => x.termekid == term.termekid && x.alap == 1).FirstOrDefault();
-                                        dbclient.EgyKegysegAdatkiolvas(session, kg.kegysegid, ref xxx.kegysegadat);
-                                        xxx.kegysegid = xxx.kegysegadat.kegysegid;
-                                        xxx.kiegymennyiseg = 0;
-                                        xxx.knev = kg.knev;
-                                        xxx.mennyiseg = Convert.ToDouble(item.BSor.Mennyiseg);
-                                        xxx.nettodevizaeladar = 0;
-                                        decimal teszt = item.BSor.EgysegAr;
+                                        dbclient.EgyKegysegAdatkiolvas(session, kg.kegysegid, ref ujtetel.kegysegadat);
+                                        ujtetel.kegysegid = ujtetel.kegysegadat.kegysegid;
+                                        ujtetel.kiegymennyiseg = 0;
+                                        ujtetel.knev = kg.knev;
+                                        ujtetel.mennyiseg = Convert.ToDouble(item.BSor.Mennyiseg);
+                                        ujtetel.nettodevizaeladar = 0;
+                                        decimal egysegar = item.BSor.EgysegAr;
                                         // A negative unit price is stored as a positive price with
                                         // a negated quantity. For example, a price of -500 and a
                                         // quantity of 2 become a price of 500 and a quantity of
                                         // -2, so the line total keeps its sign.
-                                        if (teszt < 0)
+                                        if (egysegar < 0)
                                         {
-                                            teszt = Math.Abs(teszt);
-                                            xxx.mennyiseg = -1*xxx.mennyiseg;
+                                            egysegar = Math.Abs(egysegar);
+                                            ujtetel.mennyiseg = -1*ujtetel.mennyiseg;
                                         }
-                                        xxx.nettoeladar = (double)(teszt);
+                                        ujtetel.nettoeladar = (double)(egysegar);
                                         // The recorded price is the valid price for price type 4
                                         // on the VAT fulfilment date.
-                                        xxx.nettonyilvar = dbclient.ervenyes_ar(session, xxx.kegysegid, 4, ujbizonylat.fejlec.afateljdat, 0);
+                                        ujtetel.nettonyilvar = dbclient.ervenyes_ar(session, ujtetel.kegysegid, 4, ujbizonylat.fejlec.afateljdat, 0);
                                         // Every line goes to the first warehouse the query
                                         // returns.
-                                        xxx.raktid = session.raktar.First().raktid;
-                                        xxx.termekid = term.termekid;
-                                        xxx.termekkid = term.kid1;
-                                        xxx.viszony = 1;
-                                        xxx.megjbiz = item.BSor.SorMegjegyzes;
-                                        ujbizonylat.tetelek.Add(xxx);
+                                        ujtetel.raktid = session.raktar.First().raktid;
+                                        ujtetel.termekid = term.termekid;
+                                        ujtetel.termekkid = term.kid1;
+                                        ujtetel.viszony = 1;
+                                        ujtetel.megjbiz = item.BSor.SorMegjegyzes;
+                                        ujbizonylat.tetelek.Add(ujtetel);
                                     }
                                     
                                 }
@@ -714,31 +714,31 @@ namespace fenrador
                     szall.Add(a);
                 }
             }
-            string xx;
+            string ertek;
             // A non-empty factoring bank on a payment method whose type is above 1 takes the place
             // of the company's own bank account.
             if (ba.fizmod.fz.fiztipus > 1 && ba.fizmod.fz.faktorbank != null && ba.fizmod.fz.faktorbank.Trim() != "")
             {
-                xx = ba.fizmod.fz.faktorbank;
+                ertek = ba.fizmod.fz.faktorbank;
             }
             else
             {
 
-            xx = strproc.FindStringParam(ba.cegadat, "bankszam", "");
+            ertek = strproc.FindStringParam(ba.cegadat, "bankszam", "");
             }
-            if (xx != "")
+            if (ertek != "")
             {
-                szall.Add(dllparams.uszovegek.uszovegek.Szoveg(36, ny, ba.dlllang) + xx);
+                szall.Add(dllparams.uszovegek.uszovegek.Szoveg(36, ny, ba.dlllang) + ertek);
             }
-            xx = strproc.FindStringParam(ba.cegadat, "adoszam", "");
-            if (xx != "")
+            ertek = strproc.FindStringParam(ba.cegadat, "adoszam", "");
+            if (ertek != "")
             {
-                szall.Add(dllparams.uszovegek.uszovegek.Szoveg(37, ny, ba.dlllang) + xx);
+                szall.Add(dllparams.uszovegek.uszovegek.Szoveg(37, ny, ba.dlllang) + ertek);
             }
-            xx = strproc.FindStringParam(ba.cegadat, "unioadoszam", "");
-            if (xx != "")
+            ertek = strproc.FindStringParam(ba.cegadat, "unioadoszam", "");
+            if (ertek != "")
             {
-                szall.Add(dllparams.uszovegek.uszovegek.Szoveg(38, ny, ba.dlllang) + xx);
+                szall.Add(dllparams.uszovegek.uszovegek.Szoveg(38, ny, ba.dlllang) + ertek);
             }
             for (int i = 1; i <= 2; i++)
             {
@@ -891,19 +891,19 @@ namespace fenrador
                     BIXOLON.BXLAPI.PrintText(towin1251(sor) + "\n", 0, litsize, alignment);
                 }
             }
-            string xx;
+            string bankszamla;
             if (bizadat.fizmod.fz.fiztipus > 1 && bizadat.fizmod.fz.faktorbank != null && bizadat.fizmod.fz.faktorbank.Trim() != "")
             {
-                xx = bizadat.fizmod.fz.faktorbank;
+                bankszamla = bizadat.fizmod.fz.faktorbank;
             }
             else
             {
 
-                xx = strproc.FindStringParam(bizadat.cegadat, "bankszam", "");
+                bankszamla = strproc.FindStringParam(bizadat.cegadat, "bankszam", "");
             }
-            if (xx != "")
+            if (bankszamla != "")
             {
-                BIXOLON.BXLAPI.PrintText(towin1251(dllparams.uszovegek.uszovegek.Szoveg(36, ny, bizadat.dlllang)+xx) + "\n", 0, normalsize, alignment);
+                BIXOLON.BXLAPI.PrintText(towin1251(dllparams.uszovegek.uszovegek.Szoveg(36, ny, bizadat.dlllang)+bankszamla) + "\n", 0, normalsize, alignment);
             }
             sor = strproc.FindStringParam(bizadat.cegadat, "adoszam", "");
             if (sor != "")
