@@ -17,18 +17,18 @@ namespace obratia
         {
             var x = SelectSqlAllit(fajta, junior);
             List<tbiztipadat> b = new List<tbiztipadat>();
-            foreach (var xx in x)
+            foreach (var bt in x)
             {
                 tbiztipadat t = new tbiztipadat();
-                t.besorolas = xx.besorolas;
-                t.bestip = xx.bestip;
-                t.biztipid = xx.biztipid;
-                t.idegennev = xx.idegennev;
-                t.iranya = xx.iranya;
-                t.mozog = xx.mozog;
-                t.nev = xx.nev;
+                t.besorolas = bt.besorolas;
+                t.bestip = bt.bestip;
+                t.biztipid = bt.biztipid;
+                t.idegennev = bt.idegennev;
+                t.iranya = bt.iranya;
+                t.mozog = bt.mozog;
+                t.nev = bt.nev;
                 // van comes as a number, and only 1 counts as true.
-                t.van = (xx.van == 1);
+                t.van = (bt.van == 1);
                 b.Add(t);
             }
             return b;
@@ -196,31 +196,31 @@ namespace obratia
                                     prevagypost = cd.prevagypost,
                                     printmetod = cd.printmetod
                                 };
-                        foreach (var yy in y)
+                        foreach (var sor in y)
                         {
                             var bsorsz = new bizsorsz()
                             {
-                                ev = Convert.ToInt16(yy.evx)
+                                ev = Convert.ToInt16(sor.evx)
                                 ,
-                                biztipid = yy.biztipid
+                                biztipid = sor.biztipid
                                 ,
-                                bszam = yy.bszam
+                                bszam = sor.bszam
                                 ,
-                                felad = yy.felad
+                                felad = sor.felad
                                 ,
-                                megj = yy.megj
+                                megj = sor.megj
                                 ,
-                                kozlemeny = yy.kozlemeny
+                                kozlemeny = sor.kozlemeny
                                 ,
-                                printdll = yy.printdll
+                                printdll = sor.printdll
                                 ,
-                                peldany = yy.peldany
+                                peldany = sor.peldany
                                 ,
-                                betujel = yy.betujel
+                                betujel = sor.betujel
                                 ,
-                                prevagypost = yy.prevagypost
+                                prevagypost = sor.prevagypost
                                 ,
-                                printmetod = yy.printmetod
+                                printmetod = sor.printmetod
                             };
                             wkdc.bizsorsz.Add(bsorsz);
                         }
@@ -244,31 +244,31 @@ namespace obratia
                                     Column5 = 0,
                                     Column6 = 1
                                 };
-                        foreach (var yy in y)
+                        foreach (var sor in y)
                         {
                             var bsorsz = new bizsorsz()
                             {
-                                ev = Convert.ToInt16(yy.evx)
+                                ev = Convert.ToInt16(sor.evx)
                                 ,
-                                biztipid = yy.biztipid
+                                biztipid = sor.biztipid
                                 ,
-                                bszam = yy.bszam
+                                bszam = sor.bszam
                                 ,
-                                felad = Convert.ToInt16(yy.felad)
+                                felad = Convert.ToInt16(sor.felad)
                                 ,
-                                megj = yy.Column1
+                                megj = sor.Column1
                                 ,
-                                kozlemeny = yy.Column2
+                                kozlemeny = sor.Column2
                                 ,
-                                printdll = yy.Column3
+                                printdll = sor.Column3
                                 ,
-                                peldany = Convert.ToInt16(yy.peldany)
+                                peldany = Convert.ToInt16(sor.peldany)
                                 ,
-                                betujel = yy.Column4
+                                betujel = sor.Column4
                                 ,
-                                prevagypost = Convert.ToInt16(yy.Column5)
+                                prevagypost = Convert.ToInt16(sor.Column5)
                                 ,
-                                printmetod = Convert.ToInt16(yy.Column6)
+                                printmetod = Convert.ToInt16(sor.Column6)
                             };
                             wkdc.bizsorsz.Add(bsorsz);
                         }
