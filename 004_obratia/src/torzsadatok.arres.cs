@@ -122,15 +122,15 @@ namespace obratia {
                     // The CSV path is stored in pdffilename too, so the caller reads one field for
                     // either format.
                     par.pdffilename = CSV.filename;
-                    short xx = 1;
-                    CSV.Cellamodi(xx++, "Termékkód", csvCellState.texString);
-                    CSV.Cellamodi(xx++, "Termék megnevezese", csvCellState.texString);
-                    CSV.Cellamodi(xx++, "Eladott", csvCellState.texString);
-                    CSV.Cellamodi(xx++, "Gyűjtő típus", csvCellState.texString);
-                    CSV.Cellamodi(xx++, "Eladási ár", csvCellState.texString);
-                    CSV.Cellamodi(xx++, "Beszerzése", csvCellState.texString);
-                    CSV.Cellamodi(xx++, "Árrés", csvCellState.texString);
-                    CSV.Cellamodi(xx++, "Árrés (%)", csvCellState.texString);
+                    short oszlop = 1;
+                    CSV.Cellamodi(oszlop++, "Termékkód", csvCellState.texString);
+                    CSV.Cellamodi(oszlop++, "Termék megnevezese", csvCellState.texString);
+                    CSV.Cellamodi(oszlop++, "Eladott", csvCellState.texString);
+                    CSV.Cellamodi(oszlop++, "Gyűjtő típus", csvCellState.texString);
+                    CSV.Cellamodi(oszlop++, "Eladási ár", csvCellState.texString);
+                    CSV.Cellamodi(oszlop++, "Beszerzése", csvCellState.texString);
+                    CSV.Cellamodi(oszlop++, "Árrés", csvCellState.texString);
+                    CSV.Cellamodi(oszlop++, "Árrés (%)", csvCellState.texString);
 
                     CSV.Write(true);
                 }
@@ -223,12 +223,12 @@ namespace obratia {
 
                     if (par.output == 1) {
                         if (!par.csaka0tolelteroek || (par.csaka0tolelteroek && ar.mennyiseg != 0)) {
-                            short xx = 1;
+                            short oszlop = 1;
 
-                            CSV.Cellamodi(xx++, ar.termekid.ToString(), csvCellState.texString);
-                            CSV.Cellamodi(xx++, ar.termeknev, csvCellState.texString);
-                            CSV.Cellamodi(xx++, string.Format(prgvar.stringdbformat, ar.mennyiseg), csvCellState.texFloat);
-                            CSV.Cellamodi(xx++, ar.knev, csvCellState.texString);
+                            CSV.Cellamodi(oszlop++, ar.termekid.ToString(), csvCellState.texString);
+                            CSV.Cellamodi(oszlop++, ar.termeknev, csvCellState.texString);
+                            CSV.Cellamodi(oszlop++, string.Format(prgvar.stringdbformat, ar.mennyiseg), csvCellState.texFloat);
+                            CSV.Cellamodi(oszlop++, ar.knev, csvCellState.texString);
 
 
 
@@ -237,13 +237,13 @@ namespace obratia {
                             if (ar.hiba) {
                                 // With an error only one cell follows, so the row is shorter than
                                 // the header by three columns.
-                                CSV.Cellamodi(xx++, ar.hibastr, csvCellState.texString);
+                                CSV.Cellamodi(oszlop++, ar.hibastr, csvCellState.texString);
                             }
                             else {
-                                CSV.Cellamodi(xx++, string.Format(strformat, ar.ertekesites), csvCellState.texFloat);
-                                CSV.Cellamodi(xx++, string.Format(strformat, ar.beszerzes), csvCellState.texFloat);
-                                CSV.Cellamodi(xx++, string.Format(strformat, ar.arres), csvCellState.texFloat);
-                                CSV.Cellamodi(xx++, string.Format(strformat, ar.arres_sz), csvCellState.texFloat);
+                                CSV.Cellamodi(oszlop++, string.Format(strformat, ar.ertekesites), csvCellState.texFloat);
+                                CSV.Cellamodi(oszlop++, string.Format(strformat, ar.beszerzes), csvCellState.texFloat);
+                                CSV.Cellamodi(oszlop++, string.Format(strformat, ar.arres), csvCellState.texFloat);
+                                CSV.Cellamodi(oszlop++, string.Format(strformat, ar.arres_sz), csvCellState.texFloat);
 
                             }
 
