@@ -162,10 +162,10 @@ namespace obratia
             var xprop = XElement.Parse(xm);
             // Looks for a child element named "meta" followed by the key, e.g. key "12" finds <meta12>;
             // malformed XML makes Parse throw.
-            var mostBooooks = xprop.Elements("meta" + Key).FirstOrDefault();
-            if (mostBooooks != null)
+            var meta = xprop.Elements("meta" + Key).FirstOrDefault();
+            if (meta != null)
             {
-                return mostBooooks.Value;
+                return meta.Value;
             }
             return null;
         }
@@ -182,8 +182,8 @@ namespace obratia
             var xprop = XElement.Parse(xm);
             // Matches <m metaid="Key"> children; an "m" element missing metaid, or a match
             // missing attr, throws a NullReferenceException.
-            string mostBooooks = xprop.Elements("m").Where(a => a.Attribute("metaid").Value == Key).Select(i => i.Attribute(attr).Value).FirstOrDefault();
-            return mostBooooks;
+            string ertek = xprop.Elements("m").Where(a => a.Attribute("metaid").Value == Key).Select(i => i.Attribute(attr).Value).FirstOrDefault();
+            return ertek;
 
         }
 
@@ -194,8 +194,8 @@ namespace obratia
             if (!string.IsNullOrWhiteSpace(xm))
             {
                 var xprop = XElement.Parse(xm);
-                var mostBooooks = xprop.Elements("m").Where(a => a.Attribute("metaid").Value == Key).FirstOrDefault();
-                return mostBooooks != null;
+                var meta = xprop.Elements("m").Where(a => a.Attribute("metaid").Value == Key).FirstOrDefault();
+                return meta != null;
             }
             else
             {
