@@ -200,8 +200,8 @@ namespace obratia.crm
             if (cbmetatip.SelectedIndex == 1)
             {
                 this.adat.defaultertek = num_defaultnum._textbox.Text;
-                var valami = (KeyValuePair<string,string>)cb_formatum.SelectedItem;
-                this.adat.formatum = valami.Key;
+                var formatum = (KeyValuePair<string,string>)cb_formatum.SelectedItem;
+                this.adat.formatum = formatum.Key;
                 this.adat.maximalishossz =(byte)num_hossz.Value;
                 this.adat.maximumertek = null;
                 if (cb_maxkell.IsChecked == true)
@@ -217,8 +217,8 @@ namespace obratia.crm
                 // The date default is stored as the position in the date-default list, not as its
                 // key.
                 this.adat.defaultertek = cb_defaultdate.SelectedIndex.ToString();
-                var valami = (KeyValuePair<string, string>)cb_formatum.SelectedItem;
-                this.adat.formatum = valami.Key;
+                var formatum = (KeyValuePair<string, string>)cb_formatum.SelectedItem;
+                this.adat.formatum = formatum.Key;
                 this.adat.naptarbanis = cb_naptarbanis.IsChecked == true ? (byte)1 : (byte)0;
                 this.adat.metanev = CustomResources.GetString("TTYPEDATE");
             }
