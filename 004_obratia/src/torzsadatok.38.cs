@@ -429,8 +429,8 @@ namespace obratia
                     // writes the file. The one-byte array only satisfies the ref parameter.
                     PDFReport.Veglegesit();
                     PDFReport.kellsave = true;
-                    byte[] bbb = new byte[1];
-                    PDFReport.pdfSave(ref bbb);
+                    byte[] pdfbajtok = new byte[1];
+                    PDFReport.pdfSave(ref pdfbajtok);
                 }
 
 
