@@ -617,8 +617,8 @@ namespace obratia
                 {
                     PDFReport.Veglegesit();
                     PDFReport.kellsave = true;
-                    byte[] xx = new byte[1];
-                    PDFReport.pdfSave(ref xx);
+                    byte[] pdfbajtok = new byte[1];
+                    PDFReport.pdfSave(ref pdfbajtok);
                 }
                 if (par.output == 1)
                 {

@@ -767,8 +767,8 @@ namespace obratia
 
                     PDFReport.Veglegesit();
                     PDFReport.kellsave = true;
-                    byte[] xx = new byte[1];
-                    PDFReport.pdfSave(ref xx);
+                    byte[] pdfbajtok = new byte[1];
+                    PDFReport.pdfSave(ref pdfbajtok);
                 }
 
                 if (par.output == 1)
@@ -1009,8 +1009,8 @@ namespace obratia
                     PDFReport.TablazatSorRajzol(7, true);
                     PDFReport.Veglegesit();
                     PDFReport.kellsave = true;
-                    byte[] xx = new byte[1];
-                    PDFReport.pdfSave(ref xx);
+                    byte[] pdfbajtok = new byte[1];
+                    PDFReport.pdfSave(ref pdfbajtok);
                 }
 
                 if (par.output == 1)
