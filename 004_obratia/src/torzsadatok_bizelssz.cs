@@ -35,19 +35,19 @@ namespace obratia
                 {
                     pdflistafejlecekkitolt(_wkdc, ref PDFReport, par, xmlaltmappanev);
                     par.pdffilename = PDFReport.fname;
-                    var xx = 0;
+                    var betumeret = 0;
                     // Portrait (pdfoldaltip 0) uses base size 8, any other page type uses 9. Row
                     // type 2 is base+2, row type 1 is base+1, row type 3 is the base.
-                    if (par.pdfoldaltip == 0) xx = 8; else xx = 9;
-                    PDFReport.r[2].fontsize = xx + 2;
+                    if (par.pdfoldaltip == 0) betumeret = 8; else betumeret = 9;
+                    PDFReport.r[2].fontsize = betumeret + 2;
                     PDFReport.r[2].fontstyle = 2;
                     PDFReport.r[2].oszlopokszama = 1;
                     PDFReport.r[2].balmargo = 0;
                     PDFReport.r[2].tablaszelesseg = 100;
                     PDFReport.r[2].szelesseg[0] = 100;
 
-                    PDFReport.r[1].fontsize = xx + 1;
-                    PDFReport.r[1].fejfontsize = xx + 1;
+                    PDFReport.r[1].fontsize = betumeret + 1;
+                    PDFReport.r[1].fejfontsize = betumeret + 1;
                     PDFReport.r[1].fontstyle = 0;
                     // The six column widths 10+52+10+10+10+8 add up to 100, matching
                     // tablaszelesseg.
@@ -69,7 +69,7 @@ namespace obratia
                     PDFReport.r[1].igazitas[4] = 2;
                     PDFReport.r[1].szelesseg[5] = 8;
                     PDFReport.r[1].fejlecadat[5] = "";
-                    PDFReport.r[3].fontsize = xx;
+                    PDFReport.r[3].fontsize = betumeret;
                     PDFReport.r[3].fontstyle = 0;
                     // Five detail columns of 20 each fill the full width of 100.
                     PDFReport.r[3].oszlopokszama = 5;
