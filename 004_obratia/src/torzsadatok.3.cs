@@ -14,19 +14,19 @@ namespace obratia
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void prgvar_altpar_feltolt()
         {
-            prgvar.dbformat = prgvar.Altparam.FindStringParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79642), fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(79662));
-            prgvar.stringdbformat = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(19536) + prgvar.dbformat + fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(19546);
-            prgvar.milyenkeszlet[0] = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87140), 0) == 1;
-            prgvar.milyenkeszlet[1] = prgvar.Altparam.FindIntegerParam( fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87164), 0) == 1;
-            prgvar.milyenkeszlet[2] = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87188), 0) == 1;
-            prgvar.milyenkeszlet[3] = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87212), 0) == 1;
-            prgvar.felkegysegar_szallito = (Int16)prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87236), 0);
-            prgvar.keszletminuszrafut = Convert.ToInt16(prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87282), 0));
+            prgvar.dbformat = prgvar.Altparam.FindStringParam(RejtettSzovegek.Szoveg(79642), RejtettSzovegek.Szoveg(79662));
+            prgvar.stringdbformat = RejtettSzovegek.Szoveg(19536) + prgvar.dbformat + RejtettSzovegek.Szoveg(19546);
+            prgvar.milyenkeszlet[0] = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87140), 0) == 1;
+            prgvar.milyenkeszlet[1] = prgvar.Altparam.FindIntegerParam( RejtettSzovegek.Szoveg(87164), 0) == 1;
+            prgvar.milyenkeszlet[2] = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87188), 0) == 1;
+            prgvar.milyenkeszlet[3] = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87212), 0) == 1;
+            prgvar.felkegysegar_szallito = (Int16)prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87236), 0);
+            prgvar.keszletminuszrafut = Convert.ToInt16(prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87282), 0));
             prgvar.utolsozarasdatuma = KeszletZarasDatumKeres(wkdc);
-            prgvar.felbontasnetto = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87322), 0) == 1;
-            prgvar.felbontprojekt = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87350), 1) == 1;
-            prgvar.felbontkoltsegnem = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87382), 1) == 1;
-            prgvar.felbontkoltseghely = prgvar.Altparam.FindIntegerParam(fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(87420),1)==1;
+            prgvar.felbontasnetto = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87322), 0) == 1;
+            prgvar.felbontprojekt = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87350), 1) == 1;
+            prgvar.felbontkoltsegnem = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87382), 1) == 1;
+            prgvar.felbontkoltseghely = prgvar.Altparam.FindIntegerParam(RejtettSzovegek.Szoveg(87420),1)==1;
             // Remote printing and the web store go through the remote-printing account.
             Tavnyomtatasparameter tp = GetTavnyomtatasparameter(wkdc);
             prgvar.Tavszamlalehet = tp != null && !string.IsNullOrEmpty(tp.tavkod) && !string.IsNullOrEmpty(tp.tavnev) && !string.IsNullOrEmpty(tp.tavjelszo);
@@ -69,9 +69,9 @@ namespace obratia
                     prgvar.Aktuseradat.krusernev = jofelhasznalo[0].krusernev;
                     prgvar.Aktuseradat.mobilszam = jofelhasznalo[0].mobilszam;
                     prgvar.Aktuseradat.userprofile = jofelhasznalo[0].userprofile;
-                    if (String.IsNullOrEmpty(prgvar.Aktuseradat.userprofile)) prgvar.Aktuseradat.userprofile = fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(85312);
+                    if (String.IsNullOrEmpty(prgvar.Aktuseradat.userprofile)) prgvar.Aktuseradat.userprofile = RejtettSzovegek.Szoveg(85312);
 
-                    krusergroup groupuser = GaetUsergroup(prgvar.Aktuseradat.krusergroupid);
+                    krusergroup groupuser = GetUsergroup(prgvar.Aktuseradat.krusergroupid);
                     if (groupuser != null && (groupuser.ervveg == null || groupuser.ervveg >= DateTime.Now))
                     {
                         prgvar.Userjogok = UserJogokKiolvas(prgvar.Aktuseradat.kruserid, prgvar.Aktuseradat.krusergroupid, true);
@@ -136,7 +136,7 @@ namespace obratia
             if (jo.Count > 0)
             {
                 UresUser.User = jo[0];
-                krusergroup groupuser = GaetUsergroup(UresUser.User.krusergroupid);
+                krusergroup groupuser = GetUsergroup(UresUser.User.krusergroupid);
                 if (groupuser != null && (groupuser.ervveg == null || groupuser.ervveg >= DateTime.Now))
                 {
                     UresUser.userjogok = UserJogokKiolvas(UresUser.User.kruserid, UresUser.User.krusergroupid, true);
@@ -241,7 +241,7 @@ namespace obratia
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public List<krusergroup> GaetAllUsergroup()
+        public List<krusergroup> GetAllUsergroup()
         {
             List<krusergroup> UG = new List<krusergroup>();
             UG = (from g in wkdc.krusergroup
@@ -254,7 +254,7 @@ namespace obratia
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public krusergroup GaetUsergroup(int guid)
+        public krusergroup GetUsergroup(int guid)
         {
             List<krusergroup> UG = new List<krusergroup>();
             UG = (from g in wkdc.krusergroup
@@ -264,7 +264,7 @@ namespace obratia
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public List<kruser> GaetAllGroupInUser(int grid)
+        public List<kruser> GetAllGroupInUser(int grid)
         {
             List<kruser> UU = new List<kruser>();
             using (webkalmarEntities webkalmarEntityData = new webkalmarEntities(ConnString))
@@ -278,7 +278,7 @@ namespace obratia
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public List<kruser> GaetAllUser()
+        public List<kruser> GetAllUser()
         {
             List<kruser> UU = new List<kruser>();
 
