@@ -210,7 +210,7 @@ namespace obratia
                     foreach (var r in osszesito)
                     {
                         System.Int16 oszlop = 1;
-                        csvc.Cellamodi(oszlop++, fSxStKlmqHyEdGRUYu.m4bpguG5abU260W8Ln.iAGT7PZUW(141402), csvCellState.texString);
+                        csvc.Cellamodi(oszlop++, RejtettSzovegek.Szoveg(141402), csvCellState.texString);
                         csvc.Cellamodi(oszlop++, r.devrovnev, csvCellState.texString);
                         csvc.Cellamodi(oszlop++, string.Format(numberformat, r.nemlejart), csvCellState.texString);
                         csvc.Cellamodi(oszlop++, string.Format(numberformat, r.lejart17), csvCellState.texString);
