@@ -99,7 +99,7 @@ namespace fenrador
                             csv.Cellamodi(1, csop.Key, obratia.csvCellState.texString);
                             csv.Cellamodi(2, ervenyes, obratia.csvCellState.texString);
                             csv.Cellamodi(3, csopkeszlet);
-                            csv.Cellamodi(4, (decimal)csop.Count());
+                            csv.Cellamodi(4, csop.Count());
                             csv.Cellamodi(5, Convert.ToString(row["Státus"]), obratia.csvCellState.texString);
                             csv.Cellamodi(6, Convert.ToString(row["Beszállító"]), obratia.csvCellState.texString);
                             csv.Cellamodi(7, Convert.ToString(row["Cikkszám"]), obratia.csvCellState.texString);

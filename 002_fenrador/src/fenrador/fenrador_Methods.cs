@@ -107,17 +107,17 @@ namespace fenrador
             else
 
             {
-                csv.Cellamodi(1, "Karc azon", (obratia.csvCellState)(obratia.csvCellState.bold | obratia.csvCellState.centralt));
-                csv.Cellamodi(2, "Érvényes", (obratia.csvCellState)(obratia.csvCellState.centralt | obratia.csvCellState.bold));
-                csv.Cellamodi(3, "Karc darab", (obratia.csvCellState)(obratia.csvCellState.centralt | obratia.csvCellState.bold));
+                csv.Cellamodi(1, "Karc azon", obratia.csvCellState.bold | obratia.csvCellState.centralt);
+                csv.Cellamodi(2, "Érvényes", obratia.csvCellState.centralt | obratia.csvCellState.bold);
+                csv.Cellamodi(3, "Karc darab", obratia.csvCellState.centralt | obratia.csvCellState.bold);
                 
-                csv.Cellamodi(4, "Darab", (obratia.csvCellState)(obratia.csvCellState.centralt | obratia.csvCellState.bold));               
-                csv.Cellamodi(5, "Kar kód", (obratia.csvCellState)(obratia.csvCellState.centralt | obratia.csvCellState.bold));
-                csv.Cellamodi(6, "Partner", (obratia.csvCellState)(obratia.csvCellState.centralt | obratia.csvCellState.bold));
-                csv.Cellamodi(7, "Cikkszám", (obratia.csvCellState)(obratia.csvCellState.centralt | obratia.csvCellState.bold));
-                csv.Cellamodi(8, "Cikk név", (obratia.csvCellState)(obratia.csvCellState.centralt | obratia.csvCellState.bold));
-                csv.Cellamodi(9, "Karc darab", (obratia.csvCellState)(obratia.csvCellState.centralt | obratia.csvCellState.bold));
-                csv.Cellamodi(10, "Hiány", (obratia.csvCellState)(obratia.csvCellState.centralt | obratia.csvCellState.bold));
+                csv.Cellamodi(4, "Darab", obratia.csvCellState.centralt | obratia.csvCellState.bold);               
+                csv.Cellamodi(5, "Kar kód", obratia.csvCellState.centralt | obratia.csvCellState.bold);
+                csv.Cellamodi(6, "Partner", obratia.csvCellState.centralt | obratia.csvCellState.bold);
+                csv.Cellamodi(7, "Cikkszám", obratia.csvCellState.centralt | obratia.csvCellState.bold);
+                csv.Cellamodi(8, "Cikk név", obratia.csvCellState.centralt | obratia.csvCellState.bold);
+                csv.Cellamodi(9, "Karc darab", obratia.csvCellState.centralt | obratia.csvCellState.bold);
+                csv.Cellamodi(10, "Hiány", obratia.csvCellState.centralt | obratia.csvCellState.bold);
 
 
                 csv.Write(true);
