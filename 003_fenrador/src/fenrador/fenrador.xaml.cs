@@ -789,7 +789,7 @@ namespace fenrador
                             csv.Cellamodi(col++, master.nev, csvCellState.String);
                             csv.Cellamodi(col++, (Convert.ToDateTime(item.teljdat)).ToString("yyyy.MM.dd"), csvCellState.String);
                             csv.Cellamodi(col++, item.bszamstr, csvCellState.String);
-                            csv.Cellamodi(col++, (decimal)item.partnerid);
+                            csv.Cellamodi(col++, item.partnerid);
                             csv.Cellamodi(col++, (item.nev1 + " " + item.nev2).Trim(), csvCellState.String);
                             csv.Cellamodi(col++, ertek1);
                             csv.Cellamodi(col++, ertek2);
