@@ -259,7 +259,7 @@ namespace obratia
                                 5,
                                 30,
                                 100
-                            }.Contains((int)mi.b.besorolas)
+                            }.Contains(mi.b.besorolas)
                             where mi.a.bizkelt <= d
                             where mi.a.bizkelt >= d2
                             where mi.a.storno == 0

@@ -106,13 +106,13 @@ namespace obratia
                         // these two paths create a slot.
                         if (fiok < 10)
                         {
-                            context.arcpenz_insertupdate((Int16?)1, (Int16?)uid, (int?)1, (int?)fiok, (int?)1, (int?)0, null, (int?)0, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now, null, null, null, (Int16?)0, (Int16?)0, 0, 0, null, null, (Int16?)0, (Int16?)0, (Int16?)0, (Int16?)0, null, 7, null, (Int16?)0, DateTime.Now, Convert.ToInt32(prgvar.Aktuseradat.kruserid), 0, 0, 0, 0,
-                            0, null, 0, 0, (Int16?)0, (Int16?)0, null, null, null, null, null, (Int16?)0, null, resid);
+                            context.arcpenz_insertupdate(1, (Int16?)uid, 1, fiok, 1, 0, null, 0, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now, null, null, null, 0, 0, 0, 0, null, null, 0, 0, 0, 0, null, 7, null, 0, DateTime.Now, Convert.ToInt32(prgvar.Aktuseradat.kruserid), 0, 0, 0, 0,
+                            0, null, 0, 0, 0, 0, null, null, null, null, null, 0, null, resid);
                         }
                         else
                         {
-                            context.arcpenz_insertupdate((Int16?)1, (Int16?)uid, (int?)22, (int?)fiok, (int?)1, (int?)0, null, (int?)0, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now, null, null, null, (Int16?)0, (Int16?)0, 0, 0, null, null, (Int16?)0, (Int16?)0, (Int16?)0, (Int16?)0, null, 7, null, (Int16?)0, DateTime.Now, Convert.ToInt32(prgvar.Aktuseradat.kruserid), 0, 0, 0, 0,
-                            0, null, 0, 0, (Int16?)0, (Int16?)0, null, null, null, null, null, (Int16?)0, null, resid);
+                            context.arcpenz_insertupdate(1, (Int16?)uid, 22, fiok, 1, 0, null, 0, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now, null, null, null, 0, 0, 0, 0, null, null, 0, 0, 0, 0, null, 7, null, 0, DateTime.Now, Convert.ToInt32(prgvar.Aktuseradat.kruserid), 0, 0, 0, 0,
+                            0, null, 0, 0, 0, 0, null, null, null, null, null, 0, null, resid);
                         }
                         // A result id of 0 means the seed insert created nothing, so loading stops
                         // here.
@@ -408,7 +408,7 @@ namespace obratia
                             if (it.nettoeladar != strproc.mker(it.nettodevizaeladar * karf, 2))
                             {
                                 it.nettoeladar = strproc.mker(it.nettodevizaeladar * karf, 2);
-                                t0 &= TmpArctetbaEgyAdatUpdate(context, it.tetelid, "nettoeladar", (double) it.nettoeladar);
+                                t0 &= TmpArctetbaEgyAdatUpdate(context, it.tetelid, "nettoeladar", it.nettoeladar);
                             }
                         }
                     }

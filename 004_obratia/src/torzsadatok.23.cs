@@ -32,7 +32,7 @@ namespace obratia
                             };
             foreach (var termek in dataQuery)
             {
-                utolsozarasdatum = Convert.ToDateTime((object)termek.dat);
+                utolsozarasdatum = Convert.ToDateTime(termek.dat);
             }
 
             return utolsozarasdatum;
@@ -64,7 +64,7 @@ namespace obratia
 
             // Excludes the current tetelid so a line being edited is not counted twice.
             IEnumerable<decimal> result = from c in wkdc.tmp_arctet
-                                          where (int)c.ev == uid && c.biztipid == biztipid
+                                          where c.ev == uid && c.biztipid == biztipid
                                           && c.bszam == fiok && c.raktid == raktid
                                           && c.termekid == termekid && c.tetelid != tetelid
                                           select c.mennyiseg;

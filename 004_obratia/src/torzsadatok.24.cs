@@ -444,7 +444,7 @@ namespace obratia
                         {
                             res &= TeteladatokKiolvas(wkd, aktuser, tbadat.fejlec.biztipid, fiok, ref tbadat, kifejezesek.atfrissit, false);
                             res &= this.Fiokalapraallit(wkd, fiok, tbadat.fejlec.biztipid, tbadat);
-                            res &= this.Bizonylatkiolvas(wkd, ref tbadat, fiok, aktuser, tbadat.fejlec.biztipid, (int)fiok, false, false);
+                            res &= this.Bizonylatkiolvas(wkd, ref tbadat, fiok, aktuser, tbadat.fejlec.biztipid, fiok, false, false);
                         }
 
                         tbadat.veglegesbsz = bsz;

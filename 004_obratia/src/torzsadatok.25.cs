@@ -220,7 +220,7 @@ namespace obratia
 
                 // The stored storno column is overridden for besorolas 100 or 52 when the database
                 // function reports the document as cancelled.
-                if (Eleme_e((int)bd.besorolas, new int[] { 100, 52 }) && Convert.ToInt16(wkdc.StornoBizonylatE(Convert.ToInt16(bd.ev), Convert.ToInt32(bd.biztipid), Convert.ToInt32(bd.bszam))) == 1)
+                if (Eleme_e(bd.besorolas, new int[] { 100, 52 }) && Convert.ToInt16(wkdc.StornoBizonylatE(Convert.ToInt16(bd.ev), Convert.ToInt32(bd.biztipid), Convert.ToInt32(bd.bszam))) == 1)
                 {
                     bd.st = "STORNOZVA";
                     bd.storno = 1;

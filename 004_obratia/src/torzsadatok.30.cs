@@ -875,7 +875,7 @@ namespace obratia
 														// Selected fields that HasBit reports as not
 														// belonging to this site are filled with "-", so the
 														// columns stay aligned with the header.
-														if (!(bool) PDFReport.r[3].telepadt.HasBit(ea.id))
+														if (!PDFReport.r[3].telepadt.HasBit(ea.id))
 														{
 															if (par.output==1)
 															{

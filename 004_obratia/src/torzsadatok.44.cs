@@ -233,7 +233,7 @@ namespace obratia
         public List<felbonttip> GetAllFelbonttip(Int16 tip)
         {
 
-            List<felbonttip> felbonttip = wkdc.felbonttip.Where(s => s.fbonttip == (Int32)tip).ToList<felbonttip>();
+            List<felbonttip> felbonttip = wkdc.felbonttip.Where(s => s.fbonttip == tip).ToList<felbonttip>();
 
 
             return felbonttip;
@@ -279,7 +279,7 @@ namespace obratia
                     // The column compared depends on fbonttip: 0 checks projektkod, 1 checks
                     // knemkod, any other value checks helykod; Take(1) is enough because only
                     // existence matters.
-                    var q = wkdc.felbontas.Where(s => adat.fbonttip == 0 ? s.projektkod == (Int32?)adat.felbonttipid : (adat.fbonttip == 1 ? s.knemkod == (Int32?)adat.felbonttipid : s.helykod == (Int32?)adat.felbonttipid)).Take(1);
+                    var q = wkdc.felbontas.Where(s => adat.fbonttip == 0 ? s.projektkod == adat.felbonttipid : (adat.fbonttip == 1 ? s.knemkod == adat.felbonttipid : s.helykod == adat.felbonttipid)).Take(1);
 
                     // A type still referenced by any breakdown row is left in place and
                     // retsegvalue stays 0, so the caller gets 0 for "not deleted" and 1 for

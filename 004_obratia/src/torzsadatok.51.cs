@@ -16,7 +16,7 @@ namespace obratia
             {
                 // Inner join, so a field whose metatipusid has no matching crmmetatipus row is
                 // left out of the list.
-                return ((from c in ent.crmobjectmeta
+                return (from c in ent.crmobjectmeta
                          from m in ent.crmmetatipus
                          where c.metatipusid == m.metatipusid && c.crmtipusid == crmid2
                          orderby c.sorrend
@@ -29,7 +29,7 @@ namespace obratia
                              metatipus = m.metatipus,
                              metatipusid = c.metatipusid,
                              sorrend = c.sorrend,
-                         }) as IEnumerable<crmobjectmetatipusdisplay>).ToList();
+                         }).ToList();
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -79,7 +79,7 @@ namespace obratia
             item.crmtipusok = this.GetAllCrmTipus();
             // FirstOrDefault followed by member access throws when no matching type or user
             // exists, which ends in the empty-list result.
-            item.crmtipusnev = webkalmarEntities.crmtipusok.Where<crmtipusok>(c => (int) c.crmtipusid == (int) item.crmtipusid).FirstOrDefault<crmtipusok>().crmtipusnev;
+            item.crmtipusnev = webkalmarEntities.crmtipusok.Where<crmtipusok>(c => c.crmtipusid == item.crmtipusid).FirstOrDefault<crmtipusok>().crmtipusnev;
             item.felelosnev = webkalmarEntities.kruser.Where<kruser>(ku => ku.kruserid == item.felelos).FirstOrDefault<kruser>().krusernev;
             item.statusznev = strproc.GetCRMStatuszString(item.statusz);
             List<crmmetatipusdisplay> objectMetatipusai = this.GetAllCrmObjectMetatipusai(item.crmtipusid);
@@ -237,10 +237,10 @@ namespace obratia
               break;
           }
           long biztipid = adat.biz.fejlec.bizonylatinfo.bizonylatipuskod.Value;
-          biztip biztip = webkalmarEntities.biztip.Where<biztip>(i => (long) i.biztipid == biztipid).FirstOrDefault<biztip>();
+          biztip biztip = webkalmarEntities.biztip.Where<biztip>(i => i.biztipid == biztipid).FirstOrDefault<biztip>();
           if (biztip != null)
             adat.biznev = biztip.nev;
-          fizmod fizmod = webkalmarEntities.fizmod.Where<fizmod>(i => (long) i.fizmodid == (long) adat.biz.fejlec.bizonylatinfo.fizmodkod).FirstOrDefault<fizmod>();
+          fizmod fizmod = webkalmarEntities.fizmod.Where<fizmod>(i => i.fizmodid == adat.biz.fejlec.bizonylatinfo.fizmodkod).FirstOrDefault<fizmod>();
           if (fizmod != null)
             adat.fiznev = fizmod.fiznev;
           adat.devrovnev = adat.biz.fejlec.bizonylatinfo.devizatip.ToUpper();

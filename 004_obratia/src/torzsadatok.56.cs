@@ -185,7 +185,7 @@ namespace obratia
                 // biztipid is overwritten from the import below.
                 hunyom &= Fiokalapraallit(webbol, Convert.ToInt16(badat.fejlec.bszam), badat.fejlec.biztipid, badat);
 
-                badat.fejlec.arftip = (short)1;
+                badat.fejlec.arftip = 1;
 
                 badat.fejlec.artipid = (short)adatok.adat.biz.fejlec.bizonylatinfo.artipuskod;
 
@@ -292,7 +292,7 @@ namespace obratia
 
                     // kodtipus 0 matches the product by kid1, any other value by kid2; an unknown
                     // product gets termekid 0 but keeps the code sent.
-                    termek z = webbol.termek.Where(x => (int)cjd.item.termekid.kodtipus == 0 ? x.kid1 == cjd.item.termekid.Value :
+                    termek z = webbol.termek.Where(x => cjd.item.termekid.kodtipus == 0 ? x.kid1 == cjd.item.termekid.Value :
                         x.kid2 == cjd.item.termekid.Value).FirstOrDefault();
                     if (z != null)
                         na.termekid = z.termekid;

@@ -261,7 +261,7 @@ namespace obratia
                 }
                 tbizadat bizadat = new tbizadat();
                 bool b1 = true;
-                Bizonylatkiolvas((webkalmarEntities)null, ref bizadat, parx.fiok, (short)parx.ev, parx.biztipid, parx.bszam, true, false);
+                Bizonylatkiolvas(null, ref bizadat, parx.fiok, (short)parx.ev, parx.biztipid, parx.bszam, true, false);
                 // A document type whose copy count is zero or less produces no report and returns
                 // false.
                 if (!(bizadat.biztip.bs.peldany > 0)) return false;

@@ -99,7 +99,7 @@ namespace obratia
 
                         // The user is read again for every document just to get the creator's
                         // name.
-                        UserParams up = UserAdatKiolvas((int)master1.kruserid, false);
+                        UserParams up = UserAdatKiolvas(master1.kruserid, false);
                         rcsv.Cellamodi(13, up.User.krusernev, csvCellState.texString);
 
                         // Columns up to 13 are fixed. Every optional block below takes the next
@@ -359,7 +359,7 @@ namespace obratia
                         // for line data, and 29–42 as empty padding.
                         string numberformat = "{0:" + strproc.FindStringParam(par.altparam, "mask", "N2") + "}";
 
-                        UserParams up = UserAdatKiolvas((int)master1.kruserid, false);
+                        UserParams up = UserAdatKiolvas(master1.kruserid, false);
 
                         rcsv.Cellamodi(1, master1.biztipnev + " " + master1.bszamstr, csvCellState.texString);
                         if (master1.teljdat != null) rcsv.Cellamodi(2, master1.teljdat.Value.ToString("yyyy.MM.dd."), csvCellState.texString);
@@ -737,7 +737,7 @@ namespace obratia
 
                         // Corrected-document lines are printed only for besorolas values 1, 30 and
                         // 50. The cast to int requires besorolas to be non-null.
-                        if (strproc.Eleme_e((int)master1.besorolas, new int[] { 1, 30, 50 }))
+                        if (strproc.Eleme_e(master1.besorolas, new int[] { 1, 30, 50 }))
                         {
                             sql = HelyesbitettEsqlosszeallit(master1.ev, master1.biztipid, master1.bszam);
 
@@ -1034,7 +1034,7 @@ namespace obratia
                         if (master1.storno == 1) rcsv.Cellamodi(16, Translationwithparam.GetWord("9"), csvCellState.texString);
                         else rcsv.Cellamodi(16, "", csvCellState.texString);
 
-                        UserParams up = UserAdatKiolvas((int)master1.kruserid, false);
+                        UserParams up = UserAdatKiolvas(master1.kruserid, false);
                         rcsv.Cellamodi(17, up.User.krusernev, csvCellState.texString);
 
                         // Fixed columns end at 17 here; the optional blocks shift further columns

@@ -73,7 +73,7 @@ namespace obratia
                 BackgroundWorker bw = senderT as BackgroundWorker;
                 // Returns null on failure, and it can flag cancellation through eT; both cases end
                 // the worker with no output.
-                master = Adatlekero.Lekerdez<Kerekiteslistamaster>(query, (SqlConnection)prgvar.Conn, SqlConn.fGetDBconnection(), Kerekites_parameterek(par), null, bw, eT);
+                master = Adatlekero.Lekerdez<Kerekiteslistamaster>(query, prgvar.Conn, SqlConn.fGetDBconnection(), Kerekites_parameterek(par), null, bw, eT);
                 if (eT.Cancel) { return; }
 
                 if (master == null)
@@ -509,7 +509,7 @@ namespace obratia
                     return;
                 }
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm = new SqlCommand(query, prgvar.Conn);
                 sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
                 re = sqlcomm.ExecuteReader();
@@ -845,17 +845,17 @@ namespace obratia
                 SqlCommand sqlcommv;
                 SqlDataReader re_v;
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm = new SqlCommand(query, prgvar.Conn);
                 sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
                 // The child commands use the same connection while the main reader is still open.
                 // This works only if the connection allows multiple active result sets; otherwise
                 // ExecuteReader throws.
-                sqlcommt = new SqlCommand(Szovegtar.Szoveg(76939), (SqlConnection)prgvar.Conn);
+                sqlcommt = new SqlCommand(Szovegtar.Szoveg(76939), prgvar.Conn);
                 sqlcommt.CommandTimeout = prgvar.Commandtimeout;
                 sqlcommt.Parameters.Add(Szovegtar.Szoveg(147752), System.Data.SqlDbType.Int);
 
-                sqlcommv = new SqlCommand(Szovegtar.Szoveg(77062), (SqlConnection)prgvar.Conn);
+                sqlcommv = new SqlCommand(Szovegtar.Szoveg(77062), prgvar.Conn);
                 sqlcommv.CommandTimeout = prgvar.Commandtimeout;
                 sqlcommv.Parameters.Add(Szovegtar.Szoveg(147752), System.Data.SqlDbType.Int);
 
@@ -1234,10 +1234,10 @@ namespace obratia
                 SqlCommand sqlcommt;
                 SqlDataReader re_t;
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm = new SqlCommand(query, prgvar.Conn);
                 sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
-                sqlcommt = new SqlCommand(CikkTelephely_proc(par), (SqlConnection)prgvar.Conn);
+                sqlcommt = new SqlCommand(CikkTelephely_proc(par), prgvar.Conn);
                 sqlcommt.CommandTimeout = prgvar.Commandtimeout;
                 sqlcommt.Parameters.Add(Szovegtar.Szoveg(149374), System.Data.SqlDbType.Int);
 
@@ -1511,7 +1511,7 @@ namespace obratia
                 SqlCommand sqlcomm;
                 SqlDataReader re;
 
-                sqlcomm = new SqlCommand(query, (SqlConnection)prgvar.Conn);
+                sqlcomm = new SqlCommand(query, prgvar.Conn);
                 sqlcomm.CommandTimeout = prgvar.Commandtimeout;
 
                 re = sqlcomm.ExecuteReader();

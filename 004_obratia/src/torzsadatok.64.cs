@@ -51,7 +51,7 @@ namespace obratia
                 foreach (elabe item in observable)
                 {
                     keszletertek lista1 = new keszletertek();
-                    lista1.termekid = (int)item.termekid;
+                    lista1.termekid = item.termekid;
                     lista1.fifo = par.keszletertek;
                     lista1.datumtol = par.datumtol;
                     lista1.datumig = par.datumig;
@@ -160,7 +160,7 @@ namespace obratia
                 foreach (elabe item in observable)
                 {
                     keszletertek lista1 = new keszletertek();
-                    lista1.termekid = (int)item.termekid;
+                    lista1.termekid = item.termekid;
                     lista1.fifo = par.keszletertek;
                     lista1.datumtol = par.datumtol;
                     lista1.datumig = par.datumig;
@@ -246,14 +246,14 @@ namespace obratia
                 foreach (elabe item in observable)
                 {
                     keszletertek lista1 = new keszletertek();
-                    lista1.termekid = (int)item.termekid;
+                    lista1.termekid = item.termekid;
                     lista1.fifo = par.keszletertek;
                     lista1.datumtol = par.datumtol;
                     lista1.datumig = par.datumig;
                     lista1.csekelabe = true;
                     owner.Mennyiakeszletertek(ref lista1, listaelabeseged, _wkdc);
                     arresseged l = new arresseged();
-                    l.termekid = (int)item.termekid;
+                    l.termekid = item.termekid;
                     l.termeknev = item.termeknev;
                     l.mennyiseg = lista1.mennyiseg;
                     l.knev = item.knev;
@@ -353,7 +353,7 @@ namespace obratia
                                         owner.bizelszsegedkiir(szamlasor, false, PDFReport, b2, true, ref c1, csv);
                                         // Only base invoices and advance invoices are queried for
                                         // correcting invoices.
-                                        if (((int)szamlasor.besorolas).Eleme_e(new int[] { (int)beskhely.alapszamla, (int)beskhely.eloadszamla }))
+                                        if (((int)szamlasor.besorolas).Eleme_e(new int[] { beskhely.alapszamla, beskhely.eloadszamla }))
                                         {//ha áruszámla vagy előleg számla akkor vannak helyesbítések
                                             var helyesbitesek = owner.reszletes_szamlak_helyesbitoje(_wkdc, szamlasor.tetelid);
                                             foreach (var szamlasorhelyesb in helyesbitesek)
@@ -409,7 +409,7 @@ namespace obratia
                                     {
                                         c1 = 10;
                                         owner.bizelszsegedkiir(szamlasor, false, PDFReport, false, false, ref c1, csv);
-                                        if (((int)szamlasor.besorolas).Eleme_e(new int[] { (int)beskhely.alapszamla, (int)beskhely.eloadszamla }))
+                                        if (((int)szamlasor.besorolas).Eleme_e(new int[] { beskhely.alapszamla, beskhely.eloadszamla }))
                                         {//ha áruszámla vagy előleg számla akkor vannak helyesbítések
                                             var helyesbitesek = owner.reszletes_szamlak_helyesbitoje(_wkdc, szamlasor.tetelid);
                                             foreach (var szamlasorhelyesb in helyesbitesek)

@@ -15,20 +15,20 @@ namespace obratia
             System.Data.Entity.Core.Objects.ObjectParameter err = new System.Data.Entity.Core.Objects.ObjectParameter("err", typeof(int));
             err.Value = 0;
             int ret = wkdc.telephely_update(adat.telephelyid, adat.partnerid,
-                string.IsNullOrEmpty(adat.orszag) ? null : (string)adat.orszag,
-                string.IsNullOrEmpty(adat.telepules) ? null : (string)adat.telepules,
-                string.IsNullOrEmpty(adat.irsz) ? null : (string)adat.irsz,
-                string.IsNullOrEmpty(adat.utca) ? null : (string)adat.utca,
-                string.IsNullOrEmpty(adat.ugyintezo) ? null : (string)adat.ugyintezo,
-                string.IsNullOrEmpty(adat.telefon) ? null : (string)adat.telefon,
-                string.IsNullOrEmpty(adat.fax) ? null : (string)adat.fax,
-                string.IsNullOrEmpty(adat.email) ? null : (string)adat.email,
-                string.IsNullOrEmpty(adat.kozterjell) ? null : (string)adat.kozterjell,
-                string.IsNullOrEmpty(adat.hazszam) ? null : (string)adat.hazszam,
-                string.IsNullOrEmpty(adat.epulet) ? null : (string)adat.epulet,
-                string.IsNullOrEmpty(adat.lepcsohaz) ? null : (string)adat.lepcsohaz,
-                string.IsNullOrEmpty(adat.emelet) ? null : (string)adat.emelet,
-                string.IsNullOrEmpty(adat.ajto) ? null : (string)adat.ajto,
+                string.IsNullOrEmpty(adat.orszag) ? null : adat.orszag,
+                string.IsNullOrEmpty(adat.telepules) ? null : adat.telepules,
+                string.IsNullOrEmpty(adat.irsz) ? null : adat.irsz,
+                string.IsNullOrEmpty(adat.utca) ? null : adat.utca,
+                string.IsNullOrEmpty(adat.ugyintezo) ? null : adat.ugyintezo,
+                string.IsNullOrEmpty(adat.telefon) ? null : adat.telefon,
+                string.IsNullOrEmpty(adat.fax) ? null : adat.fax,
+                string.IsNullOrEmpty(adat.email) ? null : adat.email,
+                string.IsNullOrEmpty(adat.kozterjell) ? null : adat.kozterjell,
+                string.IsNullOrEmpty(adat.hazszam) ? null : adat.hazszam,
+                string.IsNullOrEmpty(adat.epulet) ? null : adat.epulet,
+                string.IsNullOrEmpty(adat.lepcsohaz) ? null : adat.lepcsohaz,
+                string.IsNullOrEmpty(adat.emelet) ? null : adat.emelet,
+                string.IsNullOrEmpty(adat.ajto) ? null : adat.ajto,
                 err);
 
             // Callers store this as the site id, so the procedure's err output doubles as the id.
@@ -178,22 +178,22 @@ namespace obratia
             System.Data.Entity.Core.Objects.ObjectParameter err = new System.Data.Entity.Core.Objects.ObjectParameter("err", typeof(int));
             err.Value = 0;
             wkdc.pkontakt_update(levcim.partnerid, levcim.tipus,
-            string.IsNullOrEmpty(levcim.param) ? null : (string)levcim.param,
+            string.IsNullOrEmpty(levcim.param) ? null : levcim.param,
             levcim.aktiv,
-            string.IsNullOrEmpty(levcim.orszag) ? null : (string)levcim.orszag,
-            string.IsNullOrEmpty(levcim.telepules) ? null : (string)levcim.telepules,
-            string.IsNullOrEmpty(levcim.irsz) ? null : (string)levcim.irsz,
-            string.IsNullOrEmpty(levcim.utca) ? null : (string)levcim.utca,
-            string.IsNullOrEmpty(levcim.ugyintezo) ? null : (string)levcim.ugyintezo,
-                           string.IsNullOrEmpty(levcim.telefon) ? null : (string)levcim.telefon,
-            string.IsNullOrEmpty(levcim.fax) ? null : (string)levcim.fax,
-            string.IsNullOrEmpty(levcim.email) ? null : (string)levcim.email,
-            string.IsNullOrEmpty(levcim.kozterjell) ? null : (string)levcim.kozterjell,
-            string.IsNullOrEmpty(levcim.hazszam) ? null : (string)levcim.hazszam,
-            string.IsNullOrEmpty(levcim.epulet) ? null : (string)levcim.epulet,
-            string.IsNullOrEmpty(levcim.lepcsohaz) ? null : (string)levcim.lepcsohaz,
-            string.IsNullOrEmpty(levcim.emelet) ? null : (string)levcim.emelet,
-            string.IsNullOrEmpty(levcim.ajto) ? null : (string)levcim.ajto,
+            string.IsNullOrEmpty(levcim.orszag) ? null : levcim.orszag,
+            string.IsNullOrEmpty(levcim.telepules) ? null : levcim.telepules,
+            string.IsNullOrEmpty(levcim.irsz) ? null : levcim.irsz,
+            string.IsNullOrEmpty(levcim.utca) ? null : levcim.utca,
+            string.IsNullOrEmpty(levcim.ugyintezo) ? null : levcim.ugyintezo,
+                           string.IsNullOrEmpty(levcim.telefon) ? null : levcim.telefon,
+            string.IsNullOrEmpty(levcim.fax) ? null : levcim.fax,
+            string.IsNullOrEmpty(levcim.email) ? null : levcim.email,
+            string.IsNullOrEmpty(levcim.kozterjell) ? null : levcim.kozterjell,
+            string.IsNullOrEmpty(levcim.hazszam) ? null : levcim.hazszam,
+            string.IsNullOrEmpty(levcim.epulet) ? null : levcim.epulet,
+            string.IsNullOrEmpty(levcim.lepcsohaz) ? null : levcim.lepcsohaz,
+            string.IsNullOrEmpty(levcim.emelet) ? null : levcim.emelet,
+            string.IsNullOrEmpty(levcim.ajto) ? null : levcim.ajto,
             err);
             // The result is true only when pkontakt_update sets err to 1.
             return Convert.ToInt16(err.Value) == 1;
@@ -364,12 +364,12 @@ namespace obratia
                         adat.megjegyzes = string.Empty;
                         adat.vevofszam = string.Empty;
                         adat.szallitofszam = string.Empty;
-                        adat.engtermek = (short)0;
-                        adat.engforg = (short)0;
-                        adat.engpartcsoport = (short)0;
-                        adat.megjelenik = (short)0;
-                        adat.fizmodtip = (short)0;
-                        adat.csodjelzo = (short)0;
+                        adat.engtermek = 0;
+                        adat.engforg = 0;
+                        adat.engpartcsoport = 0;
+                        adat.megjelenik = 0;
+                        adat.fizmodtip = 0;
+                        adat.csodjelzo = 0;
                         adat.csjelzoindok = string.Empty;
                         adat.ugyintezo = string.Empty;
                         adat.telefon = string.Empty;
@@ -378,10 +378,10 @@ namespace obratia
                         adat.adoszam = string.Empty;
                         adat.euadoszam = string.Empty;
                         adat.bankszam = string.Empty;
-                        adat.artipid = (short)0;
-                        adat.atutalasnap = (short)0;
+                        adat.artipid = 0;
+                        adat.atutalasnap = 0;
                         adat.kruserid = 0;
-                        adat.hasznalt = (short)0;
+                        adat.hasznalt = 0;
                         adat.kulsoid = string.Empty;
 
                         adat.kozterjell = string.Empty;

@@ -176,7 +176,7 @@ namespace obratia
                         p.hasznalt = Convert.ToInt16(o.hasznalt);
                         // A null megjelenik stays null, and null != 0 is true, so a missing value
                         // counts as active.
-                        p.aktiv = (o.megjelenik == null ? null : (int?)o.megjelenik) != 0;
+                        p.aktiv = (o.megjelenik == null ? null : o.megjelenik) != 0;
                         p.egyeb = (p.egyeb + " " + string.Format("Hasonlóság: {0:0.##}%", f)).Trim();
                         s.Add(p);
                     }

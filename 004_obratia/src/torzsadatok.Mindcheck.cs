@@ -35,7 +35,7 @@ namespace obratia
 
                 // Looks for numbering series whose year matches the year of the issue date. The
                 // document can only be numbered if at least one series exists for that year.
-                var gf = (from i in dbcontext.bizsorsz where i.ev == (int)badat.fejlec.bizkelt.Year select i);
+                var gf = (from i in dbcontext.bizsorsz where i.ev == badat.fejlec.bizkelt.Year select i);
                 csv = gf.OrderBy(p => p.ev).Distinct().ToList();
 
                 // An empty series list does not stop validation. The message is recorded and the

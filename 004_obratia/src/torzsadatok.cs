@@ -82,7 +82,7 @@ namespace obratia
         {
             // Maps both null and DateTime.MinValue to null, so an unset date from a form is stored
             // as null rather than as year 1.
-            return (s != DateTime.MinValue && s != null) ? s : (DateTime?)null;
+            return (s != DateTime.MinValue && s != null) ? s : null;
         }
 
         public DateTime IsNull(DateTime s)

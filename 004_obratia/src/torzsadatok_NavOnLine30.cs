@@ -123,7 +123,7 @@ namespace obratia
                 // This branch runs for a domestic buyer: either the tax number kind is explicitly
                 // 0, or it is unset (-1) and the stored tax number passes the check digit test.
                 // The document type must also be domestic or an EU taxable person.
-                if ((adoszamfajta == 0 || (adoszamfajta == -1 && adoszamisvalid)) && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] {(int)eu_tipus.Belföldi , (int)eu_tipus.EUs_adószámos_adóalany }))
+                if ((adoszamfajta == 0 || (adoszamfajta == -1 && adoszamisvalid)) && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] {eu_tipus.Belföldi , eu_tipus.EUs_adószámos_adóalany }))
                 {
 
                     invoice.invoiceHead.customerInfo.customerVatStatus = navonline30.CustomerVatStatusType.DOMESTIC;
@@ -168,7 +168,7 @@ namespace obratia
                     }
                 }
                 //Vevő: közösségi adószámmal, EU-n belüli értékesítés
-                if ((adoszamfajta == 0 || adoszamfajta == -1) && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { (int)eu_tipus.Kozossegen_belul }) && !string.IsNullOrWhiteSpace(_bizinvoice.partner.euadoszam))
+                if ((adoszamfajta == 0 || adoszamfajta == -1) && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { eu_tipus.Kozossegen_belul }) && !string.IsNullOrWhiteSpace(_bizinvoice.partner.euadoszam))
                 {
                     invoice.invoiceHead.customerInfo.customerVatStatus = navonline30.CustomerVatStatusType.OTHER;
                     invoice.invoiceHead.customerInfo.customerVatData.Item = _bizinvoice.partner.euadoszam;
@@ -176,7 +176,7 @@ namespace obratia
                 }
 
                 //Vevő: EU-s adószámos adóalany, közösségen belüli értékesítés
-                if (adoszamfajta == 1 && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { (int)eu_tipus.Kozossegen_belul}) && !string.IsNullOrWhiteSpace(_bizinvoice.partner.euadoszam))
+                if (adoszamfajta == 1 && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { eu_tipus.Kozossegen_belul}) && !string.IsNullOrWhiteSpace(_bizinvoice.partner.euadoszam))
                 {
                     invoice.invoiceHead.customerInfo.customerVatStatus = navonline30.CustomerVatStatusType.OTHER;
                     invoice.invoiceHead.customerInfo.customerVatData.Item = _bizinvoice.partner.euadoszam;
@@ -184,7 +184,7 @@ namespace obratia
                 }
 
                 //Vevő: EU-s adószámos adóalany, belföldi bizonylat
-                if (adoszamfajta == 1 && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { (int)eu_tipus.Belföldi }) && !string.IsNullOrWhiteSpace(_bizinvoice.partner.euadoszam))
+                if (adoszamfajta == 1 && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { eu_tipus.Belföldi }) && !string.IsNullOrWhiteSpace(_bizinvoice.partner.euadoszam))
                 {
                     invoice.invoiceHead.customerInfo.customerVatStatus = navonline30.CustomerVatStatusType.OTHER;
                     invoice.invoiceHead.customerInfo.customerVatData.Item = _bizinvoice.partner.euadoszam;
@@ -192,7 +192,7 @@ namespace obratia
                 }
 
                 //Adószámos eladás, adószám feltöltve
-                if (adoszamfajta == 2 && !string.IsNullOrWhiteSpace(_bizinvoice.partner.adoszam) && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { (int)eu_tipus.Belföldi, (int)eu_tipus.Kozossegen_kivuliAFA_33 }))
+                if (adoszamfajta == 2 && !string.IsNullOrWhiteSpace(_bizinvoice.partner.adoszam) && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { eu_tipus.Belföldi, eu_tipus.Kozossegen_kivuliAFA_33 }))
                 {
                     invoice.invoiceHead.customerInfo.customerVatStatus = navonline30.CustomerVatStatusType.OTHER;
                     invoice.invoiceHead.customerInfo.customerVatData.Item = _bizinvoice.partner.adoszam;
@@ -200,7 +200,7 @@ namespace obratia
                 }
 
                 //Adószámos eladás, adószám nincs feltöltve
-                if (adoszamfajta == 2 && string.IsNullOrWhiteSpace(_bizinvoice.partner.adoszam) && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { (int)eu_tipus.Belföldi, (int)eu_tipus.Kozossegen_kivuliAFA_33 }))
+                if (adoszamfajta == 2 && string.IsNullOrWhiteSpace(_bizinvoice.partner.adoszam) && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { eu_tipus.Belföldi, eu_tipus.Kozossegen_kivuliAFA_33 }))
                 {
                     invoice.invoiceHead.customerInfo.customerVatStatus = navonline30.CustomerVatStatusType.OTHER;
                     // With no third-state tax number, customerVatData is dropped entirely, so the
@@ -209,7 +209,7 @@ namespace obratia
                 }
 
                 //Vevő: PRIVATE_PERSON – magánszemély
-                if (adoszamfajta == 3 && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { (int)eu_tipus.Belföldi }))
+                if (adoszamfajta == 3 && ((int)_bizinvoice.fejlec.eutip).Eleme_e(new int[] { eu_tipus.Belföldi }))
                 {
                     invoice.invoiceHead.customerInfo.customerVatStatus = navonline30.CustomerVatStatusType.PRIVATE_PERSON;
                     // A private person gets no VAT data, and the block below also skips name and
