@@ -51,14 +51,14 @@ namespace obratia
             {
                 // GetType() needs an exact type match, which does not include derived types. That
                 // is why NumericTextBox has its own line.
-                if (item.GetType() == typeof(System.Windows.Controls.TextBox)) ((System.Windows.Controls.TextBox)item).IsEnabled = en;
-                if (item.GetType() == typeof(DatePicker)) ((DatePicker)item).IsEnabled = en;
-                if (item.GetType() == typeof(TextBox.NumericTextBox)) ((TextBox.NumericTextBox)item).IsEnabled = en;
-                if (item.GetType() == typeof(ComboBox)) ((ComboBox)item).IsEnabled = en;
-                if (item.GetType() == typeof(CheckBox)) ((CheckBox)item).IsEnabled = en;
-                if (item.GetType() == typeof(RadioButton)) ((RadioButton)item).IsEnabled = en;
-                if (item.GetType() == typeof(ListBox)) ((ListBox)item).IsEnabled = en;
-                if (item.GetType() == typeof(Button)) ((Button)item).IsEnabled = en;
+                if (item.GetType() == typeof(System.Windows.Controls.TextBox)) item.IsEnabled = en;
+                if (item.GetType() == typeof(DatePicker)) item.IsEnabled = en;
+                if (item.GetType() == typeof(TextBox.NumericTextBox)) item.IsEnabled = en;
+                if (item.GetType() == typeof(ComboBox)) item.IsEnabled = en;
+                if (item.GetType() == typeof(CheckBox)) item.IsEnabled = en;
+                if (item.GetType() == typeof(RadioButton)) item.IsEnabled = en;
+                if (item.GetType() == typeof(ListBox)) item.IsEnabled = en;
+                if (item.GetType() == typeof(Button)) item.IsEnabled = en;
             }
         }
 

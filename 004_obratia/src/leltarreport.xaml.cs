@@ -127,7 +127,7 @@ namespace obratia
 
         private void btnPartKijel_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (sender == (object)btnPartKijel)
+            if (sender == btnPartKijel)
             {
                 cikkkijelolPopup popup = new cikkkijelolPopup();
                 popup.txtTitle.Text = "Cikkek kiválasztása";

@@ -235,7 +235,7 @@ namespace obratia
             }
             // kozv is shown only for documents whose besorolas is 1 and only when the product's
             // tipus is not 0.
-            if (obratiacommon.strproc.Eleme_e((int)(this.bizadat.biztip.bt.besorolas), new int[] { 1 }) && (this.akttetel.termek.tipus != 0))
+            if (obratiacommon.strproc.Eleme_e(this.bizadat.biztip.bt.besorolas, new int[] { 1 }) && (this.akttetel.termek.tipus != 0))
             {
                 this.kozv.Visibility = Visibility.Visible;
             }
@@ -654,7 +654,7 @@ namespace obratia
             if (this.kimorbej)
             {
                 DateTime today = DateTime.Today;
-                if (obratiacommon.strproc.Eleme_e((int)(this.bizadat.biztip.bt.besorolas), new int[] { 3, 100, 0x34 }))
+                if (obratiacommon.strproc.Eleme_e(this.bizadat.biztip.bt.besorolas, new int[] { 3, 100, 0x34 }))
                 {
                     today = Convert.ToDateTime(this.bizkelt.SelectedDate);
                 }
@@ -681,12 +681,12 @@ namespace obratia
             this.fizhat.SelectedDateChanged -= new EventHandler<SelectionChangedEventArgs>(this.bizkelt_SelectedDateChanged);
             DateTime today = DateTime.Today;
             this.cbFizmod.IsEnabled = obratiacommon.strproc.Eleme_e(
-                (int)(this.bizadat.biztip.bt.besorolas),
+                this.bizadat.biztip.bt.besorolas,
                 new int[] { 1, 3, 5, 0x11, 30, 50, 0x34, 100, 14 });
             this.cbFizmod.UpdateLayout();
             // Type 14 is already in the enabling list, so this extra test does not change the
             // outcome.
-            if (this.cbFizmod.IsEnabled || obratiacommon.strproc.Eleme_e((int)(this.bizadat.biztip.bt.besorolas), new int[] { 14 }))
+            if (this.cbFizmod.IsEnabled || obratiacommon.strproc.Eleme_e(this.bizadat.biztip.bt.besorolas, new int[] { 14 }))
             {
                 fizmoddispl selectedItem = this.cbFizmod.SelectedItem as fizmoddispl;
                 // fiztipus 1 is due on the issue date; types 2 and 3 add transfer days, with the
@@ -695,7 +695,7 @@ namespace obratia
                 {
                     today = this.bizadat.fejlec.bizkelt;
                 }
-                if (obratiacommon.strproc.Eleme_e((int)(selectedItem.fz.fiztipus), new int[] { 3, 2 }))
+                if (obratiacommon.strproc.Eleme_e(selectedItem.fz.fiztipus, new int[] { 3, 2 }))
                 {
                     if (this.bizadat.partner.atutalasnap > 0)
                     {

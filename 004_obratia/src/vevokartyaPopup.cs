@@ -126,7 +126,7 @@ namespace obratia
             Boolean ok = true;
             error = String.Empty;
 
-            if ((Object)b == (Object)btOk)
+            if (b == btOk)
             {
                 if (!gen)
                 {

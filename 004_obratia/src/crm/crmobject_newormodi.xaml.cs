@@ -107,7 +107,7 @@ namespace obratia.crm
             cb_status.DisplayMemberPath = "Value";
             cb_status.SelectedValuePath = "Key";
             // New records start in status 2; existing ones keep their stored status.
-            cb_status.SelectedValue = (selfcrm.crmid != Guid.Empty) ? (int)selfcrm.statusz : 2;
+            cb_status.SelectedValue = (selfcrm.crmid != Guid.Empty) ? selfcrm.statusz : 2;
             
             DocGombokVisible();
 
