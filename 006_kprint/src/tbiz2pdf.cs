@@ -565,9 +565,9 @@ namespace kprint
             {
                 n = 0;
                 // Logo size is given in mm and converted to points.
-                w2 = (double)Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "LOGWIDTH", 0)) * pdfb.MmToPoints;
-                h = (double)Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "LOGHEIGHT", 0)) * pdfb.MmToPoints;
-                b2 = pdfb.Lapteteje + pdfb.Felsomargo - ((double)5 * pdfb.MmToPoints);
+                w2 = Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "LOGWIDTH", 0)) * pdfb.MmToPoints;
+                h = Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "LOGHEIGHT", 0)) * pdfb.MmToPoints;
+                b2 = pdfb.Lapteteje + pdfb.Felsomargo - (5 * pdfb.MmToPoints);
                 // 0 centres the logo, 1 puts it at the left margin and 2 puts it at the right.
                 // Example with Balmargo 6, PageRightEdge 580 and w2 100: centred n = 6 + (574 -
                 // 100) / 2 = 243.
@@ -588,11 +588,11 @@ namespace kprint
             if (alsokep != 0)
             {
                 n = 0;
-                w2 = (double)Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOLOGWIDTH", 0)) * pdfb.MmToPoints;
-                h = (double)Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOLOGHEIGHT", 0)) * pdfb.MmToPoints;
+                w2 = Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOLOGWIDTH", 0)) * pdfb.MmToPoints;
+                h = Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOLOGHEIGHT", 0)) * pdfb.MmToPoints;
                 // The lower image is placed above the bottom margin, with its height and 5 mm
                 // added.
-                b2 = pdfb.Lapalja - pdfb.Alsomargo + h +((double)5 * pdfb.MmToPoints);
+                b2 = pdfb.Lapalja - pdfb.Alsomargo + h +(5 * pdfb.MmToPoints);
                 switch (uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOLOGLOCATION", 0))
                 {
                     case 0:
@@ -2048,14 +2048,14 @@ namespace kprint
             pdfb.Oldaltipus = uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "OLDALTIPUS", 0);
             // Margins are set in mm and converted to points. The check compares their sum in mm
             // against 100.
-            pdfb.Felsomargo = (double)uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "FELSOMARGO", 5) * pdfb.MmToPoints;
-            pdfb.Alsomargo = (double)uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOMARGO", 5) * pdfb.MmToPoints;
+            pdfb.Felsomargo = uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "FELSOMARGO", 5) * pdfb.MmToPoints;
+            pdfb.Alsomargo = uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOMARGO", 5) * pdfb.MmToPoints;
             pdfb.Balmargo = 6;
             pdfb.Jobbmargo = 6;
             if (pdfb.Felsomargo / pdfb.MmToPoints + pdfb.Alsomargo / pdfb.MmToPoints > 100)
             {
-                pdfb.Felsomargo = Math.Max(pdfb.Felsomargo, (double)100);
-                pdfb.Alsomargo = (double)100 - pdfb.Felsomargo;
+                pdfb.Felsomargo = Math.Max(pdfb.Felsomargo, 100);
+                pdfb.Alsomargo = 100 - pdfb.Felsomargo;
             }
 
             pdfb.imageurl = imageurl;
