@@ -101,7 +101,7 @@ namespace obratiacommon
         {
             try
             {
-                TextReader textReader = (TextReader)new StreamReader(fname, Encoding.Default);               
+                TextReader textReader = new StreamReader(fname, Encoding.Default);               
                 string content = textReader.ReadToEnd();
                 textReader.Close();
                 if (Base64decode)
@@ -981,20 +981,20 @@ namespace obratiacommon
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static ushort StyleToInt(FontStyle fStyle)
         {
-            ushort num = (ushort)0;
+            ushort num = 0;
             // This compares for equality, so any other flag combination, such as Underline, maps
             // to 0.
             if ((fStyle == FontStyle.Bold))
             {
-                num = (ushort)2;
+                num = 2;
             }
             if ((fStyle == FontStyle.Italic))
             {
-                num = (ushort)1;
+                num = 1;
             }
             if ((fStyle == (FontStyle.Bold | FontStyle.Italic)))
             {
-                num = (ushort)3;
+                num = 3;
             }
            
             return num;
