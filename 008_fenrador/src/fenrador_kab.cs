@@ -1686,7 +1686,7 @@ namespace fenrador
                         List<thivarcpenzadat> bvn = new List<thivarcpenzadat>();
                         // The payment document numbers read for this invoice are joined into one
                         // cell. Each number is followed by a space.
-                        this.dbclient.HivbizsOlvas(wkdc, (int)item.ev, item.biztipid, item.bszam, ref bvn, "", 0);
+                        this.dbclient.HivbizsOlvas(wkdc, item.ev, item.biztipid, item.bszam, ref bvn, "", 0);
                         string mkieg = string.Empty;
                         foreach (var vz1 in bvn)
                         {
@@ -1734,7 +1734,7 @@ namespace fenrador
                                 // The delay is the payment date minus teljdat in whole days.
                                 // ts.Days drops any partial day.
                                 TimeSpan ts = Convert.ToDateTime(item1.kiegydat) - item.teljdat;
-                                csv.Cellamodi(oszi++, (decimal)ts.Days);
+                                csv.Cellamodi(oszi++, ts.Days);
                                 csv.Write(true);
                                 sor++;
                             }
