@@ -1215,7 +1215,7 @@ namespace fenrador
 
                                     obratia.TBizKontirozas kizaras = new obratia.TBizKontirozas();
                                     kizaras.Init();
-                                    kizaras.Add("311", "91", "467", "", bruttoegy, nj, afak, (double)0, (double)aft.afa, "", 0, aft.afatipid, aft.afabiznev, 0, "");
+                                    kizaras.Add("311", "91", "467", "", bruttoegy, nj, afak, 0, (double)aft.afa, "", 0, aft.afatipid, aft.afabiznev, 0, "");
 
                                     obratia.tbizadat uj = new obratia.tbizadat();
                                     uj.fejlec.bszamstr = ss.Range[i2, ToOneBasedIndex("E")].Value2.ToString();
