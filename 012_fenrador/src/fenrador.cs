@@ -722,9 +722,9 @@ namespace fenrador
                     new SqlParameter("adoraktarid", (this.adoraktar.SelectedItem as obratia.pcsoptip).pcstipid),
                     new SqlParameter("nagykerid", (this.nagyker.SelectedItem as obratia.pcsoptip).pcstipid),
                     new SqlParameter("kiskerid", (this.kisker.SelectedItem as obratia.pcsoptip).pcstipid),
-                    new SqlParameter("raktid", raktarItem != null && raktarItem.raktid != null ? (object)raktarItem.raktid : DBNull.Value),
-                    new SqlParameter("userid", (object)this.userid),
-                    new SqlParameter("tcstipid", csopItem != null ? (object)csopItem.tcstipid : DBNull.Value)
+                    new SqlParameter("raktid", raktarItem != null && raktarItem.raktid != null ? raktarItem.raktid : DBNull.Value),
+                    new SqlParameter("userid", this.userid),
+                    new SqlParameter("tcstipid", csopItem != null ? csopItem.tcstipid : DBNull.Value)
                     ).ToList();
 
                  // Rows are grouped by warehouse and product; each group gets one header block
@@ -783,7 +783,7 @@ namespace fenrador
                              // selected tax-warehouse group. Rows dated before the start date go
                              // into the opening figure, and later ones go into the acquisition
                              // column and the breakdown by eutip.
-                             if (obratiacommon.strproc.Eleme_e((int)item.besorolas, 50,52) && item.adorakt > 0)
+                             if (obratiacommon.strproc.Eleme_e(item.besorolas, 50,52) && item.adorakt > 0)
                              {
                                  he.egyenleg += item.mennyiseg * item.viszony;
                                  if (item.bizkelt < datumtolvalt.Date)
@@ -804,7 +804,7 @@ namespace fenrador
 
                              // Same rule as above, but for partners in the wholesaler group. Their
                              // quantity goes into the production column instead.
-                             if (obratiacommon.strproc.Eleme_e((int)item.besorolas, 50,52) && item.nker > 0)
+                             if (obratiacommon.strproc.Eleme_e(item.besorolas, 50,52) && item.nker > 0)
                              {
                                  he.egyenleg += item.mennyiseg * item.viszony; 
                                  if (item.bizkelt < datumtolvalt.Date)
@@ -826,7 +826,7 @@ namespace fenrador
                              // Sales classes. From the start date on, sales to partners in the
                              // retail group are totalled separately. All other sales are split by
                              // eutip into domestic, member-state and export totals.
-                             if (obratiacommon.strproc.Eleme_e((int)item.besorolas, 1, 3, 30,100) && (item.mennyiseg != 0))
+                             if (obratiacommon.strproc.Eleme_e(item.besorolas, 1, 3, 30,100) && (item.mennyiseg != 0))
                              {
                                  he.egyenleg += item.mennyiseg * item.viszony; 
                                  if (item.bizkelt < datumtolvalt.Date)
@@ -854,7 +854,7 @@ namespace fenrador
                                  PDFReport.r[3].adat[7] = "";
 
                              // Classes 10 and 11 are totalled as scrap.
-                             if (obratiacommon.strproc.Eleme_e((int)item.besorolas, 10, 11))
+                             if (obratiacommon.strproc.Eleme_e(item.besorolas, 10, 11))
                              {
                                  he.egyenleg += item.mennyiseg*item.viszony; 
                                  if (item.bizkelt < datumtolvalt.Date)
@@ -871,7 +871,7 @@ namespace fenrador
                              // Only rows dated on or after the start date are printed. Earlier
                              // rows only change the balances. The first printed row is drawn with
                              // its header, and later rows are drawn without it.
-                             if (item.bizkelt >= datumtolvalt.Date && !obratiacommon.strproc.Eleme_e((int)item.besorolas, 60))
+                             if (item.bizkelt >= datumtolvalt.Date && !obratiacommon.strproc.Eleme_e(item.besorolas, 60))
                              {
                                  PDFReport.TablazatSorRajzol(3, isselectonepage);
                                  isselectonepage = false;
