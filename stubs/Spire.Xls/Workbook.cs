@@ -54,7 +54,7 @@ namespace Spire.Xls
             get
             {
                 int last = 0;
-                foreach (IRow row in sheet) last = Math.Max(last, (int)row.LastCellNum);
+                foreach (IRow row in sheet) last = Math.Max(last, row.LastCellNum);
                 return last;
             }
         }
