@@ -16,7 +16,7 @@ namespace obratia.Tests.obratia
             csv.clearrow();
             csv.Cellamodi(1, "0012", csvCellState.numString);
             csv.Cellamodi(2, "1 234,50", csvCellState.texFloat);
-            csv.Cellamodi(3, "a \"b\"", (csvCellState)(csvCellState.texString | csvCellState.startgroup));
+            csv.Cellamodi(3, "a \"b\"", csvCellState.texString | csvCellState.startgroup);
             csv.Write(false);
             csv.Save();
             Assert.Equal("Kód;;\"Név; megjegyzés\"\r\n\r\n=\"0012\";1 234,50;\"a \"\"b\"\"\"\r\n", File.ReadAllText(csv.filename));
