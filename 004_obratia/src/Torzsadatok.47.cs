@@ -306,9 +306,7 @@ namespace obratia
 
                 // ToList runs the query before the context is disposed; rows come ordered by page,
                 // row, then column.
-                var res = _wkdc.nav_nyo.Where(i => i.nyomtip_azon == nyomtnev).OrderBy(i=>i.lap).ThenBy(i=>i.sor).ThenBy(i=>i.oszlop).ToList();
-
-                return res;
+                return _wkdc.nav_nyo.Where(i => i.nyomtip_azon == nyomtnev).OrderBy(i=>i.lap).ThenBy(i=>i.sor).ThenBy(i=>i.oszlop).ToList();
             }
 
         }
@@ -385,9 +383,7 @@ namespace obratia
         {
             // A null context falls back to the class's wkdc.
             var wkd = (_wkdc == null) ? wkdc : _wkdc;
-            var res = wkd.nav_apv.OrderBy(i => i.valt_nev).ToList();
-
-            return res;
+            return wkd.nav_apv.OrderBy(i => i.valt_nev).ToList();
         }
 
 
@@ -405,9 +401,7 @@ namespace obratia
 
                 // Rows with valt_mezobol 0 are always returned, and rows with 100 only when
                 // szaziskell is true; they are sorted by valt_sorrend.
-                var res = _wkdc.nav_apv.Where(i => i.valt_mezobol==0 || (szaziskell ? i.valt_mezobol == 100 : false) ).OrderBy(i=>i.valt_sorrend).ToList();
-
-                return res;
+                return _wkdc.nav_apv.Where(i => i.valt_mezobol==0 || (szaziskell ? i.valt_mezobol == 100 : false) ).OrderBy(i=>i.valt_sorrend).ToList();
             }
         }
 

@@ -480,8 +480,7 @@ namespace obratia
             sssql += " and spa.AKTIV=1";
             sssql += " and spa.MKIKULD=0";
             sssql += " and spa.KIJELHSZ>0";
-            List<utalandok> rv = wkdc.Database.SqlQuery<utalandok>(sssql).ToList();
-            return rv;
+            return wkdc.Database.SqlQuery<utalandok>(sssql).ToList();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] //-MiazIp-//

@@ -233,10 +233,7 @@ namespace obratia
         public List<felbonttip> GetAllFelbonttip(Int16 tip)
         {
 
-            List<felbonttip> felbonttip = wkdc.felbonttip.Where(s => s.fbonttip == tip).ToList<felbonttip>();
-
-
-            return felbonttip;
+            return wkdc.felbonttip.Where(s => s.fbonttip == tip).ToList<felbonttip>();
         }
 
 

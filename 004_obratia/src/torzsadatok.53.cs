@@ -182,8 +182,7 @@ namespace obratia
             var xprop = XElement.Parse(xm);
             // Matches <m metaid="Key"> children; an "m" element missing metaid, or a match
             // missing attr, throws a NullReferenceException.
-            string mostBooooks = xprop.Elements("m").Where(a => a.Attribute("metaid").Value == Key).Select(i => i.Attribute(attr).Value).FirstOrDefault();
-            return mostBooooks;
+            return xprop.Elements("m").Where(a => a.Attribute("metaid").Value == Key).Select(i => i.Attribute(attr).Value).FirstOrDefault();
 
         }
 

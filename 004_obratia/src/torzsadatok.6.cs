@@ -253,8 +253,7 @@ namespace obratia
             CellRange range = oSheet.Range[row, col];
             // An empty cell gives an empty string, never null, so callers can truncate the result
             // directly.
-            string ret = range.Value == null ? string.Empty : range.Value.ToString();
-            return ret;
+            return range.Value == null ? string.Empty : range.Value.ToString();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -281,8 +280,7 @@ namespace obratia
             {
                 CellRange range = oSheet.Range[row, col];
                 // Any error reading the numeric value of the cell gives 0.
-                double d = range.NumberValue;
-                return d;
+                return range.NumberValue;
             }
             catch
             {
