@@ -300,8 +300,7 @@ namespace kprint
             get
             {
                 // The top of the printable area, measured from the page bottom.
-                double lap1 = PDF.PageHeight() - this.felsom;
-                return lap1;
+                return PDF.PageHeight() - this.felsom;
             }
         }
 
@@ -310,8 +309,7 @@ namespace kprint
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                double lap2 = this.alsom;
-                return lap2;
+                return this.alsom;
             }
         }
 
@@ -320,8 +318,7 @@ namespace kprint
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                double lap3 = PDF.PageWidth() - this.jobbm;
-                return lap3;
+                return PDF.PageWidth() - this.jobbm;
             }
         }
 
@@ -330,8 +327,7 @@ namespace kprint
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                double lap4 = this.balm;
-                return lap4;
+                return this.balm;
             }
         }
 
@@ -1990,8 +1986,7 @@ namespace kprint
         public int AddImageReadID(string kep)
         {
             // Returns the library's image ID, which DrawImageAt needs to select the image later.
-            int kepid = PDF.AddImageFromFile(kep, 0);
-            return kepid;
+            return PDF.AddImageFromFile(kep, 0);
         }
         //===============================================
 

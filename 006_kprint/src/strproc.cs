@@ -390,8 +390,7 @@ namespace kprint
         {//Has The String Some Real Characters
 
             // A string made only of whitespace counts as empty. A null string throws.
-            bool R = str.Trim() == "";
-            return R;
+            return str.Trim() == "";
         }//Has The String Some Real Characters
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -37,8 +37,7 @@ namespace NTSConverter
 		static String Ones(String moneyStr, int moneyStrLen)
 		{
 			// Subtracting 48 turns an ASCII digit into its value.
-			String Ones = CONES[Convert.ToByte(moneyStr[moneyStrLen - 1]) - 48];
-			return Ones;
+			return CONES[Convert.ToByte(moneyStr[moneyStrLen - 1]) - 48];
 		}
 
 		static String Tens(String moneyStr, int moneyStrLen)
