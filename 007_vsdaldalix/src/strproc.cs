@@ -654,8 +654,7 @@ namespace obratiacommon
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ConvertIntArrayToString(int[] intArray)
         {
-            var result = string.Join(",", new List<int>(intArray).ConvertAll(i => i.ToString()).ToArray());
-            return result;
+            return string.Join(",", new List<int>(intArray).ConvertAll(i => i.ToString()).ToArray());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -664,9 +663,7 @@ namespace obratiacommon
             // Midpoints round away from zero (2.5 to 3, -2.5 to -3), not to even as Math.Round
             // does by default. Because scaled doubles are inexact, a value like 1.005 * 100 may
             // fall just below the midpoint.
-            double d = Math.Round(y, MidpointRounding.AwayFromZero);
-            
-            return d;
+            return Math.Round(y, MidpointRounding.AwayFromZero);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
