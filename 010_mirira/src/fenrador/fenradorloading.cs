@@ -681,8 +681,7 @@ namespace fenrador
 
             byte[] utf8Bytes = win1251.GetBytes(from);
             byte[] win1251Bytes = Encoding.Convert(win1251, utf8, utf8Bytes);
-            string res = utf8.GetString(win1251Bytes);
-            return res;
+            return utf8.GetString(win1251Bytes);
         }
         /// <summary>
         /// Builds the seller lines into szall and sets ny, the language id that bxlprint later uses
