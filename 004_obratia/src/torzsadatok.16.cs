@@ -91,7 +91,7 @@ namespace obratia
 
                         tbiztipadat biztip99 = new tbiztipadat();
                         res = EgyBiztipkiolvas(wkdcx, tetel_rs.biztipid, ref biztip99);
-                        if (biztip99.besorolas != 100)
+                        if (biztip99.besorolas != bizbesorol.Helyesbito)
                         {
                             // szumma keeps the referenced quantity before the sign flip, e.g. 5
                             // stays 5 while the copy becomes -5. It is later written into

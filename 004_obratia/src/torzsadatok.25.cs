@@ -312,7 +312,7 @@ namespace obratia
 
             // Grouping on a constant key folds all types with besorolas 100 into one group, so at
             // most one row returns, holding the smallest such biztipid.
-            var smb = wkdc.biztip.Where(a => a.besorolas == 100)
+            var smb = wkdc.biztip.Where(a => a.besorolas == bizbesorol.Helyesbito)
                                             .Select(a => new { biztipid = a.biztipid, Dummy = "DoppelgänerStornoBiztipid" })
                                             .GroupBy(c => new { Dummy = c.Dummy })
                                             .Select(g => new { biztipid = g.Min(e => (int?)e.biztipid) });

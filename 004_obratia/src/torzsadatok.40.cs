@@ -227,12 +227,12 @@ namespace obratia
             {
                 if (badat.fejlec.nyelvid == 0)
                 {
-                    if (biz.hivbesorolas != 5)
+                    if (biz.hivbesorolas != bizbesorol.Eloleg)
                         nInvoice_invoiceHead_fejaadat_paidamounts_tmp = nInvoice_invoiceHead_fejaadat_paidamounts_tmp + biz.hivbiznev + " " + biz.bszamstr + ", ";
                 }
                 else
                 {
-                        if (biz.hivbesorolas != 5)
+                        if (biz.hivbesorolas != bizbesorol.Eloleg)
                         {
                             nInvoice_invoiceHead_fejaadat_paidamounts_tmp = nInvoice_invoiceHead_fejaadat_paidamounts_tmp + biz.hivbiznev;
                             if (badat.fejlec.nyelvid > 0 && !string.IsNullOrEmpty(biz.idegenhivbiznev))
@@ -775,7 +775,7 @@ namespace obratia
 
             var query = from a in wkdc.arcpenz
                         join b in wkdc.biztip on a.biztipid equals b.biztipid
-                        where b.besorolas == 1 || b.besorolas == 5 || b.besorolas == 100
+                        where b.besorolas == beskhely.alapszamla || b.besorolas == bizbesorol.Eloleg || b.besorolas == bizbesorol.Helyesbito
                         select a;
             if (datumtip == 0)
                 query = query.Where(a => a.bizkelt >= tol && a.bizkelt < ig);

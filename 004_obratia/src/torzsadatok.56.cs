@@ -196,7 +196,7 @@ namespace obratia
                 biztip biztipid = webbol.biztip.Where(x => x.biztipid == biztipidseged).FirstOrDefault();
                 if (biztipid != null)
                 {
-                    if (biztipid.iranya == -1 || biztipid.besorolas == 100)
+                    if (biztipid.iranya == -1 || biztipid.besorolas == bizbesorol.Helyesbito)
                         hunyom = false;
                 }
                 else{

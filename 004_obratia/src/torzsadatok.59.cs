@@ -177,7 +177,7 @@ namespace obratia
         {
             short ss = 0;
             biztip bt = wkdc.biztip.FirstOrDefault(r => r.biztipid == biztipid);
-            if (bt.besorolas == 100)
+            if (bt.besorolas == bizbesorol.Helyesbito)
             {
                 //storno
 

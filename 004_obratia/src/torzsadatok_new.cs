@@ -331,7 +331,7 @@ namespace obratia
                         tteteladat.vmegrstatus = UjTetel.vmegrstatus;
                         tteteladat.afateljdat = badat.fejlec.afateljdat;
                         //benne van a karton/ Outletbe belépő
-                        bool bentvan = strproc.Eleme_e(biztipadat.besorolas, new int[] { 1, 5, 30 }) || (biztipadat.besorolas == 100 && UjTetel.mennyiseg >= 0);
+                        bool bentvan = strproc.Eleme_e(biztipadat.besorolas, new int[] { 1, 5, 30 }) || (biztipadat.besorolas == bizbesorol.Helyesbito && UjTetel.mennyiseg >= 0);
                         // For besorolas 1, 5 or 30 the quantity is set to 0. For 100 it is the
                         // source quantity negated, for example 3 becomes -3. Any other besorolas
                         // keeps the default of the new object.

@@ -442,7 +442,7 @@ namespace obratia
 					dbclient_VevoszalllistaCompleted(dbclient.Vevoszalllista(ref par));
 				if (Object.ReferenceEquals(sender, ImageButton1))
 				{
-					par.listakod = 300;
+					par.listakod = torzsadatok.KEREKITESIELTERES;
 					dbclient_VevoszalllistaCompleted(dbclient.Kerekiteslista(ref par));
 				}
 			}
