@@ -180,7 +180,7 @@ namespace obratia
                             // Uses the non-short-circuit & with kvtd. The whole condition is still
                             // required: kvtd on, temporary table, global kvtdvan, header eutip 0
                             // and classification 1, 100 or 30.
-                            if ( (kvtd & tname == prgvar.getparnev(100722) && (prgvar.kvtdvan && bizadat.fejlec.eutip == 0 && strproc.Eleme_e(bizadat.biztip.bt.besorolas, new int[]{ 1, 100, 30 }))) )
+                            if ( (kvtd & tname == prgvar.getparnev(100722) && (prgvar.kvtdvan && bizadat.fejlec.eutip == eu_tipus.Belföldi && strproc.Eleme_e(bizadat.biztip.bt.besorolas, new int[]{ 1, 100, 30 }))) )
                             {
                                 kvtdtetelstring(wkdcx, bizadat, tetel_rs);
                             }
@@ -319,7 +319,7 @@ namespace obratia
                     tetel.displsorszam = (idx).ToString() + prgvar.getparnev(79334);
                     ++idx;
                     
-                    if ( (kvtd & tname == prgvar.getparnev(100722) && (prgvar.kvtdvan && bizadat.fejlec.eutip == 0 && strproc.Eleme_e(bizadat.biztip.bt.besorolas, new int[]{ 1, 100, 30 }))) )
+                    if ( (kvtd & tname == prgvar.getparnev(100722) && (prgvar.kvtdvan && bizadat.fejlec.eutip == eu_tipus.Belföldi && strproc.Eleme_e(bizadat.biztip.bt.besorolas, new int[]{ 1, 100, 30 }))) )
                     {
                         kvtdtetelstring(wkdcx, bizadat, tetel);
                     }

@@ -295,7 +295,7 @@ namespace obratia
                 // For matching documents, a note chosen by kipont is put in front of the printed
                 // remark. kipont values with no case (such as 0, 13 or above 19) add nothing. Each
                 // call adds the note again in front of what is already there.
-                if (kvtd && fiok != 0 && prgvar.kvtdvan && bizadat.fejlec.eutip == 0 &&
+                if (kvtd && fiok != 0 && prgvar.kvtdvan && bizadat.fejlec.eutip == eu_tipus.Belföldi &&
                     (strproc.Eleme_e(bizadat.biztip.bt.besorolas, new[] { 1, 100 ,30 })))
                 {
                     t = string.Empty;
@@ -607,7 +607,7 @@ namespace obratia
                         bizadat.tartozas += (double)it.osszeg;
                     }
                 }
-                if (bizadat.fejlec.eutip == 1)
+                if (bizadat.fejlec.eutip == eu_tipus.EUs_adószámos_adóalany)
                 {
                     var bz = bizadat.fejlec.biztipid;
                     var bsz = bizadat.fejlec.bszam;

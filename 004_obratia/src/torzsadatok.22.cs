@@ -67,13 +67,13 @@ namespace obratia
             // eutip selects the VAT case: 0 domestic uses the product's own VAT key, 1 to 3 take
             // the key from system parameters. For other values, or a product type other than 0 or
             // 1 under 1 or 2, the id stays 0 and afa is not filled.
-            if (bizadat.fejlec.eutip == 0)
+            if (bizadat.fejlec.eutip == eu_tipus.Belföldi)
             {
                 aktualis_afatipid = ervenyes_afakulcs_afatipidje(webkalmarcontext, tetelsegedadat.t.afakeyert, bizadat.fejlec.afateljdat);
                 EgyAfatipadatkiolvas(webkalmarcontext, aktualis_afatipid, ref tetelsegedadat.afa);
             }
             int aktualis_eutipid = 0;
-            if (bizadat.fejlec.eutip == 1)//EU-s belföldi áfa
+            if (bizadat.fejlec.eutip == eu_tipus.EUs_adószámos_adóalany)//EU-s belföldi áfa
             {
                 if (tetelsegedadat.t.tipus == 0) aktualis_eutipid = strproc.FindIntegerParam(altparstring, "EUADCAIN00", 0);
                 if (tetelsegedadat.t.tipus == 1)
@@ -88,14 +88,14 @@ namespace obratia
                 aktualis_afatipid = ervenyes_afakulcs_afatipidje(webkalmarcontext, aktualis_eutipid, bizadat.fejlec.afateljdat);
                 EgyAfatipadatkiolvas(webkalmarcontext, aktualis_afatipid, ref tetelsegedadat.afa);
             }
-            if (bizadat.fejlec.eutip == 2)//Harmadik EU-s Tag áfa
+            if (bizadat.fejlec.eutip == eu_tipus.Kozossegen_belul)//Harmadik EU-s Tag áfa
             {
                 if (tetelsegedadat.t.tipus == 0) aktualis_eutipid = strproc.FindIntegerParam(altparstring, "EUADCAINH0", 0);
                 if (tetelsegedadat.t.tipus == 1) aktualis_eutipid = strproc.FindIntegerParam(altparstring, "EUADCKINH0", 0);
                 aktualis_afatipid = ervenyes_afakulcs_afatipidje(webkalmarcontext, aktualis_eutipid, bizadat.fejlec.afateljdat);
                 EgyAfatipadatkiolvas(webkalmarcontext, aktualis_afatipid, ref tetelsegedadat.afa);
             }
-            if (bizadat.fejlec.eutip == 3)//EU-n kívüli számlák
+            if (bizadat.fejlec.eutip == eu_tipus.Kozossegen_kivuliAFA_33)//EU-n kívüli számlák
             {
                 aktualis_eutipid = strproc.FindIntegerParam(altparstring, "EUADCKIE00", 0);
                 aktualis_afatipid = ervenyes_afakulcs_afatipidje(webkalmarcontext, aktualis_eutipid, bizadat.fejlec.afateljdat);

@@ -110,7 +110,7 @@ namespace obratia
                 
                         // A VIES check log is written only for EU documents of class 1, 5 or 100
                         // that carry check data.
-                        if (tbadat.fejlec.eutip == 1 && obratiacommon.strproc.Eleme_e(tbadat.biztip.bt.besorolas, new int[] { 1, 5, 100 }) && tbadat.vies!=null)
+                        if (tbadat.fejlec.eutip == eu_tipus.EUs_adószámos_adóalany && obratiacommon.strproc.Eleme_e(tbadat.biztip.bt.besorolas, new int[] { 1, 5, 100 }) && tbadat.vies!=null)
                         {
                             vtszchecknaplo vtszchecknapl = new vtszchecknaplo();
                             vtszchecknapl.ev = tbadat.fejlec.ev;
@@ -310,7 +310,7 @@ namespace obratia
 
                                 // KVTD detail rows are stored only for non-EU documents of class
                                 // 1, 100 or 30.
-                                if (prgvar.kvtdvan && tbadat.fejlec.eutip == 0 && obratiacommon.strproc.Eleme_e(tbadat.biztip.bt.besorolas, new int[] { 1, 100, 30 }))
+                                if (prgvar.kvtdvan && tbadat.fejlec.eutip == eu_tipus.Belföldi && obratiacommon.strproc.Eleme_e(tbadat.biztip.bt.besorolas, new int[] { 1, 100, 30 }))
                                 {
                                     KvtdTetelTarol(wkd, tbadat, ti);
                                 }
@@ -365,7 +365,7 @@ namespace obratia
                                     }
                                 }
 
-                                if (prgvar.kvtdvan && tbadat.fejlec.eutip == 0 && obratiacommon.strproc.Eleme_e(tbadat.biztip.bt.besorolas, new int[] { 1, 100, 30 }))
+                                if (prgvar.kvtdvan && tbadat.fejlec.eutip == eu_tipus.Belföldi && obratiacommon.strproc.Eleme_e(tbadat.biztip.bt.besorolas, new int[] { 1, 100, 30 }))
                                 {
                                     KvtdTetelTarol(wkd, tbadat, ti);
                                 }

@@ -131,7 +131,7 @@ namespace obratia
 
             // eutip 1 writes the community VAT number; every other value writes the domestic tax
             // number, so exactly one tax id element is emitted for the customer.
-            if (badat.fejlec.eutip == 1)
+            if (badat.fejlec.eutip == eu_tipus.EUs_adószámos_adóalany)
             {
                 XmlNode nInvoice_invoiceHead_customerInfo_TaxNumber = doc.CreateElement("communityVatNumber");
                 nInvoice_invoiceHead_customerInfo_TaxNumber.InnerText = badat.partner.euadoszam;
@@ -840,7 +840,7 @@ namespace obratia
             NavXmlCim(sz.szamlakibocsato.cim, ceg.irsz, ceg.telepules, ceg.utca, ceg.kozterjell, ceg.hazszam, ceg.epulet, ceg.lepcsohaz, ceg.emelet, ceg.ajto);
 
             // As in Szamla2xml: eutip 1 gives the community VAT number, any other the domestic one.
-            if (badat.fejlec.eutip == 1)
+            if (badat.fejlec.eutip == eu_tipus.EUs_adószámos_adóalany)
                 sz.vevo.kozadoszam = String.IsNullOrEmpty(badat.partner.euadoszam) ? null : badat.partner.euadoszam;
             else
                 sz.vevo.adoszam = String.IsNullOrEmpty(badat.partner.adoszam) ? null : badat.partner.adoszam;

@@ -44,8 +44,8 @@ namespace obratia
 
                 if (badat.fejlec.partnerid == 0) { error += "Nincs kiválasztva partner." + Environment.NewLine; }
 
-                if ((badat.fejlec.eutip == 1) && (string.IsNullOrEmpty(badat.partner.euadoszam))) error += "EU áfa kód megadásához kötelező a vevő EU adószámának megadása." + Environment.NewLine;
-                if ((badat.fejlec.eutip == 3) && (string.IsNullOrEmpty(badat.partner.adoszam))) error += "Harmadik ország áfa kód megadásához kötelező a vevő adószámának megadása." + Environment.NewLine;
+                if ((badat.fejlec.eutip == eu_tipus.EUs_adószámos_adóalany) && (string.IsNullOrEmpty(badat.partner.euadoszam))) error += "EU áfa kód megadásához kötelező a vevő EU adószámának megadása." + Environment.NewLine;
+                if ((badat.fejlec.eutip == eu_tipus.Kozossegen_kivuliAFA_33) && (string.IsNullOrEmpty(badat.partner.adoszam))) error += "Harmadik ország áfa kód megadásához kötelező a vevő adószámának megadása." + Environment.NewLine;
 
                 //Telephelyek ellenőrzése
                 if (badat.telephely.telephelyid != badat.fejlec.telephelyid)
@@ -94,11 +94,11 @@ namespace obratia
                 }
 
 
-                if (!strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 3, 5, 17, 30, 50, 52, 100) && badat.fejlec.eutip != 0) error += "Áfatipus beállítási hiba. Kérem állítsa be VS-ben, kalmar-cloud-ban" + Environment.NewLine;
+                if (!strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 3, 5, 17, 30, 50, 52, 100) && badat.fejlec.eutip != eu_tipus.Belföldi) error += "Áfatipus beállítási hiba. Kérem állítsa be VS-ben, kalmar-cloud-ban" + Environment.NewLine;
                 // The five altpar settings are multiplied together, and a missing setting reads as
                 // 0. The product is 0 if any one of them is 0. For example, 3*4*0*7*9 = 0, so the
                 // message is added even though four settings are present.
-                if ((badat.fejlec.eutip != 0) && (strproc.FindIntegerParam(badat.altpar, "adomag", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajatAbaERTKAFA", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajat27afa", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajat5afa", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajatmentesafa", 0)) == 0) error += "Végszámla/számla nem lehet alanyi adómentesnél/EKAER tartalom/Utólagos áfa számításnál" + Environment.NewLine;
+                if ((badat.fejlec.eutip != eu_tipus.Belföldi) && (strproc.FindIntegerParam(badat.altpar, "adomag", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajatAbaERTKAFA", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajat27afa", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajat5afa", 0) * strproc.FindIntegerParam(badat.altpar, "alanySajatmentesafa", 0)) == 0) error += "Végszámla/számla nem lehet alanyi adómentesnél/EKAER tartalom/Utólagos áfa számításnál" + Environment.NewLine;
 
                 if ((strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 3, 5, 6, 10, 11, 17, 100)))
                 {
@@ -180,7 +180,7 @@ namespace obratia
                 int navonlinemagazas = strproc.FindIntegerParam(badat.partner.param, "navonlinemagazas", -1);
 
 
-                if (badat.fejlec.eutip == 0)
+                if (badat.fejlec.eutip == eu_tipus.Belföldi)
                 {
                     if ((strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 5, 100)) && (navonlinemagazas == 0 || navonlinemagazas == -1) && (ae.szazezer))
                     {
@@ -227,7 +227,7 @@ namespace obratia
 
                 }
 
-                if (badat.fejlec.eutip == 1)
+                if (badat.fejlec.eutip == eu_tipus.EUs_adószámos_adóalany)
                 {
                     if ((strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 5, 100)) && (navonlinemagazas == 0 || navonlinemagazas == 1))
                     {
@@ -240,7 +240,7 @@ namespace obratia
                     if ((strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 5, 100)) && (navonlinemagazas == 3)) { error += Resources.wbiznavrejected + Environment.NewLine; }
                 }
 
-                if (badat.fejlec.eutip == 2)
+                if (badat.fejlec.eutip == eu_tipus.Kozossegen_belul)
                 {
                     // For eutip 2, states 0, 1 and 3 all produce the same message. Only state 2
                     // passes.
@@ -249,7 +249,7 @@ namespace obratia
                     if ((strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 5, 100)) && (navonlinemagazas == 3)) { error += Resources.wbiznogood + Environment.NewLine; }
                 }
 
-                if (badat.fejlec.eutip == 3)
+                if (badat.fejlec.eutip == eu_tipus.Kozossegen_kivuliAFA_33)
                 {
                     if ((strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 5, 100)) && (navonlinemagazas == 0 || navonlinemagazas == -1))
                     {
@@ -271,7 +271,7 @@ namespace obratia
                 if (prgvar.kvtdvan && strproc.Eleme_e(badat.fejlec.kipont, 6, 7, 8))
                 {
                  
-                    if (badat.fejlec.eutip == 0)
+                    if (badat.fejlec.eutip == eu_tipus.Belföldi)
                     {
                         if (strproc.Eleme_e(badat.biztip.bt.besorolas, 1, 100, 30) && string.IsNullOrWhiteSpace(badat.fejlec.iktatoszam))
                         {

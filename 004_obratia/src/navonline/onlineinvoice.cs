@@ -143,8 +143,8 @@ namespace navonline
                 return;
             }
             navonline30.DetailedReasonType reason = new navonline30.DetailedReasonType();
-            if (eutip == 1) { reason.@case = "KBAET"; reason.reason = "Közösségen belüli adómentes termékértékesítés"; }
-            else if (eutip == 3) { reason.@case = "EAM"; reason.reason = "Adómentes termékexport"; }
+            if (eutip == obratia.torzsadatok.eu_tipus.EUs_adószámos_adóalany) { reason.@case = "KBAET"; reason.reason = "Közösségen belüli adómentes termékértékesítés"; }
+            else if (eutip == obratia.torzsadatok.eu_tipus.Kozossegen_kivuliAFA_33) { reason.@case = "EAM"; reason.reason = "Adómentes termékexport"; }
             else { reason.@case = "TAM"; reason.reason = "Tárgyi adómentes"; }
             vatrate.Item = reason;
             vatrate.ItemElementName = navonline30.ItemChoiceType2.vatExemption;
