@@ -1457,7 +1457,7 @@ namespace kprint
                         // For home-currency VAT on a foreign-currency document, the home VAT
                         // amount is added after the foreign one, and magsor adds up those amounts
                         // for the totals row.
-                        if (ba.fejlec.eutip == 0 && ba.fejlec.devizae > 0)
+                        if (ba.fejlec.eutip == torzsadatok.eu_tipus.Belföldi && ba.fejlec.devizae > 0)
                         {
                             segdev = strproc.unicode2String("2800") + string.Format(numberformat, ba.afabont.AfaErtek(i)) + "c";
                         }
@@ -1505,7 +1505,7 @@ namespace kprint
                     }
 
                     String segamegdev = "";
-                    if (ba.fejlec.eutip == 0 && ba.fejlec.devizae > 0)
+                    if (ba.fejlec.eutip == torzsadatok.eu_tipus.Belföldi && ba.fejlec.devizae > 0)
                     {
                         segamegdev = strproc.unicode2String("2800") + string.Format(numberformat, magsor) + "c";
                     }
@@ -1534,7 +1534,7 @@ namespace kprint
             
             // This notice prints only for documents with eutip 3 and a performance date before the
             // fixed cutoff.
-            if (ba.fejlec.teljdat < new System.DateTime(2013, 1, 1) && ba.fejlec.eutip == 3)
+            if (ba.fejlec.teljdat < new System.DateTime(2013, 1, 1) && ba.fejlec.eutip == torzsadatok.eu_tipus.Kozossegen_kivuliAFA_33)
             {
                 // csoportosan adozas
                 pdfb.SorAlapraallit(7);
