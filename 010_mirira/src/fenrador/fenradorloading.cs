@@ -144,7 +144,7 @@ namespace fenrador
         {
 
             alapadatok = dbclient.Getbizrogzitseged(true, prgvar.Junior);
-            alapadatok.rogzbiztips.RemoveAll(x => x.besorolas != 1);
+            alapadatok.rogzbiztips.RemoveAll(x => x.besorolas != torzsadatok.beskhely.alapszamla);
             alapadatok.rogzfizmods.RemoveAll(x => x.fz.fiztipus != 2);
             cbBiztip.ItemsSource = alapadatok.rogzbiztips;
             cbBiztip.DisplayMemberPath = "nev";
