@@ -1145,15 +1145,15 @@ namespace fenrador
 
                             // Only domestic partners (eutip 0) supply a tax number and postal
                             // code. Others get the fixed text in their place.
-                            var erkezocego = item.eutip == 0 ? item.adoszam.SafeSubstring(0, 8) : "ISMERET";
+                            var erkezocego = item.eutip == torzsadatok.eu_tipus.Belföldi ? item.adoszam.SafeSubstring(0, 8) : "ISMERET";
 
-                            if (item.eutip == 0 || item.eutip == 1 || item.eutip == 2)
+                            if (item.eutip == torzsadatok.eu_tipus.Belföldi || item.eutip == torzsadatok.eu_tipus.EUs_adószámos_adóalany || item.eutip == torzsadatok.eu_tipus.Kozossegen_belul)
                             {
                                 str += ";" + (item.nev1 + " " + item.nev2).Trim().SafeSubstring(0, 70);
                                 str += ";" + erkezocego.SafeSubstring(0, 20);
                                 str += ";";
 
-                                str += ";" + (item.eutip == 0 ? item.irsz.SafeSubstring(0, 7) : "ISMERET");
+                                str += ";" + (item.eutip == torzsadatok.eu_tipus.Belföldi ? item.irsz.SafeSubstring(0, 7) : "ISMERET");
                                 str += ";" + item.telepules.SafeSubstring(0, 20);
 
                                 str += ";" + Partnercim(item).SafeSubstring(0, 20);
@@ -1161,7 +1161,7 @@ namespace fenrador
 
                             // eutip 0 maps to "01" and 1 maps to "02". Any other value, including
                             // 2, maps to "05".
-                            var es = item.eutip == 0 ? "01" : (item.eutip == 1) ? "02" : "05";
+                            var es = item.eutip == torzsadatok.eu_tipus.Belföldi ? "01" : (item.eutip == torzsadatok.eu_tipus.EUs_adószámos_adóalany) ? "02" : "05";
                             str += ";" + es;
                             str += ";" + item.bszamstr.SafeSubstring(0, 20);
                             str += ";" + item.bizkelt.ToString("yyyyMMdd");
