@@ -389,7 +389,7 @@ namespace fenrador
 					var items = wkdc.arcpenz.SelectMany(d => wkdc.biztip, (c, b) => new { c, b }).Where(
 						a => a.b.biztipid == a.c.biztipid
 						&& (a.b.besorolas == 1 || a.b.besorolas == 100 || a.b.besorolas == 5 || a.b.besorolas == 31 || a.b.besorolas == 50 || a.b.besorolas == 52)
-						&& a.c.afateljdat >= dtol && a.c.afateljdat <= dig && a.c.eutip==3
+						&& a.c.afateljdat >= dtol && a.c.afateljdat <= dig && a.c.eutip==torzsadatok.eu_tipus.Kozossegen_kivuliAFA_33
 						).Select(
 						a => a.c).ToList();
 					foreach (var item in items)
