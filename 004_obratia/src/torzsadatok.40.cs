@@ -19,7 +19,7 @@ namespace obratia
         /// that name already exists, and the method returns true on every path that completes;
         /// exceptions from the data or the file system propagate to the caller.
         /// </summary>
-        public bool Szamla2xml(tbizadat badat, ref string err, string filenev) //W470
+        public bool Szamla2xml(tbizadat badat, ref string err, string filenev)
         {
             // Sums the per-rate net amounts over the loop that builds the summary, always from
             // NettoErtek, the non-currency value, even on foreign currency documents; the companion
@@ -744,7 +744,7 @@ namespace obratia
 
             if (!File.Exists(xmlfile)) xadesdoc.Save(xmlfile);
             return Result;
-        }//W470
+        }
 
         /// <summary>
         /// NAV 2013-as számla export (szamlak xml, http://schemas.nav.gov.hu/2013/szamla): the
