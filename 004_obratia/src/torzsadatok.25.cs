@@ -222,7 +222,7 @@ namespace obratia
 
                 // The stored storno column is overridden for besorolas 100 or 52 when the database
                 // function reports the document as cancelled.
-                if (Eleme_e((int)bd.besorolas, new int[] { 100, 52 }) && Convert.ToInt16(wkdc.StornoBizonylatE(Convert.ToInt16(bd.ev), Convert.ToInt32(bd.biztipid), Convert.ToInt32(bd.bszam))) == 1)
+                if (Eleme_e(bd.besorolas, new int[] { 100, 52 }) && Convert.ToInt16(wkdc.StornoBizonylatE(Convert.ToInt16(bd.ev), Convert.ToInt32(bd.biztipid), Convert.ToInt32(bd.bszam))) == 1)
                 {
                     bd.st = "STORNOZVA";
                     bd.storno = 1;
@@ -314,7 +314,7 @@ namespace obratia
 
             // Grouping on a constant key folds all types with besorolas 100 into one group, so at
             // most one row returns, holding the smallest such biztipid.
-            var smb = wkdc.biztip.Where(a => a.besorolas == 100)
+            var smb = wkdc.biztip.Where(a => a.besorolas == bizbesorol.Helyesbito)
                                             .Select(a => new { biztipid = a.biztipid, Dummy = "DoppelgänerStornoBiztipid" })
                                             .GroupBy(c => new { Dummy = c.Dummy })
                                             .Select(g => new { biztipid = g.Min(e => (int?)e.biztipid) });

@@ -19,7 +19,7 @@ namespace obratia
         /// that name already exists, and the method returns true on every path that completes;
         /// exceptions from the data or the file system propagate to the caller.
         /// </summary>
-        public bool Szamla2xml(tbizadat badat, ref string err, string filenev) //W470
+        public bool Szamla2xml(tbizadat badat, ref string err, string filenev)
         {
             // Sums the per-rate net amounts over the loop that builds the summary, always from
             // NettoErtek, the non-currency value, even on foreign currency documents; the companion
@@ -131,7 +131,7 @@ namespace obratia
 
             // eutip 1 writes the community VAT number; every other value writes the domestic tax
             // number, so exactly one tax id element is emitted for the customer.
-            if (badat.fejlec.eutip == 1)
+            if (badat.fejlec.eutip == eu_tipus.EUs_adószámos_adóalany)
             {
                 XmlNode nInvoice_invoiceHead_customerInfo_TaxNumber = doc.CreateElement("communityVatNumber");
                 nInvoice_invoiceHead_customerInfo_TaxNumber.InnerText = badat.partner.euadoszam;
@@ -227,12 +227,12 @@ namespace obratia
             {
                 if (badat.fejlec.nyelvid == 0)
                 {
-                    if (biz.hivbesorolas != 5)
+                    if (biz.hivbesorolas != bizbesorol.Eloleg)
                         nInvoice_invoiceHead_fejaadat_paidamounts_tmp = nInvoice_invoiceHead_fejaadat_paidamounts_tmp + biz.hivbiznev + " " + biz.bszamstr + ", ";
                 }
                 else
                 {
-                        if (biz.hivbesorolas != 5)
+                        if (biz.hivbesorolas != bizbesorol.Eloleg)
                         {
                             nInvoice_invoiceHead_fejaadat_paidamounts_tmp = nInvoice_invoiceHead_fejaadat_paidamounts_tmp + biz.hivbiznev;
                             if (badat.fejlec.nyelvid > 0 && !string.IsNullOrEmpty(biz.idegenhivbiznev))
@@ -744,7 +744,7 @@ namespace obratia
 
             if (!File.Exists(xmlfile)) xadesdoc.Save(xmlfile);
             return Result;
-        }//W470
+        }
 
         /// <summary>
         /// NAV 2013-as számla export (szamlak xml, http://schemas.nav.gov.hu/2013/szamla): the
@@ -775,7 +775,7 @@ namespace obratia
 
             var query = from a in wkdc.arcpenz
                         join b in wkdc.biztip on a.biztipid equals b.biztipid
-                        where b.besorolas == 1 || b.besorolas == 5 || b.besorolas == 100
+                        where b.besorolas == beskhely.alapszamla || b.besorolas == bizbesorol.Eloleg || b.besorolas == bizbesorol.Helyesbito
                         select a;
             if (datumtip == 0)
                 query = query.Where(a => a.bizkelt >= tol && a.bizkelt < ig);
@@ -840,7 +840,7 @@ namespace obratia
             NavXmlCim(sz.szamlakibocsato.cim, ceg.irsz, ceg.telepules, ceg.utca, ceg.kozterjell, ceg.hazszam, ceg.epulet, ceg.lepcsohaz, ceg.emelet, ceg.ajto);
 
             // As in Szamla2xml: eutip 1 gives the community VAT number, any other the domestic one.
-            if (badat.fejlec.eutip == 1)
+            if (badat.fejlec.eutip == eu_tipus.EUs_adószámos_adóalany)
                 sz.vevo.kozadoszam = String.IsNullOrEmpty(badat.partner.euadoszam) ? null : badat.partner.euadoszam;
             else
                 sz.vevo.adoszam = String.IsNullOrEmpty(badat.partner.adoszam) ? null : badat.partner.adoszam;

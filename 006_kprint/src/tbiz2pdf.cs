@@ -566,9 +566,9 @@ namespace kprint
             {
                 n = 0;
                 // Logo size is given in mm and converted to points.
-                w2 = (double)Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "LOGWIDTH", 0)) * pdfb.MmToPoints;
-                h = (double)Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "LOGHEIGHT", 0)) * pdfb.MmToPoints;
-                b2 = pdfb.Lapteteje + pdfb.Felsomargo - ((double)5 * pdfb.MmToPoints);
+                w2 = Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "LOGWIDTH", 0)) * pdfb.MmToPoints;
+                h = Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "LOGHEIGHT", 0)) * pdfb.MmToPoints;
+                b2 = pdfb.Lapteteje + pdfb.Felsomargo - (5 * pdfb.MmToPoints);
                 // 0 centres the logo, 1 puts it at the left margin and 2 puts it at the right.
                 // Example with Balmargo 6, PageRightEdge 580 and w2 100: centred n = 6 + (574 -
                 // 100) / 2 = 243.
@@ -589,11 +589,11 @@ namespace kprint
             if (alsokep != 0)
             {
                 n = 0;
-                w2 = (double)Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOLOGWIDTH", 0)) * pdfb.MmToPoints;
-                h = (double)Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOLOGHEIGHT", 0)) * pdfb.MmToPoints;
+                w2 = Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOLOGWIDTH", 0)) * pdfb.MmToPoints;
+                h = Convert.ToInt32(uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOLOGHEIGHT", 0)) * pdfb.MmToPoints;
                 // The lower image is placed above the bottom margin, with its height and 5 mm
                 // added.
-                b2 = pdfb.Lapalja - pdfb.Alsomargo + h +((double)5 * pdfb.MmToPoints);
+                b2 = pdfb.Lapalja - pdfb.Alsomargo + h +(5 * pdfb.MmToPoints);
                 switch (uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOLOGLOCATION", 0))
                 {
                     case 0:
@@ -1458,7 +1458,7 @@ namespace kprint
                         // For home-currency VAT on a foreign-currency document, the home VAT
                         // amount is added after the foreign one, and magsor adds up those amounts
                         // for the totals row.
-                        if (ba.fejlec.eutip == 0 && ba.fejlec.devizae > 0)
+                        if (ba.fejlec.eutip == torzsadatok.eu_tipus.Belföldi && ba.fejlec.devizae > 0)
                         {
                             segdev = strproc.unicode2String("2800") + string.Format(numberformat, ba.afabont.AfaErtek(i)) + "c";
                         }
@@ -1506,7 +1506,7 @@ namespace kprint
                     }
 
                     String segamegdev = "";
-                    if (ba.fejlec.eutip == 0 && ba.fejlec.devizae > 0)
+                    if (ba.fejlec.eutip == torzsadatok.eu_tipus.Belföldi && ba.fejlec.devizae > 0)
                     {
                         segamegdev = strproc.unicode2String("2800") + string.Format(numberformat, magsor) + "c";
                     }
@@ -1535,7 +1535,7 @@ namespace kprint
             
             // This notice prints only for documents with eutip 3 and a performance date before the
             // fixed cutoff.
-            if (ba.fejlec.teljdat < new System.DateTime(2013, 1, 1) && ba.fejlec.eutip == 3)
+            if (ba.fejlec.teljdat < new System.DateTime(2013, 1, 1) && ba.fejlec.eutip == torzsadatok.eu_tipus.Kozossegen_kivuliAFA_33)
             {
                 // csoportosan adozas
                 pdfb.SorAlapraallit(7);
@@ -2049,14 +2049,14 @@ namespace kprint
             pdfb.Oldaltipus = uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "OLDALTIPUS", 0);
             // Margins are set in mm and converted to points. The check compares their sum in mm
             // against 100.
-            pdfb.Felsomargo = (double)uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "FELSOMARGO", 5) * pdfb.MmToPoints;
-            pdfb.Alsomargo = (double)uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOMARGO", 5) * pdfb.MmToPoints;
+            pdfb.Felsomargo = uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "FELSOMARGO", 5) * pdfb.MmToPoints;
+            pdfb.Alsomargo = uszovegek.uszovegek.FindIntParam(ba.dllparam.param, "ALSOMARGO", 5) * pdfb.MmToPoints;
             pdfb.Balmargo = 6;
             pdfb.Jobbmargo = 6;
             if (pdfb.Felsomargo / pdfb.MmToPoints + pdfb.Alsomargo / pdfb.MmToPoints > 100)
             {
-                pdfb.Felsomargo = Math.Max(pdfb.Felsomargo, (double)100);
-                pdfb.Alsomargo = (double)100 - pdfb.Felsomargo;
+                pdfb.Felsomargo = Math.Max(pdfb.Felsomargo, 100);
+                pdfb.Alsomargo = 100 - pdfb.Felsomargo;
             }
 
             pdfb.imageurl = imageurl;

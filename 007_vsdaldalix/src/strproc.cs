@@ -101,7 +101,7 @@ namespace obratiacommon
         {
             try
             {
-                TextReader textReader = (TextReader)new StreamReader(fname, Encoding.Default);               
+                TextReader textReader = new StreamReader(fname, Encoding.Default);               
                 string content = textReader.ReadToEnd();
                 textReader.Close();
                 if (Base64decode)
@@ -654,8 +654,7 @@ namespace obratiacommon
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ConvertIntArrayToString(int[] intArray)
         {
-            var result = string.Join(",", new List<int>(intArray).ConvertAll(i => i.ToString()).ToArray());
-            return result;
+            return string.Join(",", new List<int>(intArray).ConvertAll(i => i.ToString()).ToArray());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -664,9 +663,7 @@ namespace obratiacommon
             // Midpoints round away from zero (2.5 to 3, -2.5 to -3), not to even as Math.Round
             // does by default. Because scaled doubles are inexact, a value like 1.005 * 100 may
             // fall just below the midpoint.
-            double d = Math.Round(y, MidpointRounding.AwayFromZero);
-            
-            return d;
+            return Math.Round(y, MidpointRounding.AwayFromZero);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -981,20 +978,20 @@ namespace obratiacommon
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static ushort StyleToInt(FontStyle fStyle)
         {
-            ushort num = (ushort)0;
+            ushort num = 0;
             // This compares for equality, so any other flag combination, such as Underline, maps
             // to 0.
             if ((fStyle == FontStyle.Bold))
             {
-                num = (ushort)2;
+                num = 2;
             }
             if ((fStyle == FontStyle.Italic))
             {
-                num = (ushort)1;
+                num = 1;
             }
             if ((fStyle == (FontStyle.Bold | FontStyle.Italic)))
             {
-                num = (ushort)3;
+                num = 3;
             }
            
             return num;

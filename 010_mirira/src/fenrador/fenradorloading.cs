@@ -144,7 +144,7 @@ namespace fenrador
         {
 
             alapadatok = dbclient.Getbizrogzitseged(true, prgvar.Junior);
-            alapadatok.rogzbiztips.RemoveAll(x => x.besorolas != 1);
+            alapadatok.rogzbiztips.RemoveAll(x => x.besorolas != torzsadatok.beskhely.alapszamla);
             alapadatok.rogzfizmods.RemoveAll(x => x.fz.fiztipus != 2);
             cbBiztip.ItemsSource = alapadatok.rogzbiztips;
             cbBiztip.DisplayMemberPath = "nev";
@@ -683,8 +683,7 @@ namespace fenrador
 
             byte[] utf8Bytes = win1251.GetBytes(from);
             byte[] win1251Bytes = Encoding.Convert(win1251, utf8, utf8Bytes);
-            string res = utf8.GetString(win1251Bytes);
-            return res;
+            return utf8.GetString(win1251Bytes);
         }
         /// <summary>
         /// Builds the seller lines into szall and sets ny, the language id that bxlprint later uses
@@ -1217,7 +1216,7 @@ namespace fenrador
 
                                     obratia.TBizKontirozas kizaras = new obratia.TBizKontirozas();
                                     kizaras.Init();
-                                    kizaras.Add("311", "91", "467", "", bruttoegy, nj, afak, (double)0, (double)aft.afa, "", 0, aft.afatipid, aft.afabiznev, 0, "");
+                                    kizaras.Add("311", "91", "467", "", bruttoegy, nj, afak, 0, (double)aft.afa, "", 0, aft.afatipid, aft.afabiznev, 0, "");
 
                                     obratia.tbizadat uj = new obratia.tbizadat();
                                     uj.fejlec.bszamstr = ss.Range[i2, ToOneBasedIndex("E")].Value2.ToString();
