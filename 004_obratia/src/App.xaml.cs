@@ -47,7 +47,7 @@ namespace obratia
         }
 
         /// <summary>
-        /// Checks the user in the database through torzsadatok.Belepes (torzsadatok.3.cs).
+        /// Checks the user in the database through torzsadatok.Belepes (torzsadatok.Belepes.cs).
         /// </summary>
         private static bool Belepes(string unev, string jelszo)
         {

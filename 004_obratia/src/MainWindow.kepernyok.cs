@@ -63,7 +63,7 @@ namespace obratia
         }
 
         /// <summary>
-        /// partner_lista or etikett_lista (torzsadatok.62.cs) on the settings of list 301. The
+        /// partner_lista or etikett_lista (torzsadatok.ListaFuttatas.cs) on the settings of list 301. The
         /// partner list's columns are chosen in plistaadatPopup and stored; the label list takes the
         /// first stored label format. The list shows its file.
         /// </summary>
@@ -100,7 +100,7 @@ namespace obratia
         }
 
         /// <summary>
-        /// cikk_lista or csomagolo_lista (torzsadatok.62.cs) on the settings of list 302; the
+        /// cikk_lista or csomagolo_lista (torzsadatok.ListaFuttatas.cs) on the settings of list 302; the
         /// products ticked in cikkkijelolPopup when asked. The list shows its file.
         /// </summary>
         void CikkListak(short output, bool csomagolo)

@@ -50,7 +50,7 @@ namespace obratia
     {
         public string devizanem;
         public double osszeg;
-        // Per-VAT-rate buckets of the item lists (torzsadatok.35): nev names the bucket, q counts
+        // Per-VAT-rate buckets of the item lists (torzsadatok.NzElabeKertekLista): nev names the bucket, q counts
         // its rows, the others sum the row values.
         public int q;
         public string nev;
@@ -59,7 +59,7 @@ namespace obratia
         public double verzio;
         public double polc;
         public double ossz;
-        // A row of the top list (torzsadatok.34): kor* and Cg1..Cg4 are its printed texts, kr2 and
+        // A row of the top list (torzsadatok.CtopLista): kor* and Cg1..Cg4 are its printed texts, kr2 and
         // SzurtMezo the site id, OrderFieldValue the value of the chosen order field.
         public int rid;
         public string kor, kor2, kor2l, kor4, kor4l, kor7, kor8, val;
@@ -140,7 +140,7 @@ namespace obratia
         public int kruserid { get; set; }
         public string megjbiz { get; set; }
         public string megjnobiz { get; set; }
-        // The rounding list's row (torzsadatok_lista): biztip2 and tetelcikkszam select its items.
+        // The rounding list's row (torzsadatok.VevoszallitoKerekitesLista): biztip2 and tetelcikkszam select its items.
         public string alcsoportkod { get; set; }
         public string vevomegj { get; set; }
         public string devizanem { get; set; }

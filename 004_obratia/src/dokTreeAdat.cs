@@ -5,7 +5,7 @@ using System.Windows.Media.Imaging;
 namespace obratia
 {
     /// <summary>
-    /// Node of the document tree (torzsadatok.42/43). tipus: 0 main category, 1 subcategory,
+    /// Node of the document tree (torzsadatok.Dokumentumok/DokumentumFa). tipus: 0 main category, 1 subcategory,
     /// 2 year, 3 document, 4 partner, 5 stored file; foid is the main category's id on every level.
     /// </summary>
     public class dokTreeAdat

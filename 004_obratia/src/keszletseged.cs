@@ -4,7 +4,7 @@ namespace obratia
 {
     /// <summary>
     /// Row of the item lists read with Database.SqlQuery (sellable-item value, stock value and
-    /// margin lists, torzsadatok.35/64/arres).
+    /// margin lists, torzsadatok.NzElabeKertekLista/ForgasKeszletertek/arres).
     /// </summary>
     public class elabe
     {
@@ -67,7 +67,7 @@ namespace obratia
     }
 
     /// <summary>
-    /// Row of the stock-card and inventory lists (torzsadatok.36/37/64).
+    /// Row of the stock-card and inventory lists (torzsadatok.KartonLeltarReszlet/LeltarFeladas/ForgasKeszletertek).
     /// </summary>
     public class kartonseged
     {

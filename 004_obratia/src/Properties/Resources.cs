@@ -18,7 +18,7 @@ namespace obratia.Properties
         internal const string wbiznogood = "A partner NAV szerinti besorolása nem felel meg a bizonylat EU-s áfa kódjának.";
         internal const string wafave18 = "0%-os áfa kulcs csak adómentességi áfa típussal adható.";
 
-        // Column captions of the stock-card list (torzsadatok.36).
+        // Column captions of the stock-card list (torzsadatok.KartonLeltarReszlet).
         internal const string msgrs_rsKalmar00055 = "Raktár";
         internal const string msgrs_rsKalmar00067 = "Kód";
         internal const string msgrs_rsKalmar00068 = "Megnevezés";

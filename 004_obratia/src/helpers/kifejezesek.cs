@@ -1,7 +1,7 @@
 namespace obratia
 {
     /// <summary>
-    /// Texts used when a document is saved for good (torzsadatok.24.cs): error messages,
+    /// Texts used when a document is saved for good (torzsadatok.Fotarol.cs): error messages,
     /// settings names, table names and SQL condition pieces.
     /// </summary>
     public static class kifejezesek

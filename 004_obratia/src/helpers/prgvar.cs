@@ -61,8 +61,8 @@ namespace obratia
         public static short felkegysegar_szallito;
         public static short keszletminuszrafut;
         // Besorolások (tnyilvant) counted in the stock-value and sellable-item lists
-        // (torzsadatok.35); the settings name no set of their own, so both start with the
-        // stock-moving document kinds of the stock check (torzsadatok.23).
+        // (torzsadatok.NzElabeKertekLista); the settings name no set of their own, so both start with the
+        // stock-moving document kinds of the stock check (torzsadatok.Keszlet).
         public static int[] keszletertekbizonylatokbesorolasa = { 1, 6, 7, 9, 10, 11, 12, 18, 30, 31 };
         public static int[] keszletertekbizonylatokbesorolasa_elabe = { 1, 6, 7, 9, 10, 11, 12, 18, 30, 31 };
         public static DateTime utolsozarasdatuma = DateTime.MinValue;

@@ -109,7 +109,7 @@ namespace navonline
             StatusResponse = Post<navonline30.QueryTransactionStatusResponse>("queryTransactionStatus", new string[0],
                 new XElement(Api + "transactionId", transactionId));
             navonline30.ProcessingResultType pr = StatusResponse?.processingResults?.processingResult;
-            // The program reads "VALID"/"NEW"/"INVALID" (torzsadatok.58.cs: 4/5/6), which v3.0 never
+            // The program reads "VALID"/"NEW"/"INVALID" (torzsadatok.NavTranzakcio.cs: 4/5/6), which v3.0 never
             // sends (RECEIVED, PROCESSING, SAVED, DONE, ABORTED): unmapped, no invoice would leave
             // status 3. DONE (processed) is read as VALID, ABORTED (refused) as INVALID; the others
             // stay as sent, so the invoice is polled again. No v3.0 status stands for "NEW".

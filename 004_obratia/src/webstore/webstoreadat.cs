@@ -2,8 +2,8 @@ using System;
 using System.Xml.Serialization;
 
 namespace obratia.webstore {
-    // The web store's XML documents in the shape the import (torzsadatok.55/56) reads and the
-    // product export (torzsadatok.57) writes; the attribute enums are in obszerializer.cs.
+    // The web store's XML documents in the shape the import (torzsadatok.CrmNaptarXmlset/WebBizonylatbetolt) reads and the
+    // product export (torzsadatok.WebExportBevlista) writes; the attribute enums are in obszerializer.cs.
 
     /// <summary>
     /// Egy webáruházból letöltött bizonylat (xmlsetlocal.xmladat).
