@@ -1,5 +1,5 @@
 namespace obratia.TavnyomtatasServiceReference {
-    // Client of the Itavnyomtatasservice contract (StartupSupport/GkBfTZF_py.cs).
+    // Client of the Itavnyomtatasservice contract (StartupSupport/Deklaraciok.cs).
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

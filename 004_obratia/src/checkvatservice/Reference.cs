@@ -1,5 +1,5 @@
 namespace obratia.checkvatservice {
-    // Messages and client of the checkVatPortType contract (StartupSupport/GkBfTZF_py.cs). The
+    // Messages and client of the checkVatPortType contract (StartupSupport/Deklaraciok.cs). The
     // contract carries no XmlSerializerFormat, so the match codes are read as data contract enum
     // values; the numbers are the codes the service sends.
     

@@ -1,5 +1,5 @@
 namespace obratia.e_szamla_AuthenticationService {
-    // Messages and client of the AuthenticationService contract (StartupSupport/GkBfTZF_py.cs).
+    // Messages and client of the AuthenticationService contract (StartupSupport/Deklaraciok.cs).
     // The callers show only the first two element names of startSession; the other three follow
     // the meaning of the values e_szamla.SessionStart passes.
 

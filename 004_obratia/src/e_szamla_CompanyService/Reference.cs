@@ -1,5 +1,5 @@
 namespace obratia.e_szamla_CompanyService {
-    // Messages and client of the CompanyService contract (StartupSupport/GkBfTZF_py.cs), with the
+    // Messages and client of the CompanyService contract (StartupSupport/Deklaraciok.cs), with the
     // members e_szamla calls. The getCompanyData fields follow TCompanyData; the last searchCompany
     // element is sent empty by its only caller.
 
