@@ -8,9 +8,9 @@ namespace obratia.Tests.obratia
 {
     // torzsadatok jobs that run without SQL Server: the context they are given is null, fiok 0
     // writes nothing back.
-    public class Torzsadatok2Tests
+    public class TorzsadatokTotalsAndListsTests
     {
-        public Torzsadatok2Tests()
+        public TorzsadatokTotalsAndListsTests()
         {
             prgvar.ConnectionString = "Data Source=127.0.0.1;Initial Catalog=webkalmar;Integrated Security=True";
         }
