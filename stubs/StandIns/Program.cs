@@ -1,5 +1,5 @@
 // Starts the server stand-ins of stubs/ on the addresses the program's settings name for them
-// (004_obratia/src/App.config, which is this program's own config: the endpoints of
+// (obratia/src/App.config, which is this program's own config: the endpoints of
 // system.serviceModel/client and the appSettings defURL, navonlineurl, xmlserviceurl) with the data
 // of standins.xml beside it, and keeps them running until Enter.
 using System;

@@ -14,7 +14,7 @@ namespace obratia.Tests.plugins
         {
             // The plug-ins are read where the host loads them from: obratia's output folder.
             string bin = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            string obratiabin = Path.Combine(bin, "..", "..", "..", "004_obratia", "bin", Path.GetFileName(bin));
+            string obratiabin = Path.Combine(bin, "..", "..", "..", "obratia", "bin", Path.GetFileName(bin));
             string[] dllek = { "fenrador.dll", "fenrador003.dll", "fenrador009.dll", "fenrador010.dll", "fenrador013.dll", "fenrador008.dll", "fenrador012.dll" };
 
             // Their classes are WPF controls; read as metadata they need no WPF to run.

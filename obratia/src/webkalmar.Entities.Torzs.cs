@@ -289,7 +289,7 @@ namespace obratia
         public int termekid { get; set; }
     }
 
-    // 009 names the element type of the kvtdtorzs set ProductMaster; the table is kvtdtorzs.
+    // fenrador009 names the element type of the kvtdtorzs set ProductMaster; the table is kvtdtorzs.
     public partial class ProductMaster
     {
         public decimal kvtdtorzsegysegar { get; set; }
