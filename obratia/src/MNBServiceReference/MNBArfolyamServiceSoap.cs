@@ -1,6 +1,6 @@
 namespace obratia.MNBServiceReference {
     // The contract and the message wrappers of MNBArfolyamServiceSoapClient; the bodies they carry
-    // stand in www/mnb/hu/webservices/MNBWS.cs.
+    // stand in MNBWS.cs.
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(Namespace="http://www.mnb.hu/webservices/", ConfigurationName="MNBServiceReference.MNBArfolyamServiceSoap")]
     public interface MNBArfolyamServiceSoap {
