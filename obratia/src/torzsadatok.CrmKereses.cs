@@ -42,25 +42,25 @@ namespace obratia
           if (this.ExistsCrmString(radat.wherset, "alapadat_nev") == true)
           {
             sqlws += "and lower([w].[nev]) like '%' + @alapadat_nev + '%'" + Environment.NewLine;
-            parameters.Add(new SqlParameter("@alapadat_nev", this.GetCrmString(radat.wherset, "alapadat_nev", @"") ?? String.Empty));
+            parameters.Add(new SqlParameter("@alapadat_nev", this.GetCrmString(radat.wherset, "alapadat_nev", "eqhu") ?? String.Empty));
           }
           if (this.ExistsCrmString(radat.wherset, "alapadat_statusz") == true)
           {
             // A status that does not parse leaves stat at 0, so the filter becomes statusz=0
             // instead of being dropped. The value is an int, so it can be concatenated into the
             // SQL.
-            int stat = 0; Int32.TryParse(this.GetCrmString(radat.wherset, "alapadat_statusz", @""), out stat);
+            int stat = 0; Int32.TryParse(this.GetCrmString(radat.wherset, "alapadat_statusz", "eqhu"), out stat);
             sqlws += "and [w].[statusz]=" + stat.ToString() + Environment.NewLine;
           }
           if (this.ExistsCrmString(radat.wherset, "alapadat_felrogzito") == true)
           {
             // As with the status, an unparsable user id becomes 0 and still filters.
-            int rikrid = 0; Int32.TryParse(this.GetCrmString(radat.wherset, "alapadat_felrogzito", @""), out rikrid);
+            int rikrid = 0; Int32.TryParse(this.GetCrmString(radat.wherset, "alapadat_felrogzito", "eqhu"), out rikrid);
             sqlws += "and [w].[felrogzito]=" + rikrid.ToString() + Environment.NewLine;
           }
           if (this.ExistsCrmString(radat.wherset, "alapadat_felelos") == true)
           {
-            int rikrid = 0; Int32.TryParse(this.GetCrmString(radat.wherset, "alapadat_felelos", @""), out rikrid);
+            int rikrid = 0; Int32.TryParse(this.GetCrmString(radat.wherset, "alapadat_felelos", "eqhu"), out rikrid);
             sqlws += "and [w].[felelos]=" + rikrid.ToString() + Environment.NewLine;
           }
 
@@ -71,7 +71,7 @@ namespace obratia
             {
               if (this.ExistsCrmString(radat.wherset, "metaid" + metatip.metaid.ToString()) == true)
               {
-                string szovegrlikr = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), @"") ?? String.Empty;
+                string szovegrlikr = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), "eqhu") ?? String.Empty;
                 string pnev = "@meta" + metatip.metaid.ToString();
                 // The value is matched only inside a CDATA section of the metadata text. The
                 // function call then checks that this metaid has a value. For metaid 7 and text
@@ -85,11 +85,11 @@ namespace obratia
             {
               if (this.ExistsCrmString(radat.wherset, "metaid" + metatip.metaid.ToString()) == true)
               {
-                string szamd = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), "") ?? String.Empty;
+                string szamd = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), "eqhu") ?? String.Empty;
                 string szama = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), "ertekalso") ?? String.Empty;
                 string pnevd = "@meta" + metatip.metaid.ToString() + "d";
                 string pneva = "@meta" + metatip.metaid.ToString() + "a";
-                // This is an inclusive range. The "" key holds the lower bound and the "ertekalso"
+                // This is an inclusive range. The "eqhu" key holds the lower bound and the "ertekalso"
                 // key holds the upper bound. Both are cast to decimal(32,16) on the server, so a
                 // value that is not numeric makes the query fail.
                 sqlws += "and sq_dbo.fn_getmetadatafromstring([w].[metaadatok], " + metatip.metaid.ToString() + ", 1)>=cast(" + pnevd + " as decimal(32,16)) and sq_dbo.fn_getmetadatafromstring([w].[metaadatok], " + metatip.metaid.ToString() + ", 1)<=cast(" + pneva + " as decimal(32,16))" + Environment.NewLine;
@@ -106,7 +106,7 @@ namespace obratia
                 // own format. The comparison is then between strings, so it orders correctly only
                 // if formatum sorts the way dates do (for example yyyy.MM.dd). An unparsable date
                 // throws here. A missing value becomes DateTime.MinValue.
-                string datumkez = Convert.ToDateTime(this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), "")).ToString(metatip.formatum);
+                string datumkez = Convert.ToDateTime(this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), "eqhu")).ToString(metatip.formatum);
                 string datumveg = Convert.ToDateTime(this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), "ertekalso")).ToString(metatip.formatum);
 
                 string pnevk = "@meta" + metatip.metaid.ToString() + "k";
@@ -121,7 +121,7 @@ namespace obratia
             {
               if (this.ExistsCrmString(radat.wherset, "metaid" + metatip.metaid.ToString()) == true)
               {
-                string datumrlikr = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), @"") ?? String.Empty;
+                string datumrlikr = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), "eqhu") ?? String.Empty;
                 string pnev = "@meta" + metatip.metaid.ToString();
                 // Types 3, 4 and 5 build the same exact-match clause. Parameter names are @meta
                 // plus metaid, so each metaid may appear only once in the list.
@@ -134,7 +134,7 @@ namespace obratia
             {
               if (this.ExistsCrmString(radat.wherset, "metaid" + metatip.metaid.ToString()) == true)
               {
-                string datumrlikr = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), @"") ?? String.Empty;
+                string datumrlikr = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), "eqhu") ?? String.Empty;
                 string pnev = "@meta" + metatip.metaid.ToString();
                 sqlws += "and sq_dbo.fn_getmetadatafromstring([w].[metaadatok], " + metatip.metaid.ToString() + ", null)=" + pnev + Environment.NewLine;
                 parameters.Add(new SqlParameter(pnev, datumrlikr));
@@ -145,7 +145,7 @@ namespace obratia
             {
               if (this.ExistsCrmString(radat.wherset, "metaid" + metatip.metaid.ToString()) == true)
               {
-                string datumrlikr = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), @"") ?? String.Empty;
+                string datumrlikr = this.GetCrmString(radat.wherset, "metaid" + metatip.metaid.ToString(), "eqhu") ?? String.Empty;
                 string pnev = "@meta" + metatip.metaid.ToString();
                 sqlws += "and sq_dbo.fn_getmetadatafromstring([w].[metaadatok], " + metatip.metaid.ToString() + ", null)=" + pnev + Environment.NewLine;
                 parameters.Add(new SqlParameter(pnev, datumrlikr));
