@@ -333,8 +333,9 @@ namespace obratia
             backgroundWorker1.RunWorkerCompleted += (senderT, eT) =>
             {
 
-                // A user cancel sets bbreak, and then no document is finalised or opened.
-                if (bbreak == true)
+                // A user cancel sets bbreak or Cancelled, and a failed query leaves no Result; then
+                // no document is finalised or opened.
+                if (bbreak == true || eT.Cancelled || eT.Result == null)
                 {
 
                     return;
