@@ -79,7 +79,7 @@ namespace obratia.parameterek
             this.csakezaraktar.SelectedIndex = 0;
             if (!string.IsNullOrEmpty(this.CsakCsakRaktar))
             {
-                this.csakezaraktar.SelectedItem = ralist.Where(x => x.raktid == this.CsakCsakRaktar).FirstOrDefault();
+                this.csakezaraktar.SelectedItem = ralist.Where(x => x.raktid == this.CsakCsakRaktar).FirstOrDefault() ?? r;
             }
         }
 
