@@ -470,6 +470,7 @@ namespace obratia
             {
                 if (ocatran != null)
                     ocatran.Rollback();
+                res = false;
                 return false;
             }
             finally
