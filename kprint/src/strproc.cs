@@ -278,6 +278,7 @@ namespace kprint
         {//MindStringCsere
          // Ha van a Stringben mit akkor mindaddig hívogatja mignem mit csere mire
 
+            if (mire != null && mire.Contains(mit)) return StringCsere(S, mit, mire);
             while (S.IndexOf(mit) >= 0)
             {
                 S = StringCsere(S, mit, mire);

@@ -189,6 +189,7 @@ namespace obratiacommon
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string MindStringCsere(this string S, string mit, string mire)
         {
+            if (mire != null && mire.Contains(mit)) return S.Replace(mit, mire);
             while (S.IndexOf(mit) >= 0) S = S.Replace(mit, mire);
             return S;
         }

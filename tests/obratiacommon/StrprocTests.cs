@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using obratiacommon;
 using Xunit;
 
@@ -41,6 +42,14 @@ namespace obratia.Tests.obratiacommon
             Assert.Equal(42, "0042".strzeroreverse());
             Assert.Equal(0, "12a3".strzeroreverse());
             Assert.Equal("  ab", "ab".jobbra(4));
+        }
+
+        [Fact]
+        public async Task MindStringCsereEndsWhenTheReplacementHoldsTheSearchText()
+        {
+            var t = Task.Run(() => "\nb".MindStringCsere("\n", "\r\n") + global::kprint.strproc.MindStringCsere("\nb", "\n", "\r\n"));
+            Assert.Same(t, await Task.WhenAny(t, Task.Delay(5000)));
+            Assert.Equal("\r\nb\r\nb", await t);
         }
 
         [Fact]
