@@ -19,7 +19,7 @@ namespace obratia
         {
             string sql = string.Empty;
             sql += @"
-                   SELECT 
+                   SELECT * FROM (SELECT 
                 angol.PARTNEROK.partner_konyvelesikod as kodd,
                 angol.PARTNEROK.partnernev as megnev,
 	    (os.ertekki - os.ertekbe) as ertek,

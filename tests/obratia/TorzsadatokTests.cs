@@ -144,6 +144,9 @@ namespace obratia.Tests.obratia
             string s = new torzsadatok(false).PtopListasqlosszeallit(new Listaparams());
             Assert.Contains("GROUP BY", s);
             Assert.EndsWith("ORDER BY tptpts.fizodat,tptpts.munkaszam", s);
+            // The detailed query's closing ") as t1" has its opening parenthesis.
+            s = new torzsadatok(false).PtopListasqlosszeallit_reszletes(new Listaparams());
+            Assert.Equal(s.Count(c => c == '('), s.Count(c => c == ')'));
         }
 
         [Fact]
