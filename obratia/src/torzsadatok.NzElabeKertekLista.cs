@@ -471,7 +471,7 @@ namespace obratia
                 string sqlstr = ElabeListasqlosszeallit(par, true);
                 // All rows are loaded into memory before the dialog opens, so the full count is
                 // known up front.
-                var queryResult = _wkdc.Database.SqlQuery<elabe>(sqlstr, par.datumtol, par.datumig);
+                var queryResult = _wkdc.Database.SqlQuery<elabe>(sqlstr, new SqlParameter("@datumtol", par.datumtol), new SqlParameter("@datumig", par.datumig));
                 var observable = new ObservableCollection<elabe>(queryResult);
                 jx = observable.Count();
                 double totalduration = 0;
