@@ -157,11 +157,11 @@ namespace obratia
                         cn3.Open();
                         SqlCommand sqlComm = new SqlCommand(sql, cn3);
                         SqlCommand sqlCommt = new SqlCommand(sqlt, cn3);
-                        sqlComm.Parameters.Add("@datumtol", SqlDbType.DateTime);
-                        sqlComm.Parameters["@datumtol"].Value = Convert.ToDateTime(par.datumtol.ToString("yyyy.MM.dd"));
+                        sqlComm.Parameters.Add("@feldatum2", SqlDbType.DateTime);
+                        sqlComm.Parameters["@feldatum2"].Value = Convert.ToDateTime(par.datumtol.ToString("yyyy.MM.dd"));
 
-                        sqlComm.Parameters.Add("@datumig", SqlDbType.DateTime);
-                        sqlComm.Parameters["@datumig"].Value = Convert.ToDateTime(par.datumig.ToString("yyyy.MM.dd"));
+                        sqlComm.Parameters.Add("@feldatum", SqlDbType.DateTime);
+                        sqlComm.Parameters["@feldatum"].Value = Convert.ToDateTime(par.datumig.ToString("yyyy.MM.dd"));
 
 
 						sqlComm.Parameters.Add("@anyagkiad", SqlDbType.Int);
