@@ -365,10 +365,12 @@ namespace obratia
             // price.
             qstr += " ORDER BY zarartart.zartetel,raktar.raktid,zarartart.egysegar2";
 
-            return _wkdc.Database.SqlQuery<leltarseged_reszlet>(qstr,
-                new object[] { par.datumig,
-                    par.raktar
-                }).ToList();
+            // One value per "?" in order: datumig for the four function calls, the warehouse,
+            // raktartip when set, the two dates as in LeltarListasqlosszeallit, then the site.
+            var sqlpars = new List<object> { par.datumig, par.datumig, par.datumig, par.datumig, par.raktar };
+            if (par.raktartip != 0) sqlpars.Add(par.raktartip);
+            sqlpars.AddRange(new object[] { par.datumig, par.datumtol, par.raktar });
+            return _wkdc.Database.SqlQuery<leltarseged_reszlet>(qstr, sqlpars.ToArray()).ToList();
         }
 
         /// <summary>
