@@ -43,6 +43,11 @@ namespace obratia.Tests.obratia
             string s = t.Tartozasoklistasql1();
             Assert.Contains("@p0", s);
             Assert.Contains("@p1", s);
+            // tipus 1 passes only partnerid: one SELECT binding @p0.
+            s = t.Tartozasoklistasql2();
+            Assert.Contains("t2.ptrid=@p0", s);
+            Assert.Single(Regex.Matches(s, @"\bFROM biztosok\b"));
+            Assert.DoesNotMatch(@"(?i)select\s+select|@\w*_\b", s);
             var p = new Listaparams { vevok = true };
             Assert.DoesNotContain("@csoportid", t.KiegyenlitespartnerListasqlosszeallit(p));
             p.pcsopid = 3;
