@@ -76,7 +76,7 @@ namespace obratia
             sql += "    FROM STN_TKDATAI t" + Environment.NewLine;
             // Left join keeps partners that have no yearly total row; their four total columns
             // come back NULL.
-            sql += "	Left Join STR_EUMAINOSSZES EOS on t.tkid=EOS.eostkid and EOS.eosalaptid=" + Environment.NewLine;
+            sql += "	Left Join STR_EUMAINOSSZES EOS on t.tkid=EOS.eostkid" + Environment.NewLine;
             sql += "    Left Join STR_CSNDATA cs On t.tkcs=cs.csid" + Environment.NewLine;
             sql += "    Left Join STR_TEKELERHETOSEG te On t.tektekenelsrid=te.tekid And t.tkid=te.tekpartner" + Environment.NewLine;
             sql += "    Left Join STR_PARTNERCSNCIM pcs On te.tekcsnszelemid=pcs.csnpcsid" + Environment.NewLine;

@@ -176,6 +176,8 @@ namespace obratia.Tests.obratia
         public void KorositottListBindsThePartnerGroup()
         {
             Assert.Contains("tipus.tertipcsop=@p1", new torzsadatok(false).KorositottListasqlosszeallit(new Listaparams { pcsopid = 3 }));
+            // No comparison of the detailed list is left without its right-hand value.
+            Assert.DoesNotMatch(@"(?m)=\s*$", new torzsadatok(false).KorositottListasqlosszeallitReszletes());
         }
 
         [Fact]
