@@ -51,7 +51,7 @@ namespace obratia
             pseged.telepules.Insert(0, " Összes ");
 
             //telephely telepulesek
-            sqlst = "SELECT ISNULL(t.vtelepules,'') as Expr1 FROM   tpartner p inner join tpartnerttulajdonsag t on p.partnerid=t.partnerid WHERE p.szakallapotkod = 0 and t.ttulajdonsagkod=10 GROUP BY ISNULL(t.vtelepules,'') ORDER BY  t.vtelepules";
+            sqlst = "SELECT ISNULL(t.vtelepules,'') as Expr1 FROM   tpartner p inner join tpartnerttulajdonsag t on p.partnerid=t.partnerid WHERE p.szakallapotkod = 0 and t.ttulajdonsagkod=10 GROUP BY ISNULL(t.vtelepules,'') ORDER BY  ISNULL(t.vtelepules,'')";
             IEnumerable<string> dttelepules = wkdc.Database.SqlQuery<string>(sqlst).ToList();
             foreach (var nev in dttelepules)
             {
