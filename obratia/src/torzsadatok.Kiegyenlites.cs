@@ -130,7 +130,6 @@ namespace obratia
             {
                 ssql += " and cp.FOPARTNERID=" + par.listakod.ToString() + "";
                 ssql += " and p.KRUSERID=" + prgvar.Aktuseradat.kruserid.ToString() + "";
-                ssql += " and sfej.PNEV like '%IKEA%'";
 
             }
 
