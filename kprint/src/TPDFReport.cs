@@ -462,13 +462,13 @@ namespace kprint
         {
             bool pdfSave = true;
 
-            // The document is encrypted with empty passwords, and the permissions allow printing
-            // only.
+            // The document opens without a password; a random owner password keeps the
+            // print-only permissions from being lifted.
             if (encrypt)
             {
                 //csak nyomtatas engedelyezett
                 int nRes = PDF.EncodePermissions(1, 0, 0, 0, 0, 0, 0, 1);
-                PDF.Encrypt("", "", 1, nRes);
+                PDF.Encrypt(Guid.NewGuid().ToString("N"), "", 1, nRes);
             }
 
             // Makes the viewer open the print dialog when the document is opened.

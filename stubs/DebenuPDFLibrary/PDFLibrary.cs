@@ -424,11 +424,10 @@ namespace DebenuPDFLibraryDLL1014
             return r;
         }
 
-        /// <summary>An empty owner password is replaced by a random one, so the permissions hold.</summary>
         public int Encrypt(string owner, string user, int strength, int permissions)
         {
             var s = Doc.SecuritySettings;
-            s.OwnerPassword = string.IsNullOrEmpty(owner) ? Guid.NewGuid().ToString("N") : owner;
+            s.OwnerPassword = owner ?? "";
             s.UserPassword = user ?? "";
             s.PermitPrint = (permissions & 1) != 0;
             s.PermitExtractContent = (permissions & 2) != 0;

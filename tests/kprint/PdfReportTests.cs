@@ -57,6 +57,18 @@ namespace obratia.Tests.kprint
         }
 
         [Fact]
+        public void EncryptedListOpensWithoutPasswordButOnlyTheOwnerMayChangeIt()
+        {
+            TPDFReport r = Lista(Path.Combine(Path.GetTempPath(), "kprint_titkos.pdf"), 1);
+            r.encrypt = true;
+            byte[] pdf = new byte[2];
+            Assert.True(r.pdfSave(ref pdf));
+            using (PdfDocument d = PdfDocument.Open(pdf))
+                Assert.Contains("P001", d.GetPage(1).Text);
+            Assert.ThrowsAny<System.Exception>(() => PdfSharp.Pdf.IO.PdfReader.Open(new MemoryStream(pdf), "", PdfSharp.Pdf.IO.PdfDocumentOpenMode.Modify));
+        }
+
+        [Fact]
         public void TextIsStampedOntoEveryPageOfAnExistingPdf()
         {
             string fn = Path.Combine(Path.GetTempPath(), "kprint_stamp.pdf");
