@@ -287,10 +287,9 @@ namespace obratia
                             else
                                 szamlalo = (obratiacommon.StringExtensions.StrToIntDef(maxmukengszam.Substring(8, 4), 1)) + 1;
 
-                            // The input is the prefix (the EAN_ELOTAG setting of the same
-                            // parameters), then the partner id zero-padded to 5
-                            // digits, then the counter padded to 4. For example, partner 42 with
-                            // counter 8 adds "00042" and "0008".
+                            // The input is the prefix (the EAN_ELOTAG setting beside KULSOID_EAN), then
+                            // the partner id zero-padded to 5 digits, then the counter padded to 4. For
+                            // example, partner 42 with counter 8 adds "00042" and "0008".
                             string beadatok = obratiacommon.strproc.FindStringParam(kulsoidtipus, "EAN_ELOTAG", string.Empty) + obratiacommon.StringExtensions.strzero(adat.partnerid.ToString(), 5) + obratiacommon.StringExtensions.strzero(szamlalo.ToString(), 4);
                             // EAN13 rewrites beadatok in place, so after this call it holds the
                             // finished code.
