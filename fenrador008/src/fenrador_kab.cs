@@ -1086,8 +1086,10 @@ namespace fenrador
                     prgvar.PdfView(PDFReport.fname, false, 1);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Mouse.OverrideCursor = null;
+                MessageBox.Show(Application.Current.MainWindow, ex.Message, "Üzenet", MessageBoxButton.OK, MessageBoxImage.Error);
             }
             Mouse.OverrideCursor = null;
         }
