@@ -1550,8 +1550,10 @@ namespace fenrador
                 Mouse.OverrideCursor = null;
                 prgvar.PdfView(PDFReport.fname, false, 1);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Mouse.OverrideCursor = null;
+                MessageBox.Show(Application.Current.MainWindow, ex.Message, "Üzenet", MessageBoxButton.OK, MessageBoxImage.Error);
             }
             Mouse.OverrideCursor = null;
 
