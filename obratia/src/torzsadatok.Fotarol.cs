@@ -299,7 +299,7 @@ namespace obratia
                                         tar.hufarnetto = Convert.ToDecimal(ti.nettoeladar);
                                         // The foreign-currency price is also updated when the
                                         // document currency is the euro.
-                                        if (tbadat.fejlec.devrovnev.ToUpper() == kifejezesek.Euro && ti.nettodevizaeladar > 0)
+                                        if (tbadat.fejlec.devrovnev?.ToUpper() == kifejezesek.Euro && ti.nettodevizaeladar > 0)
                                         {
                                             tar.eurarnetto = Convert.ToDecimal(ti.nettodevizaeladar);
                                         }
@@ -356,7 +356,7 @@ namespace obratia
                                     {
                                         termekar tar = (from x in wkd.termekar where (x.termekid == ti.termekid && x.artipid == 4 && x.kegysegid == ti.kegysegid) select x).FirstOrDefault();
                                         tar.hufarnetto = Convert.ToDecimal(ti.nettoeladar);
-                                        if (tbadat.fejlec.devrovnev.ToUpper() == kifejezesek.Euro && ti.nettodevizaeladar > 0)
+                                        if (tbadat.fejlec.devrovnev?.ToUpper() == kifejezesek.Euro && ti.nettodevizaeladar > 0)
                                         {
                                             tar.eurarnetto = Convert.ToDecimal(ti.nettodevizaeladar);
                                         }
