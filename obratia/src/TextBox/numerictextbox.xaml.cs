@@ -58,7 +58,7 @@ namespace TextBox
         }
         /// <summary>
         /// The text is reformatted on every Value change, including changes from bindings. With the
-        /// default mask "0.0", a Value of 3.456 shows as "3.5".
+        /// default mask "0.0", a Value of 3.456 shows as "3,5".
         /// </summary>
         private static void ValueChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
@@ -103,7 +103,7 @@ namespace TextBox
 
         private string Formatted(double value, string mask)
         {
-            return IsFormattingOn ? String.Format("{0:" + mask + "}", value) : value.ToString();
+            return IsFormattingOn ? String.Format(CultureInfo.GetCultureInfo("hu-HU"), "{0:" + mask + "}", value) : value.ToString(CultureInfo.GetCultureInfo("hu-HU"));
         }
 
         private int decPlaces;
@@ -188,7 +188,7 @@ namespace TextBox
         private void _textbox_LostFocus(object sender, RoutedEventArgs e)
         {
             double value = 0;
-            if (Double.TryParse(_textbox.Text, out value)) 
+            if (Double.TryParse(_textbox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("hu-HU"), out value)) 
             {
                 if (value > this.MaxValue) 
                     { value = this.MaxValue; }
@@ -216,8 +216,8 @@ namespace TextBox
         private bool IsNumericInput(string text)
         {
             bool isValid    = true;
-            // The separator accepted while typing is the Hungarian one, regardless of the thread
-            // culture that TryParse uses on focus loss.
+            // The separator accepted while typing is the Hungarian one, the culture that the text
+            // is formatted in and parsed with on focus loss, whatever the thread culture.
             CultureInfo ci  = new CultureInfo("hu-HU");
 
             string decimalSeparator = ci.NumberFormat.CurrencyDecimalSeparator;
