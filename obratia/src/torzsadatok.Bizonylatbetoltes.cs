@@ -328,7 +328,6 @@ namespace obratia
                         tteteladat.termekid = UjTetel.termekid;
                         tteteladat.termekkid = UjTetel.termekkid;
                         tteteladat.viszony = UjTetel.viszony;
-                        tteteladat.vmegrstatus = UjTetel.vmegrstatus;
                         tteteladat.afateljdat = badat.fejlec.afateljdat;
                         //benne van a karton/ Outletbe belépő
                         bool bentvan = strproc.Eleme_e(biztipadat.besorolas, new int[] { 1, 5, 30 }) || (biztipadat.besorolas == bizbesorol.Helyesbito && UjTetel.mennyiseg >= 0);
