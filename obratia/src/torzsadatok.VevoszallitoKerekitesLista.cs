@@ -739,6 +739,15 @@ namespace obratia
                             osszesenadd(master1.devizanem, vevomegj2, ref osszesen);
 
                         }
+                        if (par.output == 1)
+                        {
+                            // A PDF sor cellái a CsvOszlopokbeallit 1-13. oszlopában.
+                            string[] cellak = { master1.vevotetmegj, master1.szalllistanyomtatasimennyiseg.ToString(), master1.tkcikkszam, master1.catnev, master1.bizkod3, master1.bkelt.ToString("yyyy-MM-dd"), master1.mennyi.ToString(), master1.partnernev, master1.cfelszamlaz.ToString(), par.sztorno ? master1.biztip2.ToString() : "", String.Format(numberformat, vevomegj), master1.devizanem, master1.alcsoportkod };
+                            csv.clearrow();
+                            for (int i = 0; i < cellak.Length; i++)
+                                csv.Cellamodi(i + 1, cellak[i], csvCellState.texString);
+                            csv.Write(false);
+                        }
                         #endregion
 
                     }
