@@ -517,6 +517,8 @@ namespace obratia
 
                 int a = 0;
 
+                // The reader is closed at the end, on a cancel break or an error alike.
+                using (re)
                 while (re.Read())
                 {
 
