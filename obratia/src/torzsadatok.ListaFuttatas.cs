@@ -869,6 +869,8 @@ namespace obratia
                 int i = 1;
                 bool b1 = true;
 
+                // The reader is closed at the end, on a cancel break or an error alike.
+                using (re)
                 while (re.Read())
                 {
                     // i restarts at 0 for each partner because table row 1 is filled from column
