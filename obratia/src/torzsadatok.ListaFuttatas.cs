@@ -1253,6 +1253,8 @@ namespace obratia
                 int i = 1;
                 bool b1 = true;
 
+                // The reader is closed at the end, on a cancel break or an error alike.
+                using (re)
                 while (re.Read())
                 {
                     i = 0;
@@ -1526,6 +1528,8 @@ namespace obratia
 
                 string cikknev = "";
 
+                // The reader is closed at the end, on a cancel break or an error alike.
+                using (re)
                 while (re.Read())
                 {
                     if (par.output == 0)
