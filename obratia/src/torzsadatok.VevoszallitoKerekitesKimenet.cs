@@ -1692,8 +1692,8 @@ namespace obratia
             if (!string.IsNullOrEmpty(par.gyariszam)) sql += " AND EXISTS (SELECT 1 FROM arctet t2 INNER JOIN gyariszam g ON g.tetelid = t2.tetelid WHERE t2.ev = a.ev AND t2.biztipid = a.biztipid AND t2.bszam = a.bszam AND g.gyariszam LIKE @p7 + '%')";
             if (!string.IsNullOrEmpty(par.raktar)) sql += " AND EXISTS (SELECT 1 FROM arctet t3 WHERE t3.ev = a.ev AND t3.biztipid = a.biztipid AND t3.bszam = a.bszam AND t3.raktid = @p8)";
             if (par.cikkcsopid != 0) sql += " AND EXISTS (SELECT 1 FROM arctet t4 INNER JOIN tcsop tc ON tc.termekid = t4.termekid WHERE t4.ev = a.ev AND t4.biztipid = a.biztipid AND t4.bszam = a.bszam AND tc.tcstipid = @p9)";
-            // "összes" a "minden deviza" választás: csak forintos bizonylatok.
-            if (par.devizatip == "összes") sql += " AND a.devizae = 0";
+            // "összes" a "minden deviza" választás: minden pénznem, nincs feltétel.
+            if (par.devizatip == "összes") sql += "";
             else if (!string.IsNullOrEmpty(par.devizatip)) sql += " AND a.devrovnev = @p10";
             return sql;
         }

@@ -74,7 +74,7 @@ namespace obratia
             devizatipdispl tempo5 = new devizatipdispl();
             tempo5.displ = "minden deviza";
             // devrovnev "összes" is the exact value that vevoszallitolistasqlosszeallit_szures
-            // compares devizatip against, and it turns that choice into a HUF filter. The two
+            // compares devizatip against, and it adds no currency filter for that choice. The two
             // strings must stay equal.
             tempo5.dt.devrovnev = "összes";
             result.devizas.Insert(0, tempo5);
@@ -210,12 +210,11 @@ namespace obratia
                 }
             }
 
-            // "összes" comes from the "minden deviza" entry and restricts the result to HUF
-            // documents. Any other non-empty value is passed as the @devizatip parameter, and an
-            // empty value adds no currency condition.
+            // "összes" comes from the "minden deviza" entry and, like an empty value, adds no
+            // currency condition. Any other non-empty value is passed as the @devizatip parameter.
             if (par.devizatip == "összes")
             {
-                result = result + "and bizonylatok.devizanem='HUF'" + System.Environment.NewLine;
+                result = result + "";
             }
             else
             {

@@ -119,6 +119,16 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void EveryCurrencyChoiceAddsNoCurrencyFilter()
+        {
+            // "minden deviza" gives devizatip "összes": documents of every currency are listed.
+            var t = new torzsadatok(false);
+            var p = new Listaparams { devizatip = "összes" };
+            Assert.DoesNotContain("devizanem", t.Reszletessqlosszeallit(p, 2024, 1, 1));
+            Assert.DoesNotContain("a.devizae =", t.kerekitesistablaosszeallit(p, new UserParams()));
+        }
+
+        [Fact]
         public void ListTableLayoutsHaveAFieldForEveryColumn()
         {
             var layouts = new[]
