@@ -400,7 +400,7 @@ namespace obratia
 													// Detail cells start right after the last site cell,
 													// whose position depends on Junior and gyariszamis.
 													short cellsorsz1 = cellsorsz;
-													csv.Cella(cellsorsz1, EncodedStrings.Get(136104)); //Keresleti kód
+													csv.Cella(cellsorsz1++, EncodedStrings.Get(136104)); //Keresleti kód
                                                     csv.Fcella(cellsorsz1++, azertek, numberformat_excel);
                                                     csv.Fcella(cellsorsz1++, toa.naperteke(par.datumtol, DateTime.Now), numberformat_excel); // Keresleti érték
 													csv.Cella(cellsorsz1++, azors4); // Keresleti érték
