@@ -517,6 +517,8 @@ namespace obratia
 
                 int a = 0;
 
+                // The reader is closed at the end, on a cancel break or an error alike.
+                using (re)
                 while (re.Read())
                 {
 
@@ -867,6 +869,8 @@ namespace obratia
                 int i = 1;
                 bool b1 = true;
 
+                // The reader is closed at the end, on a cancel break or an error alike.
+                using (re)
                 while (re.Read())
                 {
                     // i restarts at 0 for each partner because table row 1 is filled from column
@@ -1249,6 +1253,8 @@ namespace obratia
                 int i = 1;
                 bool b1 = true;
 
+                // The reader is closed at the end, on a cancel break or an error alike.
+                using (re)
                 while (re.Read())
                 {
                     i = 0;
@@ -1522,6 +1528,8 @@ namespace obratia
 
                 string cikknev = "";
 
+                // The reader is closed at the end, on a cancel break or an error alike.
+                using (re)
                 while (re.Read())
                 {
                     if (par.output == 0)
