@@ -1693,8 +1693,7 @@ namespace obratia
             if (!string.IsNullOrEmpty(par.raktar)) sql += " AND EXISTS (SELECT 1 FROM arctet t3 WHERE t3.ev = a.ev AND t3.biztipid = a.biztipid AND t3.bszam = a.bszam AND t3.raktid = @p8)";
             if (par.cikkcsopid != 0) sql += " AND EXISTS (SELECT 1 FROM arctet t4 INNER JOIN tcsop tc ON tc.termekid = t4.termekid WHERE t4.ev = a.ev AND t4.biztipid = a.biztipid AND t4.bszam = a.bszam AND tc.tcstipid = @p9)";
             // "összes" a "minden deviza" választás: minden pénznem, nincs feltétel.
-            if (par.devizatip == "összes") sql += "";
-            else if (!string.IsNullOrEmpty(par.devizatip)) sql += " AND a.devrovnev = @p10";
+            if (!string.IsNullOrEmpty(par.devizatip) && par.devizatip != "összes") sql += " AND a.devrovnev = @p10";
             return sql;
         }
 

@@ -214,7 +214,6 @@ namespace obratia
             // currency condition. Any other non-empty value is passed as the @devizatip parameter.
             if (par.devizatip == "összes")
             {
-                result = result + "";
             }
             else
             {
