@@ -974,6 +974,7 @@ namespace kprint
             // The file length is cast to int, so the whole file must fit in a single array.
             long numBytes = new FileInfo(fileName).Length;
             buff = br.ReadBytes((int)numBytes);
+            br.Close();
             return buff;
         }
 

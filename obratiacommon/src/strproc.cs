@@ -272,6 +272,7 @@ namespace obratiacommon
             // The file length is read separately from the open stream and must fit in an int.
             long num = new FileInfo(fileName).Length;
             buffer = reader.ReadBytes(Convert.ToInt32(num));
+            reader.Close();
             return buffer;
         }
 

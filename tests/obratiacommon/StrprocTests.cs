@@ -65,5 +65,16 @@ namespace obratia.Tests.obratiacommon
             DateTime ma = DateTime.Today;
             Assert.Equal(new DateTime(ma.Year, ma.Month, 1).AddMonths(1).ToString("yyyy.MM.dd"), strproc.GetMetaDateDefaultErtek(12, "yyyy.MM.dd"));
         }
+
+        [Fact]
+        public void ReadByteArrayFromFileLeavesTheFileFree()
+        {
+            string f = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllBytes(f, new byte[] { 1, 2 });
+            Assert.Equal(new byte[] { 1, 2 }, strproc.ReadByteArrayFromFile(f));
+            Assert.Equal(new byte[] { 1, 2 }, global::kprint.strproc.ReadByteArrayFromFile(f));
+            System.IO.File.WriteAllBytes(f, new byte[] { 3 });
+            System.IO.File.Delete(f);
+        }
     }
 }
