@@ -14,7 +14,7 @@ namespace kprint
 {
     public class strproc
     {//class
-        public const string FieldSeparator = "\09";
+        public const string FieldSeparator = "\t";
         public const string NamespacePrefix = "inft:";
         public static string[] honapok = { "Null", "Január", "Február", "Március", "Április", "Május", "Június", "Július", "Augusztus", "Szeptember", "Október", "November", "December" };
 

@@ -76,5 +76,11 @@ namespace obratia.Tests.obratiacommon
             System.IO.File.WriteAllBytes(f, new byte[] { 3 });
             System.IO.File.Delete(f);
         }
+
+        [Fact]
+        public void KprintFieldSeparatorIsATab()
+        {
+            Assert.Equal("\t", global::kprint.strproc.FieldSeparator);
+        }
     }
 }
