@@ -82,5 +82,13 @@ namespace obratia.Tests.obratiacommon
         {
             Assert.Equal("\t", global::kprint.strproc.FieldSeparator);
         }
+
+        [Fact]
+        public void NumberFormatListPreviewsTheSampleNumber()
+        {
+            var f = strproc.GetMetaFormatum(1)[0];
+            Assert.Equal("{{:#,##0.00;(#,##0.00)}}", f.Key);
+            Assert.Equal(1234567.1234.ToString("#,##0.00;(#,##0.00)"), f.Value);
+        }
     }
 }
