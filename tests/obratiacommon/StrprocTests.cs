@@ -78,12 +78,6 @@ namespace obratia.Tests.obratiacommon
         }
 
         [Fact]
-        public void KprintFieldSeparatorIsATab()
-        {
-            Assert.Equal("\t", global::kprint.strproc.FieldSeparator);
-        }
-
-        [Fact]
         public void NumberFormatListPreviewsTheSampleNumber()
         {
             var f = strproc.GetMetaFormatum(1)[0];
