@@ -33,7 +33,7 @@ namespace obratia
           return new List<CrmobjectDisplay>();
         string str1 = string.Empty;
         str1 = str1 + "select crmobject.crmid, crmobject.megnevezes" + Environment.NewLine;
-        str1 = str1 + ", crmobject.linkedtip, crmobject.crmtipusid" + Environment.NewLine;
+        str1 = str1 + ", crmobject.linkedtip, crmobject.crmtipusid, crmobject.felelos, crmobject.statusz, crmobject.meta" + Environment.NewLine;
         string str6 = "from crmobject" + Environment.NewLine;
         string str7 = string.Empty;
         string str8 = string.Empty;
