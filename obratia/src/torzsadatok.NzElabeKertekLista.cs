@@ -356,6 +356,7 @@ namespace obratia
             if (par.cikkcsopid != 0) strg = strg + "cikk.nyilras * hely.mennyi as nyiker, ";
             strg = strg + "hely.mennyi as mennyi from webkalmar_teszt.dbo.cikk ";
             strg = strg + "left outer join webkalmar_teszt.dbo.hely on webkalmar_teszt.dbo.cikk.cikkid = hely.cikkid ";
+            if (par.kivcikk) strg = strg + "left outer join webkalmar_teszt.dbo.pcikk on webkalmar_teszt.dbo.cikk.cikkid = pcikk.cikkid ";
             strg = strg + "left outer join webkalmar_teszt.dbo.polcadat on cikk.polcadatid = webkalmar_teszt.dbo.polcadat.polcadatid ";
             strg = strg + "left outer join webkalmar_teszt.dbo.raktar on webkalmar_teszt.dbo.polcadat.raktarkod = webkalmar_teszt.dbo.raktar.raktarkod ";
             strg = strg + "WHERE cikk.tiltott < 2 ";
@@ -698,6 +699,7 @@ namespace obratia
             if (par.cikkcsopid != 0) strg = strg + "cikk.atlag * hely.mennyi as nyiker, ";
             strg = strg + "hely.mennyi as mennyi from webkalmar_teszt.dbo.cikk ";
             strg = strg + "left outer join webkalmar_teszt.dbo.hely on webkalmar_teszt.dbo.cikk.cikkid = hely.cikkid ";
+            if (par.kivcikk) strg = strg + "left outer join webkalmar_teszt.dbo.pcikk on webkalmar_teszt.dbo.cikk.cikkid = pcikk.cikkid ";
             strg = strg + "left outer join webkalmar_teszt.dbo.polcadat on cikk.polcadatid = webkalmar_teszt.dbo.polcadat.polcadatid ";
             strg = strg + "left outer join webkalmar_teszt.dbo.raktar on webkalmar_teszt.dbo.polcadat.raktarkod = webkalmar_teszt.dbo.raktar.raktarkod ";
             strg = strg + "WHERE cikk.tiltott < 2 ";

@@ -176,6 +176,15 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void SelectedItemsValueListsJoinTheItemQuantities()
+        {
+            // With selected items the value is pcikk.mennyi times the price, so pcikk is in the FROM.
+            var p = new Listaparams { kivcikk = true };
+            Assert.Contains("join webkalmar_teszt.dbo.pcikk on", new torzsadatok(false).ElabeListasqlosszeallit(p, true));
+            Assert.Contains("join webkalmar_teszt.dbo.pcikk on", new torzsadatok(false).KertekListasqlosszeallit(p));
+        }
+
+        [Fact]
         public void KorositottListBindsThePartnerGroup()
         {
             Assert.Contains("tipus.tertipcsop=@p1", new torzsadatok(false).KorositottListasqlosszeallit(new Listaparams { pcsopid = 3 }));
