@@ -406,7 +406,7 @@ namespace obratia
                    SELECT 
                 angol.cikkek.cikknev as megnev,
                  angol.cikkek.cikkkod as cikkkod,
-			  (select SUM(os.ertekki - os.ertekbe) as ertek from tablabelso os
+			  SUM(os.ertekki - os.ertekbe) as ertek from fejbe INNER JOIN os on(fejbe.id = os.Fejbeid)
                 left outer join angol.cikkek ";
             if (par.gyariszamis)
                 sql += " on (angol.cikkek.Cikkid=os.cikkid) ";
@@ -435,6 +435,7 @@ namespace obratia
             if (par.cikkcsopid != 0)
                 sql += " and sajatcsoport.csoportid=" + par.cikkcsopid.ToString() + "";
             
+            sql += " group by angol.cikkek.cikknev, angol.cikkek.cikkkod ";
             sql += " order by megnev ";
 
             return sql;

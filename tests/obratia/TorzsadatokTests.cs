@@ -155,6 +155,15 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void ItemTopListSqlReadsTheDocumentTables()
+        {
+            // The summary closes every parenthesis and reads os joined to its header fejbe.
+            string s = new torzsadatok(false).CtopListasqlosszeallit(new Listaparams());
+            Assert.Equal(s.Count(c => c == '('), s.Count(c => c == ')'));
+            Assert.Contains("from fejbe INNER JOIN os", s);
+        }
+
+        [Fact]
         public void ProductListKeepsEveryFilter()
         {
             // Group 5 with deleted products hidden: both conditions must hold.
