@@ -445,10 +445,10 @@ namespace obratia
         {
             string sql = string.Empty;
             sql += @"
-                   SELECT 
+                   SELECT * FROM (SELECT 
                 angol.cikkek.cikknev as megnev,
                  angol.cikkek.cikkkod as cikkkod,
-			  (select SUM(os.ertekki - os.ertekbe) as ertek from tablabelso os
+			  (os.ertekki - os.ertekbe) as ertek from fejbe INNER JOIN os on(fejbe.id = os.Fejbeid)
                 left outer join angol.cikkek ";
             if (par.gyariszamis)
                 sql += " on (angol.cikkek.Cikkid=os.cikkid) ";

@@ -161,6 +161,10 @@ namespace obratia.Tests.obratia
             string s = new torzsadatok(false).CtopListasqlosszeallit(new Listaparams());
             Assert.Equal(s.Count(c => c == '('), s.Count(c => c == ')'));
             Assert.Contains("from fejbe INNER JOIN os", s);
+            // The detailed rows are a derived table t1 over the same join.
+            s = new torzsadatok(false).CtopListasqlosszeallit_reszletes(new Listaparams());
+            Assert.StartsWith("SELECT * FROM (SELECT", s.Trim());
+            Assert.Contains("from fejbe INNER JOIN os", s);
         }
 
         [Fact]
