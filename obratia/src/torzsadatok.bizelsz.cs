@@ -17,6 +17,7 @@ namespace obratia {
 
             sqlstr += " ,szallkod ";
             if (par.pcsopid != 0) sqlstr += " ,szalltip ";
+            if (par.bizad) sqlstr += " ,kezdido ,zaro ";
 
             // Rows with negative change rank bszam descending and the rest ascending, within
             // supplier and item.

@@ -186,6 +186,8 @@ namespace obratia.Tests.obratia
         {
             string sql = new torzsadatok(false).BizelszListasqlosszeallit(new Listaparams());
             Assert.Equal(sql.Count(c => c == '('), sql.Count(c => c == ')'));
+            // bizad (on by default) filters on kezdido and zaro, so tab_2 selects them.
+            Assert.Contains("kezdido", sql.Substring(0, sql.IndexOf(") tab_2")));
         }
 
         [Fact]
