@@ -155,6 +155,19 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void ItemTopListSqlReadsTheDocumentTables()
+        {
+            // The summary closes every parenthesis and reads os joined to its header fejbe.
+            string s = new torzsadatok(false).CtopListasqlosszeallit(new Listaparams());
+            Assert.Equal(s.Count(c => c == '('), s.Count(c => c == ')'));
+            Assert.Contains("from fejbe INNER JOIN os", s);
+            // The detailed rows are a derived table t1 over the same join.
+            s = new torzsadatok(false).CtopListasqlosszeallit_reszletes(new Listaparams());
+            Assert.StartsWith("SELECT * FROM (SELECT", s.Trim());
+            Assert.Contains("from fejbe INNER JOIN os", s);
+        }
+
+        [Fact]
         public void ProductListKeepsEveryFilter()
         {
             // Group 5 with deleted products hidden: both conditions must hold.
@@ -173,6 +186,17 @@ namespace obratia.Tests.obratia
         {
             string sql = new torzsadatok(false).BizelszListasqlosszeallit(new Listaparams());
             Assert.Equal(sql.Count(c => c == '('), sql.Count(c => c == ')'));
+            // bizad (on by default) filters on kezdido and zaro, so tab_2 selects them.
+            Assert.Contains("kezdido", sql.Substring(0, sql.IndexOf(") tab_2")));
+        }
+
+        [Fact]
+        public void SelectedItemsValueListsJoinTheItemQuantities()
+        {
+            // With selected items the value is pcikk.mennyi times the price, so pcikk is in the FROM.
+            var p = new Listaparams { kivcikk = true };
+            Assert.Contains("join webkalmar_teszt.dbo.pcikk on", new torzsadatok(false).ElabeListasqlosszeallit(p, true));
+            Assert.Contains("join webkalmar_teszt.dbo.pcikk on", new torzsadatok(false).KertekListasqlosszeallit(p));
         }
 
         [Fact]
