@@ -403,7 +403,8 @@ namespace fenrador
         public string KorositottListasqlosszeallit(Listaparams par)
         {
             string menet = string.Empty;
-            menet = menet + @"select 
+            menet = menet + @"SET @betdate = CURDATE();
+            select 
              partner.partnerid 
             ,IFNULL(sum(s0.ertad),0) as nemlejart";
             menet = menet + @"
