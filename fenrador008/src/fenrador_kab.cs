@@ -661,9 +661,9 @@ namespace fenrador
 
             if (par.kivpartner)
             {
-                menet = menet + @"insert into cs$partner (Id,Lista,kruser) VALUES (@par1" + par.listakod.ToString() + " ";
-                menet = menet + @",@par2" + prgvar.Aktuseradat.kruserid.ToString() + " ";
-                menet = menet + @");";
+                menet = menet + @"SET @par1 = " + par.listakod.ToString() + ";";
+                menet = menet + @"
+            SET @par2 = " + prgvar.Aktuseradat.kruserid.ToString() + ";";
             }
 
             if (par.pcsopid != 0)
