@@ -641,7 +641,7 @@ namespace fenrador
             left outer join deviza eo on eo.devarf = 1 ";
 
             menet = menet + @"
-            where partner.deleted = 0 and partner.megjelenik = 1 ";
+            where partner.deleted = 0 and partner.megjelenik = 1 and partner.partnerid = @p2 ";
             // The selected-partner filter and the group filter are appended only when
             // par.kivpartner is set or par.pcsopid is non-zero.
             if (par.kivpartner) menet = menet + @"
@@ -1277,7 +1277,7 @@ namespace fenrador
                 join (
 					SELECT  biztipid,GePIzon from thivar where bizkeletkezes >= ?d0 and bizkeletkezes <= ?d1 group by biztipid,GePIzon 
 				) T2 on T1.biztipid = T2.biztipid
-				join partner on  T2.GePIzon = partner.partnerid and partner.pcsopid = ? and partner.deleted = 0 and partner.megjelenik = 1
+				join partner on  T2.GePIzon = partner.partnerid and partner.pcsopid = ? and partner.partnerid = @p3 and partner.deleted = 0 and partner.megjelenik = 1
                 join (
                     select tetel.* from tetel join hnaplo on tetel.biztipid = hnaplo.biztipid and tetel.korkod = hnaplo.bszam 
 						and hnaplo.datum >= ?d0 and hnaplo.datum <= ?d1
