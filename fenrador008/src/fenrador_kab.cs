@@ -1422,14 +1422,14 @@ namespace fenrador
         }
 
         /// <summary>
-        /// This sums the positive quantities, mennyi &gt; 0, per product code and name for one
-        /// partner group in the chosen period. The largest quantities come first.
+        /// This sums the positive quantities, mennyi &gt; 0, per partner for one partner group in
+        /// the chosen period. The largest quantities come first.
         /// </summary>
         public string gyListasqlosszeallit()
         {
             string menet = string.Empty;
             menet = menet + @"
-            select sum(c.mennyi) as ert  ,c.termekkid,c.tnev  from 
+            select sum(c.mennyi) as ert  ,partner.partnerid  from 
                  (
                     SELECT 
                      bfizmname
@@ -1468,7 +1468,7 @@ namespace fenrador
                             INNER JOIN ujcikk ON (ujcikk.ujkod = termek.ujkod) 
                             WHERE mennyi > 0) c on c.termekid = htetel.termekid and c.bszam = htetel.bszam 
                     and c.biztipid = htetel.biztipid and c.biztkelet = htetel.biztkelet and htetel.devarf=c.devarf
-                    group by c.termekkid,c.tnev order by SUM(c.mennyi) desc";
+                    group by partner.partnerid order by SUM(c.mennyi) desc";
 
             return menet;
         }
