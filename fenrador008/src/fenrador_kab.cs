@@ -403,7 +403,8 @@ namespace fenrador
         public string KorositottListasqlosszeallit(Listaparams par)
         {
             string menet = string.Empty;
-            menet = menet + @"select 
+            menet = menet + @"SET @betdate = CURDATE();
+            select 
              partner.partnerid 
             ,IFNULL(sum(s0.ertad),0) as nemlejart";
             menet = menet + @"
@@ -640,7 +641,7 @@ namespace fenrador
             left outer join deviza eo on eo.devarf = 1 ";
 
             menet = menet + @"
-            where partner.deleted = 0 and partner.megjelenik = 1 ";
+            where partner.deleted = 0 and partner.megjelenik = 1 and partner.partnerid = @p2 ";
             // The selected-partner filter and the group filter are appended only when
             // par.kivpartner is set or par.pcsopid is non-zero.
             if (par.kivpartner) menet = menet + @"
@@ -660,9 +661,9 @@ namespace fenrador
 
             if (par.kivpartner)
             {
-                menet = menet + @"insert into cs$partner (Id,Lista,kruser) VALUES (@par1" + par.listakod.ToString() + " ";
-                menet = menet + @",@par2" + prgvar.Aktuseradat.kruserid.ToString() + " ";
-                menet = menet + @");";
+                menet = menet + @"SET @par1 = " + par.listakod.ToString() + ";";
+                menet = menet + @"
+            SET @par2 = " + prgvar.Aktuseradat.kruserid.ToString() + ";";
             }
 
             if (par.pcsopid != 0)
@@ -1276,7 +1277,7 @@ namespace fenrador
                 join (
 					SELECT  biztipid,GePIzon from thivar where bizkeletkezes >= ?d0 and bizkeletkezes <= ?d1 group by biztipid,GePIzon 
 				) T2 on T1.biztipid = T2.biztipid
-				join partner on  T2.GePIzon = partner.partnerid and partner.pcsopid = ? and partner.deleted = 0 and partner.megjelenik = 1
+				join partner on  T2.GePIzon = partner.partnerid and partner.pcsopid = ? and partner.partnerid = @p3 and partner.deleted = 0 and partner.megjelenik = 1
                 join (
                     select tetel.* from tetel join hnaplo on tetel.biztipid = hnaplo.biztipid and tetel.korkod = hnaplo.bszam 
 						and hnaplo.datum >= ?d0 and hnaplo.datum <= ?d1
@@ -1421,14 +1422,14 @@ namespace fenrador
         }
 
         /// <summary>
-        /// This sums the positive quantities, mennyi &gt; 0, per product code and name for one
-        /// partner group in the chosen period. The largest quantities come first.
+        /// This sums the positive quantities, mennyi &gt; 0, per partner for one partner group in
+        /// the chosen period. The largest quantities come first.
         /// </summary>
         public string gyListasqlosszeallit()
         {
             string menet = string.Empty;
             menet = menet + @"
-            select sum(c.mennyi) as ert  ,c.termekkid,c.tnev  from 
+            select sum(c.mennyi) as ert  ,partner.partnerid  from 
                  (
                     SELECT 
                      bfizmname
@@ -1467,7 +1468,7 @@ namespace fenrador
                             INNER JOIN ujcikk ON (ujcikk.ujkod = termek.ujkod) 
                             WHERE mennyi > 0) c on c.termekid = htetel.termekid and c.bszam = htetel.bszam 
                     and c.biztipid = htetel.biztipid and c.biztkelet = htetel.biztkelet and htetel.devarf=c.devarf
-                    group by c.termekkid,c.tnev order by SUM(c.mennyi) desc";
+                    group by partner.partnerid order by SUM(c.mennyi) desc";
 
             return menet;
         }
