@@ -1191,24 +1191,26 @@ namespace obratia
                     csv.Fejlec(cim);
 
 
+                    int ih = 1;
                     foreach (var element in ppar.PartnerListaAdat)
                     {
                         if (element.b)
                         {
                             if (!obratiacommon.strproc.Eleme_e(element.id, new int[] { 7, 9 }))
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
+                                csv.Cellamodi(ih++, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
                             }
                         }
                     }
                     //effektiv sorok
+                    ih = 1;
                     foreach (var element in ppar.PartnerListaAdat)
                     {
                         if (element.b)
                         {
                             if (!obratiacommon.strproc.Eleme_e(element.id, new int[] { 7, 9 }))
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
+                                csv.Cellamodi(ih++, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
                             }
                             else { vanmegjegyzes = true; }
                         }
@@ -1332,12 +1334,14 @@ namespace obratia
                         int ic = 1;
                         foreach (var element in ppar.PartnerListaAdat)
                         {
-                            if (element.b)
+                            if (element.b && !obratiacommon.strproc.Eleme_e(element.id, new int[] { 7, 9 }))
                             {
                                 csv.Cellamodi(ic, CikkMezostrir(element.id, re), csvCellState.texString);
                                 ic++;
                             }
                         }
+                        if (vanmegjegyzes)
+                            csv.Cellamodi(ppar.PartnerListaAdat.Count() + 1, re.IsDBNull(re.GetOrdinal(Szovegtar.Szoveg(76696))) ? "" : re[Szovegtar.Szoveg(76696)].ToString(), csvCellState.texString);
 
                         // When sites are listed, the item's cells are not written separately. They
                         // share the CSV line with the first site row, and later site rows start at
