@@ -1102,8 +1102,9 @@ namespace obratia
         }
 
         /// <summary>
-        /// Item list with optional per-site prices. Fields 7 and 9 stay out of the main PDF table
-        /// columns. The VAT rate of each item is passed to the site price formatter.
+        /// Item list with optional per-site prices. Fields 7 and 9 stay out of the item's columns:
+        /// they ask for the note and the description (rows of their own in the PDF, the last two
+        /// columns of the CSV). The VAT rate of each item is passed to the site price formatter.
         /// </summary>
         public void cikk_lista(Listaparams par, PartnerListaParams ppar)
         {
@@ -1183,6 +1184,8 @@ namespace obratia
                     PDFReport.newpage = false;
                     PDFReport.DokBejar(PDFFej);
                     PDFReport.Tablazatdefinicio(TablazatLista.sor_szcikk, TablazatLista.mezo_szcikk, par.numberformat, string.Empty, null);
+                    vanmegjegyzes = ppar.PartnerListaAdat.Any(z => z.id == 7 && z.b);
+                    vanleiras = ppar.PartnerListaAdat.Any(z => z.id == 9 && z.b);
                 }
                 if (par.output == 1)
                 {
@@ -1212,7 +1215,8 @@ namespace obratia
                             {
                                 csv.Cellamodi(ih++, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
                             }
-                            else { vanmegjegyzes = true; }
+                            else if (element.id == 7) { vanmegjegyzes = true; }
+                            else { vanleiras = true; }
                         }
                     }
                     if (vanmegjegyzes)
@@ -1342,6 +1346,8 @@ namespace obratia
                         }
                         if (vanmegjegyzes)
                             csv.Cellamodi(ppar.PartnerListaAdat.Count() + 1, re.IsDBNull(re.GetOrdinal(Szovegtar.Szoveg(76696))) ? "" : re[Szovegtar.Szoveg(76696)].ToString(), csvCellState.texString);
+                        if (vanleiras)
+                            csv.Cellamodi(ppar.PartnerListaAdat.Count() + 2, re.IsDBNull(re.GetOrdinal(Szovegtar.Szoveg(76766))) ? "" : re[Szovegtar.Szoveg(76766)].ToString(), csvCellState.texString);
 
                         // When sites are listed, the item's cells are not written separately. They
                         // share the CSV line with the first site row, and later site rows start at
