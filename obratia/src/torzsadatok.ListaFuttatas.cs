@@ -1102,8 +1102,9 @@ namespace obratia
         }
 
         /// <summary>
-        /// Item list with optional per-site prices. Fields 7 and 9 stay out of the main PDF table
-        /// columns. The VAT rate of each item is passed to the site price formatter.
+        /// Item list with optional per-site prices. Fields 7 and 9 stay out of the item's columns:
+        /// they ask for the note and the description (rows of their own in the PDF, the last two
+        /// columns of the CSV). The VAT rate of each item is passed to the site price formatter.
         /// </summary>
         public void cikk_lista(Listaparams par, PartnerListaParams ppar)
         {
@@ -1183,6 +1184,8 @@ namespace obratia
                     PDFReport.newpage = false;
                     PDFReport.DokBejar(PDFFej);
                     PDFReport.Tablazatdefinicio(TablazatLista.sor_szcikk, TablazatLista.mezo_szcikk, par.numberformat, string.Empty, null);
+                    vanmegjegyzes = ppar.PartnerListaAdat.Any(z => z.id == 7 && z.b);
+                    vanleiras = ppar.PartnerListaAdat.Any(z => z.id == 9 && z.b);
                 }
                 if (par.output == 1)
                 {
@@ -1191,26 +1194,29 @@ namespace obratia
                     csv.Fejlec(cim);
 
 
+                    int ih = 1;
                     foreach (var element in ppar.PartnerListaAdat)
                     {
                         if (element.b)
                         {
                             if (!obratiacommon.strproc.Eleme_e(element.id, new int[] { 7, 9 }))
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
+                                csv.Cellamodi(ih++, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
                             }
                         }
                     }
                     //effektiv sorok
+                    ih = 1;
                     foreach (var element in ppar.PartnerListaAdat)
                     {
                         if (element.b)
                         {
                             if (!obratiacommon.strproc.Eleme_e(element.id, new int[] { 7, 9 }))
                             {
-                                csv.Cellamodi(element.id, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
+                                csv.Cellamodi(ih++, ppar.PartnerListaAdat[element.id].nev, csvCellState.startgroup);
                             }
-                            else { vanmegjegyzes = true; }
+                            else if (element.id == 7) { vanmegjegyzes = true; }
+                            else { vanleiras = true; }
                         }
                     }
                     if (vanmegjegyzes)
@@ -1332,12 +1338,16 @@ namespace obratia
                         int ic = 1;
                         foreach (var element in ppar.PartnerListaAdat)
                         {
-                            if (element.b)
+                            if (element.b && !obratiacommon.strproc.Eleme_e(element.id, new int[] { 7, 9 }))
                             {
                                 csv.Cellamodi(ic, CikkMezostrir(element.id, re), csvCellState.texString);
                                 ic++;
                             }
                         }
+                        if (vanmegjegyzes)
+                            csv.Cellamodi(ppar.PartnerListaAdat.Count() + 1, re.IsDBNull(re.GetOrdinal(Szovegtar.Szoveg(76696))) ? "" : re[Szovegtar.Szoveg(76696)].ToString(), csvCellState.texString);
+                        if (vanleiras)
+                            csv.Cellamodi(ppar.PartnerListaAdat.Count() + 2, re.IsDBNull(re.GetOrdinal(Szovegtar.Szoveg(76766))) ? "" : re[Szovegtar.Szoveg(76766)].ToString(), csvCellState.texString);
 
                         // When sites are listed, the item's cells are not written separately. They
                         // share the CSV line with the first site row, and later site rows start at
