@@ -375,7 +375,7 @@ namespace obratia
             if (par.cikkcsopid != 0)
             {
                 strg = strg + "AND EXISTS(SELECT 1 FROM webkalmar_teszt.dbo.prglist as prglist1 WHERE prglist1.polcadatid = cikk.polcadatid) ";
-                strg = strg + "AND (webkalmar_teszt.dbo.prglist.polcadatid = webkalmar_teszt.dbo.cikk.polcadatid and webkalmar_teszt.dbo.prglist.listakod = " + par.cikkcsopid.ToString() + ")";
+                strg = strg + "AND EXISTS(SELECT 1 FROM webkalmar_teszt.dbo.prglist WHERE webkalmar_teszt.dbo.prglist.polcadatid = webkalmar_teszt.dbo.cikk.polcadatid and webkalmar_teszt.dbo.prglist.listakod = " + par.cikkcsopid.ToString() + ")";
             }
             // Rows come sorted by shelf and then by item name, which is the order the report
             // prints them in.
@@ -713,7 +713,7 @@ namespace obratia
             if (par.cikkcsopid != 0)
             {
                 strg = strg + "AND EXISTS(SELECT 1 FROM webkalmar_teszt.dbo.prglist as prglist1 WHERE prglist1.polcadatid = cikk.polcadatid)";
-                strg = strg + "AND (webkalmar_teszt.dbo.prglist.polcadatid = webkalmar_teszt.dbo.cikk.polcadatid and webkalmar_teszt.dbo.prglist.listakod = " + par.cikkcsopid.ToString() + ")";
+                strg = strg + "AND EXISTS(SELECT 1 FROM webkalmar_teszt.dbo.prglist WHERE webkalmar_teszt.dbo.prglist.polcadatid = webkalmar_teszt.dbo.cikk.polcadatid and webkalmar_teszt.dbo.prglist.listakod = " + par.cikkcsopid.ToString() + ")";
             }
             strg = strg + " ORDER BY webkalmar_teszt.dbo.polcadat.polc, cikk.cikknev";
 

@@ -200,6 +200,15 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void ItemGroupValueListsReadTheGroupListInsideExists()
+        {
+            // prglist is not in the FROM, so an item group is looked up in it only inside EXISTS.
+            var p = new Listaparams { cikkcsopid = 5 };
+            foreach (string sql in new[] { new torzsadatok(false).ElabeListasqlosszeallit(p, true), new torzsadatok(false).KertekListasqlosszeallit(p) })
+                Assert.DoesNotContain("prglist", Regex.Replace(sql, @"EXISTS\([^()]*\)", ""));
+        }
+
+        [Fact]
         public void KorositottListBindsThePartnerGroup()
         {
             Assert.Contains("tipus.tertipcsop=@p1", new torzsadatok(false).KorositottListasqlosszeallit(new Listaparams { pcsopid = 3 }));
