@@ -43,9 +43,9 @@ namespace obratia
         // A zero responsible-user id means no filter on the owner.
         if (par.kruserid != 0)
           str7 = str7 + (string.IsNullOrEmpty(str7) ? "" : " and ") + "    felelos = " + par.kruserid.ToString() + Environment.NewLine;
-        // The value 100 means no filter on eutip.
+        // eutip carries the status chosen on the calendar screen; the value 100 means no filter on it.
         if (par.eutip != 100)
-          str7 = str7 + (string.IsNullOrEmpty(str7) ? "" : " and ") + "    crmcrmcatsrc.eutip = " + par.eutip.ToString() + Environment.NewLine;
+          str7 = str7 + (string.IsNullOrEmpty(str7) ? "" : " and ") + "    crmobject.statusz = " + par.eutip.ToString() + Environment.NewLine;
         if (!string.IsNullOrEmpty(str7))
         {
           str1 = str1 + str6 + "where " + str7;
