@@ -698,7 +698,7 @@ namespace obratia
 								{
 									SqlConnection cont = new SqlConnection(prgvar.ConnectionString);
 									cont.Open();
-									sqlcommt.Parameters["@partnerid"].Value=Convert.ToInt32(re["azon"]);
+									sqlcommt.Parameters["@partnerid"].Value=Convert.ToInt32(re["partnerid"]);
 									sqlcommt.Connection = cont;
 									SqlDataReader ret = sqlcommt.ExecuteReader();
 									var FE=new ppPDFElemInfo();
@@ -980,7 +980,7 @@ namespace obratia
 								{
 									SqlConnection conv = new SqlConnection(prgvar.ConnectionString);
 									conv.Open();
-									sqlcommv.Parameters["@partnerid"].Value=Convert.ToInt32(re["azon"]);
+									sqlcommv.Parameters["@partnerid"].Value=Convert.ToInt32(re["partnerid"]);
 									sqlcommv.Connection = conv;
 									SqlDataReader retv = sqlcommv.ExecuteReader();
 									var FE=new ppPDFElemInfo();
