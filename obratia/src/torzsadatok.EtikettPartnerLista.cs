@@ -806,6 +806,10 @@ namespace obratia
 											teleplml="";
 											if (par.output==0) PDFReport.r[3].szamlalonyomtatas=1;
 					
+											// The card groups are read per site row on the site's connection, which the
+											// configured MultipleActiveResultSets lets run beside ret.
+											sqlcommv.Parameters["@partnerid"].Value=Convert.ToInt32(re["partnerid"]);
+											sqlcommv.Connection = cont;
 											SqlDataReader retav = sqlcommv.ExecuteReader();
 											if (retav.HasRows)
 											{
@@ -863,6 +867,7 @@ namespace obratia
 												}
 											}
 											}
+											retav.Close();
 
 
 											//azok a mezők, amik nem telephelyi adatok, üresen kerülnek kiírásra
