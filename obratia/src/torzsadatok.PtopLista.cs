@@ -39,6 +39,8 @@ namespace obratia
 
             sql += @" WHERE  fejbe.teljesitkelt>=@datumtol
                          and fejbe.teljesitkelt<=@datumig and (os.ertekki - os.ertekbe)<>0 ";
+            // @bizid 0 reads every partner; a partner's code reads that partner's rows alone.
+            sql += " and (@bizid = 0 or angol.PARTNEROK.partner_konyvelesikod = @bizid) ";
 
             sql += par.biztips;
 

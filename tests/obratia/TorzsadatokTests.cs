@@ -152,6 +152,8 @@ namespace obratia.Tests.obratia
             // The detailed query's closing ") as t1" has its opening parenthesis.
             s = new torzsadatok(false).PtopListasqlosszeallit_reszletes(new Listaparams());
             Assert.Equal(s.Count(c => c == '('), s.Count(c => c == ')'));
+            // Each partner's detail rows are read by its code in @bizid, not every partner's.
+            Assert.Contains("angol.PARTNEROK.partner_konyvelesikod = @bizid", s);
         }
 
         [Fact]
