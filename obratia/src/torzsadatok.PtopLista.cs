@@ -341,7 +341,7 @@ namespace obratia
 
                                             }
 
-
+							                else
 							                csv.Write(false);
 						                }
                                     }//while
