@@ -269,7 +269,7 @@ namespace obratia
                                             {
                                                 PDFReport.r[1].kiirsor(true);
                                                 PDFReport.r[1].fejlecadat[0] = re1["kodd"].ToString();
-                                                PDFReport.r[1].fejlecadat[1] = re1["megnev"].ToString();
+                                                PDFReport.r[1].fejlecadat[1] = re1["kodd"].ToString();
                                                 PDFReport.r[1].fejlecadat[2] = re1["megnev"].ToString();
                                                 PDFReport.r[1].fejlecadat[3] = Convert.ToDouble(re1["ertek"]).ToString("n2");
                                                 PDFReport.r[1].sorkiir();
@@ -311,7 +311,7 @@ namespace obratia
 						                else
 						                {
 							                csv.Cellamodi(1, re1["kodd"].ToString(), csvCellState.numeric);
-							                csv.Cellamodi(2, re1["megnev"].ToString(), csvCellState.texString);
+							                csv.Cellamodi(2, re1["kodd"].ToString(), csvCellState.texString);
 							                csv.Cellamodi(3, re1["megnev"].ToString(), csvCellState.texString);
 							                csv.Cellamodi(4, Convert.ToDouble(re1["ertek"]).ToString("n2"), csvCellState.texString);
                                                 if (par.reszletes)
