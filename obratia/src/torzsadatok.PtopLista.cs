@@ -225,7 +225,6 @@ namespace obratia
                                     {
                                         while (re1.Read() && !bbreak)
                                         {
-                                            categoriaSum += Convert.ToDouble(re1["ertek"]);
 
                                             if ((bw.CancellationPending == true))
                                             {
@@ -262,7 +261,7 @@ namespace obratia
                                                         categoriaSum = 0;
                                                     }
                                                 }
-
+                                                categoriaSum += Convert.ToDouble(re1["ertek"]);
 								                    }
 
                                             if (par.output == 0)
