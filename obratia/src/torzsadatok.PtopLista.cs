@@ -53,6 +53,8 @@ namespace obratia
                 sql += " and sajatcsoport.csoportid=" + par.pcsopid.ToString() + "";
 
             sql += @" ) as t1 ";
+            // Ptoplista sums and heads each partner's rows as one run, so they come together.
+            sql += " order by kodd ";
             
 
             return sql;

@@ -154,6 +154,8 @@ namespace obratia.Tests.obratia
             Assert.Equal(s.Count(c => c == '('), s.Count(c => c == ')'));
             // Each partner's detail rows are read by its code in @bizid, not every partner's.
             Assert.Contains("angol.PARTNEROK.partner_konyvelesikod = @bizid", s);
+            // Its rows come partner by partner, as the partner sums take them.
+            Assert.EndsWith("order by kodd", s.Trim());
         }
 
         [Fact]
