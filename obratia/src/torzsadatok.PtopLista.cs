@@ -332,8 +332,10 @@ namespace obratia
                                                     {
                                                         csv.Cellamodi(1, "", csvCellState.numeric);
                                                         csv.Cellamodi(2, "", csvCellState.texString);
-                                                        csv.Cellamodi(3, re2["cmegnev"].ToString(), csvCellState.texString);
-                                                        csv.Cellamodi(4, re2["cikkkod"].ToString(), csvCellState.texString);
+                                                        csv.Cellamodi(3, "", csvCellState.texString);
+                                                        csv.Cellamodi(4, "", csvCellState.texString);
+                                                        csv.Cellamodi(5, re2["cmegnev"].ToString(), csvCellState.texString);
+                                                        csv.Cellamodi(6, re2["cikkkod"].ToString(), csvCellState.texString);
                                                         csv.Write(false);
                                                         
                                                     }
