@@ -698,7 +698,7 @@ namespace obratia
 								{
 									SqlConnection cont = new SqlConnection(prgvar.ConnectionString);
 									cont.Open();
-									sqlcommt.Parameters["@partnerid"].Value=Convert.ToInt32(re["azon"]);
+									sqlcommt.Parameters["@partnerid"].Value=Convert.ToInt32(re["partnerid"]);
 									sqlcommt.Connection = cont;
 									SqlDataReader ret = sqlcommt.ExecuteReader();
 									var FE=new ppPDFElemInfo();
@@ -806,6 +806,10 @@ namespace obratia
 											teleplml="";
 											if (par.output==0) PDFReport.r[3].szamlalonyomtatas=1;
 					
+											// The card groups are read per site row on the site's connection, which the
+											// configured MultipleActiveResultSets lets run beside ret.
+											sqlcommv.Parameters["@partnerid"].Value=Convert.ToInt32(re["partnerid"]);
+											sqlcommv.Connection = cont;
 											SqlDataReader retav = sqlcommv.ExecuteReader();
 											if (retav.HasRows)
 											{
@@ -863,6 +867,7 @@ namespace obratia
 												}
 											}
 											}
+											retav.Close();
 
 
 											//azok a mezők, amik nem telephelyi adatok, üresen kerülnek kiírásra
@@ -980,7 +985,7 @@ namespace obratia
 								{
 									SqlConnection conv = new SqlConnection(prgvar.ConnectionString);
 									conv.Open();
-									sqlcommv.Parameters["@partnerid"].Value=Convert.ToInt32(re["azon"]);
+									sqlcommv.Parameters["@partnerid"].Value=Convert.ToInt32(re["partnerid"]);
 									sqlcommv.Connection = conv;
 									SqlDataReader retv = sqlcommv.ExecuteReader();
 									var FE=new ppPDFElemInfo();

@@ -39,6 +39,8 @@ namespace obratia
 
             sql += @" WHERE  fejbe.teljesitkelt>=@datumtol
                          and fejbe.teljesitkelt<=@datumig and (os.ertekki - os.ertekbe)<>0 ";
+            // @bizid 0 reads every partner; a partner's code reads that partner's rows alone.
+            sql += " and (@bizid = 0 or angol.PARTNEROK.partner_konyvelesikod = @bizid) ";
 
             sql += par.biztips;
 
@@ -51,6 +53,8 @@ namespace obratia
                 sql += " and sajatcsoport.csoportid=" + par.pcsopid.ToString() + "";
 
             sql += @" ) as t1 ";
+            // Ptoplista sums and heads each partner's rows as one run, so they come together.
+            sql += " order by kodd ";
             
 
             return sql;
@@ -223,7 +227,6 @@ namespace obratia
                                     {
                                         while (re1.Read() && !bbreak)
                                         {
-                                            categoriaSum += Convert.ToDouble(re1["ertek"]);
 
                                             if ((bw.CancellationPending == true))
                                             {
@@ -260,14 +263,14 @@ namespace obratia
                                                         categoriaSum = 0;
                                                     }
                                                 }
-
+                                                categoriaSum += Convert.ToDouble(re1["ertek"]);
 								                    }
 
                                             if (par.output == 0)
                                             {
                                                 PDFReport.r[1].kiirsor(true);
                                                 PDFReport.r[1].fejlecadat[0] = re1["kodd"].ToString();
-                                                PDFReport.r[1].fejlecadat[1] = re1["megnev"].ToString();
+                                                PDFReport.r[1].fejlecadat[1] = re1["kodd"].ToString();
                                                 PDFReport.r[1].fejlecadat[2] = re1["megnev"].ToString();
                                                 PDFReport.r[1].fejlecadat[3] = Convert.ToDouble(re1["ertek"]).ToString("n2");
                                                 PDFReport.r[1].sorkiir();
@@ -309,7 +312,7 @@ namespace obratia
 						                else
 						                {
 							                csv.Cellamodi(1, re1["kodd"].ToString(), csvCellState.numeric);
-							                csv.Cellamodi(2, re1["megnev"].ToString(), csvCellState.texString);
+							                csv.Cellamodi(2, re1["kodd"].ToString(), csvCellState.texString);
 							                csv.Cellamodi(3, re1["megnev"].ToString(), csvCellState.texString);
 							                csv.Cellamodi(4, Convert.ToDouble(re1["ertek"]).ToString("n2"), csvCellState.texString);
                                                 if (par.reszletes)
@@ -329,8 +332,10 @@ namespace obratia
                                                     {
                                                         csv.Cellamodi(1, "", csvCellState.numeric);
                                                         csv.Cellamodi(2, "", csvCellState.texString);
-                                                        csv.Cellamodi(3, re2["cmegnev"].ToString(), csvCellState.texString);
-                                                        csv.Cellamodi(4, re2["cikkkod"].ToString(), csvCellState.texString);
+                                                        csv.Cellamodi(3, "", csvCellState.texString);
+                                                        csv.Cellamodi(4, "", csvCellState.texString);
+                                                        csv.Cellamodi(5, re2["cmegnev"].ToString(), csvCellState.texString);
+                                                        csv.Cellamodi(6, re2["cikkkod"].ToString(), csvCellState.texString);
                                                         csv.Write(false);
                                                         
                                                     }
@@ -339,7 +344,7 @@ namespace obratia
 
                                             }
 
-
+							                else
 							                csv.Write(false);
 						                }
                                     }//while

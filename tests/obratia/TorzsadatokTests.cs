@@ -152,6 +152,10 @@ namespace obratia.Tests.obratia
             // The detailed query's closing ") as t1" has its opening parenthesis.
             s = new torzsadatok(false).PtopListasqlosszeallit_reszletes(new Listaparams());
             Assert.Equal(s.Count(c => c == '('), s.Count(c => c == ')'));
+            // Each partner's detail rows are read by its code in @bizid, not every partner's.
+            Assert.Contains("angol.PARTNEROK.partner_konyvelesikod = @bizid", s);
+            // Its rows come partner by partner, as the partner sums take them.
+            Assert.EndsWith("order by kodd", s.Trim());
         }
 
         [Fact]
