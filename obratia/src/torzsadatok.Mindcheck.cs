@@ -499,7 +499,8 @@ namespace obratia
             catch (Exception ex)
             {
                 // Any exception ends validation with false. The messages gathered up to that point
-                // are kept in error.
+                // are kept in error, and the exception's message is added after them.
+                error += ex.Message + Environment.NewLine;
                 return false;
             }
 

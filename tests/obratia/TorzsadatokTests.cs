@@ -105,6 +105,15 @@ namespace obratia.Tests.obratia
         }
 
         [Fact]
+        public void DocumentCheckThatBreaksOffSaysWhy()
+        {
+            // The context has no connection string here, so it throws: the check ends false and says why.
+            string w = "", e = "";
+            Assert.False(new torzsadatok(false).Mindcheck(new tbizadat(), ref w, ref e, 0, false));
+            Assert.NotEmpty(e);
+        }
+
+        [Fact]
         public void PartnerAndLabelListsTakeTheirColumnsFromTheCatalogue()
         {
             // No database: the saved settings read as empty, so the catalogue's own choices stand.
