@@ -343,9 +343,8 @@ namespace obratia
                                                 re2.Close();
 
                                             }
-
 							                else
-							                csv.Write(false);
+							                    csv.Write(false);
 						                }
                                     }//while
                     

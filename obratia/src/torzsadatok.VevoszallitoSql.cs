@@ -212,13 +212,7 @@ namespace obratia
 
             // "összes" comes from the "minden deviza" entry and, like an empty value, adds no
             // currency condition. Any other non-empty value is passed as the @devizatip parameter.
-            if (par.devizatip == "összes")
-            {
-            }
-            else
-            {
-                if (!string.IsNullOrEmpty(par.devizatip)) result = result + "and bizonylatok.devizanem=@devizatip" + System.Environment.NewLine;
-            }
+            if (!string.IsNullOrEmpty(par.devizatip) && par.devizatip != "összes") result = result + "and bizonylatok.devizanem=@devizatip" + System.Environment.NewLine;
             return result;
         }
 

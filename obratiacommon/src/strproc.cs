@@ -458,41 +458,42 @@ namespace obratiacommon
             string str = null;
             if ((tipus == 1))
             {
+                Func<string, string> minta = kulcs => string.Format(kulcs.Replace("{{:", "{0:").Replace("}}", "}"), 1234567.1234);
                 for (int i = 0; i < 5; i++)
                 {
                     // Builds numeric format masks for i extra zeros, 0 to 4. The key keeps the
-                    // pattern as written, "{{:…}}", while the value previews 1234567.1234 in it as
-                    // format item {0:…}. The part after ';' formats negatives in parentheses.
+                    // pattern as written, "{{:…}}", while the value (minta) previews 1234567.1234 in
+                    // it as format item {0:…}. The part after ';' formats negatives in parentheses.
                     str = "{{:#,##0" + ((i > 0) ? ("." + StringExtensions.strzero("0", i)) : string.Empty) + ".00;(#,##0" + ((i > 0) ? ("." + StringExtensions.strzero("0", i)) : string.Empty) + ".00)}}";
-                    list.Add(new KeyValuePair<string, string>(str, string.Format(str.Replace("{{:", "{0:").Replace("}}", "}"), 1234567.1234)));
+                    list.Add(new KeyValuePair<string, string>(str, minta(str)));
 
 
                     str = "{{:#,##0" + ((i > 0) ? ("." + StringExtensions.strzero("0", i)) : string.Empty) + ";(#,##0" + ((i > 0) ? ("." + StringExtensions.strzero("0", i)) : string.Empty) + ")}}";
-                    list.Add(new KeyValuePair<string, string>(str, string.Format(str.Replace("{{:", "{0:").Replace("}}", "}"), 1234567.1234)));
+                    list.Add(new KeyValuePair<string, string>(str, minta(str)));
 
 
                     str = "{{:#,##0" + ((i > 0) ? ("." + StringExtensions.strzero("0", i)) : string.Empty) + "}}";
-                    list.Add(new KeyValuePair<string, string>(str, string.Format(str.Replace("{{:", "{0:").Replace("}}", "}"), 1234567.1234)));
+                    list.Add(new KeyValuePair<string, string>(str, minta(str)));
 
 
                     str = "{{:#,##0.###" + ((i > 0) ? "." : string.Empty) + StringExtensions.strzero("#", i) + ";(#,##0" + ((i > 0) ? ("." + StringExtensions.strzero("0", i)) : string.Empty) + ")}}";
-                    list.Add(new KeyValuePair<string, string>(str, string.Format(str.Replace("{{:", "{0:").Replace("}}", "}"), 1234567.1234)));
+                    list.Add(new KeyValuePair<string, string>(str, minta(str)));
 
 
                     str = "{{:#,##0.###" + ((i > 0) ? "." : string.Empty) + StringExtensions.strzero("#", i) + "}}";
-                    list.Add(new KeyValuePair<string, string>(str, string.Format(str.Replace("{{:", "{0:").Replace("}}", "}"), 1234567.1234)));
+                    list.Add(new KeyValuePair<string, string>(str, minta(str)));
 
 
                     str = "{{:#,##0" + ((i > 0) ? ("." + StringExtensions.strzero("0", i)) : string.Empty) + ";(#,##0" + ((i > 0) ? ("." + StringExtensions.strzero("0", i)) : string.Empty) + "); ¤ }}";
-                    list.Add(new KeyValuePair<string, string>(str, string.Format(str.Replace("{{:", "{0:").Replace("}}", "}"), 1234567.1234)));
+                    list.Add(new KeyValuePair<string, string>(str, minta(str)));
 
 
                     str = "{{:#,##0" + ((i > 0) ? ("." + StringExtensions.strzero("0", i)) : string.Empty) + "¤ }}";
-                    list.Add(new KeyValuePair<string, string>(str, string.Format(str.Replace("{{:", "{0:").Replace("}}", "}"), 1234567.1234)));
+                    list.Add(new KeyValuePair<string, string>(str, minta(str)));
 
 
                     str = "{{:#,##0" + ((i > 0) ? ("." + StringExtensions.strzero("0", i)) : string.Empty) + "%}}";
-                    list.Add(new KeyValuePair<string, string>(str, string.Format(str.Replace("{{:", "{0:").Replace("}}", "}"), 1234567.1234)));
+                    list.Add(new KeyValuePair<string, string>(str, minta(str)));
                 }
             }
             if ((tipus == 2))
