@@ -162,8 +162,8 @@ namespace obratia
                             }
                             PDFReport.Vonalrajzol(0, 100);
                             PDFReport.Soremeles(5);
-                            re1.Close();
                         }
+                        re1.Close();
                     }
                     //=======================
                     sch = NzListasqlosszeallit(par);
