@@ -556,7 +556,7 @@ namespace fenrador
                     where ((fizhat <= @betdate and ifnull(kiegy,0) < osszesen) or (not(fizhat <= @betdate) and ifnull(kiegy,0) >= osszesen)) and keletkezett<=@betdate
                     group by bizkeletkezes,biztipid,bszam,bizstatusz,eut,ln,IF(szallszam = """" OR ISNULL(szallszam),fizhat,szallsz)
                 ) T1, partner HT
-            where HT.partnerid = t1.GePIzon and napok>15 and napok<31
+            where HT.partnerid = t1.GePIzon and napok>14 and napok<31
             group by HT.partnerid, t1.bizkeletkezes,t1.biztipid,t1.bszam,t1.harr,t1.szgarr,t1.kiegy,t1.deviza,t1.bizfizmod
             ) s3 on partner.partnerid=s3.partnerid
             left outer join ";
@@ -583,7 +583,7 @@ namespace fenrador
                     WHERE ((fizhat <= @betdate AND ifnull(kiegy,0) < osszesen) OR (NOT(fizhat <= @betdate) AND ifnull(kiegy,0) >= osszesen)) and keletkezett<=@betdate
                     GROUP BY bizkeletkezes,	biztipid,bszam,bizstatusz,eut,ln,IF(szallszam = """" OR ISNULL(szallszam),fizhat,szallsz)
                 ) T1, partner HT
-            where HT.partnerid = t1.GePIzon and napok>31 and napok<41
+            where HT.partnerid = t1.GePIzon and napok>30 and napok<41
             group by HT.partnerid, t1.bizkeletkezes,t1.biztipid,t1.bszam,t1.harr,t1.szgarr,t1.kiegy,t1.deviza,t1.bizfizmod
             ) s4 on partner.partnerid=s4.partnerid
             left outer join
@@ -609,7 +609,7 @@ namespace fenrador
                     WHERE ((fizhat <= @betdate AND ifnull(kiegy,0) < osszesen) OR (NOT(fizhat <= @betdate) AND ifnull(kiegy,0) >= osszesen)) and keletkezett<=@betdate
                     GROUP BY bizkeletkezes,	biztipid,bszam,bizstatusz,eut,ln,IF(szallszam = """" OR ISNULL(szallszam),fizhat,szallsz)
                 ) T1, partner HT
-            where HT.partnerid = t1.GePIzon and napok>41 and napok<61
+            where HT.partnerid = t1.GePIzon and napok>40 and napok<61
             group by HT.partnerid, t1.bizkeletkezes,t1.biztipid,t1.bszam,t1.harr,t1.szgarr,t1.kiegy,t1.deviza,t1.bizfizmod
             ) s5 on partner.partnerid=s5.partnerid
             left outer join
@@ -828,7 +828,7 @@ namespace fenrador
                     where ((fizhat <= @betdate and ifnull(kiegy,0) < osszesen) or (not(fizhat <= @betdate) and ifnull(kiegy,0) >= osszesen)) and keletkezett<=@betdate
                     group by bizkeletkezes,biztipid,bszam,bizstatusz,eut,ln,IF(szallszam = """" OR ISNULL(szallszam),fizhat,szallsz)
                 ) T1, partner HT
-            where HT.partnerid = t1.GePIzon and napok>15 and napok<31
+            where HT.partnerid = t1.GePIzon and napok>14 and napok<31
             group by HT.partnerid, t1.bizkeletkezes,t1.biztipid,t1.bszam,t1.harr,t1.szgarr,t1.kiegy,t1.deviza,t1.bizfizmod
             ) s3 on partner.partnerid=s3.partnerid
             left outer join ";
@@ -855,7 +855,7 @@ namespace fenrador
                     WHERE ((fizhat <= @betdate AND ifnull(kiegy,0) < osszesen) OR (NOT(fizhat <= @betdate) AND ifnull(kiegy,0) >= osszesen)) and keletkezett<=@betdate
                     GROUP BY bizkeletkezes,	biztipid,bszam,bizstatusz,eut,ln,IF(szallszam = """" OR ISNULL(szallszam),fizhat,szallsz)
                 ) T1, partner HT
-            where HT.partnerid = t1.GePIzon and napok>31 and napok<41
+            where HT.partnerid = t1.GePIzon and napok>30 and napok<41
             group by HT.partnerid, t1.bizkeletkezes,t1.biztipid,t1.bszam,t1.harr,t1.szgarr,t1.kiegy,t1.deviza,t1.bizfizmod
             ) s4 on partner.partnerid=s4.partnerid
             left outer join
@@ -881,7 +881,7 @@ namespace fenrador
                     WHERE ((fizhat <= @betdate AND ifnull(kiegy,0) < osszesen) OR (NOT(fizhat <= @betdate) AND ifnull(kiegy,0) >= osszesen)) and keletkezett<=@betdate
                     GROUP BY bizkeletkezes,	biztipid,bszam,bizstatusz,eut,ln,IF(szallszam = """" OR ISNULL(szallszam),fizhat,szallsz)
                 ) T1, partner HT
-            where HT.partnerid = t1.GePIzon and napok>41 and napok<61
+            where HT.partnerid = t1.GePIzon and napok>40 and napok<61
             group by HT.partnerid, t1.bizkeletkezes,t1.biztipid,t1.bszam,t1.harr,t1.szgarr,t1.kiegy,t1.deviza,t1.bizfizmod
             ) s5 on partner.partnerid=s5.partnerid
             left outer join
