@@ -1159,6 +1159,7 @@ namespace fenrador
                 short oszi = 1;
                 csv.Cellamodi(oszi++, "Napi forgalom", csvCellState.tsubmissionformat);
                 csv.Write(true);
+                oszi = 1;
                 csv.Cellamodi(oszi++, "Lapszám:", csvCellState.tsubmissionformat);
 
                 foreach (var i in csops)
@@ -1311,6 +1312,7 @@ namespace fenrador
                 csv.Cellamodi(oszi++, "Partneronkénti forgalom", csvCellState.tsubmissionformat);
                 csv.Cellamodi(oszi++, datumtol.ToString("yyyy.MM.dd") + " - " + datumig.ToString("yyyy.MM.dd"), csvCellState.tsubmissionformat);
                 csv.Write(true);
+                oszi = 1;
                 csv.Cellamodi(oszi++, "Sor", csvCellState.tsubmissionformat);
                 csv.Cellamodi(oszi++, "Partner", csvCellState.tsubmissionformat);
 
@@ -1644,6 +1646,7 @@ namespace fenrador
                 csv.Cellamodi(oszi++, "Számla és szállítólevél lista", csvCellState.tsubmissionformat);
                 csv.Cellamodi(oszi++, dmin.ToString("yyyy.MM.dd") + " - " + dmax.ToString("yyyy.MM.dd"), csvCellState.tsubmissionformat);
                 csv.Write(true);
+                oszi = 1;
                 csv.Cellamodi(oszi++, "Számla szám", csvCellState.tsubmissionformat);
                 csv.Cellamodi(oszi++, "Számla dátuma", csvCellState.tsubmissionformat);
                 csv.Cellamodi(oszi++, "Esedékesség", csvCellState.tsubmissionformat);
