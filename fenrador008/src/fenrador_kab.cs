@@ -1831,6 +1831,7 @@ namespace fenrador
                     ,thivar.vemelet
                     ,thivar.vajto
                     ,thivar.deviza
+                    ,thivar.bfizmname
                     ,partner.nev1 from 
 					biztipletrehozas
 					join thivar on thivar.biztipid = biztipletrehozas.biztipid
@@ -1858,6 +1859,7 @@ namespace fenrador
                     ,thivar.vemelet
                     ,thivar.vajto
                     ,thivar.deviza
+                    ,thivar.bfizmname
                     ,partner.nev1 from 
 					biztipletrehozas
 					join thivar on thivar.biztipid = 'KF' and thivar.biztipid = biztipletrehozas.biztipid and biztipletrehozas.enid = thivar.tevek
