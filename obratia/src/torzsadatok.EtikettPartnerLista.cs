@@ -928,8 +928,6 @@ namespace obratia
 
 										}	//Sor
 
-										ret.Close();
-										cont.Close();	
 									}	//if (ret.HasRows)
 									else
 									{
@@ -977,6 +975,9 @@ namespace obratia
 
 
 									}	//if - else
+
+									ret.Close();
+									cont.Close();
 					
 								}	//if (par.telephelyis)  //Ha kell a telephely
 
