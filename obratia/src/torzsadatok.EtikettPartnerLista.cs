@@ -682,6 +682,7 @@ namespace obratia
 										c=c.TooCut(20);
 									}
 									PDFReport.r[0].fejlecadat[oi++]=c.ToHtml();
+									if (par.output==1) csv.Cellamodi(oi,c,csvCellState.texString);
 
 								}
 							}
@@ -1143,10 +1144,8 @@ namespace obratia
 							}//if (PDFReport.r[0].szamlalonyomtatas ==1)
 
 					
-							// A CSV data line is flushed per partner only when site or card
-							// details were requested.
+							// A CSV data line is flushed per partner.
 							if (par.output==1) 
-								if (par.vevokartyais || par.telephelyis)
 								{
 									csv.Write(false);			
 								}
