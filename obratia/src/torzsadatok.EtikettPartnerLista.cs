@@ -1146,9 +1146,9 @@ namespace obratia
 					
 							// A CSV data line is flushed per partner.
 							if (par.output==1) 
-								{
-									csv.Write(false);			
-								}
+							{
+								csv.Write(false);			
+							}
 
 
 							re.Read();

@@ -1738,7 +1738,7 @@ namespace obratia
                     PDFReport.PDF.DrawTextBox(toll, oo, oszlop * 13, sor * 13, s,
                         Convert.ToInt32(Szovegtar.Szoveg(76390)));
                     toll = oszlop * 13 * ((i + 1) % aa);
-                    oo = toll == 0 ? oo + sor * 13 : oo;
+                    if (toll == 0) oo = oo + sor * 13;
                     // i % aa is 0 for i = 0, so a new A4 page (210 x 297) is added right after the
                     // first label.
                     if (i % aa == 0)
